@@ -1300,7 +1300,7 @@ public class ActiveSkillManager : MonoBehaviour
 				for(int j = 0;j < transform.childCount;j++)  
 				{  
 					Transform transform_children = transform.GetChild(j);
-					if (transform_children.name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EName.e_DROP_OBJECT_SKULL_BOMB]) {
+					if (transform_children.name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_BOMB]) {
 						float count = transform_children.GetComponent<SkullBomb>().count;
 						int controllerID = transform_children.GetComponent<SkullBomb>().controllerID;
 						// controllerID is compared with the index into bossDataList, so the ids of
@@ -1316,7 +1316,7 @@ public class ActiveSkillManager : MonoBehaviour
 							bossData.SubSpeedDown(0);
 						}
 					}
-					if(transform_children.name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EName.e_DROP_OBJECT_SKULL_COIN])
+					if(transform_children.name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_SKULL])
 					{
 						int count = transform_children.GetComponent<SkullCoin>().count;
 						int controllerID = transform_children.GetComponent<SkullCoin>().controllerID;
@@ -1528,7 +1528,7 @@ public class ActiveSkillManager : MonoBehaviour
 			}
 			for(int i = 0; i < children.Length; ++ i )
 			{
-				if(children[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EName.e_DROP_OBJECT_SKULL_COIN])
+				if(children[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_SKULL])
 				{
 					SkullCoin data = children[i].GetComponent<SkullCoin>();
 
@@ -1546,7 +1546,7 @@ public class ActiveSkillManager : MonoBehaviour
 					info.restTime = data.count;
 					m_VanishInfo.Add(info);
 				}
-				else if(children[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EName.e_DROP_OBJECT_SKULL_BOMB])
+				else if(children[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_BOMB])
 				{
 					SkullBomb data = children[i].GetComponent<SkullBomb>();
 
@@ -1585,7 +1585,7 @@ public class ActiveSkillManager : MonoBehaviour
 				
 				if(m_VanishInfo[i].type == 2)
 				{
-					if(children[no].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EName.e_DROP_OBJECT_SKULL_COIN])
+					if(children[no].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_SKULL])
 					{
 						SkullCoin data = children[no].GetComponent<SkullCoin>();
 						
@@ -1616,7 +1616,7 @@ public class ActiveSkillManager : MonoBehaviour
 				}
 				else if(m_VanishInfo[i].type == 1)
 				{
-					if(children[no].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EName.e_DROP_OBJECT_SKULL_BOMB])
+					if(children[no].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_BOMB])
 					{
 						SkullBomb data = children[no].GetComponent<SkullBomb>();
 						

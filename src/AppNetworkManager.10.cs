@@ -292,7 +292,7 @@ public partial class AppNetworkManager : MonoBehaviour
 					catglory = rewardResult[0, j * 22 + k].ToString();
 				}
 			}
-			rewardDatas[j] = new RewardData(taskStatus, taskID, taskTitle, taskDescribe, catglory);
+			rewardDatas[j] = new RewardData(taskID, catglory, taskStatus, taskTitle, taskDescribe);
 		}
 		// The page's result is written once per reward. The first reward with an empty field sets
 		// it to 0 and stops. The reward array is only handed over while every field seen so far is
@@ -941,7 +941,7 @@ public partial class AppNetworkManager : MonoBehaviour
 					{
 						this.m_NetDataManager.playerData.dia += amount;
 					}
-					else if (ItemData.GetItemTypeByServerItemNo(objectId) == ItemData.EItemType.eITEM_TYPE_FRIEND_POINT)
+					else if (ItemData.GetItemTypeByServerItemNo(objectId) == ItemData.EItemType.eITEM_TYPE_FRIENDSHIP_100)
 					{
 						// Friend points are the first database item's param times the amount
 						// received. For example, a param of 10 and 3 received gives 30 points.

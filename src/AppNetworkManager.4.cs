@@ -541,12 +541,12 @@ public partial class AppNetworkManager : MonoBehaviour
                 LoginBonusData.BonusData bonusData = new LoginBonusData.BonusData();
                 bonusData.itemType = (LoginBonusData.EBonusItemType)getType;
                 int actualId = getId;
-                if (getType == (int)LoginBonusData.EBonusItemType.ITEM)
+                if (getType == (int)LoginBonusData.EBonusItemType.eTYPE_ITEM)
                 {
                     // 「フレンド枠拡張(id:100001)」は決め打ち
                     if (getId == 100001)
                     {
-                        actualId = (int)ItemData.EItemType.EXTENDFRIEND;
+                        actualId = (int)ItemData.EItemType.eITEM_TYPE_MAX;
                     }
                     else
                     {
@@ -571,12 +571,12 @@ public partial class AppNetworkManager : MonoBehaviour
                 LoginBonusData.BonusData bonusData = new LoginBonusData.BonusData();
                 bonusData.itemType = (LoginBonusData.EBonusItemType)getType;
                 int actualId = getId;
-                if (getType == (int)LoginBonusData.EBonusItemType.ITEM)
+                if (getType == (int)LoginBonusData.EBonusItemType.eTYPE_ITEM)
                 {
                     // 「フレンド枠拡張(id:100001)」は決め打ち
                     if (getId == 100001)
                     {
-                        actualId = (int)ItemData.EItemType.EXTENDFRIEND;
+                        actualId = (int)ItemData.EItemType.eITEM_TYPE_MAX;
                     }
                     else
                     {
@@ -599,12 +599,12 @@ public partial class AppNetworkManager : MonoBehaviour
                 LoginBonusData.BonusData bonusData = new LoginBonusData.BonusData();
                 bonusData.itemType = (LoginBonusData.EBonusItemType)getType;
                 int actualId = getId;
-                if (getType == (int)LoginBonusData.EBonusItemType.ITEM)
+                if (getType == (int)LoginBonusData.EBonusItemType.eTYPE_ITEM)
                 {
                     // 「フレンド枠拡張(id:100001)」は決め打ち
                     if (getId == 100001)
                     {
-                        actualId = (int)ItemData.EItemType.EXTENDFRIEND;
+                        actualId = (int)ItemData.EItemType.eITEM_TYPE_MAX;
                     }
                     else
                     {

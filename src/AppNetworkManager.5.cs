@@ -626,7 +626,7 @@ public partial class AppNetworkManager : MonoBehaviour
 	// サーバのクエスト階層情報を受け取って処理
 	private void _XmlAnalyzeQuestStage( string xmlString )
 	{
-		object[,] indexArray = this._AnalyzeArrayXml( xmlString, 7 );
+		object[,] indexArray = this._AnalyzeArrayXml( xmlString, 7, true );
 
 		for( int i = 0; i < indexArray.GetLength(0); i++ )
 		{
@@ -683,7 +683,7 @@ public partial class AppNetworkManager : MonoBehaviour
 	// クエストに飛んだ時にサーバのフレンド、協力情報を取得して処理する先
 	private void _XmlAnalyzeQuestCoop( string xmlString)
 	{
-		object[,] indexArray = this._AnalyzeArrayXml( xmlString, 10 );
+		object[,] indexArray = this._AnalyzeArrayXml( xmlString, 10, true );
 		// The dialog is rebuilt before any rows are added. Which one is used depends on the loaded
 		// scene: the result scene uses ResultManager, and any other scene uses the menu.
 		switch(Application.loadedLevelName)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using CommonDefine;
+using static CommonDefine;
 
 public partial class AppNetworkManager : MonoBehaviour
 {
@@ -841,7 +841,7 @@ public partial class AppNetworkManager : MonoBehaviour
             debugStageID2 = debugStageID;
 
             // 周回デバッグが解除状態の場合、次の周は0とする。
-            if( (int)DebugMenu.Instance().eventLapButtonState != (int)DebugMenu.EDebugEventLapButton.OPEN )
+            if( (int)DebugMenu.Instance().eventLapButtonState != (int)DebugMenu.EEventLapButtonState.eSTATE_NONE )
             {
                 debugLapButtonState = (int)DebugMenu.Instance().eventLapButtonState;
             }

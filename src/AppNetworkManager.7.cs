@@ -402,7 +402,7 @@ public partial class AppNetworkManager : MonoBehaviour
         int     lapNum        = 0;
         // lapNum stays 0 unless a debug menu exists and its lap button is on, in which case the
         // button state's enum value is sent.
-        if( DebugMenu.Instance() && DebugMenu.Instance().eventLapButtonState != DebugMenu.EDebugEventLapButtonState.eDEBUG_EVENT_LAP_BUTTON_OFF )
+        if( DebugMenu.Instance() && DebugMenu.Instance().eventLapButtonState != DebugMenu.EEventLapButtonState.eSTATE_NONE )
         {
             lapNum = ( int )DebugMenu.Instance().eventLapButtonState;
         }
@@ -528,7 +528,7 @@ public partial class AppNetworkManager : MonoBehaviour
             string          strCount01              = "ObjectID";
             string          strCount02              = "ObjectNum";
 
-            dataList2Item_5Item.Add( strCount01, ( int )ItemData.EItemType.eITEM_TYPE_SELECT_GIRLFRIEND );
+            dataList2Item_5Item.Add( strCount01, ( int )ItemData.EItemType.eITEM_TYPE_STAR_100 );
             dataList2Item_5Item.Add( strCount02, 0 );
 
             listIndex = dataList2Item_5.Length;

@@ -543,7 +543,7 @@ public partial class AppNetworkManager : MonoBehaviour
             bool isAllowOverOnetime = true;
             // A card-capacity purchase returns the new limit instead of an item count. The
             // increase must equal the quantity times the set size before it is applied.
-            if (myItemID == (int)ItemData.EItemType.eITEM_TYPE_CARD_MAX)
+            if (myItemID == (int)ItemData.EItemType.eITEM_TYPE_CARD_FRAME)
             {
                 int cardLimit = m_NetDataManager.playerData.cardMax;
                 int plusCard = itemNum - cardLimit;

@@ -60,7 +60,7 @@ public class BannerData : InfoData
 	/// バナー画像のデフォルトの設定を行います.
 	/// </summary>
 	/// <param name="bannerTrans">バナーのトランスフォーム</param>
-	public static void SetDefaultBannerImage(Transform bannerTrans, bool isLarge)
+	public static void SetDefaultBannerImage(Transform bannerTrans, bool isLarge = false)
 	{
 		if ( bannerTrans == null ) {
 			return;

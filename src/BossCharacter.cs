@@ -365,7 +365,7 @@ public class BossCharacter
 			{
 				// 対象のカードが死亡していなければ
 				DeckData.EPositionType type = DataManager.Instance().playerData.activeCardPosition[i];
-				if (DebugMenu.Instance().GetChildDebugValue(DebugMenu.EDebugParentType.eDEBUG_PARENT_TYPE_CONTROL_ENEMY, 2 + i * 2)
+				if ((bool)DebugMenu.Instance().GetChildDebugValue(DebugMenu.EDebugParentType.eDEBUG_PARENT_TYPE_CONTROL_ENEMY, 2 + i * 2)
 					&& !DataManager.Instance().playerData.IsDead((int)type))
 				{
 					randomPossessionCardPosition = i;
@@ -897,7 +897,7 @@ public class BossCharacter
 		// The defeat speech window appears only in boss mode and only for the boss in the first
 		// position.
 		if (pusherManager != null && pusherManager.pusherBattle.mode == PusherBattle.EBattleMode.eMODE_BOSS &&
-			m_BossData.positionType == BossDataManager.BossPositionType.eBOSS_POSITION_1)
+			m_BossData.positionType == BossData.EEnemyPosition.eSTATE_ENEMY_POS_CENTER)
 		{
 			m_BossSerif = GameLoader.Instance().AssetLoadObject("UI/prefab/parts/pusher/popup/boss_popup_window", PusherManager.Instance().panelPopup);
 			
@@ -1240,7 +1240,7 @@ public class BossCharacter
 
 		// Every effect anchor except the chosen one is hidden, so the revive effect shows in one
 		// place only.
-		for (int i = 0; i < (int)BossDataManager.BossPositionType.eBOSS_POSITION_NUM; i++)
+		for (int i = 0; i < (int)BossData.EEnemyPosition.eSTATE_ENEMY_POS_MAX; i++)
 		{
 			if (i == changePos)
 			{

@@ -758,10 +758,10 @@ public class BossCharacterAttack
 			}
 				
 			// HPを減らす
-			DeckData.EPositionType pos = DataManager.Instance().playerData.activeCardPosition[attackNo];
+			DeckData.EPositionType deckPos = DataManager.Instance().playerData.activeCardPosition[attackNo];
 			// HP is reduced by board position, while the damage display and animation use the slot
 			// index.
-			DataManager.Instance().playerData.SubHp((int)pos, dama);
+			DataManager.Instance().playerData.SubHp((int)deckPos, dama);
 			// ダメージ数表示
 			CommonDefine.EAttribute attr =  DataManager.Instance().bossDataManager.GetEnemyAttributeByNo( m_EnemyNo );
 			Player.Instance().character[attackNo].PlayDamageNumUI(dama, attr);

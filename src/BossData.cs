@@ -665,7 +665,7 @@ public class BossData
 			{
 				bossDataManager.targetLockOn = false;
 				
-				BossUIInfo ui = BossManager.Instance().bossUIList[no];
+				UIBoss ui = BossManager.Instance().bossUIList[no];
 				ui.SetTargetSignVisible(false);
 				
 				BossManager.Instance().SetBombCursorVisible(no,false);
@@ -1349,7 +1349,7 @@ public class BossData
 		float ratio = 0.0f;
 		
 		//	出撃カードの発動アビリティを取得する
-		for(int i = (int)PlayerData.EEnablePassiveCard.eENABLE_PASSIVE_CARD_1 ; i <= (int)PlayerData.EEnablePassiveCard.eENABLE_PASSIVE_CARD_6 ; i++)
+		for(int i = (int)PlayerData.EEnablePassiveCard.ePASSIVE_LEADER ; i <= (int)PlayerData.EEnablePassiveCard.ePASSIVE_FRIEND ; i++)
 		{
 			CardData card = player.GetEnablePassiveCard((PlayerData.EEnablePassiveCard)i);
 			if(card != null && card.databaseCard.cardId > 0)
@@ -1453,7 +1453,7 @@ public class BossData
 		else if(_IsStunVisibleLevel1())
 		{
 			//	連射モードの場合、自分を外す
-			if(PusherManager.Instance().pusherBattle.mode == PusherBattle.EPusherMode.eMODE_WIDE)
+			if(PusherManager.Instance().pusherBattle.mode == PusherBattle.EBattleMode.eMODE_MONSTER)
 			{
 				ret = true;
 			}
@@ -1472,7 +1472,7 @@ public class BossData
 		PlayerData player = DataManager.Instance().playerData;
 		
 		//	出撃カードの発動アビリティを取得する
-		for(int i = (int)PlayerData.EEnablePassiveCard.eENABLE_PASSIVE_CARD_1 ; i <= (int)PlayerData.EEnablePassiveCard.eENABLE_PASSIVE_CARD_6 ; i++)
+		for(int i = (int)PlayerData.EEnablePassiveCard.ePASSIVE_LEADER ; i <= (int)PlayerData.EEnablePassiveCard.ePASSIVE_FRIEND ; i++)
 		{
 			CardData card = player.GetEnablePassiveCard((PlayerData.EEnablePassiveCard)i);
 			if(card != null && card.databaseCard.cardId > 0)
@@ -1500,7 +1500,7 @@ public class BossData
 		PlayerData player = DataManager.Instance().playerData;
 		
 		//	出撃カードの発動アビリティを取得する
-		for(int i = (int)PlayerData.EEnablePassiveCard.eENABLE_PASSIVE_CARD_1 ; i <= (int)PlayerData.EEnablePassiveCard.eENABLE_PASSIVE_CARD_6 ; i++)
+		for(int i = (int)PlayerData.EEnablePassiveCard.ePASSIVE_LEADER ; i <= (int)PlayerData.EEnablePassiveCard.ePASSIVE_FRIEND ; i++)
 		{
 			CardData card = player.GetEnablePassiveCard((PlayerData.EEnablePassiveCard)i);
 			if(card != null && card.databaseCard.cardId > 0)

@@ -127,6 +127,14 @@ public class BossSkillManager : MonoBehaviour
 		eBOSS_SKILL_NUM,				//!< スキル数.
 	};
 
+	//! スキルID (DatabaseBossSkill.skillId). The ids 1-60 follow EBossSkillType, as the debug
+	//! menu's "BossSkillID[1-60]" input shows.
+	public enum ESkillID
+	{
+		eSKILL_CHIP_SKULL_BIG	= (int)EBossSkillType.eBOSS_SKILL_BIG_SKULL,	//!< Lv25.ビッグドクロ.
+		eSKILL_CHIP_BOMB_BIG	= (int)EBossSkillType.eBOSS_SKILL_BIG_BOMB,		//!< Lv49.ビッグボムドクロ.
+	};
+
 	//-----------------------------------.
 	//! メンバ変数.
 	//-----------------------------------.
@@ -1044,7 +1052,7 @@ public class BossSkillManager : MonoBehaviour
 			bossCharacter.PlayPoisonEffect( attribute );
 		}
 
-		for( int i = 0; i < (int)( DeckData.EPositionType.ePOSITION_NUM ); i++ )
+		for( int i = 0; i < (int)( DeckData.EPositionType.eTYPE_ACTIVE_NUM ); i++ )
 		{
 			DeckData.EPositionType deckPosition;
 			deckPosition = m_PlayerData.activeCardPosition[i];
@@ -1183,7 +1191,7 @@ public class BossSkillManager : MonoBehaviour
 			//! 自分の属性がかかっている人数.
 			int myAttrNum = 0;
 			
-			for( int i = 0; i < (int)( DeckData.EPositionType.ePOSITION_NUM ); i++ )
+			for( int i = 0; i < (int)( DeckData.EPositionType.eTYPE_ACTIVE_NUM ); i++ )
 			{
 				DeckData.EPositionType deckPosition;
 				deckPosition = m_PlayerData.activeCardPosition[i];
@@ -1235,7 +1243,7 @@ public class BossSkillManager : MonoBehaviour
 					if( i == enemyNo ) {
 						continue;
 					}
-					if( BossManager.Instance().bossCharacterList[i].state == BossCharacter.EBossCharacterState.eSTATE_LAUNCH
+					if( BossManager.Instance().bossCharacterList[i].state == BossCharacter.EBossCharacterState.eSTATE_ALIVE
 					  	|| BossManager.Instance().bossCharacterList[i].state == BossCharacter.EBossCharacterState.eSTATE_DEAD_IN ) {
 						isEnable = false;
 						break;

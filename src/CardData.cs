@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class CardData
+public partial class CardData
 {
 	// 成長タイプ
 	public enum EGrowthType

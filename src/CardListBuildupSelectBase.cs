@@ -92,7 +92,7 @@ public class CardListBuildupSelectBase : CardListBase
 				CommonButton attrBtn = null;
 				// Dialog buttons are found by index, so the dialog needs one select_btn_NN child
 				// for each attribute, from 00 to NUM-1.
-				for( int cnt = 0; cnt < ( int )SortCardBy.ESortAttribute.NUM; ++cnt )
+				for( int cnt = 0; cnt < ( int )SortCardBy.ESortAttribute.eSORT_NUM; ++cnt )
 				{
 					attrBtn = m_Parent.dialogObject.transform.FindChild( "scroll_panel/scroll_grid/select_btn_"+cnt.ToString("D2") ).GetComponent<CommonButton>();
 					if( attrBtn.isTap == true )
@@ -115,7 +115,7 @@ public class CardListBuildupSelectBase : CardListBase
 			{
 				// オプション
 				CommonButton optBtn = null;
-				for( int cnt = 0; cnt < ( int )SortCardBy.ESortOption.NUM; ++cnt )
+				for( int cnt = 0; cnt < ( int )SortCardBy.ESortOption.eSORT_OPTION_NUM; ++cnt )
 				{
 					optBtn = m_Parent.dialogObject.transform.FindChild( "scroll_panel/scroll_grid/select_btn_"+cnt.ToString("D2") ).GetComponent<CommonButton>();
 					if( optBtn.isTap == true )

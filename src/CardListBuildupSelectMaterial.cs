@@ -139,7 +139,7 @@ public class CardListBuildupSelectMaterial : CardListBase
 			{
 				// 属性
 				CommonButton attrBtn = null;
-				for( int cnt = 0; cnt < ( int )SortCardBy.ESortAttribute.NUM; ++cnt )
+				for( int cnt = 0; cnt < ( int )SortCardBy.ESortAttribute.eSORT_NUM; ++cnt )
 				{
 					attrBtn = m_Parent.dialogObject.transform.FindChild( "scroll_panel/scroll_grid/select_btn_"+cnt.ToString("D2") ).GetComponent<CommonButton>();
 					if( attrBtn.isTap == true )
@@ -160,7 +160,7 @@ public class CardListBuildupSelectMaterial : CardListBase
 			{
 				// オプション
 				CommonButton optBtn = null;
-				for( int cnt = 0; cnt < ( int )SortCardBy.ESortOption.NUM; ++cnt )
+				for( int cnt = 0; cnt < ( int )SortCardBy.ESortOption.eSORT_OPTION_NUM; ++cnt )
 				{
 					optBtn = m_Parent.dialogObject.transform.FindChild( "scroll_panel/scroll_grid/select_btn_"+cnt.ToString("D2") ).GetComponent<CommonButton>();
 					if( optBtn.isTap == true )

@@ -112,9 +112,9 @@ public class CardListEdit : CardListBase
 			if (m_Parent.dialogObject.name == SORT_ATTRIBUTE_OBJECT_NAME)
 			{
 				CommonButton tempButton = null;
-				// Dialog buttons are named select_btn_00 upward, one per enum value below MAX; the
+				// Dialog buttons are named select_btn_00 upward, one per enum value below eSORT_NUM; the
 				// tapped button's index becomes the sort value.
-				for (int i = 0; i < (int)SortCardBy.ESortAttribute.MAX; ++i)
+				for (int i = 0; i < (int)SortCardBy.ESortAttribute.eSORT_NUM; ++i)
 				{
 					tempButton = m_Parent.dialogObject.transform.FindChild("scroll_panel/scroll_grid/select_btn_" + i.ToString("D2")).GetComponent<CommonButton>();
 					if (tempButton.isTap)
@@ -135,7 +135,7 @@ public class CardListEdit : CardListBase
 			else if (m_Parent.dialogObject.name == SORT_OPTION_OBJECT_NAME)
 			{
 				CommonButton tempButton = null;
-				for (int i = 0; i < (int)SortCardBy.ESortOption.MAX; ++i)
+				for (int i = 0; i < (int)SortCardBy.ESortOption.eSORT_OPTION_NUM; ++i)
 				{
 					tempButton = m_Parent.dialogObject.transform.FindChild("scroll_panel/scroll_grid/select_btn_" + i.ToString("D2")).GetComponent<CommonButton>();
 					if (tempButton.isTap)
@@ -212,15 +212,15 @@ public class CardListEdit : CardListBase
 			}
 		}
 		
-		// Positions below LEADER_MIN hide the "_unset" entry.
-		if ((int)m_PosType < (int)DeckData.EPositionType.LEADER_MIN)
+		// Positions below eTYPE_PASSIVE_0 hide the "_unset" entry.
+		if ((int)m_PosType < (int)DeckData.EPositionType.eTYPE_PASSIVE_0)
 		{
 			// 外す
 			MenuUtility.SetActive("page_top/scroll_panel/scroll_grid/_unset", false, m_Parent.pageObject);
 		}
-		// Leader positions, and slots holding a COMPANION card, hide the "set as leader" entry.
-		if ((int)m_PosType >= (int)DeckData.EPositionType.LEADER_MIN
-			|| (int)m_DeckData.cardType[(int)m_PosType] == (int)CardData.ECategory.COMPANION)
+		// Passive positions, and slots holding a COOP card, hide the "set as leader" entry.
+		if ((int)m_PosType >= (int)DeckData.EPositionType.eTYPE_PASSIVE_0
+			|| (int)m_DeckData.cardType[(int)m_PosType] == (int)DeckData.ECardType.eTYPE_COOP)
 		{
 			// リーダーに設定
 			MenuUtility.SetActive("page_top/scroll_panel/scroll_grid/_set_leader", false, m_Parent.pageObject);

@@ -85,7 +85,7 @@ public class CardListEvolutionSelectBase : CardListBase
 			if (m_Parent.dialogObject.name == SORT_ATTRIBUTE_OBJECT_NAME)
 			{
 				CommonButton tempButton = null;
-				for (int i = 0; i < (int)SortCardBy.ESortAttribute.MAX; ++i)
+				for (int i = 0; i < (int)SortCardBy.ESortAttribute.eSORT_NUM; ++i)
 				{
 					tempButton = m_Parent.dialogObject.transform.FindChild("scroll_panel/scroll_grid/select_btn_" + i.ToString("D2")).GetComponent<CommonButton>();
 					if (tempButton.isTap)
@@ -104,7 +104,7 @@ public class CardListEvolutionSelectBase : CardListBase
 			else if (m_Parent.dialogObject.name == SORT_OPTION_OBJECT_NAME)
 			{
 				CommonButton tempButton = null;
-				for (int i = 0; i < (int)SortCardBy.ESortOption.MAX; ++i)
+				for (int i = 0; i < (int)SortCardBy.ESortOption.eSORT_OPTION_NUM; ++i)
 				{
 					tempButton = m_Parent.dialogObject.transform.FindChild("scroll_panel/scroll_grid/select_btn_" + i.ToString("D2")).GetComponent<CommonButton>();
 					if (tempButton.isTap)

@@ -84,7 +84,7 @@ public class CardListHaving : CardListBase
 		if (m_Parent.dialogObject != null) {
 			if (m_Parent.dialogObject.name == SORT_ATTRIBUTE_OBJECT_NAME) {
 				CommonButton button = null;
-				for (int i = 0; i < (int)SortCardBy.ESortAttribute.MAX; i++) {
+				for (int i = 0; i < (int)SortCardBy.ESortAttribute.eSORT_NUM; i++) {
 					button = m_Parent.dialogObject.transform.FindChild("scroll_panel/scroll_grid/select_btn_" + i.ToString("D2")).GetComponent<CommonButton>();
 					if (button.isTap == true) {
 						button.ResetTap();
@@ -100,7 +100,7 @@ public class CardListHaving : CardListBase
 				}
 			} else if (m_Parent.dialogObject.name == SORT_OPTION_OBJECT_NAME) {
 				CommonButton button = null;
-				for (int i = 0; i < (int)SortCardBy.ESortOption.MAX; i++) {
+				for (int i = 0; i < (int)SortCardBy.ESortOption.eSORT_OPTION_NUM; i++) {
 					button = m_Parent.dialogObject.transform.FindChild("scroll_panel/scroll_grid/select_btn_" + i.ToString("D2")).GetComponent<CommonButton>();
 					if (button.isTap == true) {
 						button.ResetTap();

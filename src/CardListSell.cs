@@ -181,7 +181,7 @@ public class CardListSell : CardListBase
 		if (m_Parent.dialogObject != null) {
 			if (m_Parent.dialogObject.name == SORT_ATTRIBUTE_OBJECT_NAME) {
 				CommonButton button = null;
-				for (int i = 0; i < (int)SortCardBy.ESortAttribute.MAX; i++) {
+				for (int i = 0; i < (int)SortCardBy.ESortAttribute.eSORT_NUM; i++) {
 					button = m_Parent.dialogObject.transform.FindChild("scroll_panel/scroll_grid/select_btn_" + i.ToString("D2")).GetComponent<CommonButton>();
 					if (button.isTap == true) {
 						button.ResetTap();
@@ -198,7 +198,7 @@ public class CardListSell : CardListBase
 				}
 			} else if (m_Parent.dialogObject.name == SORT_OPTION_OBJECT_NAME) {
 				CommonButton button = null;
-				for (int i = 0; i < (int)SortCardBy.ESortOption.MAX; i++) {
+				for (int i = 0; i < (int)SortCardBy.ESortOption.eSORT_OPTION_NUM; i++) {
 					button = m_Parent.dialogObject.transform.FindChild("scroll_panel/scroll_grid/select_btn_" + i.ToString("D2")).GetComponent<CommonButton>();
 					if (button.isTap == true) {
 						button.ResetTap();
@@ -373,9 +373,9 @@ public class CardListSell : CardListBase
 		// ★3以上のレアリティのカードを選択している際には注意文をだす
 		bool isNeedAlert = false;
 		for (int i = 0; i < SELL_CARD_NUM; i++) {
-			// Looks at all eight slots; empty slots must report a rarity below ERARITY_3 for the
+			// Looks at all eight slots; empty slots must report a rarity below eRARITY_RARE for the
 			// warning to stay off.
-			if ((int)m_SellCardData[i].databaseCard.rarity >= (int)CardData.ERarity.ERARITY_3) {
+			if ((int)m_SellCardData[i].databaseCard.rarity >= (int)CommonDefine.ECardRarity.eRARITY_RARE) {
 				isNeedAlert = true;
 			}
 		}

@@ -24,7 +24,7 @@ public class CommonButton : MonoBehaviour {
     m_IsColliEnable = true;
   }
 
-  void Start() {
+  protected void Start() {
     m_Collider = GetComponent<BoxCollider>();
     if (m_ScrollPanel == null) {
       Transform parentTransform = this.transform.parent;

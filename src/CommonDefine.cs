@@ -130,6 +130,26 @@ public enum EFriendApplyResult {
   eFRIEND_APPLY_RESULT_ERROR2 = 3,
 };
 
+// QuestStageInfo.treasure slots: the stage reply's t1..t4, in that order.
+public enum EQuestGetType {
+  MVP_QUEST = 0,
+  PERFECT_WAVE,
+  PERFECT_ALLIES,
+  FAST_CLEAR,
+};
+
+// Event state sent by the event enable reply (server value).
+public enum EEventState {
+  eEVENT_STATE_NONE = 0,      // no event held
+  eEVENT_STATE_NORMAL_NEW,    // event held, new
+  eEVENT_STATE_DAYS_OPEN,     // event held, opened by day
+};
+
+// Goods type sent by the shop list reply (server value); other types are item goods.
+public enum EShopSaleType {
+  STONE_SALE = 1,
+};
+
 public struct ShopInfo
 {
   public int goodsID;

@@ -711,7 +711,7 @@ public class DataManager : MonoBehaviour
 			// list, dropping everything after it.
 			DropObjectData.EDropType type = DropObjectData.EDropType.eDROP_TYPE_NONE;
 			// GetHashCode on an enum gives its underlying integer.
-			for( int j = 0; j < DropObjectData.EDropType.eDROP_TYPE_MAX.GetHashCode(); j++ ){
+			for( int j = 0; j < DropObjectData.EDropType.eDROP_TYPE_NUM.GetHashCode(); j++ ){
 				if( chip.name == DropObjectData.OBJECT_NAME[j] ){
 					type = (DropObjectData.EDropType)j;
 					break;

@@ -182,6 +182,39 @@ public class DebugMenu : MonoBehaviour
 		eDEBUG_PARENT_TYPE_MAX,
 	};
 
+	// Child numbers (index into that parent's DEFAULT_CHILD_*_DEBUG_TYPE) of the checkboxes read by name.
+	public enum EDebugChildType
+	{
+		eDEBUG_CHILD_TYPE_LOGIN_BONUS_MODE_CHANGE	= 0,	// Login Bonus: "Force Bonus"
+		eDEBUG_CHILD_TYPE_POPUP_INFO_MODE_CHANGE	= 0,	// Popup Info: "Force Popup"
+	};
+
+	public enum EDebugChildGameType
+	{
+		eDEBUG_CHILD_TYPE_SKILL		= 10,	// Game: "Active Skill"
+	};
+
+	public enum EDebugValueGame
+	{
+		eBOSS_MOVE					= 18,	// Game: "Enemy Not Attack"
+	};
+
+	public enum EDebugDeckOneParamType
+	{
+		eDEBUG_DECK_ONE_PARAM_TYPE_NO_CHECK_COST_OVER	= 0,	// Deck: "Disvalue Cost"
+	};
+
+	public enum EDebugEventQuestChild
+	{
+		eDEBUG_EVENT_QUEST_CHILD_CLEAR	= 5,	// Event Quest: "DayEvent OpenAll"
+	};
+
+	public enum ELegendDebugParent
+	{
+		eDEBUG_LEGEND_PANEL__OpenOfFirst	= 0,	// Legend Panel: "IsNewPanelOpen"
+		eDEBUG_LEGEND_PANEL__ClearOfFirst,			// Legend Panel: "IsFirstComplete"
+	};
+
 	private static DebugMenu m_Instance		= null;
 
 	private bool				m_IsMenuOpen;

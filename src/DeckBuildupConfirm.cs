@@ -75,7 +75,7 @@ public class DeckBuildupConfirm
             {
                 continue;
             }
-            else if(materialCardData[i].databaseCard.rarity >= DataTable.ECardRarity.R)
+            else if(materialCardData[i].databaseCard.rarity >= CommonDefine.ECardRarity.eRARITY_RARE)
             {
                 isAlert = true;
                 break;

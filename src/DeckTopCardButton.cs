@@ -210,11 +210,11 @@ public class DeckTopCardButton : CommonButton
 	{
 		DeckData deckData = DataManager.Instance().deckDataManager.GetSelectedDeckData();
 
-		// Positions below eTYPE_UITLS are deck slots, the rest are helper slots; swaps within the
+		// Positions below eTYPE_PASSIVE_0 are deck slots, the rest are helper slots; swaps within the
 		// same group are always allowed.
-		if( myType < DeckData.EPositionType.eTYPE_UITLS )//自分がデッキの場合
+		if( myType < DeckData.EPositionType.eTYPE_PASSIVE_0 )//自分がデッキの場合
 		{
-			if( targetType >= DeckData.EPositionType.eTYPE_UITLS )//ターゲットが助っ人の場合
+			if( targetType >= DeckData.EPositionType.eTYPE_PASSIVE_0 )//ターゲットが助っ人の場合
 			{
 				if( deckData.cardType[(int)myType] == DeckData.ECardType.eTYPE_NONE )
 				{
@@ -235,7 +235,7 @@ public class DeckTopCardButton : CommonButton
 		}
 		else
 		{
-			if( targetType < DeckData.EPositionType.eTYPE_UITLS )//自分が助っ人、ターゲットがデッキの場合
+			if( targetType < DeckData.EPositionType.eTYPE_PASSIVE_0 )//自分が助っ人、ターゲットがデッキの場合
 			{
 				//自分の上リストの中に何もない
 				if( deckData.deckCardData[(int)myType].IsEmpty() )

@@ -435,7 +435,7 @@ public class DropBoxObject : MonoBehaviour {
 				// idを代入
 				dropType [i] = UnityEngine.Random.Range (
 					(int)DropObjectData.EDropType.eDROP_TYPE_COIN_BIG,
-					(int)DropObjectData.EDropType.eDROP_TYPE_JEM_COLOR);
+					(int)DropObjectData.EDropType.eDROP_TYPE_ORB_GREEN);
 
 				// ボーナス開始後なら宝箱以外をドロップ
 				if(!DataManager.Instance().questManager.IsTreasureBoxDropEnable()) {

@@ -14,7 +14,7 @@ public class EnemyBonus : MonoBehaviour {
 	
 	// Use this for initialization
 	void Awake () {
-		m_Coin = LoadAssetBundle.Load(OBJ_PREFAB_PATH+DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.COIN]) as GameObject;
+		m_Coin = LoadAssetBundle.Load(OBJ_PREFAB_PATH+DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_COIN]) as GameObject;
 		m_next = false;
 	}
 	
@@ -44,7 +44,7 @@ public class EnemyBonus : MonoBehaviour {
 				
 				
 				coin								= Instantiate(m_Coin, dropPos, transform.rotation) as GameObject;
-				coin.name							= DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.COIN];
+				coin.name							= DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_COIN];
 				coin.transform.parent				= DataManager.Instance().coins.transform;
 				
 				qm.SubEnemyBonusCoinNum(m_ListNum);

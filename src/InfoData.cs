@@ -189,7 +189,7 @@ public class InfoData
 		case EInfoLinkType.eTYPE_SHOP:       MenuManager.Instance().RequestNextState( MenuManager.EMenuState.eSTATE_SHOP, 0 );					break;
 		case EInfoLinkType.eTYPE_QUEST:      MenuManager.Instance().RequestNextState( MenuManager.EMenuState.eSTATE_QUEST, 0 );					break;
 		case EInfoLinkType.eTYPE_RANKING:    MenuManager.Instance().RequestNextState( MenuManager.EMenuState.eSTATE_RANKING, 0 );				break;
-		case EInfoLinkType.eTYPE_GET_BOX:    MenuManager.Instance().RequestNextState( MenuManager.EMenuState.eSTATE_ITEM, (int)MenuPageItem.EState.eSTATE_GET_BOX ); break;
+		case EInfoLinkType.eTYPE_GET_BOX:    MenuManager.Instance().RequestNextState( MenuManager.EMenuState.eSTATE_ITEM, (int)MenuPageItem.EMenuItemState.eSTATE_ITEM_RECEIVE_IN ); break;
 		case EInfoLinkType.eTYPE_FRIEND:     MenuManager.Instance().friendPage.GoAdminFirst();													break;
 		case EInfoLinkType.eTYPE_INFO_DIALOG:MenuManager.Instance().infoPage.OpenManageInfo( linkInfoID );										break;
 		case EInfoLinkType.eTYPE_EVENT_QUEST:MenuManager.Instance().RequestNextState( MenuManager.EMenuState.eSTATE_EVENT_QUEST, 0 );					break;

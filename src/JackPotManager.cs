@@ -1175,7 +1175,7 @@ public class JackPotManager : MonoBehaviour
         if (m_GetCoinEffect.effectObject == null)
         {
             // jack potの時はクエスト結果をとりにいく.
-            if (DataManager.Instance().jackpotData.getJackpotType != JackpotData.EGetJackpotType.eTYPE_NORMAL)
+            if (DataManager.Instance().jackpotData.getJackpotType != JackpotData.EGetJackpotType.eTYPE_NONE)
             {
                 _ChangeState(EJackpotState.eSTATE_NETWORK_WAIT);
             }

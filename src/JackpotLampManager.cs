@@ -8,7 +8,7 @@ public class JackpotLampManager : MonoBehaviour {
 	private const string	SE_JACKPOT_LAMP_ON		= "sound_se_sound_jackpot_on";
 	
 	/// <summary>
-	/// The order must match the jackpot drop types from JACKPOT_4 onward and the saved jackpotLamp
+	/// The order must match the jackpot drop types from eDROP_TYPE_JP_J onward and the saved jackpotLamp
 	/// flags, which share this index.
 	/// </summary>
 	private static readonly string[]	JACKPOT_LAMP_NAME = {
@@ -60,9 +60,9 @@ public class JackpotLampManager : MonoBehaviour {
 	}
 	
 	public	void SetLamp(DropObjectData.EDropType type) {
-		// Drop types below JACKPOT_4 or past the lamp count fall outside the range and are
+		// Drop types below eDROP_TYPE_JP_J or past the lamp count fall outside the range and are
 		// ignored.
-		int		objectNum		= ((int)type) - ((int)DropObjectData.EDropType.JACKPOT_4);
+		int		objectNum		= ((int)type) - ((int)DropObjectData.EDropType.eDROP_TYPE_JP_J);
 		
 		if( 0 <= objectNum && objectNum < m_JackpotLamp.Length ){
 			SoundCommon.PlaySound(SE_JACKPOT_LAMP_ON, false);

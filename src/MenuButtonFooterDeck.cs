@@ -19,7 +19,7 @@ public class MenuButtonFooterDeck : MonoBehaviour
 		} 
 
         // Taps are ignored while a web request is in flight.
-        if (Network.AppNetworkManager.Instance().connectionWWW) return;
+        if (AppNetworkManager.Instance().connectionWWW) return;
 
         if (MenuManager.Instance().state != MenuManager.EMenuState.eSTATE_DECK_TOP)
         {

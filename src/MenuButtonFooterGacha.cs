@@ -18,7 +18,7 @@ public class MenuButtonFooterGacha : MonoBehaviour
 			}
 		}
 
-        if (Network.AppNetworkManager.Instance().connectionWWW) return;
+        if (AppNetworkManager.Instance().connectionWWW) return;
 
         if (MenuManager.Instance().state != MenuManager.EMenuState.eSTATE_GACHA)
         {

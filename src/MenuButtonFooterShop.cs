@@ -4,7 +4,7 @@ public class MenuButtonFooterShop : MonoBehaviour
 {
     private void OnClick()
     {
-        if (Network.AppNetworkManager.Instance().connectionWWW) return;
+        if (AppNetworkManager.Instance().connectionWWW) return;
 
         if (MenuManager.Instance().state != MenuManager.EMenuState.eSTATE_SHOP)
         {

@@ -6,7 +6,7 @@ public class MenuButtonFooterTop : MonoBehaviour
     {
         // Ignored during network traffic. Tapping the current page again is forwarded to that
         // page.
-        if (Network.AppNetworkManager.Instance().connectionWWW) return;
+        if (AppNetworkManager.Instance().connectionWWW) return;
 
         if (MenuManager.Instance().state != MenuManager.EMenuState.eSTATE_MYPAGE)
         {

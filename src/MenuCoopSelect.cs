@@ -336,7 +336,7 @@ public class MenuCoopSelect{
 		m_CoopCardTravel = new List<CardData>();
 	}
 	// 協力者一覧を作る関数
-	public void SetQuestCoopInfo( QuestCoopInfo infoData, bool friend ){
+	public void SetQuestCoopInfo( QuestCoopInfo infoData, bool friend = false ){
 		// A placeholder card is added in step so the card list can be written by index in
 		// MakeCoopList.
 		if( friend ){

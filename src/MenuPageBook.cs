@@ -699,7 +699,7 @@ public class MenuPageBook : MenuPageBase {
 				question.gameObject.SetActive(true);
 			}
 			
-			if(bookParams[i].getType >= BookData.EGetType.eTYPE_GET_NORMAL){
+			if(bookParams[i].getType >= BookData.EGetType.eTYPE_GET){
 				Transform gray = cardParent.FindChild("card_" + i.ToString("D4") + "/gray");
 				gray.gameObject.SetActive(false);
 			}
@@ -710,7 +710,7 @@ public class MenuPageBook : MenuPageBase {
 			
 			// The checks depend on the EGetType order: found cards lose the question mark,
 			// GET_NORMAL and above lose the gray, and GET_PROMO and above show the crown.
-			if(bookParams[i].getType < BookData.EGetType.eTYPE_GET_PROMO){
+			if(bookParams[i].getType < BookData.EGetType.eTYPE_LEVEL_MAX){
 				Transform crown = cardParent.FindChild("card_" + i.ToString("D4") + "/crown");
 				crown.gameObject.SetActive(false);
 			}

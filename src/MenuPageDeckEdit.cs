@@ -475,13 +475,13 @@ public class MenuPageDeckEdit : MenuPageBase
 		// チュートリアル中の場合
 		if(MenuManager.Instance().menuTutorial != null)
 		{
-			// The loop covers eTYPE_MAX+1 slots. Indexes from eTYPE_PASSIVE1 upward live under
+			// The loop covers eTYPE_PASSIVE_3+1 slots. Indexes from eTYPE_PASSIVE_0 upward live under
 			// passive_card and the rest under active_card, named card_00, card_01 and so on. In
 			// the tutorial every slot, the next button and the table flick are disabled so only
 			// the guided taps work.
-			for( int i = 0; i < ((int)DeckData.EPositionType.eTYPE_MAX+1); i++)
+			for( int i = 0; i < ((int)DeckData.EPositionType.eTYPE_PASSIVE_3+1); i++)
 			{
-				if( i >= (int)DeckData.EPositionType.eTYPE_PASSIVE1)
+				if( i >= (int)DeckData.EPositionType.eTYPE_PASSIVE_0)
 				{
 					CommonButton btn = m_PageObject.transform.FindChild("scroll_panel/card_table/passive_card/card_" + i.ToString("D2")).GetComponent<CommonButton>();
 					FlickObject flick = m_PageObject.transform.FindChild("scroll_panel/card_table/passive_card/card_" + i.ToString("D2")).GetComponent<FlickObject>();
@@ -564,7 +564,7 @@ public class MenuPageDeckEdit : MenuPageBase
 		DeckData deckData = m_DeckDataManager.GetSelectedDeckData();
 		// One slot is handled per frame. The first tapped or flicked slot returns, so a tap always
 		// wins over a flick on the same slot.
-		for(int i=0 ; i<(int)DeckData.EPositionType.eTYPE_MAX+1 ; ++i)
+		for(int i=0 ; i<(int)DeckData.EPositionType.eTYPE_PASSIVE_3+1 ; ++i)
 		{
 			Transform cardTrans = DeckEditMain.GetCardTrans(m_CardTableTrans.parent, i);
 			
@@ -775,7 +775,7 @@ public class MenuPageDeckEdit : MenuPageBase
 		{
 			titleText = TextData.GetTextByID(DECK_EDIT_LIST_LEADER);
 		}
-		else if((int)m_SelectedDeckPos < (int)DeckData.EPositionType.eTYPE_SUPPORT)
+		else if((int)m_SelectedDeckPos < (int)DeckData.EPositionType.eTYPE_PASSIVE_0)
 		{
 			titleText = TextData.GetTextByID(DECK_EDIT_LIST_ASSIST);
 		}
@@ -1214,9 +1214,9 @@ public class MenuPageDeckEdit : MenuPageBase
 			// this same frame.
 			labelButton.Start();
 			// Labels are taken in ID order starting at RECOMMEND_ATTACK, one per organize type
-			// index. For example, index 2 uses text 130027. The balance type uses RECOMMEND_HP
+			// index. For example, index 2 uses text 130027. The HP type uses RECOMMEND_HP
 			// instead.
-			if(i != (int)AutoDeckOrganize.EDeckOrganizeType.eTYPE_BALANCE)
+			if(i != (int)AutoDeckOrganize.EDeckOrganizeType.eTYPE_HP)
 			{
 				labelButton.SetText(TextData.GetTextByID(RECOMMEND_ATTACK + i));
 			}
@@ -1327,7 +1327,7 @@ public class MenuPageDeckEdit : MenuPageBase
 		{
 			m_CardList = new CardListEdit(this, 50, m_DeckData, m_SelectedDeckPos);
 		}
-		else if((int)m_SelectedDeckPos < (int)DeckData.EPositionType.eTYPE_SUPPORT)
+		else if((int)m_SelectedDeckPos < (int)DeckData.EPositionType.eTYPE_PASSIVE_0)
 		{
 			m_CardList = new CardListEdit(this, 50, m_DeckData, m_SelectedDeckPos);
 		}

@@ -1831,7 +1831,7 @@ public class MenuPageDeckEvolution : MenuPageBase
 		// blocks the evolution.
 		if (num == 0)
 		{
-			if (this.m_MaterialCardData.databaseCard.rarity >= CardData.ERarity.eRARITY_STAR4 || this.m_ElementCardData.databaseCard.rarity >= CardData.ERarity.eRARITY_STAR4)
+			if (this.m_MaterialCardData.databaseCard.rarity >= CommonDefine.ECardRarity.eRARITY_RARE_PLUS || this.m_ElementCardData.databaseCard.rarity >= CommonDefine.ECardRarity.eRARITY_RARE_PLUS)
 			{
 				MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(130128), transform.gameObject);
 				MenuUtility.SetActive("text_alert_" + num, true, transform.gameObject);

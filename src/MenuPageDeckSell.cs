@@ -800,7 +800,7 @@ public class MenuPageDeckSell : MenuPageBase
       }
 
       // Any one matching card is enough to show the attention text for the whole dialog.
-      if (m_CardListSell.sellCardData[i].databaseCard.rarity >= DataMaster.ECardRarity.eCARD_RARITY_COMMON)
+      if (m_CardListSell.sellCardData[i].databaseCard.rarity >= CommonDefine.ECardRarity.eRARITY_NORMAL)
       {
         useAttention = true;
       }

@@ -1629,7 +1629,7 @@ public class MenuPageItem : MenuPageBase
 	 */
 	private void _InitStateItemUseNetworkWait()
 	{
-		AppNetworkManager.Instance().RequestXmlUseItem( m_ItemInfoList[m_SelectItemIndex].type, 1, ItemData.EItemUsePoint.eITEM_USE_POINT_MENU, ItemData.EDropArea.eDROP_AREA_NONE );
+		AppNetworkManager.Instance().RequestXmlUseItem( m_ItemInfoList[m_SelectItemIndex].type, 1, ItemData.EItemUsePoint.eITEM_USE_POINT_MENU, 0 );
 		
 	}
 

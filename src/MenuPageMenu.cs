@@ -424,7 +424,7 @@ public class MenuPageMenu : MenuPageBase
 							}
 							else
 							{
-								MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_INFO, (int)MenuPageInfo.EInfoPageState.eSTATE_MANAGE_INFO_IN);	
+								MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_INFO, (int)MenuPageInfo.EInfoPageState.eSTATE_MANAGE_INFO_LIST_IN);	
 							}
 						}
 						else
@@ -451,7 +451,7 @@ public class MenuPageMenu : MenuPageBase
 							}
 							else
 							{
-								MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_INFO, (int)MenuPageInfo.EInfoPageState.eSTATE_NEW_INFO_IN);	
+								MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_INFO, (int)MenuPageInfo.EInfoPageState.eSTATE_NEW_INFO_LIST_IN);	
 							}
 						}
 						else
@@ -475,7 +475,7 @@ public class MenuPageMenu : MenuPageBase
 						}
 						else
 						{
-							MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_ITEM, (int)MenuPageItem.EItemPageState.eSTATE_ITEM_RECEIVE_TOP_IN);
+							MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_ITEM, (int)MenuPageItem.EMenuItemState.eSTATE_ITEM_RECEIVE_IN);
 						}
 					}
 					break;
@@ -496,7 +496,7 @@ public class MenuPageMenu : MenuPageBase
 							}
 							else
 							{
-								MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_INFO, (int)MenuPageInfo.EInfoPageState.eSTATE_FRIEND_INFO_IN);	
+								MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_INFO, (int)MenuPageInfo.EInfoPageState.eSTATE_FRIEND_INFO_LIST_IN);	
 							}
 						}
 						else
@@ -534,7 +534,7 @@ public class MenuPageMenu : MenuPageBase
 						}
 						else
 						{
-							MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_BOOK, (int)MenuPageBook.EBookPageState.eSTATE_BOOK_IN);
+							MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_BOOK, (int)MenuPageBook.EBookPageState.eSTATE_LIST_IN);
 						}
 					}
 					break;
@@ -550,7 +550,7 @@ public class MenuPageMenu : MenuPageBase
 						}
 						else
 						{
-							MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_ITEM, (int)MenuPageItem.EItemPageState.eSTATE_ITEM_USE_IN);
+							MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_ITEM, (int)MenuPageItem.EMenuItemState.eSTATE_ITEM_USE_IN);
 						}
 					}
 					break;
@@ -562,7 +562,7 @@ public class MenuPageMenu : MenuPageBase
 						
 						if (MenuManager.Instance().state != MenuManager.EMenuState.eSTATE_DECK_HAVING)
 						{
-							MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_DECK_HAVING, (int)MenuPageDeckHaving.EHavingPageState.eSTATE_HAVING_IN);	
+							MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_DECK_HAVING, (int)MenuPageDeckHaving.EDeckHavingPageState.eSTATE_CARD_LIST_IN);	
 						}
 						else
 						{
@@ -578,7 +578,7 @@ public class MenuPageMenu : MenuPageBase
 						
 						if (MenuManager.Instance().state != MenuManager.EMenuState.eSTATE_HELP)
 						{
-							MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_HELP, (int)MenuPageHelp.EHelpPageState.eSTATE_HELP_IN);	
+							MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_HELP, (int)MenuPageHelp.EHelpPageState.eSTATE_HELP_TOP_IN);	
 						}
 						else
 						{
@@ -594,7 +594,7 @@ public class MenuPageMenu : MenuPageBase
 						
 						if (MenuManager.Instance().state != MenuManager.EMenuState.eSTATE_SUPPORT)
 						{
-							MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_SUPPORT, (int)MenuPageSupport.ESupportPageState.eSTATE_SUPPORT_IN);	
+							MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_SUPPORT, (int)MenuPageSupport.ESupportPageState.eSTATE_SUPPORT_TOP_IN);	
 						}
 						else
 						{

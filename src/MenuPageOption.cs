@@ -235,7 +235,7 @@ public class MenuPageOption : MenuPageBase
 			
 			SoundCommon.PlaySound("sound_sys_cancel", false);
 		
-			MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_MYPAGE, (int)MenuPageMyPage.EMyPagePageState.eSTATE_MY_PAGE_IN);
+			MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_MYPAGE, (int)MenuPageMypage.EMyPageState.eSTATE_IN);
 		}
 		
 		CommonButton okButton = m_PageObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
@@ -245,7 +245,7 @@ public class MenuPageOption : MenuPageBase
 			
 			SoundCommon.PlaySound("sound_sys_decide", false);
 		
-			MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_MYPAGE, (int)MenuPageMyPage.EMyPagePageState.eSTATE_MY_PAGE_IN);
+			MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_MYPAGE, (int)MenuPageMypage.EMyPageState.eSTATE_IN);
 		}
 		
 		CommonButton bgmOnButton = m_PageObject.transform.FindChild("bgm_on_btn").GetComponent<CommonButton>();

@@ -666,7 +666,7 @@ public class MenuPageQuest : MenuPageBase
     if(button.isTap || (Utility.PushBackButton() && dialogObject == null))
     {
       button.ResetTap();
-      SoundCommon.PlaySound(MenuUtility.SE_CANCEL);
+      SoundCommon.PlaySound(SoundCommon.SE_SYS_CANCEL);
 
       MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_MYPAGE);
       return;
@@ -678,7 +678,7 @@ public class MenuPageQuest : MenuPageBase
       if(button.isTap)
       {
         button.ResetTap();
-        SoundCommon.PlaySound(MenuUtility.SE_DECIDE);
+        SoundCommon.PlaySound(SoundCommon.SE_SYS_DECIDE);
         // Page 0 shows the newest areas. The "next" button moves toward page 0, so it decrements
         // and cannot go below 0.
         if (m_CurrentPage > 0)
@@ -700,7 +700,7 @@ public class MenuPageQuest : MenuPageBase
       if(button.isTap)
       {
         button.ResetTap();
-        SoundCommon.PlaySound(MenuUtility.SE_DECIDE);
+        SoundCommon.PlaySound(SoundCommon.SE_SYS_DECIDE);
         // The "prev" button moves to older areas, up to the last legend page (count minus one).
         // With no legend data the bound is -1, so it never moves.
         if (m_CurrentPage < m_PanelButtonData.Count - 1)
@@ -725,7 +725,7 @@ public class MenuPageQuest : MenuPageBase
     	if(button2.isTap == true)
       {
     		button2.ResetTap();
-    		SoundCommon.PlaySound(MenuUtility.SE_DECIDE);
+    		SoundCommon.PlaySound(SoundCommon.SE_SYS_DECIDE);
 
     		m_SelectedAreaId = button2.areaId;
     		// The stage list is not opened directly. The released stage info is fetched first, and
@@ -740,7 +740,7 @@ public class MenuPageQuest : MenuPageBase
     if(button.isTap)
     {
       button.ResetTap();
-      SoundCommon.PlaySound(MenuUtility.SE_DECIDE);
+      SoundCommon.PlaySound(SoundCommon.SE_SYS_DECIDE);
       MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_EVENT_QUEST);
       return;
     }
@@ -750,7 +750,7 @@ public class MenuPageQuest : MenuPageBase
     if(button.isTap)
     {
       button.ResetTap();
-      SoundCommon.PlaySound(MenuUtility.SE_DECIDE);
+      SoundCommon.PlaySound(SoundCommon.SE_SYS_DECIDE);
       MenuUtility.SetActive("status_icon",false, button.gameObject);
       // Uses the legend data of the current page. This is reached only when the legend button is
       // active, which _SetAreaInfo allows only when the list is non-empty.
@@ -1155,7 +1155,7 @@ public class MenuPageQuest : MenuPageBase
     if(button.isTap || (Utility.PushBackButton() && dialogObject == null))
     {
       button.ResetTap();
-      SoundCommon.PlaySound(MenuUtility.SE_CANCEL);
+      SoundCommon.PlaySound(SoundCommon.SE_SYS_CANCEL);
 
       m_NextState = EQuestPageState.eSTATE_AREA_IN;
       _ChangeState(EQuestPageState.eSTATE_STAGE_OUT);
@@ -1180,18 +1180,18 @@ public class MenuPageQuest : MenuPageBase
           // stamina covers it. Both open the same dialog and differ only in the sound.
           if(!_IsStaminaMaxEnough(startButton.stageId))
           {
-            SoundCommon.PlaySound(MenuUtility.SE_ERROR);
+            SoundCommon.PlaySound(SoundCommon.SE_SYS_ERROR);
             m_DialogObject = MenuUtility.OpenDialog(ERROR_OBJECT_NAME, TextData.GetTextByID(ERROR_DIALOG_TITLE), TextData.GetTextByID(ERROR_DIALOG_TEXT));
           }
           else if(!_IsStaminaEnough(startButton.stageId))
           {
-            SoundCommon.PlaySound(MenuUtility.SE_DECIDE);
+            SoundCommon.PlaySound(SoundCommon.SE_SYS_DECIDE);
             m_DialogObject = MenuUtility.OpenDialog(ERROR_OBJECT_NAME, TextData.GetTextByID(ERROR_DIALOG_TITLE), TextData.GetTextByID(ERROR_DIALOG_TEXT));
           }
           else
           {
 
-            SoundCommon.PlaySound(MenuUtility.SE_DECIDE);
+            SoundCommon.PlaySound(SoundCommon.SE_SYS_DECIDE);
 
             // The stage id comes from the button, not from the loop index, since the buttons are
             // filled in reverse order by _SetStageInfo.
@@ -1209,7 +1209,7 @@ public class MenuPageQuest : MenuPageBase
     if(button.isTap)
     {
       button.ResetTap();
-      SoundCommon.PlaySound(MenuUtility.SE_DECIDE);
+      SoundCommon.PlaySound(SoundCommon.SE_SYS_DECIDE);
       MenuUtility.SetActive("status_icon",false, button.gameObject);
       LegendPanelManager.Instance().OpenPanel(m_PanelButtonData[m_CurrentPage],LegendPanelManager.EPanelType.eTYPE_QUEST,false);
       return;
@@ -1221,7 +1221,7 @@ public class MenuPageQuest : MenuPageBase
       if(button.isTap)
       {
         button.ResetTap();
-        SoundCommon.PlaySound(MenuUtility.SE_DECIDE);
+        SoundCommon.PlaySound(SoundCommon.SE_SYS_DECIDE);
 
         MenuUtility.CloseDialog(m_DialogObject);
 
@@ -1242,7 +1242,7 @@ public class MenuPageQuest : MenuPageBase
       if(button.isTap)
       {
         button.ResetTap();
-        SoundCommon.PlaySound(MenuUtility.SE_CANCEL);
+        SoundCommon.PlaySound(SoundCommon.SE_SYS_CANCEL);
 
         MenuUtility.CloseDialog(m_DialogObject);
       }
@@ -1414,7 +1414,7 @@ public class MenuPageQuest : MenuPageBase
     if(button.isTap || (Utility.PushBackButton() && dialogObject == null))
     {
       button.ResetTap();
-      SoundCommon.PlaySound(MenuUtility.SE_CANCEL);
+      SoundCommon.PlaySound(SoundCommon.SE_SYS_CANCEL);
 
       // Back from the helper page fetches the stage info again. The reply handler sees COOP_LOOP
       // as the old state, plays this page out and then opens the stage list.
@@ -1432,7 +1432,7 @@ public class MenuPageQuest : MenuPageBase
         // tap.
         MenuManager.Instance().menuTutorial.isGoNextState = true;
       }
-      SoundCommon.PlaySound(MenuUtility.SE_DECIDE);
+      SoundCommon.PlaySound(SoundCommon.SE_SYS_DECIDE);
 
       //協力者の情報を、冒険先情報に入力。
       m_CoopSelect.SetCoopData();
@@ -1442,7 +1442,7 @@ public class MenuPageQuest : MenuPageBase
     }
     else if(m_CoopSelect.IsSelectedCoopCard())
     {
-      SoundCommon.PlaySound(MenuUtility.SE_DECIDE);
+      SoundCommon.PlaySound(SoundCommon.SE_SYS_DECIDE);
       m_SelectedCardData = m_CoopSelect.selectedCardData;
 
       m_NextState = EQuestPageState.eSTATE_DETAIL_IN;
@@ -1551,7 +1551,7 @@ public class MenuPageQuest : MenuPageBase
     if(button.isTap || (Utility.PushBackButton() && dialogObject == null))
     {
       button.ResetTap();
-      SoundCommon.PlaySound(MenuUtility.SE_CANCEL);
+      SoundCommon.PlaySound(SoundCommon.SE_SYS_CANCEL);
 
       // Back returns to the helper page, which reloads and rebuilds the helper list.
       m_NextState = EQuestPageState.eSTATE_COOP_IN;
@@ -1564,7 +1564,7 @@ public class MenuPageQuest : MenuPageBase
     if(button.isTap)
     {
       button.ResetTap();
-      SoundCommon.PlaySound(MenuUtility.SE_CANCEL);
+      SoundCommon.PlaySound(SoundCommon.SE_SYS_CANCEL);
 
       m_NextState = EQuestPageState.eSTATE_COOP_IN;
       _ChangeState(EQuestPageState.eSTATE_DETAIL_OUT);
@@ -1575,7 +1575,7 @@ public class MenuPageQuest : MenuPageBase
     if(button.isTap)
     {
       button.ResetTap();
-      SoundCommon.PlaySound(MenuUtility.SE_DECIDE);
+      SoundCommon.PlaySound(SoundCommon.SE_SYS_DECIDE);
 
       //協力者の情報を、冒険先情報に入力。
       m_CoopSelect.SetCoopData();
@@ -1679,7 +1679,7 @@ public class MenuPageQuest : MenuPageBase
     if(button.isTap || Utility.PushBackButton())
     {
       button.ResetTap();
-      SoundCommon.PlaySound(MenuUtility.SE_CANCEL);
+      SoundCommon.PlaySound(SoundCommon.SE_SYS_CANCEL);
 
       // The dialog does not know which page it covers, so the page object's name tells whether
       // back returns to the helper loop or the detail loop.
@@ -1713,7 +1713,7 @@ public class MenuPageQuest : MenuPageBase
         {
           MenuManager.Instance().menuTutorial.isGoNextState = true;
         }
-        SoundCommon.PlaySound(MenuUtility.SE_DECIDE);
+        SoundCommon.PlaySound(SoundCommon.SE_SYS_DECIDE);
 
         //OKボタンでデッキを確定して保存
         DataManager.Instance().deckDataManager.SetSelectedDeck(m_CoopSelect.selectedCardData);
@@ -1721,7 +1721,7 @@ public class MenuPageQuest : MenuPageBase
       }
       else
       {
-        SoundCommon.PlaySound(MenuUtility.SE_ERROR);
+        SoundCommon.PlaySound(SoundCommon.SE_SYS_ERROR);
       }
       return;
     }
@@ -1735,7 +1735,7 @@ public class MenuPageQuest : MenuPageBase
       //次のページ表示
       if(DataManager.Instance().deckDataManager.GoNextPage())
       {
-        SoundCommon.PlaySound(MenuUtility.SE_DECIDE);
+        SoundCommon.PlaySound(SoundCommon.SE_SYS_DECIDE);
 
         m_IsGoNextPage = true;
         m_NextState = EQuestPageState.eSTATE_CONFIRM_LOOP;
@@ -1752,7 +1752,7 @@ public class MenuPageQuest : MenuPageBase
       //前のページ表示
       if(DataManager.Instance().deckDataManager.GoPrevPage())
       {
-        SoundCommon.PlaySound(MenuUtility.SE_DECIDE);
+        SoundCommon.PlaySound(SoundCommon.SE_SYS_DECIDE);
         
         m_IsGoNextPage = false;
         m_NextState = EQuestPageState.eSTATE_CONFIRM_LOOP;
@@ -1771,7 +1771,7 @@ public class MenuPageQuest : MenuPageBase
         //次のページ表示
         if(DataManager.Instance().deckDataManager.GoNextPage())
         {
-          SoundCommon.PlaySound(MenuUtility.SE_DECIDE);
+          SoundCommon.PlaySound(SoundCommon.SE_SYS_DECIDE);
 
           m_IsGoNextPage = true;
           m_NextState = EQuestPageState.eSTATE_CONFIRM_LOOP;
@@ -1784,7 +1784,7 @@ public class MenuPageQuest : MenuPageBase
         //前のページ表示
         if(DataManager.Instance().deckDataManager.GoPrevPage())
         {
-          SoundCommon.PlaySound(MenuUtility.SE_DECIDE);
+          SoundCommon.PlaySound(SoundCommon.SE_SYS_DECIDE);
           
           m_IsGoNextPage = false;
           m_NextState = EQuestPageState.eSTATE_CONFIRM_LOOP;
@@ -2193,7 +2193,7 @@ public class MenuPageQuest : MenuPageBase
     if(m_State == EQuestPageState.eSTATE_STAGE_LOOP
     || m_State == EQuestPageState.eSTATE_COOP_LOOP)
     {
-      SoundCommon.PlaySound(MenuUtility.SE_DECIDE);
+      SoundCommon.PlaySound(SoundCommon.SE_SYS_DECIDE);
       //戻るボタンをタップしたとき以下の状態へ遷移しているので同じ挙動を有線する。
       //（戻るボタン、フッター両方を同じ状態に持つことで同一状態でページを閉じようとするとエラーが起こるので・・・
       m_NextState = EQuestPageState.eSTATE_AREA_IN;

@@ -2169,7 +2169,7 @@ public class MenuPageShop : MenuPageBase
         m_MStoneShopInfo = new CommonDefine.ShopInfo[mstoneNum];
     }
 
-    public void SetShopInfo(int no, CommonDefine.ShopInfo infoData, bool itemShop)
+    public void SetShopInfo(int no, CommonDefine.ShopInfo infoData, bool itemShop = true)
     {
         if(itemShop)
         {
@@ -2237,7 +2237,7 @@ public class MenuPageShop : MenuPageBase
         else
         {
             UISprite stoneSprite = itemObject.transform.FindChild(ICON_NAME).GetComponent<UISprite>();
-            stoneSprite.spriteName = DataManager.Instance().playerData.itemData.databaseItem[(int)ItemData.EItemType.eITEM_TYPE_DIA].itemSpriteName;
+            stoneSprite.spriteName = DataManager.Instance().playerData.itemData.databaseItem[(int)ItemData.EItemType.eITEM_TYPE_MAX].itemSpriteName;
             UILabel stoneTitle = itemObject.transform.FindChild(ITEM_NAME).GetComponent<UILabel>();
             stoneTitle.text = TextData.GetTextByID(m_MStoneShopInfo[no].titleTextID);
             UILabel stoneCost = itemObject.transform.FindChild(STONE_PRICE).GetComponent<UILabel>();

@@ -1,3 +1,4 @@
+using UnityEngine;
 public class MenuPageVIPDetail : MenuPageBase
 {
     public enum EVIPPageState

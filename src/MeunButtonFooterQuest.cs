@@ -19,7 +19,7 @@ public class MeunButtonFooterQuest : MonoBehaviour
 			}
 		}
 
-        if (Network.AppNetworkManager.Instance().connectionWWW) return;
+        if (AppNetworkManager.Instance().connectionWWW) return;
 
         if (MenuManager.Instance().state != MenuManager.EMenuState.eSTATE_QUEST)
         {

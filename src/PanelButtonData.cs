@@ -53,7 +53,7 @@ public class PanelButtonData {
 	}
 	
 	// パラメータをセット
-	public void SetParam(int sheetID, int clearType, int startID, int endID) {
+	public void SetParam(int sheetID, int clearType, int startID = 0, int endID = 0) {
 		
 		m_SheetID = sheetID;
 		// The raw int is cast without a range check; values outside the enum give a null sprite

@@ -3448,7 +3448,7 @@ public class PlayerData
 					for (int i = 0; i < m_ActiveCardType.Length; i++)
 					{
 						// If several slots are of main type, the last one found is used.
-						if (m_ActiveCardType[i] == DeckData.ECardType.eTYPE_MAIN)								// = パッシブ独り立ち会場の場合は「リーダー」の意味
+						if (m_ActiveCardType[i] == DeckData.ECardType.eTYPE_LEADER)								// = パッシブ独り立ち会場の場合は「リーダー」の意味
 						{
 							supporterNo = i;
 						}

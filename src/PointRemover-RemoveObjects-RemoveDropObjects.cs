@@ -408,7 +408,7 @@ public partial class PointRemover
 		//全部のアルファベットが揃ったかどうか
 		bool isGoal = true;
 		// The jackpot starts only when every lamp, including the one just set, is lit.
-		for (int i = 0; i < PlayerData.JACKPOT_LAMP_NUM; i++)
+		for (int i = 0; i < JackpotLampManager.JACK_POT_LAMP_NUM; i++)
 		{
 			if (!DataManager.Instance().playerData.jackpotLamp[i])
 			{

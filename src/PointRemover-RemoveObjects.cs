@@ -43,7 +43,7 @@ public partial class PointRemover
 		}
 
 		// Raises the charge count first so the displayed charge attack reflects this coin.
-		int attackChargeNum = questManager.AddAttackChargeNum(getPlayerNo);
+		questManager.AddAttackChargeNum(getPlayerNo);
 		// チャージ攻撃力格納
 		int cardAttack = playerData.GetAttack((int) pos);
 		questManager.SetChargeAttackValue(getPlayerNo, cardAttack);
@@ -65,7 +65,7 @@ public partial class PointRemover
 	{
 		bool enable = false;
 		DropObjectData.EDropType dropType = DropObjectData.EDropType.eDROP_TYPE_NONE;
-		for (int j = 0; j < (int)DropObjectData.EDropType.eDROP_TYPE_MAX; j++)
+		for (int j = 0; j < (int)DropObjectData.EDropType.eDROP_TYPE_NUM; j++)
 		{
 			if (other.name == DropObjectData.OBJECT_NAME[j])
 			{
@@ -101,7 +101,7 @@ public partial class PointRemover
 	{
 		bool enable = false;
 		DropObjectData.EDropType dropType = DropObjectData.EDropType.eDROP_TYPE_NONE;
-		for (int j = 0; j < (int)DropObjectData.EDropType.eDROP_TYPE_MAX; j++)
+		for (int j = 0; j < (int)DropObjectData.EDropType.eDROP_TYPE_NUM; j++)
 		{
 			if (other.name == DropObjectData.OBJECT_NAME[j])
 			{
@@ -149,7 +149,7 @@ public partial class PointRemover
 	{
 		bool enable = false;
 		DropObjectData.EDropType dropType = DropObjectData.EDropType.eDROP_TYPE_NONE;
-		for (int j = 0; j < (int)DropObjectData.EDropType.eDROP_TYPE_MAX; j++)
+		for (int j = 0; j < (int)DropObjectData.EDropType.eDROP_TYPE_NUM; j++)
 		{
 			if (other.name == DropObjectData.OBJECT_NAME[j])
 			{

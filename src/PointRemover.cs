@@ -112,7 +112,7 @@ public partial class PointRemover : MonoBehaviour
 		DropObjectData.EDropType dropType = DropObjectData.EDropType.eDROP_TYPE_NONE;
 		// The drop type comes from the object's name; an instantiated copy named "X(Clone)"
 		// matches nothing and stays eDROP_TYPE_NONE, so it gives no reward and is not counted.
-		for (int j = 0; j < (int)DropObjectData.EDropType.eDROP_TYPE_MAX; j++)
+		for (int j = 0; j < (int)DropObjectData.EDropType.eDROP_TYPE_NUM; j++)
 		{
 			if (other.name == DropObjectData.OBJECT_NAME[j])
 			{

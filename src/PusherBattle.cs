@@ -748,7 +748,7 @@ public class PusherBattle
 		
 		//ボス戦なら
 		if( m_Mode == EBattleMode.eMODE_BOSS && 
-            DataManager.Instance().bossDataManager.bossDataList[finalDeadEnemyNo].positionType == DeckData.EPositionType.TOP ){
+            DataManager.Instance().bossDataManager.bossDataList[finalDeadEnemyNo].positionType == BossData.EEnemyPosition.eSTATE_ENEMY_POS_CENTER ){
 			//セリフを読み込む
             BossData bossData = DataManager.Instance().bossDataManager.bossDataList[finalDeadEnemyNo];
 			m_BossSerif = (GameObject)GameLoader.Instance().AssetLoadObject( "UI/prefab/parts/pusher/popup/boss_popup_window", PusherManager.Instance().panelPopup );
@@ -772,20 +772,20 @@ public class PusherBattle
 				ts[i] = field.transform.GetChild(i);
 			}
 			for (int i = 0; i < ts.Length; i++) {
-				if( ts[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropObjectId.DROP_COIN_BOSS] ){
+				if( ts[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_SKULL] ){
 					SkullCoin skullCoin = ts[i].GetComponent<SkullCoin>();
 					skullCoin.SkullCoinBurst(true);
 				} 
-				else if( ts[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropObjectId.DROP_BOMB_BOSS] ){
+				else if( ts[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_BOMB] ){
 					SkullBomb skullBomb = ts[i].GetComponent<SkullBomb>();
 					skullBomb.SkullBombBurst(true);
 				}
 				//最終ボスドロップ
-				else if( ts[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropObjectId.DROP_COIN_BOSS_FINAL] ){
+				else if( ts[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_BIG_SKULL] ){
 					SkullCoin skullCoin = ts[i].GetComponent<SkullCoin>();
 					skullCoin.SkullCoinBurst(true);
 				} 
-				else if( ts[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropObjectId.DROP_BOMB_BOSS_FINAL] ){
+				else if( ts[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_BIG_BOMB] ){
 					SkullBomb skullBomb = ts[i].GetComponent<SkullBomb>();
 					skullBomb.SkullBombBurst(true);
 				}

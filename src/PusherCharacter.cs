@@ -536,7 +536,7 @@ public class PusherCharacter
 		// that is the skill it repeats.
 		if( skillType == ActiveSkillManager.EActiveSkillType.eSKILL_MANEMANE ){
 			ActiveSkillManager.EActiveSkillType skillType2 = skillType;
-			if( DataManager.Instance().playerData.useOldSkillType != ActiveSkillManager.EActiveSkillType.eSKILL_NONE ){
+			if( DataManager.Instance().playerData.useOldSkillType != ActiveSkillManager.EActiveSkillType.eSKILL_TYPE_NONE ){
 				skillType2 = DataManager.Instance().playerData.useOldSkillType;
 			}
 			if( !ActiveSkillManager.USE_SKILL_NORAML[ (int)skillType2 ] &&
@@ -571,7 +571,7 @@ public class PusherCharacter
 		}
 		if( skillType == ActiveSkillManager.EActiveSkillType.eSKILL_MANEMANE ){
 			ActiveSkillManager.EActiveSkillType skillType2 = skillType;
-			if( DataManager.Instance().playerData.useOldSkillType != ActiveSkillManager.EActiveSkillType.eSKILL_NONE ){
+			if( DataManager.Instance().playerData.useOldSkillType != ActiveSkillManager.EActiveSkillType.eSKILL_TYPE_NONE ){
 				skillType2 = DataManager.Instance().playerData.useOldSkillType;
 			}
 			if( !DataManager.Instance().questManager.isBattle &&

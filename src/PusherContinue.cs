@@ -285,7 +285,7 @@ public class PusherContinue
     }
 
     // ショップ情報のセット
-    public void SetShopInfo( int no, CommonDefine.ShopInfo infoData, bool itemShop )
+    public void SetShopInfo( int no, CommonDefine.ShopInfo infoData, bool itemShop = true)
     {
         // The caller must call CreateShopInfo first with a count greater than no. Otherwise the
         // array is null or too short and this throws.
@@ -817,7 +817,7 @@ public class PusherContinue
                 // Each of the four skull kinds clears the blast count of its own attack type for
                 // its dropNo on every boss, then is destroyed. Objects with any other name stay on
                 // the board.
-                if ( coins[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EObjKind.eOBJ_SKULL_COIN] ) {
+                if ( coins[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_SKULL] ) {
                     SkullCoin skullCoin = coins[i].GetComponent<SkullCoin>();
                     for ( int j = 0; j < bossDataManager.bossDataList.Count; ++j ) {
                         BossData bossData = bossDataManager.bossDataList[j];
@@ -826,7 +826,7 @@ public class PusherContinue
 
                     Object.Destroy( coins[i].gameObject );
 
-                } else if ( coins[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EObjKind.eOBJ_SKULL_BOMB] ) {
+                } else if ( coins[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_BOMB] ) {
                     SkullBomb skullBomb = coins[i].GetComponent<SkullBomb>();
                     for ( int j = 0; j < bossDataManager.bossDataList.Count; ++j ) {
                         BossData bossData = bossDataManager.bossDataList[j];
@@ -835,7 +835,7 @@ public class PusherContinue
 
                     Object.Destroy( coins[i].gameObject );
 
-                } else if ( coins[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EObjKind.eOBJ_SKULL_COIN_BIG] ) {
+                } else if ( coins[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_BIG_SKULL] ) {
                     SkullCoin skullCoin = coins[i].GetComponent<SkullCoin>();
                     for ( int j = 0; j < bossDataManager.bossDataList.Count; ++j ) {
                         BossData bossData = bossDataManager.bossDataList[j];
@@ -844,7 +844,7 @@ public class PusherContinue
 
                     Object.Destroy( coins[i].gameObject );
 
-                } else if ( coins[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EObjKind.eOBJ_SKULL_BOMB_BIG] ) {
+                } else if ( coins[i].name == DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_BIG_BOMB] ) {
                     SkullBomb skullBomb = coins[i].GetComponent<SkullBomb>();
                     for ( int j = 0; j < bossDataManager.bossDataList.Count; ++j ) {
                         BossData bossData = bossDataManager.bossDataList[j];

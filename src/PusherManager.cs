@@ -286,7 +286,7 @@ public class PusherManager : MonoBehaviour
            // The battle tutorial and the quest tutorial depend on separate tutorial states. Both
            // stay null when the tutorial manager is absent.
            if( DataManager.Instance().tutorialManager.state == TutorialManager.ETutorialState.eSTATE_NONE ||
-               DataManager.Instance().tutorialManager.state == TutorialManager.ETutorialState.eSTATE_BATTLE_START )
+               DataManager.Instance().tutorialManager.state == TutorialManager.ETutorialState.eSTATE_BATTLE )
             {
                 m_BattleTutorial = new PusherBattleTutorial();
             }
@@ -777,7 +777,7 @@ public class PusherManager : MonoBehaviour
             // The same tutorial states that create the battle tutorial also turn off the mission
             // start effect.
             if( DataManager.Instance().tutorialManager.state == TutorialManager.ETutorialState.eSTATE_NONE ||
-                DataManager.Instance().tutorialManager.state == TutorialManager.ETutorialState.eSTATE_BATTLE_START )
+                DataManager.Instance().tutorialManager.state == TutorialManager.ETutorialState.eSTATE_BATTLE )
             {
                 m_MissionStartEnable = false;
             }
@@ -1695,7 +1695,7 @@ public class PusherManager : MonoBehaviour
         if( Fade.IsFadeOutFinish() && m_AsyncOperation == null )
         {
             // The battle tutorial returns to the opening scene, not the result scene.
-            if(DataManager.Instance().tutorialManager != null && DataManager.Instance().tutorialManager.state == TutorialManager.ETutorialState.eSTATE_BATTLE_START)
+            if(DataManager.Instance().tutorialManager != null && DataManager.Instance().tutorialManager.state == TutorialManager.ETutorialState.eSTATE_BATTLE)
             {
                 m_AsyncOperation = GameLoader.LoadAsync( "opening" );
             }

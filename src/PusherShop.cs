@@ -247,7 +247,7 @@ public class PusherShop {
 		}
 	}
 	// 商品情報を設定する
-	public void SetShopInfo(int no, CommonDefine.ShopInfo infoData, bool itemShop)
+	public void SetShopInfo(int no, CommonDefine.ShopInfo infoData, bool itemShop = true)
 	{
 		if(itemShop)
 		{

@@ -1361,11 +1361,11 @@ public class QuestManager
     public int GetTreasureGreenNum()
     {
         int gotNum = 0;
-		// Green chests are the three medal sizes plus the gem type.
-		gotNum = m_GetTreasureNum[(int)CommonDefine.ETreasureBoxType.eTYPE_MEDAL_GREEN_SMALL]
-					+ m_GetTreasureNum[(int)CommonDefine.ETreasureBoxType.eTYPE_MEDAL_GREEN_MIDDLE]
-					+ m_GetTreasureNum[(int)CommonDefine.ETreasureBoxType.eTYPE_MEDAL_GREEN_LARGE]
-					+ m_GetTreasureNum[(int)CommonDefine.ETreasureBoxType.eTYPE_GEM_GREEN];
+		// Green chests are the unit, star, coin and item boxes.
+		gotNum = m_GetTreasureNum[(int)CommonDefine.ETreasureBoxType.eBOX_TYPE_GREEN]
+					+ m_GetTreasureNum[(int)CommonDefine.ETreasureBoxType.eBOX_TYPE_STAR_GREEN]
+					+ m_GetTreasureNum[(int)CommonDefine.ETreasureBoxType.eBOX_TYPE_COIN_GREEN]
+					+ m_GetTreasureNum[(int)CommonDefine.ETreasureBoxType.eBOX_TYPE_ITEM_GREEN];
         return gotNum;
    }
 
@@ -1373,10 +1373,10 @@ public class QuestManager
     public int GetTreasureRedNum()
     {
         int gotNum = 0;
-		gotNum = m_GetTreasureNum[(int)CommonDefine.ETreasureBoxType.eTYPE_MEDAL_RED_SMALL]
-					+ m_GetTreasureNum[(int)CommonDefine.ETreasureBoxType.eTYPE_MEDAL_RED_MIDDLE]
-					+ m_GetTreasureNum[(int)CommonDefine.ETreasureBoxType.eTYPE_MEDAL_RED_LARGE]
-					+ m_GetTreasureNum[(int)CommonDefine.ETreasureBoxType.eTYPE_GEM_RED];
+		gotNum = m_GetTreasureNum[(int)CommonDefine.ETreasureBoxType.eBOX_TYPE_RED]
+					+ m_GetTreasureNum[(int)CommonDefine.ETreasureBoxType.eBOX_TYPE_STAR_RED]
+					+ m_GetTreasureNum[(int)CommonDefine.ETreasureBoxType.eBOX_TYPE_COIN_RED]
+					+ m_GetTreasureNum[(int)CommonDefine.ETreasureBoxType.eBOX_TYPE_ITEM_RED];
         return gotNum;
    }
     // モンスターの行動パターンIDリストに追加
@@ -1627,7 +1627,7 @@ public class QuestManager
 	public bool IsMissionClear()
 	{
 		bool is_clear = false;
-		if(m_MissionResult == QuestMissionData.EMissionResult.eMISSION_RESULT_GET)
+		if(m_MissionResult == QuestMissionData.EMissionResult.eMISSION_RESULT_CLEAR)
 		{
 			is_clear = true;
 		}

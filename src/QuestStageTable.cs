@@ -131,7 +131,7 @@ public class QuestStageTable
 		if ( DebugMenu.Instance() )
 		{
 			// The debug switch shows every drop card and unlocks the bonus slots.
-			isAllView = DebugMenu.Instance().GetChildDebugValue( DebugMenu.EDebugParentType.eDEBUG_PARENT_TYPE_CARD, DEBUG_QUEST_DROP_OPEN_ALL_NO ) ? true : false;
+			isAllView = (bool)DebugMenu.Instance().GetChildDebugValue( DebugMenu.EDebugParentType.eDEBUG_PARENT_TYPE_CARD, DEBUG_QUEST_DROP_OPEN_ALL_NO ) ? true : false;
 		}
 
 		int idx = 0;

@@ -622,7 +622,7 @@ public class ResultData {
 	}
 
 	//ショップ情報セット
-	public void SetShopInfo(int no, CommonDefine.ShopInfo infoData, bool itemShop){
+	public void SetShopInfo(int no, CommonDefine.ShopInfo infoData, bool itemShop = true){
 		// A write to a shelf that was never created is silently dropped. An index outside the
 		// created length throws.
 		if( itemShop == true){

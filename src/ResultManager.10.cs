@@ -1,8 +1,6 @@
 using UnityEngine;
-using ObjectPool;
 using HutongGames.PlayMaker.Actions;
 using HutongGames.PlayMaker;
-using Fenvebex;
 
 public partial class ResultManager : MonoBehaviour 
 {

@@ -839,7 +839,7 @@ public partial class ResultManager : MonoBehaviour
     {
         // The tutorial starts only if it exists and is still at its dialog-init step, so coming
         // back to this state doesn't restart it.
-        if( m_ResultTutorial != null && m_ResultTutorial.state == ResultTutorial.EState.eSTATE_DIALOG_INIT )
+        if( m_ResultTutorial != null && m_ResultTutorial.state == ResultTutorial.ETutorialResultState.eSTATE_NONE )
         {                
             m_ResultTutorial.Start();
         }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataTable;
 using JsonFx.Json;
 
 public partial class ResultManager : MonoBehaviour

@@ -328,9 +328,9 @@ public class SortCardBy : System.Collections.IComparer
 	/// <returns>1:OK -1:NG 0:対象外.</returns>
 	public EResultType IsMatchSkillType( DatabasePassiveSkill skill )
 	{
-		// A skill with the min attribute targets a card type rather than an element. It matches if
+		// A skill with no attribute (eATTR_NONE) targets a card type rather than an element. It matches if
 		// any non-empty team card has a type that fits the skill type.
-		if( skill.attribute == ECardAttribute.min ) 
+		if( skill.attribute == CommonDefine.EAttribute.eATTR_NONE ) 
 		{
 			// m_CardData must be set for passive sorting, because the constructor leaves it null
 			// by default. Empty slots are skipped, and if every slot is empty the result is FALSE

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Network;
 
 /// <summary>
 /// Plays the special-bonus start effect: loads a prefab asynchronously, shows boosted attack and

@@ -188,7 +188,7 @@ public class TextPrefs : MonoBehaviour
 		}
 	}
 	
-	private static void Scramble(byte[] data)
+	internal static void Scramble(byte[] data)
 	{
 		for(int i=0 ; i<data.Length ; ++i)
 		{
@@ -196,7 +196,7 @@ public class TextPrefs : MonoBehaviour
 		}
 	}
 	
-	private static void SaveScramble(byte[] data)
+	internal static void SaveScramble(byte[] data)
 	{
 		byte prev = MAGICN;
 		for(int i=0 ; i<data.Length ; ++i)
@@ -206,7 +206,7 @@ public class TextPrefs : MonoBehaviour
 		}
 	}
 	
-	private static void LoadScramble(byte[] data)
+	internal static void LoadScramble(byte[] data)
 	{
 		byte prev = MAGICN;
 		for(int i=0 ; i<data.Length ; ++i)

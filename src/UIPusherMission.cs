@@ -180,7 +180,7 @@ public class UIPusherMission : MonoBehaviour
 			// In these two tutorial states the core is never created, and Update returns early for
 			// the same states, so no mission state ever runs.
 			if((DataManager.Instance().tutorialManager.state == TutorialManager.ETutorialState.eSTATE_NONE)
-			|| (DataManager.Instance().tutorialManager.state == TutorialManager.ETutorialState.eSTATE_TUTORIAL_END))
+			|| (DataManager.Instance().tutorialManager.state == TutorialManager.ETutorialState.eSTATE_FINISH))
 			{
 				m_MissionBoard.SetActive(false);
 				return;
@@ -195,7 +195,7 @@ public class UIPusherMission : MonoBehaviour
 
 		// 現在のmission状態からボードの表示を変化させる
 		if(( DataManager.Instance().questManager.missionState !=  QuestMissionData.EMissionState.eSTATE_NONE ) &&
-		   ( DataManager.Instance().questManager.missionState != QuestMissionData.EMissionState.eSTATE_END ))
+		   ( DataManager.Instance().questManager.missionState != QuestMissionData.EMissionState.eSTATE_CHANGE_WAIT ))
 		{
 			// Outside battle the board slides in at once; in battle it is only activated and
 			// slides in when tapped (see _UpdateBattle).
@@ -229,7 +229,7 @@ public class UIPusherMission : MonoBehaviour
 		if(DataManager.Instance().tutorialManager != null)
 		{
 			if((DataManager.Instance().tutorialManager.state == TutorialManager.ETutorialState.eSTATE_NONE)
-			|| (DataManager.Instance().tutorialManager.state == TutorialManager.ETutorialState.eSTATE_TUTORIAL_END))
+			|| (DataManager.Instance().tutorialManager.state == TutorialManager.ETutorialState.eSTATE_FINISH))
 			{
 				return;
 			}
@@ -800,7 +800,7 @@ public class UIPusherMission : MonoBehaviour
 			DatabaseQuestMissionBonus bonus = m_CurrentMissionData.databaseBonus[i];
 
 			switch ( bonus.itemType ){
-			case DropObjectData.EDropType.eTYPE_COIN:
+			case DropObjectData.EDropType.eDROP_TYPE_COIN:
 				DataManager.Instance().playerData.AddBonusCoin(bonus.itemNum);
 				break;
 			default:

@@ -280,7 +280,7 @@ public class UIPusherProgress : MonoBehaviour
         {
             // The bar is hidden during the early tutorial states.
             if (DataManager.Instance().tutorialManager.state == TutorialManager.ETutorialState.eSTATE_NONE ||
-                DataManager.Instance().tutorialManager.state == TutorialManager.ETutorialState.eSTATE_START)
+                DataManager.Instance().tutorialManager.state == TutorialManager.ETutorialState.eSTATE_BATTLE)
             {
                 m_Top.SetActive(false);
             }

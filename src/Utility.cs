@@ -41,7 +41,7 @@ public class Utility
 	/// Replaces one tag occurrence; index 0 means the first one. An unknown type, a negative index,
 	/// empty text, or too few occurrences returns inText unchanged.
 	/// </summary>
-	public static string ConvertTagToString(string inText, string replaceText, ETagType type, int index = 0)
+	public static string ConvertTagToString(string inText, string replaceText, ETagType type = ETagType.eTAG_STRING, int index = 0)
 	{
 		string ret = inText;
 		int startPos = 0;

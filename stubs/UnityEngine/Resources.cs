@@ -1,0 +1,100 @@
+// Stand-in for the Unity engine: Resources and TextAsset. Assets are read from the folder "Resources" beside the
+// built game (GAME_RESOURCES_PATH overrides): text files are TextAssets, "<path>.prefab" lists a prefab's component
+// types one a line; a missing prefab, texture or sound is a blank placeholder, a missing text is null.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		static readonly string[] s_TextExtensions = { ".txt", ".tsv", ".csv", ".xml", ".bytes", "" };
+		static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
+
+		static string Folder
+		{
+			get
+			{
+				string path = Environment.GetEnvironmentVariable("GAME_RESOURCES_PATH");
+				return string.IsNullOrEmpty(path) ? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources") : path;
+			}
+		}
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+		// The same asset object is handed out for the same path and type.
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			string key = systemTypeInstance.FullName + ":" + path;
+			Object asset;
+			if (s_Cache.TryGetValue(key, out asset) && asset != null) return asset;
+			asset = Read(path, systemTypeInstance);
+			if (asset != null) s_Cache[key] = asset;
+			return asset;
+		}
+
+		static Object Read(string path, Type type)
+		{
+			string file = Path.Combine(Folder, path), name = Path.GetFileName(path);
+			bool wantsObject = type.IsAssignableFrom(typeof(GameObject));
+			if (wantsObject && File.Exists(file + ".prefab")) return Prefab(file + ".prefab", name);
+			if (type.IsAssignableFrom(typeof(TextAsset)))
+				foreach (string ext in s_TextExtensions)
+					if (File.Exists(file + ext)) return new TextAsset(File.ReadAllBytes(file + ext)) { name = name };
+			Object blank = null;
+			if (wantsObject) blank = new GameObject(name, false);
+			else if (typeof(Texture).IsAssignableFrom(type)) blank = new Texture2D();
+			else if (typeof(AudioClip).IsAssignableFrom(type)) blank = new AudioClip();
+			if (blank != null) blank.name = name;
+			return blank;
+		}
+
+		// A template outside the scene: Instantiate puts copies of it into the scene.
+		static GameObject Prefab(string file, string name)
+		{
+			var go = new GameObject(name, false);
+			foreach (string line in File.ReadAllLines(file))
+			{
+				string typeName = line.Trim();
+				if (typeName.Length == 0) continue;
+				Type type = FindType(typeName);
+				if (type == null) Debug.LogError("Resources: unknown component type '" + typeName + "' in " + file);
+				else if (type != typeof(Transform)) go.AddComponentRaw(type);
+			}
+			return go;
+		}
+
+		static Type FindType(string name)
+		{
+			for (int pass = 0; pass < 2; pass++)
+			{
+				foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+				{
+					Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
+					if (t != null && typeof(Component).IsAssignableFrom(t)) return t;
+				}
+				// Assemblies not loaded yet (e.g. plug-ins nothing has touched): load what the loaded ones reference.
+				foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+					foreach (AssemblyName r in a.GetReferencedAssemblies())
+						try { Assembly.Load(r); } catch (Exception) { }
+			}
+			return null;
+		}
+
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
+
+		internal static void ClearCache() { s_Cache.Clear(); }
+	}
+
+	public class TextAsset : Object
+	{
+		readonly byte[] m_Bytes;
+		internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
+
+		public string text { get { using (var r = new StreamReader(new MemoryStream(m_Bytes), Encoding.UTF8, true)) return r.ReadToEnd(); } }
+		public byte[] bytes { get { return m_Bytes; } }
+	}
+}
