@@ -15,7 +15,8 @@ public static class Program
 		EngineHost.ClearScenes();
 		EngineHost.RegisterScene( 0, "logo", "logo_loader", typeof( LogoLoader ), "Camera", typeof( Camera ), "Camera/Anchor/Panel/logo", typeof( UISprite ) );
 		EngineHost.RegisterScene( 1, GameLoader.START_UP, "startup_manager", typeof( StartupManager ) );
-		EngineHost.RegisterScene( 2, GameLoader.TITLE, "title_manager", typeof( TitleManager ) );
+		EngineHost.RegisterScene( 2, GameLoader.TITLE, "title_manager", typeof( TitleManager ),
+			"Camera/Anchor/Panel", "popup_Camera/Anchor/Panel", "bgm_player_title", typeof( BgmPlayerTitle ) );
 		EngineHost.RegisterScene( 3, GameLoader.OPENING, "opening_manager", typeof( OpeningManager ) );
 		EngineHost.RegisterScene( 4, GameLoader.CREATE_ID, "createID_manager", typeof( CreateIDManager ) );
 		EngineHost.RegisterScene( 5, GameLoader.PARTNER, "partner_manager", typeof( PartnerManager ) );

@@ -53,6 +53,9 @@ public class ResidentObject
 		_CreateObject( "stone_receipt_manager", null ).AddComponent<StoneReceiptManager>();
 		_CreateObject( "event_manager", null ).AddComponent<EventManager>();
 		_CreateObject( "touch_effect", null ).AddComponent<TouchEffect>();
+		// The platform SDK's callbacks and the payments are used from every scene.
+		_CreateObject( "PlatformsUnity", null ).AddComponent<PlatformsUnity>();
+		_CreateObject( "AndroidPayment", null ).AddComponent<AndroidPayment>();
 	}
 
 	/// <summary>

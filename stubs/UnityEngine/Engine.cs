@@ -70,21 +70,28 @@ namespace UnityEngine
 			FlushDestroys();
 			s_LoadedLevelName = scene.name;
 			var root = new GameObject(scene.rootName, false);
+			AddParts(root, scene.parts);
+			Spawn(root);
+			foreach (AsyncOperation op in s_LoadOperations) { op.isDone = true; op.progress = 1f; }
+			s_LoadOperations.Clear();
+		}
+
+		// Builds a scene's or prefab's objects: types go on the root, a string names a child path under
+		// the root ("" is the root itself; made as needed), and the types after it go on that child.
+		internal static void AddParts(GameObject root, IEnumerable<object> parts)
+		{
 			GameObject target = root;
-			foreach (object part in scene.parts)
+			foreach (object part in parts)
 			{
 				if (!(part is string path)) { target.AddComponentRaw((Type)part); continue; }
 				target = root;
-				foreach (string name in path.Split('/'))
+				foreach (string name in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
 				{
 					Transform child = target.transform.Find(name);
 					if (child == null) { child = new GameObject(name, false).transform; child.parent = target.transform; }
 					target = child.gameObject;
 				}
 			}
-			Spawn(root);
-			foreach (AsyncOperation op in s_LoadOperations) { op.isDone = true; op.progress = 1f; }
-			s_LoadOperations.Clear();
 		}
 
 		// --- frames ---

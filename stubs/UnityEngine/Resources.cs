@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: Resources and TextAsset. Assets are read from the folder "Resources" beside the
 // built game (GAME_RESOURCES_PATH overrides): text files are TextAssets, "<path>.prefab" lists a prefab's component
-// types one a line; a missing prefab, texture or sound is a blank placeholder, a missing text is null.
+// types, a line "child/path: Type ..." for each child; a missing prefab, texture or sound is a blank placeholder, a missing text is null.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -52,18 +52,24 @@ namespace UnityEngine
 			return blank;
 		}
 
-		// A template outside the scene: Instantiate puts copies of it into the scene.
+		// A template outside the scene: Instantiate puts copies of it into the scene. Each line is
+		// "[child/path:] Type Type ...": component types of the root, or of the child that the path names.
 		static GameObject Prefab(string file, string name)
 		{
 			var go = new GameObject(name, false);
+			var parts = new List<object>();
 			foreach (string line in File.ReadAllLines(file))
 			{
-				string typeName = line.Trim();
-				if (typeName.Length == 0) continue;
-				Type type = FindType(typeName);
-				if (type == null) Debug.LogError("Resources: unknown component type '" + typeName + "' in " + file);
-				else if (type != typeof(Transform)) go.AddComponentRaw(type);
+				int colon = line.IndexOf(':');
+				parts.Add(colon < 0 ? "" : line.Substring(0, colon).Trim());
+				foreach (string typeName in line.Substring(colon + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					Type type = FindType(typeName);
+					if (type == null) Debug.LogError("Resources: unknown component type '" + typeName + "' in " + file);
+					else if (type != typeof(Transform)) parts.Add(type);
+				}
 			}
+			EngineHost.AddParts(go, parts);
 			return go;
 		}
 
