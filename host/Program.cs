@@ -2,6 +2,7 @@
 // that the scenes would set, creates build index 0 and runs frames at a fixed step.
 // Usage: Host [frames]   (GAME_SERVER_URL names the server stand-in, default http://127.0.0.1:8080/xmlrpc)
 using System;
+using System.Threading;
 using UnityEngine;
 
 public static class Program
@@ -51,6 +52,7 @@ public static class Program
 		for( int i = 0; i < frames && !EngineHost.quitRequested; i++ ) {
 			SetInspectorValues( serverUrl );
 			EngineHost.Step();
+			Thread.Sleep( (int)( EngineHost.frameStep * 1000 ) );
 		}
 		Console.WriteLine( "host: stopped after frame " + Time.frameCount + " in scene \"" + Application.loadedLevelName + "\"" );
 		return 0;

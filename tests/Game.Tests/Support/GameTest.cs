@@ -2,6 +2,7 @@
 // settings, with the server stand-in answering on loopback; the client is pointed at it as the host does.
 using System;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -29,17 +30,36 @@ public abstract class GameTest : IDisposable
 		try { Directory.Delete( m_DataPath, true ); } catch( IOException ) { }
 	}
 
-	// The resident layer (as every scene manager's Awake makes it), pointed at the server stand-in.
+	// What the startup scene leaves (the asset loader with the permanent assets, the resident
+	// layer), pointed at the server stand-in as the host does.
 	protected void CreateResident()
 	{
+		UnityEngine.Object.Instantiate( Resources.Load( "AssetBundleLoader" ) ).name = "AssetBundleLoader";
+		LoadAssetBundle.Instance.StartCoroutine( LoadAssetBundle.Instance.LoadParmanentAssetAndroid() );
+		EngineHost.Step();
 		ResidentObject.Create();
 		Program.SetInspectorValues( m_Server.Url );
 		EngineHost.Step();
 	}
 
+	// Behind the title: the master data read (as the title's asset step does), a new user registered
+	// and logged in through the client's own requests, the player data read from the replies.
+	protected PlayerData LoginNewUser( string name = "Alice" )
+	{
+		CreateResident();
+		DataManager.Instance().ReloadDatabase();
+		PlatformsUnity.Instance.userName = "user-" + name;
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlRegisterPlatforms( name ) ) );
+		PlayerData player = DataManager.Instance().playerData;
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
+		return player;
+	}
+
+	// Runs frames until cond holds; each frame also lets a little real time pass, for the
+	// replies that come over loopback meanwhile.
 	protected static bool RunUntil( Func<bool> cond, int maxFrames = 600 )
 	{
-		return EngineHost.RunUntil( cond, maxFrames );
+		return EngineHost.RunUntil( () => { Thread.Sleep( 1 ); return cond(); }, maxFrames );
 	}
 
 	// Sends one request through the client and runs frames until its reply is read;
