@@ -1,5 +1,6 @@
 // The host: does Unity's part at start. It registers the build settings, sets the inspector values
 // that the scenes would set, creates build index 0 and runs frames at a fixed step.
+// It also plays the player's one part that the start needs: it taps the connect dialog's OK.
 // Usage: Host [frames]   (GAME_SERVER_URL names the server stand-in, default http://127.0.0.1:8080/xmlrpc)
 using System;
 using System.Threading;
@@ -17,30 +18,83 @@ public static class Program
 		EngineHost.RegisterScene( 0, "logo", "logo_loader", typeof( LogoLoader ), "Camera", typeof( Camera ), "Camera/Anchor/Panel/logo", typeof( UISprite ) );
 		EngineHost.RegisterScene( 1, GameLoader.START_UP, "startup_manager", typeof( StartupManager ) );
 		EngineHost.RegisterScene( 2, GameLoader.TITLE, "title_manager", typeof( TitleManager ),
-			"Camera/Anchor/Panel", "popup_Camera/Anchor/Panel", "bgm_player_title", typeof( BgmPlayerTitle ) );
-		EngineHost.RegisterScene( 3, GameLoader.OPENING, "opening_manager", typeof( OpeningManager ) );
-		EngineHost.RegisterScene( 4, GameLoader.CREATE_ID, "createID_manager", typeof( CreateIDManager ) );
-		EngineHost.RegisterScene( 5, GameLoader.PARTNER, "partner_manager", typeof( PartnerManager ) );
-		EngineHost.RegisterScene( 6, GameLoader.INVITE, "invite_manager", typeof( InviteManager ) );
-		EngineHost.RegisterScene( 7, GameLoader.SERVICE, "service_terms_manager", typeof( ServiceTermsManager ) );
-		EngineHost.RegisterScene( 8, GameLoader.MENU, "menu_manager", typeof( MenuManager ) );
+			"Camera/Anchor/Panel", "Title_UI Root (2D)/popup_Camera/Anchor/Panel", "bgm_player_title", typeof( BgmPlayerTitle ) );
+		EngineHost.RegisterScene( 3, GameLoader.OPENING, "opening_manager", typeof( OpeningManager ), "normal_panel" );
+		EngineHost.RegisterScene( 4, GameLoader.CREATE_ID, "createID_manager", typeof( CreateIDManager ), "Camera/Anchor/Panel", "popup_Camera/Anchor/Panel(POPUP)" );
+		EngineHost.RegisterScene( 5, GameLoader.PARTNER, "partner_manager", typeof( PartnerManager ), "Camera2D/Anchor/normal_panel" );
+		EngineHost.RegisterScene( 6, GameLoader.INVITE, "invite_manager", typeof( InviteManager ), "normal_panel", "popup_panel" );
+		EngineHost.RegisterScene( 7, GameLoader.SERVICE, "service_terms_manager", typeof( ServiceTermsManager ), "normal_panel" );
+		EngineHost.RegisterScene( 8, GameLoader.MENU, "menu_manager", typeof( MenuManager ),
+			"menu_UI Root (2D)/Camera/Anchor/Panel", "menu_UI Root (2D)/Camera/Anchor/Panel(POPUP)", "menu_UI Root (2D)/Camera/Anchor/Panel(VFX)",
+			"legend_panel_manager", typeof( LegendPanelManager ), "vip_manager", typeof( VIPManager ), "friendlist_obj", typeof( FriendList ),
+			"menu_UI Root (2D)/Camera(POPUP)", typeof( Camera ) );
 		EngineHost.RegisterScene( 9, GameLoader.LOGIN_BONUS, "bonus_manager", typeof( BonusManager ) );
-		EngineHost.RegisterScene( 10, GameLoader.PUSHER, "pusher_manager", typeof( PusherManager ) );
-		EngineHost.RegisterScene( 11, GameLoader.QUEST_EVENT, "quest_event_manager", typeof( QuestEventManager ) );
-		EngineHost.RegisterScene( 12, GameLoader.RESULT, "result_manager", typeof( ResultManager ) );
-		EngineHost.RegisterScene( 13, GameLoader.ROULETTE, "roulette_manager", typeof( RouletteManager ) );
-		EngineHost.RegisterScene( 14, GameLoader.JACKPOT, "jackpot_manager", typeof( JackPotManager ) );
-		EngineHost.RegisterScene( 15, GameLoader.DEBUG_MENU, "debug_scene_manager", typeof( DebugSceneManager ) );
-		EngineHost.RegisterScene( 16, GameLoader.LOGIN, "login_manager", typeof( LoginManager ) );
+		EngineHost.RegisterScene( 10, GameLoader.PUSHER, "pusher_manager", typeof( InitLoader ), typeof( PusherManager ),
+			"3d", "ui_pusher", "ui_pusher_popup", "ui_pusher_vfx", "ui_manager", "clip_panel", typeof( UIPanel ), typeof( MarqueeText ), "clip_panel/label", typeof( UILabel ),
+			"Main Camera", typeof( Camera ), "Camera2D", typeof( Camera ), "drop_box", typeof( DropBox ), "drop_object", typeof( DropBoxObject ), "pusher", typeof( BoxCollider ), typeof( Rigidbody ), typeof( Pusher ),
+			"player", typeof( Player ), "ui_player", typeof( UIPlayer ), "progress_coin", typeof( ProgressCoin ), "rest_coin", typeof( RestCoin ),
+			"slot_manager", typeof( SlotManager ), "wall_manager", typeof( WallManager ), "boss_manager", typeof( BossManager ),
+			"active_skill_manager", typeof( ActiveSkillManager ), "boss_skill_manager", typeof( BossSkillManager ),
+			"ui_pusher_menu", typeof( UIPusherMenu ), "camera_root", typeof( Animation ), typeof( PusherCameraRoot ),
+			"bgm_player", typeof( BgmPlayerPusher ), "jackpot_lamp_manager", typeof( JackpotLampManager ) );
+		EngineHost.RegisterScene( 11, GameLoader.QUEST_EVENT, "quest_event_manager", typeof( QuestEventManager ), "Camera/Anchor/panel_normal", "Camera/Anchor/panel_popup" );
+		EngineHost.RegisterScene( 12, GameLoader.RESULT, "result_manager", typeof( ResultManager ),
+			"result_UI Root (2D)/Camera2D/Anchor/Panel", "result_UI Root (2D)/Camera2D/Anchor/Panel(POPUP)", "result_UI Root (2D)/Camera2D/Anchor/Panel(VFX)",
+			"result_UI Root (2D)/share", typeof( UnishareDeliver ), typeof( UniShareSample ), "result_UI Root (2D)/share/ShareS", "result_UI Root (2D)/share/ShareT",
+			"pgc_logger", typeof( PgcLogger ), "jackpot_logger", typeof( JpcLogger ), "sjp_logger", typeof( SjpLogger ) );
+		EngineHost.RegisterScene( 13, GameLoader.ROULETTE, "roulette_manager", typeof( RouletteManager ), "UI Root (2D)/Camera2D/Anchor/Panel",
+			"UI Root (2D)/popup_Camera/Anchor/popup_Panel", "3d", "Main Camera", typeof( Camera ), typeof( Animation ), "planet_cover", "ball_position" );
+		EngineHost.RegisterScene( 14, GameLoader.JACKPOT, "jackpot_manager", typeof( JackPotManager ), "UI Root (2D)/Camera2D/Anchor/Panel",
+			"UI Root (2D)/popup_Camera/Anchor/popup_Panel", "3d/bg", "Main Camera", typeof( Camera ), typeof( Animation ), "jackpot_door_top",
+			"jackpot_roll_top", typeof( JackPotRoll ), "ball_position" );
+		EngineHost.RegisterScene( 15, GameLoader.DEBUG_MENU, "debug_scene_manager", typeof( DebugSceneManager ),
+			"debugmenu", typeof( DebugMenu ), "debugmenu/debugmenu_camera/Anchor/Panel", typeof( UIPanel ),
+			"debugmenu/debugmenu_camera/Anchor/Panel/debugmenu_button_base", typeof( DebugMenuButton ), "debugmenu/debugmenu_camera/Anchor/Panel/debugmenu_button_base/Label", typeof( UILabel ),
+			"debugmenu/debugmenu_camera/Anchor/Panel/debugmenu_checkbox_base", typeof( UICheckbox ), typeof( DebugMenuCheckbox ), "debugmenu/debugmenu_camera/Anchor/Panel/debugmenu_checkbox_base/Label", typeof( UILabel ),
+			"debugmenu/debugmenu_camera/Anchor/Panel/debugmenu_label_base", typeof( UILabel ),
+			"debugmenu/debugmenu_camera/Anchor/Panel/debugmenu_input_base", typeof( UIInput ), typeof( DebugMenuInput ), "debugmenu/debugmenu_camera/Anchor/Panel/debugmenu_input_base/Label", typeof( UILabel ),
+			"debugmenu/debugmenu_camera/Anchor/Panel/debugmenu_background", "debugmenu/debugmenu_camera/Anchor/Panel2D/scroll_bar", typeof( UIScrollBar ),
+			"debugmenu/debugmenu_camera/Anchor/Panel2D/debugmenu_slot_log/Label", typeof( UILabel ), "debugmenu/debugmenu_camera/Anchor/Panel2D/debugmenu_boss_pattern_log/Label", typeof( UILabel ),
+			"debugmenu/debugmenu_camera/Anchor/Panel2D/debugmenu_open", typeof( DebugMenuOpen ) );
+		EngineHost.RegisterScene( 16, GameLoader.LOGIN, "login_manager", typeof( LoginManager ), "Camera/Anchor/Panel" );
 	}
 
-	// The inspector values: server choice 0 (local) and the local server's URL.
+	// The inspector values: server choice 0 (local), the local server's URL, the menu's VIP request names.
 	public static void SetInspectorValues( string serverUrl )
 	{
 		DataManager data = DataManager.Instance();
 		if( data != null ) data.serverAccessTypeAndroid = 0;
 		AppNetworkManager network = AppNetworkManager.Instance();
 		if( network != null && string.IsNullOrEmpty( network.localServerURL ) ) network.localServerURL = serverUrl;
+		VIPManager vip = VIPManager.Instance();	// the menu scene's VIP requests name their two parameters
+		if( vip != null ) { vip.VIPRequest_userID = "userID"; vip.VIPRequest_userCode = "password"; }
+		// The quest scene's effect templates (plain prefabs under effect/prefab named after the fields).
+		PotManager pot = PotManager.Instance();
+		if( pot != null && pot.m_PotShineRes == null ) pot.m_PotShineRes = (GameObject)Resources.Load( "effect/prefab/pot_shine" );
+		SlotManager slot = SlotManager.Instance();
+		if( slot != null && slot.m_ReelFlash == null )
+		{
+			slot.m_ReelFlash = ( (GameObject)Resources.Load( "effect/prefab/reel_flash" ) ).transform;
+			slot.m_ReelSpark = ( (GameObject)Resources.Load( "effect/prefab/reel_spark" ) ).transform;
+			slot.m_FeverVfxRes = ( (GameObject)Resources.Load( "effect/prefab/fever" ) ).transform;
+			slot.m_feverFrameVfxRes = ( (GameObject)Resources.Load( "effect/prefab/fever_frame" ) ).transform;
+		}
+		PusherManager pusher = PusherManager.Instance();
+		if( pusher != null && pusher.m_BombEffect == null )
+		{
+			pusher.m_BombEffect = (GameObject)Resources.Load( "effect/prefab/bomb_effect" );
+			pusher.m_BombSe = (GameObject)Resources.Load( "effect/prefab/bomb_se" );
+		}
+		// References the battle prefabs hold: the skull coin's and bomb's bursts, the atlases of the enemy
+		// intro picture and the skill cut-in's card.
+		SkullCoin skull = ( (GameObject)Resources.Load( "model/prefab/drop_obj/obj_skull_coin" ) ).GetComponent<SkullCoin>();
+		if( skull.m_Bomb == null ) skull.m_Bomb = (GameObject)Resources.Load( "effect/prefab/bomb" );
+		SkullBomb bomb = ( (GameObject)Resources.Load( "model/prefab/drop_obj/obj_bomb" ) ).GetComponent<SkullBomb>();
+		if( bomb.m_BlastVfx == null ) bomb.m_BlastVfx = (GameObject)Resources.Load( "effect/prefab/blast_vfx" );
+		UISprite enemyPict = ( (GameObject)Resources.Load( "event/prefab/e_enemy_coming" ) ).transform.Find( "enemy_pict" ).GetComponent<UISprite>();
+		UISprite skillChar = ( (GameObject)Resources.Load( "event/prefab/skill_event" ) ).transform.Find( "skill_char_a/char" ).GetComponent<UISprite>();
+		foreach( UISprite sprite in new[] { enemyPict, skillChar } )
+			if( sprite.atlas == null ) sprite.atlas = ( (GameObject)Resources.Load( "UI/atlas/common/hit_dmg_num1" ) ).GetComponent<UIAtlas>();
 	}
 
 	public static int Main( string[] args )
@@ -51,10 +105,16 @@ public static class Program
 		EngineHost.LoadScene( 0 );
 		for( int i = 0; i < frames && !EngineHost.quitRequested; i++ ) {
 			SetInspectorValues( serverUrl );
+			// The player's part: a shown OK of the connect dialog is tapped.
+			GameObject ok = GameObject.Find( "connect_w_a/ok_btn" );
+			if( ok != null ) ok.SendMessage( "OnClick" );
 			EngineHost.Step();
 			Thread.Sleep( (int)( EngineHost.frameStep * 1000 ) );
 		}
-		Console.WriteLine( "host: stopped after frame " + Time.frameCount + " in scene \"" + Application.loadedLevelName + "\"" );
+		string shown = "";
+		GameObject popup = GameObject.Find( "popup_Camera/Anchor/Panel" );
+		for( int i = 0; popup != null && i < popup.transform.childCount; i++ ) shown += " " + popup.transform.GetChild( i ).name;
+		Console.WriteLine( "host: stopped after frame " + Time.frameCount + " in scene \"" + Application.loadedLevelName + "\"; popup panel:" + shown );
 		return 0;
 	}
 }

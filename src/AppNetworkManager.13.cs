@@ -76,6 +76,8 @@ public partial class AppNetworkManager : MonoBehaviour
 		}
 
 		m_RequestXmlError = false;
+		m_NextSequenceOK = false;
+		m_NextSequenceNG = false;
 		m_FuncCallType = callType;
 		m_ConnectingWWW = true;
 		m_ReceiveWaitTime = CONNECT_WAIT_TIME;

@@ -1184,17 +1184,14 @@ public partial class AppNetworkManager : MonoBehaviour
 
                     time_over_over_seconds = 24 * 3600 - (start_hour * 3600 + start_minute * 60 + start_second);
                     // Each branch after month rollover sums the seconds left on the start day, the
-                    // full days between, and the seconds elapsed today. For a start of Jan 31
-                    // 23:00:00 and a now of Feb 1 01:00:00 that is 0 + 3600 + 86400*(31-31-1) +
-                    // 86400*(1-1), which comes out negative, so the end-of-month case counts fewer
-                    // seconds than have passed.
-                    if((time_over_seconds + time_over_over_seconds + 3600 * 24 * (month_days - start_day - 1) + 3600 * 24 * (now_day - 1)) >= max_rest_time)
+                    // full days between, and the seconds elapsed today.
+                    if((time_over_seconds + time_over_over_seconds + 3600 * 24 * (month_days - start_day) + 3600 * 24 * (now_day - 1)) >= max_rest_time)
                     {
                         time_up = true;
                     }
                     else
                     {
-                        time_calc_rest_seconds -= (time_over_seconds + time_over_over_seconds + 3600 * 24 * (month_days - start_day - 1) + 3600 * 24 * (now_day - 1));
+                        time_calc_rest_seconds -= (time_over_seconds + time_over_over_seconds + 3600 * 24 * (month_days - start_day) + 3600 * 24 * (now_day - 1));
                     }
                 }
                 else

@@ -80,22 +80,24 @@ public class Crypt
 
     byte[] decoded;
     MemoryStream memoryStream = new MemoryStream();
+    try
+    {
     using (CryptoStream cryptStream = new CryptoStream(memoryStream,
                                                         rijndael.CreateDecryptor(_key, IV),
                                                         CryptoStreamMode.Write))
     {
       //書き込む
-      try
       {
         cryptStream.Write(source, 0, source.Length);
         cryptStream.FlushFinalBlock();
         decoded = memoryStream.ToArray();
       }
+    }
+    }
       catch(Exception)
       {
         decoded = null;
       }
-    }
     return decoded;
   }
 

@@ -774,7 +774,6 @@ public class JackPotManager : MonoBehaviour
             }
             else if (DataManager.Instance().jackpotData.getJackpotType == JackpotData.EGetJackpotType.eTYPE_JACKPOT)
             {
-                // The coin amount is set here and set again when the GET_JACKPOT effect ends.
                 DataManager.Instance().jackpotData.SetGetCoinNum((int)DataManager.Instance().jackpotData.jackpotNum);
                 _ChangeState(EJackpotState.eSTATE_GET_JACKPOT);
             }
@@ -813,7 +812,6 @@ public class JackPotManager : MonoBehaviour
     {
         if (m_GetJackpotEffect.effectObject == null)
         {
-            DataManager.Instance().jackpotData.SetGetCoinNum((int)DataManager.Instance().jackpotData.jackpotNum);
             _ChangeState(EJackpotState.eSTATE_GET_COIN);
         }
     }

@@ -1244,7 +1244,7 @@ public class MenuPageDeckEdit : MenuPageBase
 		MenuUtility.CloseDialog(m_DialogObject);
 		
 		AutoDeckOrganize.EErrorType error = AutoDeckOrganize.IsAbleOrganize(type);
-		if(error != AutoDeckOrganize.EErrorType.eTYPE_NONE)
+		if(error != AutoDeckOrganize.EErrorType.eTYPE_SUCCESS)
 		{
 			SoundCommon.PlaySound("sound_sys_error" , false );
 			// The dialog was already closed at the top of this method. The second close comes

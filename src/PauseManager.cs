@@ -2,7 +2,7 @@
 /// Global pause held as one bit field, shared by the pusher objects, effects, animations and UI.
 /// Each caller sets or clears its own bits (2 to 512) and tests the bits it cares about; 1022
 /// covers all nine. Numbers used directly by callers: 16 skill, 32 item and shop menus, 64 after a
-/// battle, 256 battle transitions, 512 tutorials.
+/// battle (the LOADING1 bit that a continue clears), 256 battle transitions, 512 tutorials.
 /// </summary>
 public static class PauseManager
 {
@@ -12,15 +12,14 @@ public static class PauseManager
 	private const int PAUSE_ALL = 1022;
 
 	/// <summary>
-	/// Named bits of the quest scene. LOADING2 is no bit of its own: it tests loading and the
-	/// held scene change together.
+	/// Named bits of the quest scene.
 	/// </summary>
 	public enum EPauseType
 	{
 		ePAUSE_TOUCH		= 1 << 1,
-		ePAUSE_LOADING1		= 1 << 2,
+		ePAUSE_LOADING1		= 1 << 6,
 		ePAUSE_SCENE_TRANS	= 1 << 3,
-		ePAUSE_LOADING2		= ePAUSE_LOADING1 | ePAUSE_SCENE_TRANS,
+		ePAUSE_LOADING2		= 1 << 2,
 	}
 
 	public enum Mask

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Animation, AnimationState, AnimationClip, WrapMode.
-// No curves are evaluated: a clip that is played plays during the frame of the Play call and
-// has ended by the next frame. A clip's state is made the first time it is named.
+// No curves are evaluated: a clip that is played plays during the frame of the Play call and the
+// next one (code that polls it from its next Update sees it playing), and has ended after that.
+// A clip's state is made the first time it is named.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -31,7 +32,7 @@ namespace UnityEngine
 		public float length { get { return clip.length; } }
 		public bool enabled
 		{
-			get { return m_PlayFrame == Time.frameCount; }
+			get { return m_PlayFrame >= 0 && Time.frameCount - m_PlayFrame <= 1; }
 			set { m_PlayFrame = value ? Time.frameCount : -1; }
 		}
 	}

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: Resources and TextAsset. Assets are read from the folder "Resources" beside the
 // built game (GAME_RESOURCES_PATH overrides): text files are TextAssets, "<path>.prefab" lists a prefab's component
-// types, a line "child/path: Type ..." for each child; a missing prefab, texture or sound is a blank placeholder, a missing text is null.
+// types, a line "child/path: Type ..." for each child; an (empty) "<path>.mat" is a material; a missing prefab, texture or sound is a blank placeholder, a missing text is null.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,6 +41,7 @@ namespace UnityEngine
 			string file = Path.Combine(Folder, path), name = Path.GetFileName(path);
 			bool wantsObject = type.IsAssignableFrom(typeof(GameObject));
 			if (wantsObject && File.Exists(file + ".prefab")) return Prefab(file + ".prefab", name);
+			if (type.IsAssignableFrom(typeof(Material)) && File.Exists(file + ".mat")) return new Material((Shader)null) { name = name };
 			if (type.IsAssignableFrom(typeof(TextAsset)))
 				foreach (string ext in s_TextExtensions)
 					if (File.Exists(file + ext)) return new TextAsset(File.ReadAllBytes(file + ext)) { name = name };

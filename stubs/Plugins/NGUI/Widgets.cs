@@ -79,11 +79,12 @@ public class UISprite : UIWidget
 	public UIAtlas atlas;
 	public string spriteName;
 
-	// A sprite draws with its atlas' material.
+	// A sprite draws with its atlas' material; one whose prefab names no atlas (a plain prefab
+	// cannot) draws with a blank material of its own.
 	public override Material material
 	{
-		get { return atlas != null ? atlas.spriteMaterial : null; }
-		set { if (atlas != null) atlas.spriteMaterial = value; }
+		get { return atlas != null ? atlas.spriteMaterial : base.material ?? (base.material = new Material((Shader)null)); }
+		set { if (atlas != null) atlas.spriteMaterial = value; else base.material = value; }
 	}
 
 	public override Texture mainTexture

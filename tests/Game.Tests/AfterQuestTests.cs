@@ -1,0 +1,276 @@
+using System.Collections.Generic;
+using System.Linq;
+using HutongGames.PlayMaker;
+using HutongGames.PlayMaker.Actions;
+using UnityEngine;
+using Xunit;
+
+public class AfterQuestTests : GameTest
+{
+	readonly List<string> m_Calls = new List<string>();	// "method kind" of each call the server stand-in answered
+
+	string[] Calls() { lock( m_Calls ) return m_Calls.ToArray(); }
+
+	static void NoException()
+	{
+		Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception:" ) );
+	}
+
+	static void Tap( string path )
+	{
+		Assert.True( RunUntil( () => GameObject.Find( path ) != null, 600 ), path );
+		CommonButton button = GameObject.Find( path ).GetComponent<CommonButton>();
+		button.SendMessage( "OnClick" );
+		Assert.True( RunUntil( () => !button.isTap, 600 ), path );
+	}
+
+	static string Label( string path ) { return GameObject.Find( path ).GetComponent<UILabel>().text; }
+
+	static bool In( ResultManager.EResultState state ) { return ResultManager.Instance() != null && ResultManager.Instance().state == state; }
+
+	// Behind the title: Alice (partner card, default decks) has just cleared a quest on the given
+	// stage with Bob's card as her helper, as the quest page and the quest scene leave it: the
+	// quest data, the start request, the end state, the exp gained, a green card box and a red coin box.
+	PlayerData AfterQuest( int stageId, int exp )
+	{
+		LoginNewUser( "Bob" );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
+		int bob = DataManager.Instance().playerData.userId;
+		PlatformsUnity.Instance.userName = "user-Alice";
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlRegisterPlatforms( "Alice" ) ) );
+		PlayerData player = DataManager.Instance().playerData;
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
+		m_Server.EncodeCoin = coin => { Crypt c = new Crypt(); byte[] iv = c.GetNewIV(); return new[] { c.EncodeForNetwork( coin, iv ), Crypt.ToHexString( iv ) }; };
+		m_Server.DecodeCoin = ( coin, iv ) => new Crypt().DecodeToIntForNetwork( coin, iv );
+		m_Server.Log = s => { lock( m_Calls ) m_Calls.Add( s ); };
+		DataManager.Instance().deckDataManager.CreateDefaultDeckData( true );
+		QuestCoopInfo helper = new QuestCoopInfo { coop_id = bob, card_id = 100101, card_level = 1, coop_level = 1, coop_name = "Bob", rest_time = 1430 };
+		CardData coop = new CardData();
+		coop.SetCardData( helper.card_id, 0, helper.card_level );
+		DataManager.Instance().deckDataManager.SetSelectedDeck( coop );
+
+		QuestData data = new QuestData();
+		data.databaseStage = DatabaseStage.Load( "database/stage/stage" + stageId.ToString( "D6" ) ).First( s => s.stageId == stageId );
+		data.databaseArea = DatabaseArea.Load( "database/area" ).First( a => a.areaId == data.databaseStage.areaId );
+		DataManager.Instance().CreateQuestData( data );
+		DataManager.Instance().CreateBossDataManager();
+		QuestManager quest = DataManager.Instance().questManager;
+		quest.questData.SetQuestDrop();
+		quest.coopInfo = helper;
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlQuestStart( stageId, helper.coop_id ) ) );
+		player.SetQuestParam();
+		quest.questState = QuestManager.EQuestState.eSTATE_CLEAR;
+		quest.isBattleWinLooseEvent = true;
+		quest.AddExp( exp );
+		quest.AddFindCardId( 100101 );
+		quest.AddTreasureBox( CommonDefine.ETreasureBoxType.eBOX_TYPE_GREEN );
+		quest.AddTreasureBox( CommonDefine.ETreasureBoxType.eBOX_TYPE_COIN_RED );
+		return player;
+	}
+
+	// Loads the result scene by name as the quest scene does.
+	void LoadResult()
+	{
+		EngineHost.log.Clear();
+		GameLoader.LoadAsync( GameLoader.RESULT );
+	}
+
+	// J48: the result sends the quest's outcome, counts the exp up, offers a friend request to the
+	// helper (declined), opens the two boxes (a card and 100 coins) and lists them; starting the
+	// next quest with too little stamina shows the stamina dialog; My Page leaves for the menu.
+	[Fact]
+	public void ResultGivesTheBoxRewardsAndGoesToMyPage()
+	{
+		PlayerData player = AfterQuest( 2, 5 );
+		int cards = player.GetCardNum(), coin = player.coin;
+		m_Server.GetUser( player.userId ).Stamina = 2;
+		LoadResult();
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_TOP ), 300 ) );
+		Assert.Contains( "Quest.closeQuest ok", Calls() );
+		Tap( "result_result/ok_btn" );
+		Assert.Equal( "5/100", Label( "result_result/exp_num2" ) );
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_FRIEND ), 60 ) );
+		Assert.Equal( "Bob", GameObject.Find( "result_dialog_friend_apply/text_coop_name" ).GetComponent<UISysFontLabel>().Text );
+		Tap( "result_dialog_friend_apply/cancel_btn" );
+		Tap( "result_get_gacha/open_btn" );
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_CAT_GET ), 600 ) );
+		ObnerenAnimation reveal = GameObject.Find( "e_cat_get_card_item" ).GetComponent<ObnerenAnimation>();
+		CommonButton next = reveal.transform.Find( "e_cat_back/e_cat_back" ).GetComponent<CommonButton>();
+		Assert.True( RunUntil( () => {	// a tap on each shown reward once it has come in
+			if( reveal && reveal.IsStopOwn( true, true ) && !next.isTap ) next.SendMessage( "OnClick" );
+			return In( ResultManager.EResultState.eSTATE_GET_LIST ); }, 600 ) );
+		Assert.Equal( CardData.GetDatabaseCardStatic( 100101 ).cardName, Label( "table_01/text_name" ) );
+		Assert.Equal( "100", Label( "table_end/text_coin_num" ) );
+		Assert.Equal( cards + 1, player.GetCardNum() );
+		Assert.Equal( coin + 100, player.coin );
+		Tap( "result_card_multi_detail/ok_btn" );
+
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_NEXT_QUEST ), 600 ) );
+		Assert.Equal( DatabaseStage.Load( "database/stage/stage000003" )[0].stageName, Label( "next_quest/stage_name" ) );
+		Tap( "next_quest/start_btn" );
+		Tap( "result_dialog_need_stamina/yes_btn" );
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_NEXT_QUEST ), 60 ) );
+		NoException();
+		Tap( "btn_mypage" );
+		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.MENU, 600 ) );
+		Assert.Equal( MenuManager.EMenuState.eSTATE_MYPAGE, DataManager.Instance().nextState );
+		Assert.DoesNotContain( Calls(), c => c.StartsWith( "Friend.application" ) );
+	}
+
+	// The FSM of an event object that the scene has just loaded gets the states its asset holds.
+	static void Script( string eventName, params FsmState[] states )
+	{
+		Assert.True( RunUntil( () => GameObject.Find( eventName ) != null, 60 ), eventName );
+		GameObject.Find( eventName ).GetComponent<PlayMakerFSM>().Fsm.States = states;
+	}
+
+	static FsmOwnerDefault Target( GameObject go ) { return new FsmOwnerDefault { GameObject = new FsmGameObject { Value = go } }; }
+
+	// J46: at the quest's end its story events play in "quest_event" one after the other, each FSM
+	// running the game's actions until its "finish" state (a text set, a window hidden, a picture
+	// set, an effect made); an event without a prefab is skipped; then the result scene loads.
+	[Fact]
+	public void QuestEndEventsPlayInTurnThenTheResultLoads()
+	{
+		AfterQuest( 2, 5 );
+		TextData.SaveAddText( 211046, "The end" );
+		EventData events = DataManager.Instance().eventData;
+		events.InitEventParam();
+		foreach( int effect in new[] { 1, 3, 2 } ) events.AddEventParam( 1, effect, (int)EventData.EPlayType.eTYPE_QUEST_END );
+		events.playType = EventData.EPlayType.eTYPE_QUEST_END;
+		events.nextSceneName = GameLoader.RESULT;
+		GameLoader.LoadAsync( GameLoader.QUEST_EVENT );
+
+		Assert.True( RunUntil( () => GameObject.Find( "event_001_001" ) != null, 60 ) );
+		GameObject serif = GameObject.Find( "event_001_001/serif" );
+		UILabel text = serif.transform.Find( "text" ).GetComponent<UILabel>();
+		Script( "event_001_001",
+			new FsmState { Name = "talk", Actions = new FsmStateAction[] { new SetUILabelTextId { gameObject = Target( text.gameObject ), textId = 211046 } } },
+			new FsmState { Name = "close", Actions = new FsmStateAction[] { new GameObjectActive { gameObject = Target( serif ), active = false, chidrenInclude = true } } },
+			new FsmState { Name = "finish" } );
+		Assert.True( RunUntil( () => GameObject.Find( "event_001_002" ) != null, 60 ) );
+		UITexture still = GameObject.Find( "event_001_002/still" ).GetComponent<UITexture>();
+		Texture picture = (Texture)LoadAssetBundle.Load( "UI/texture/event/ev_001", typeof( Texture ) );
+		FsmGameObject made = new FsmGameObject();
+		Script( "event_001_002",
+			new FsmState { Name = "show", Actions = new FsmStateAction[] { new SetUITexture { gameObject = Target( still.gameObject ), texture = picture },
+				new CreateObjectByPath { objectPath = "event/prefab/e_gacha_get", storeObject = made } } },
+			new FsmState { Name = "finish" } );
+		Assert.True( RunUntil( () => GameObject.Find( "event_001_002" ) == null, 5 ) );
+		Assert.True( made.Value != null );
+		Assert.NotNull( picture );
+		Assert.Same( picture, still.mainTexture );
+		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.RESULT, 60 ) );
+		Assert.Equal( "The end", text.text );
+		Assert.False( serif.activeSelf );
+		NoException();
+	}
+
+	// J49: sharing to Weibo is a plain stand-in: the server offers no share after the quest, so the
+	// result goes on to the boxes with the share buttons hidden; pressing them only asks to sign
+	// in, the plug-in's failure report asks no reward, and "share again" with no failure dialog
+	// open changes nothing.
+	[Fact]
+	public void WeiboShareRaisesNoSuccess()
+	{
+		AfterQuest( 2, 5 );
+		for( int id = 32221601; id < 32221606; id++ ) TextData.SaveAddText( id, "Play *!" );
+		LoadResult();
+		Tap( "result_result/ok_btn" );
+		Tap( "result_dialog_friend_apply/cancel_btn" );
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_TREASURE ), 600 ) );
+		Assert.Contains( "Microblog.requestShareQuest ok", Calls() );
+		Assert.False( AppNetworkManager.Instance().weiboShareFlag );
+		Assert.Null( GameObject.Find( "share/ShareS" ) );
+
+		UnishareDeliver.ud.SinaWeiboShare();
+		UnishareDeliver.ud.TencentWeiboShare();
+		UniShareSample.Instance.onUpdateReturn( new UniShare.ResponseResult { returnType = UniShare.ReturnType.ACTION_FAILED } );
+		UniShareSample.Instance.ShareAgain();
+		RunUntil( () => false, 30 );
+		Assert.DoesNotContain( Calls(), c => c.StartsWith( "Microblog.succeed" ) );
+		Assert.Null( GameObject.Find( "share/level_share_complete" ) );
+		Assert.Null( GameObject.Find( "share/level_share_fails" ) );
+		Assert.True( In( ResultManager.EResultState.eSTATE_TREASURE ) );
+		NoException();
+	}
+
+	// Result rewards: the box counts shown before opening (green: card, star, coin and item boxes;
+	// red: red and gold boxes), the helper's friend points added, and the exp counted up past the
+	// next level opens the level-up table (level, deck cost, coins, stamina, friends before and
+	// after). The table waits for a tap on the screen, which the engine stand-in cannot give.
+	[Fact]
+	public void ResultCountsTheBoxesAddsFriendPointsAndLevelsUpOnTheCountedExp()
+	{
+		PlayerData player = AfterQuest( 2, 105 );
+		QuestManager quest = DataManager.Instance().questManager;
+		quest.coopInfo.friend_point = 10;
+		quest.AddTreasureBox( CommonDefine.ETreasureBoxType.eBOX_TYPE_STAR_GREEN );
+		quest.AddTreasureBox( CommonDefine.ETreasureBoxType.eBOX_TYPE_GOLD );
+		m_Server.GetUser( player.userId ).Level = 2;	// the level the server gives for the exp (the stand-in keeps the level it is given)
+		LoadResult();
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_LEVEL_UP ), 600 ) );
+		Assert.Equal( 10, player.friendPoint );
+		Assert.Equal( new[] { "Lv1", "Lv2" }, new[] { Label( "level_table/before_num" ), Label( "level_table/after_num" ) } );
+		DatabasePlayerLevelupParam[] levels = DatabasePlayerLevelupParam.Load( "database/player_level_param" );
+		Assert.Equal( levels[1].cost - levels[0].cost, int.Parse( Label( "deck_cost_table/after_num" ) ) - int.Parse( Label( "deck_cost_table/before_num" ) ) );
+		Assert.Equal( levels[1].stamina - levels[0].stamina, int.Parse( Label( "stamina_table/after_num" ) ) - int.Parse( Label( "stamina_table/before_num" ) ) );
+		Assert.Equal( 1, ResultManager.Instance().resultData.levelupNum );
+		Assert.Equal( 2, ResultManager.Instance().resultData.greenTreasureNum );
+		Assert.Equal( 2, ResultManager.Instance().resultData.redTreasureNum );
+		RunUntil( () => false, 60 );
+		Assert.True( In( ResultManager.EResultState.eSTATE_LEVEL_UP ) );
+		NoException();
+	}
+
+	// J45: the friend page's first visit opens its tutorial window (title and text from the text
+	// table) over the page, whose buttons are ignored meanwhile (a tap on "back" does nothing);
+	// closing it marks the tutorial done in the save data.
+	// The quest, battle and result tutorials go on only on a tap anywhere on the screen (Input),
+	// which the engine stand-in never reports; ResultTutorialHoldsTheResult covers their first step.
+	[Fact]
+	public void FriendTutorialShowsOnceOverTheFriendPage()
+	{
+		PlayerData player = LoginNewUser();
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
+		TextData.SaveAddText( 211044, "Friends" );
+		GameLoader.LoadAsync( GameLoader.MENU );
+		Assert.True( RunUntil( () => MenuManager.Instance() != null && MenuManager.Instance().state == MenuManager.EMenuState.eSTATE_MYPAGE, 600 ) );
+		Assert.False( FriendTutorial.IsFinishFriendTutorial() );
+		MenuManager.Instance().RequestNextState( MenuManager.EMenuState.eSTATE_FRIEND, (int)MenuPageFriend.EFriendPageState.eSTATE_TOP_IN );
+		Assert.True( RunUntil( () => GameObject.Find( "announcement_text/close_btn" ) != null, 600 ) );
+		Assert.Equal( "Friends", Label( "announcement_text/title" ) );
+		Assert.Equal( TextData.GetTextByID( 211045 ), Label( "announcement_text/scroll_panel/scroll_grid/text" ) );
+		MenuManager.Instance().friendPage.pageObject.transform.Find( "back_btn" ).SendMessage( "OnClick" );
+		RunUntil( () => false, 30 );
+		Assert.Equal( MenuManager.EMenuState.eSTATE_FRIEND, MenuManager.Instance().state );
+		Tap( "announcement_text/close_btn" );
+		Assert.True( RunUntil( () => GameObject.Find( "announcement_text" ) == null, 300 ) );
+		Assert.True( FriendTutorial.IsFinishFriendTutorial() );
+		Assert.Equal( 1, McPrefs.GetInt( "TutorialFriend" ) );
+		NoException();
+	}
+
+	// The result tutorial (first quest) starts on the result's top screen: its cat window tells
+	// about the exp and holds the result (pause 512), so the OK button is not taken until the
+	// player taps the window, which the engine stand-in cannot do.
+	[Fact]
+	public void ResultTutorialHoldsTheResult()
+	{
+		AfterQuest( 2, 5 );
+		DataManager.Instance().CreateTutorialManager();
+		DataManager.Instance().tutorialManager.state = TutorialManager.ETutorialState.eSTATE_RESULT;
+		TextData.SaveAddText( 211026, "Exp!" );
+		LoadResult();
+		Assert.True( RunUntil( () => GameObject.Find( "tutorial_cat_window_result" ) != null, 600 ) );
+		Assert.Equal( "Exp!", Label( "tutorial_cat_window_result/window_mid_a/text" ) );
+		GameObject.Find( "result_result/ok_btn" ).SendMessage( "OnClick" );
+		RunUntil( () => false, 60 );
+		Assert.Equal( ResultTutorial.ETutorialResultState.eSTATE_EXP, ResultManager.Instance().resultTutorial.state );
+		Assert.True( PauseManager.IsPause( 512 ) );
+		Assert.True( In( ResultManager.EResultState.eSTATE_TOP ) );
+		NoException();
+	}
+}

@@ -1,0 +1,330 @@
+// Menu pages J23-J34: each job driven as the game drives it, from the menu scene that the game loads
+// behind the title, the pages switched by MenuManager.RequestNextState and the buttons pressed by OnClick.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public partial class MenuPageTests : GameTest
+{
+	static MenuManager Menu { get { return MenuManager.Instance(); } }
+
+	// A new user with a partner card (past the tutorial from stage 3 on), logged in again so the
+	// client reads it, then the menu scene loaded as the game loads it.
+	PlayerData LoadMenu( string name = "Alice", int latestStage = 1 )
+	{
+		PlayerData player = LoginNewUser( name );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
+		m_Server.GetUser( player.userId ).LatestStage = latestStage;
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
+		LoadMenuScene();
+		return player;
+	}
+
+	void LoadMenuScene()
+	{
+		GameLoader.LoadAsync( GameLoader.MENU );
+		RunUntil( () => Menu == null, 5 );
+		Assert.True( RunUntil( () => Menu != null ), "menu" );
+		Program.SetInspectorValues( m_Server.Url );	// as the host does each frame
+	}
+
+	PlayerData EnterMenu( string name = "Alice" )
+	{
+		PlayerData player = LoadMenu( name );
+		WaitMyPage();
+		return player;
+	}
+
+	// My Page is in once its VIP data request (sent as it comes in) is answered.
+	static void WaitMyPage()
+	{
+		AppNetworkManager net = AppNetworkManager.Instance();
+		Assert.True( RunUntil( () => Menu.state == MenuManager.EMenuState.eSTATE_MYPAGE &&
+			net.IsCallTypeCorrect( AppNetworkManager.ENetworkCallType.eNETWORK_CALL_TYPE_VIP_DATA ) && net.nextSequenceOK ), "My Page" );
+	}
+
+	// The page switch as a page button asks for it; run until the new page is in.
+	static void Open( MenuManager.EMenuState state, int pageStateIndex, Func<bool> ready )
+	{
+		Menu.RequestNextState( state, pageStateIndex );
+		Assert.True( RunUntil( () => Menu.state == state && ready() ), "page " + state + " not ready" );
+	}
+
+	// The start of the bonus day the client stores: 05:00 of today, or of yesterday before 05:00.
+	static string BonusDay( int days )
+	{
+		DateTime now = DateTime.Now.AddDays( days );
+		return ( now.Hour < 5 ? now.AddDays( -1 ) : now ).ToString( "yyyy/MM/dd" ) + ",05:00:00";
+	}
+
+	static void Press( GameObject page, string path )
+	{
+		page.transform.Find( path ).gameObject.SendMessage( "OnClick" );
+	}
+
+	// The shown copy of a list row (the row in the prefab stays hidden as the template).
+	static GameObject Row( GameObject page, string name )
+	{
+		Transform grid = page.transform.Find( "scroll_panel/scroll_grid" );
+		for( int i = 0; i < grid.childCount; i++ )
+			if( grid.GetChild( i ).name == name && grid.GetChild( i ).gameObject.activeSelf ) return grid.GetChild( i ).gameObject;
+		return null;
+	}
+
+	// A label's text, or that of the system-font label that stands in for it (the label hidden or gone).
+	static string LabelText( GameObject go, string path )
+	{
+		Transform t = go.transform.Find( path );
+		UILabel label = t.GetComponent<UILabel>();
+		UISysFontLabel sys = t.GetComponent<UISysFontLabel>();
+		return sys != null && ( label == null || !label.enabled ) ? sys.Text : label.text;
+	}
+
+	static void AssertNoException()
+	{
+		Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception:" ) );
+	}
+
+	// J23: Alice searches Bob by his ID (a name typed instead is refused), applies to him; Bob, logged
+	// in on the same client, finds her request in his friend list and approves it.
+	[Fact]
+	public void Friends()
+	{
+		PlayerData player = LoginNewUser( "Bob" );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
+		int bobId = player.userId;
+		string bobPassword = player.password;
+		PlatformsUnity.Instance.userName = "user-Alice";
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlRegisterPlatforms( "Alice" ) ) );
+		int aliceId = player.userId;
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100201, 1 ) ) );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( aliceId, player.password ) ) );
+		LoadMenuScene();
+		WaitMyPage();
+
+		MenuPageFriend friend = Menu.friendPage;
+		Open( MenuManager.EMenuState.eSTATE_FRIEND, (int)MenuPageFriend.EFriendPageState.eSTATE_SEARCH_IN,
+			() => friend.State == MenuPageFriend.EFriendPageState.eSTATE_SEARCH_LOOP );
+		GameObject search = friend.pageObject;
+		UIInput input = search.transform.Find( "id_search_input" ).GetComponent<UIInput>();
+		input.text = "Bob";
+		Press( search, "id_search_btn" );
+		Assert.True( RunUntil( () => friend.dialogObject != null, 5 ), "refused" );
+		Assert.Equal( "?????(TextID:200053)", LabelText( friend.dialogObject, "text" ) );
+		Press( friend.dialogObject, "ok_btn" );
+
+		input.text = bobId.ToString();
+		Press( search, "id_search_btn" );
+		Assert.True( RunUntil( () => Row( search, "friend_table_00" ) != null ), "found" );
+		Assert.Equal( "Bob", LabelText( Row( search, "friend_table_00" ), "user_name" ) );
+		Press( Row( search, "friend_table_00" ), "apply_btn" );
+		Assert.True( RunUntil( () => friend.dialogObject != null ), "applied" );
+		Assert.StartsWith( "向Bob", LabelText( friend.dialogObject, "text" ) );
+		Press( friend.dialogObject, "ok_btn" );
+		Assert.Equal( 2, m_Server.GetUser( aliceId ).Friends[bobId] );
+
+		player.password = bobPassword;
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( bobId, bobPassword ) ) );
+		new GameObject().AddComponent<MenuPageFriendMono>().SendMessage( "GetFriendList" );	// as a friend notice does
+		Assert.True( RunUntil( () => friend.State == MenuPageFriend.EFriendPageState.eSTATE_ADMIN_LOOP ), "friend list" );
+		GameObject row = Row( friend.pageObject, "friend_table_00" );
+		Assert.Equal( "Alice", LabelText( row, "user_name" ) );
+		Assert.True( row.transform.Find( "btn_approval_pending" ).gameObject.activeSelf );
+		Press( row, "btn_approval_pending" );
+		Assert.True( RunUntil( () => friend.dialogObject != null, 5 ), "confirm" );
+		Press( friend.dialogObject, "ok_btn" );
+		Assert.True( RunUntil( () => friend.dialogObject != null && friend.dialogObject.name == "friend/friend_dialog_approve" ), "approved" );
+		Press( friend.dialogObject, "ok_btn" );
+		Assert.True( RunUntil( () => row.transform.Find( "btn_greeting" ).gameObject.activeSelf, 5 ), "greeting" );
+		Assert.Equal( 1, m_Server.GetUser( aliceId ).Friends[bobId] );
+		Assert.Equal( 1, m_Server.GetUser( bobId ).Friends[aliceId] );
+		AssertNoException();
+	}
+
+	// J24: a wrong gift code gets the server's refusal, the right one puts its stones in the present box.
+	[Fact]
+	public void GiftCode()
+	{
+		m_Server.GiftCodes["SPRING"] = 50;
+		PlayerData player = EnterMenu();
+		MenuPageFriend friend = Menu.friendPage;
+		Open( MenuManager.EMenuState.eSTATE_FRIEND, (int)MenuPageFriend.EFriendPageState.eSTATE_CDK_IN,
+			() => friend.State == MenuPageFriend.EFriendPageState.eSTATE_CDK_LOOP );
+		UIInput input = friend.pageObject.transform.Find( "id_search_input" ).GetComponent<UIInput>();
+
+		input.text = "AUTUMN";
+		Press( friend.pageObject, "ok_btn" );
+		Assert.True( RunUntil( () => friend.dialogObject != null && GameObject.Find( "MenuPageFriendMono" ) == null ), "refused" );
+		Assert.Equal( "Unknown code.", LabelText( friend.dialogObject, "text" ) );
+
+		Press( friend.pageObject, "reset_btn" );
+		RunUntil( () => input.text == "", 5 );
+		Assert.Equal( "", input.text );
+		input.text = "SPRING";
+		Press( friend.pageObject, "ok_btn" );
+		Assert.True( RunUntil( () => LabelText( friend.dialogObject, "text" ) != "Unknown code." ), "sent" );
+		Assert.Equal( "Sent to the present box.", LabelText( friend.dialogObject, "text" ) );
+		Assert.Equal( 50, m_Server.GetUser( player.userId ).Presents.Single().Amount );
+		AssertNoException();
+	}
+
+	// J25: the notices that came with My Page's reply are listed; a text notice shows its message
+	// (the first has no "back"), "next" opens the web notice in the web view, "close" returns to the list.
+	[Fact]
+	public void Notices()
+	{
+		m_Server.Notices.Add( new[] { "Maintenance", "Tonight from 2:00.", "1" } );
+		m_Server.Notices.Add( new[] { "Event", "http://127.0.0.1/event", "5" } );
+		EnterMenu();
+		MenuPageInfo info = Menu.infoPage;
+		Open( MenuManager.EMenuState.eSTATE_INFO, (int)MenuPageInfo.EInfoPageState.eSTATE_MANAGE_INFO_LIST_IN, () => info.pageObject != null );
+		GameObject list = info.pageObject;
+		Assert.Equal( "Event", LabelText( list, "scroll_panel/scroll_grid/info_01/message" ) );
+		Assert.Null( list.transform.Find( "scroll_panel/scroll_grid/info_02" ) );
+
+		Press( list, "scroll_panel/scroll_grid/info_00/detail_btn" );
+		Assert.True( RunUntil( () => info.pageObject != null && info.pageObject.name == "announcement/announcement_text" ), "text" );
+		GameObject text = info.pageObject;
+		Assert.Equal( "Tonight from 2:00.", LabelText( text, "scroll_panel/scroll_grid/text" ) );
+		Assert.False( text.transform.Find( "back_btn" ).gameObject.activeSelf );
+		Press( text, "next_btn" );
+		Assert.True( RunUntil( () => info.pageObject != null && info.pageObject.name == "announcement/announcement_web" ), "web" );
+		Assert.NotNull( GameObject.Find( "webViewObject" ) );
+		Press( info.pageObject, "close_btn" );
+		Assert.True( RunUntil( () => info.pageObject != null && info.pageObject.name == "mypage/mypage_info_list" ), "list" );
+		Assert.Null( GameObject.Find( "webViewObject" ) );
+		AssertNoException();
+	}
+
+	// J26: the present box lists what the server holds for the player (stones and potions); "get all"
+	// asks to confirm, receives both into the player's stock, and a second "get all" finds nothing.
+	[Fact]
+	public void PresentBox()
+	{
+		PlayerData player = EnterMenu();
+		m_Server.GivePresent( player.userId, 2, 100001, 50 );
+		m_Server.GivePresent( player.userId, 2, 200015, 3 );
+		MenuPageItem item = Menu.itemPage;
+		Open( MenuManager.EMenuState.eSTATE_ITEM, 29, () => item.pageObject != null && !item.pageObject.animation.isPlaying );
+		GameObject box = item.pageObject;
+		string grid = "page_top/scroll_panel/scroll_grid/";
+		Assert.Equal( "2", LabelText( box, "count_num" ) );
+		Assert.Equal( "?????(TextID:380014)", LabelText( box, grid + "table_01/name" ) );
+		Assert.False( box.transform.Find( grid + "table_02" ).gameObject.activeSelf );
+
+		Press( box, "get_all_btn" );
+		Assert.True( RunUntil( () => GameObject.Find( "item_getall_confirm" ) != null ), "confirm" );
+		Press( GameObject.Find( "item_getall_confirm" ), "ok_btn" );
+		Assert.True( RunUntil( () => GameObject.Find( "item_getall_finish" ) != null ), "received" );
+		Assert.Equal( 50, m_Server.GetUser( player.userId ).Dia );
+		Assert.Equal( 3, m_Server.GetUser( player.userId ).Items[200015] );
+		Assert.Empty( m_Server.GetUser( player.userId ).Presents );
+		Assert.Equal( 50, player.dia );
+		Press( GameObject.Find( "item_getall_finish" ), "ok_btn" );
+		Assert.True( RunUntil( () => GameObject.Find( "item_getall_finish" ) == null ), "closed" );
+		RunUntil( () => false, 6 );	// the list turns its page (rebuilt, its buttons reset) before it reads them again
+
+		Press( box, "get_all_btn" );
+		Assert.True( RunUntil( () => GameObject.Find( "item_get_error" ) != null ), "nothing" );
+		Assert.Equal( "?????(TextID:144005)", LabelText( GameObject.Find( "item_get_error" ), "grid_00/hold_num" ) );
+		AssertNoException();
+	}
+
+	// J27: the daily tasks from the server are listed with their state; an ongoing task only shows
+	// its description, a finished one is claimed (the server marks it) and then shows as claimed.
+	[Fact]
+	public void DailyTaskRewards()
+	{
+		m_Server.DailyTasks.Add( new[] { "11", "Log in", "Log in today.", "6", "1" } );
+		m_Server.DailyTasks.Add( new[] { "12", "Clear a quest", "Clear any stage.", "4", "0" } );
+		EnterMenu();
+		MenuPageReward reward = Menu.rewardsPage;
+		Open( MenuManager.EMenuState.eSTATE_REWARD, (int)MenuPageReward.ERewardPageState.eSTATE_Reward_NET, () => reward.pageObject != null );
+		string grid = "scroll_panel/scroll_grid/";
+		Assert.Equal( "Clear a quest", LabelText( reward.pageObject, grid + "item_table_01/rewards_text" ) );
+		Assert.True( reward.pageObject.transform.Find( grid + "item_table_00/get_button" ).gameObject.activeSelf );
+		Assert.True( reward.pageObject.transform.Find( grid + "item_table_01/ongoing_button" ).gameObject.activeSelf );
+
+		GameObject list = reward.pageObject;
+		Press( list, grid + "item_table_01/ongoing_button" );
+		Assert.True( RunUntil( () => reward.dialogObject != null && reward.dialogObject.name == "rewards/rewards_detail" ), "detail" );
+		Press( reward.dialogObject, "yes_btn" );
+		Assert.True( RunUntil( () => reward.pageObject != list ), "listed again" );
+		Assert.Equal( "0", m_Server.DailyTasks[1][4] );
+
+		list = reward.pageObject;
+		Press( list, grid + "item_table_00/get_button" );
+		Assert.True( RunUntil( () => reward.dialogObject != null && reward.dialogObject.name == "rewards/rewards_confirm" ), "claimed" );
+		Assert.Equal( "2", m_Server.DailyTasks[0][4] );
+		Press( reward.dialogObject, "ok_btn" );
+		Assert.True( RunUntil( () => reward.pageObject != list ), "listed after claim" );
+		Assert.True( reward.pageObject.transform.Find( grid + "item_table_00/finished_button" ).gameObject.activeSelf );
+		AssertNoException();
+	}
+
+	// J28: the card book marks the owned cards (the partner and one more) on its page; an unknown
+	// card does not open, an owned one opens its detail, and the arrow moves to the next owned card.
+	[Fact]
+	public void CardBook()
+	{
+		EnterMenu();
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100201, 0 ) ) );
+		MenuPageBook book = Menu.bookPage;
+		Open( MenuManager.EMenuState.eSTATE_BOOK, 0, () => book.pageObject != null );
+		GameObject list = book.pageObject;
+		Assert.Equal( "1/1", LabelText( list, "page_table/page_num" ) );
+		string grid = "page_top/scroll_panel/scroll_grid/";
+		Assert.Equal( new[] { false, true, false }, new[] { "card_0000", "card_0001", "card_0002" }
+			.Select( c => list.transform.Find( grid + c + "/question" ).gameObject.activeSelf ).ToArray() );
+
+		Press( list, grid + "card_0001" );
+		RunUntil( () => book.pageObject != list, 10 );
+		Assert.Same( list, book.pageObject );
+		Press( list, grid + "card_0000" );
+		Assert.True( RunUntil( () => book.pageObject != null && book.pageObject.name == "book/book_card_detail" ), "detail" );
+		GameObject detail = book.pageObject;
+		Assert.Equal( "0001", LabelText( detail, "scroll_panel/status_table/id_text" ) );
+		Press( detail, "right_btn" );
+		Assert.True( RunUntil( () => LabelText( detail, "scroll_panel/status_table/id_text" ) == "0003" ), "next card" );
+		Press( detail, "back_btn" );
+		Assert.True( RunUntil( () => book.pageObject != null && book.pageObject.name == "book/book_card_list" ), "list" );
+		AssertNoException();
+	}
+
+	// J29: the ranking top asks the server for the current ranking; the total ranking lists the
+	// players by experience; the list is one page, so "previous" does not page.
+	[Fact]
+	public void Ranking()
+	{
+		LoginNewUser( "Bob" );
+		PlatformsUnity.Instance.userName = "user-Alice";
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlRegisterPlatforms( "Alice" ) ) );
+		PlayerData player = DataManager.Instance().playerData;
+		m_Server.GetUser( player.userId ).Exp = 500;
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
+		LoadMenuScene();
+		WaitMyPage();
+
+		MenuPageRanking ranking = Menu.rankingPage;
+		Open( MenuManager.EMenuState.eSTATE_RANKING, 0, () => ranking.pageObject != null );
+		Assert.Equal( 1, ranking.currentRankingID );
+		Press( ranking.pageObject, "scroll_panel/btn_grid/btn_02" );
+		Assert.True( RunUntil( () => ranking.pageObject != null && ranking.pageObject.name == "ranking/ranking_list" ), "list" );
+		GameObject list = ranking.pageObject;
+		string grid = "page_top/scroll_panel/scroll_grid/";
+		Assert.Equal( "Alice", LabelText( list, grid + "table_00/name" ) );
+		Assert.Equal( "Bob", LabelText( list, grid + "table_01/name" ) );
+		Assert.Equal( "2?????(TextID:190410)", LabelText( list, grid + "table_01/ranking" ) );
+		Assert.False( list.transform.Find( grid + "table_02" ).gameObject.activeSelf );
+		Assert.Equal( 1, ranking.totalRankNum );
+
+		Press( list, "prev_btn" );
+		RunUntil( () => ranking.pageObject != list, 10 );
+		Assert.Same( list, ranking.pageObject );
+		Press( list, "back_btn" );
+		Assert.True( RunUntil( () => ranking.pageObject != null && ranking.pageObject.name == "ranking/ranking_top" ), "top" );
+		AssertNoException();
+	}
+}

@@ -1,0 +1,157 @@
+// Menu pages J30-J34 and the date rules they rest on (the 05:00 day change, the login bonus).
+using System;
+using UnityEngine;
+using Xunit;
+
+public partial class MenuPageTests
+{
+	// J30: the help top lists the categories and topics of the help tables; a topic opens its entries.
+	[Fact]
+	public void Help()
+	{
+		EnterMenu();
+		MenuPageHelp help = Menu.helpPage;
+		Open( MenuManager.EMenuState.eSTATE_HELP, 0, () => help.pageObject != null );
+		GameObject top = help.pageObject;
+		Assert.Equal( "?????(TextID:171107)", LabelText( top, "scroll_panel/scroll_grid/help_object_01/help_grid/help_btn_01/title_text" ) );
+
+		Press( top, "scroll_panel/scroll_grid/help_object_01/help_grid/help_btn_01" );
+		Assert.True( RunUntil( () => help.pageObject != null && help.pageObject.name == "help/help_detail_text" ), "detail" );
+		GameObject detail = help.pageObject;
+		Assert.Equal( "?????(TextID:171306)", LabelText( detail, "scroll_panel/table_01/text" ) );
+		Assert.Null( detail.transform.Find( "scroll_panel/table_02" ) );
+
+		Press( detail, "back_btn" );
+		Assert.True( RunUntil( () => help.pageObject != null && help.pageObject.name == "help/help_top" ), "top" );
+		AssertNoException();
+	}
+
+	// J31: each support category opens the text page; back goes to the list, back again to My Page.
+	[Fact]
+	public void Support()
+	{
+		EnterMenu();
+		MenuPageSupport support = Menu.supportPage;
+		Open( MenuManager.EMenuState.eSTATE_SUPPORT, 0, () => support.pageObject != null );
+		foreach( string category in new[] { "support_btn_00", "support_btn_04" } )
+		{
+			Press( support.pageObject, "scroll_panel/scroll_grid/" + category + "/support_btn" );
+			Assert.True( RunUntil( () => support.pageObject != null && support.pageObject.name == "support/support_detail" ), "detail" );
+			Press( support.pageObject, "back_red_btn" );
+			Assert.True( RunUntil( () => support.pageObject != null && support.pageObject.name == "support/support_top" ), "top" );
+		}
+		Press( support.pageObject, "back_btn" );
+		Assert.True( RunUntil( () => Menu.state == MenuManager.EMenuState.eSTATE_MYPAGE ), "My Page" );
+		AssertNoException();
+	}
+
+	// J32: options switch BGM and SE off and on into the player data; the credits list the credit
+	// table; My Page's VIP button asks the server for the VIP tiers and opens the VIP page with them.
+	[Fact]
+	public void OptionsCreditsVip()
+	{
+		PlayerData player = EnterMenu();
+		MenuPageOption option = Menu.optionPage;
+		Open( MenuManager.EMenuState.eSTATE_OPTION, 0, () => option.pageObject != null );
+		Press( option.pageObject, "bgm_off_btn" );
+		Press( option.pageObject, "se_off_btn" );
+		Assert.True( RunUntil( () => !player.isBgmOn && !player.isSeOn, 5 ), "off" );
+		Assert.Equal( "btn_gray_on1", option.pageObject.transform.Find( "bgm_on_btn" ).GetComponent<UIImageButton>().normalSprite );
+		Press( option.pageObject, "se_on_btn" );
+		Assert.True( RunUntil( () => player.isSeOn, 5 ), "on" );
+		Assert.False( player.isBgmOn );
+		Press( option.pageObject, "ok_btn" );
+		WaitMyPage();
+
+		MenuPageCredit credit = Menu.creditPage;
+		Open( MenuManager.EMenuState.eSTATE_CREDIT, 0, () => credit.pageObject != null );
+		Assert.Equal( "Thank you for playing", LabelText( credit.pageObject, "scroll_panel/scroll_grid/credit_text_003/Label" ) );
+		Press( credit.pageObject, "back_btn" );
+		WaitMyPage();
+
+		Press( Menu.myPage.pageObject, "title/vip_btn" );
+		MenuPageVIPDetail vip = Menu.vipPage;
+		Assert.True( RunUntil( () => Menu.state == MenuManager.EMenuState.eSTATE_VIP && vip.pageObject != null ), "VIP page" );
+		Assert.Equal( "VIP 0", LabelText( vip.pageObject, "scroll_panel/scroll_grid/credit_text_000/vip_number" ) );
+		Assert.Equal( "card", LabelText( vip.pageObject, "scroll_panel/scroll_grid/credit_text_010/card/name_text" ) );
+		Assert.Equal( "coin*1000", LabelText( vip.pageObject, "scroll_panel/scroll_grid/credit_text_010/coin/text" ) );
+		AssertNoException();
+	}
+
+	// J33: past the tutorial the menu opens with the day-change dialog; its OK claims the login bonus
+	// (this server holds no bonus program, so the menu goes on to My Page) and keeps 05:00 of the
+	// day. Claimed twice on a day (the client's record lost), the server refuses and the day is kept.
+	[Fact]
+	public void DayChange()
+	{
+		PlayerData player = LoadMenu( latestStage: 3 );
+		foreach( bool again in new[] { false, true } )
+		{
+			Assert.True( RunUntil( () => Menu.state == MenuManager.EMenuState.eSTATE_DIALY && Menu.dialyPage.dialogObject != null && !Fade.IsFade() ), "dialog" );
+			Assert.Equal( "?????(TextID:410002)", LabelText( Menu.dialyPage.dialogObject, "text" ) );
+			Press( Menu.dialyPage.dialogObject, "ok_btn" );
+			if( again )
+			{
+				Assert.True( RunUntil( () => GameObject.Find( "connect_w_a/ok_btn" ) != null ), "refusal" );
+				Assert.True( Menu.dialyPage.bonusInOneDay );
+				GameObject.Find( "connect_w_a/ok_btn" ).SendMessage( "OnClick" );
+			}
+			WaitMyPage();
+			Assert.Equal( BonusDay( 0 ), DataManager.Instance().loginBonusData.lastBonusTime );
+			Assert.NotNull( m_Server.GetUser( player.userId ).BonusDay );
+			DataManager.Instance().loginBonusData.Reset();
+			LoadMenuScene();
+		}
+		AssertNoException();
+	}
+
+	// J34: behind the title with the tutorial not done (the partner just chosen), the menu starts the
+	// quest tour instead of My Page: the cat comes in, the first text shows, the footer and menu
+	// buttons are switched off, and the tutorial step becomes MENU_QUEST.
+	[Fact]
+	public void MenuTutorialStart()
+	{
+		LoginNewUser();
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
+		DataManager.Instance().CreateTutorialManager();
+		DataManager.Instance().tutorialManager.state = TutorialManager.ETutorialState.eSTATE_PARTNER;
+		LoadMenuScene();
+		Assert.True( RunUntil( () => Menu.menuTutorial != null && Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_QUEST_TEXT1_1 ), "tour" );
+		Assert.Equal( "?????(TextID:211018)", LabelText( GameObject.Find( "tutorial_d21" ), "d21_window_a/text" ) );
+		Assert.Equal( TutorialManager.ETutorialState.eSTATE_MENU_QUEST, DataManager.Instance().tutorialManager.state );
+		Assert.All( new[] { "footer_btn01", "footer_btn02", "footer_btn05", "menu_btn" }, b => Assert.False( GameObject.Find( b ).GetComponent<BoxCollider>().enabled ) );
+		Assert.Equal( MenuManager.EMenuState.eSTATE_NONE, Menu.state );
+		AssertNoException();
+	}
+
+	// The bonus is due at menu start and on page changes once the tutorial is done and more than a
+	// day has passed since the stored bonus day; a value that does not parse counts as 1970.
+	[Theory]
+	[InlineData( "not a date", 0, 3, true )]
+	[InlineData( null, 0, 3, false )]
+	[InlineData( null, -1, 3, true )]
+	[InlineData( null, -1, 1, false )]
+	public void LoginBonusDue( string stored, int days, int latestStage, bool due )
+	{
+		LoginNewUser();
+		m_Server.GetUser( DataManager.Instance().playerData.userId ).LatestStage = latestStage;
+		PlayerData player = DataManager.Instance().playerData;
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
+		DataManager.Instance().loginBonusData.lastBonusTime = stored ?? BonusDay( days );
+		LoadMenuScene();
+		Assert.True( RunUntil( () => ( Menu.state == MenuManager.EMenuState.eSTATE_DIALY || Menu.state == MenuManager.EMenuState.eSTATE_MYPAGE ) ) );
+		Assert.Equal( due, Menu.state == MenuManager.EMenuState.eSTATE_DIALY );
+	}
+
+	// The bonus effect shows the next day's gift while the bonus period goes on past tomorrow; on its
+	// last day, or after it, there is none (end dates as the server sends them, "yyyy-MM-dd").
+	[Theory]
+	[InlineData( 2, true )]
+	[InlineData( 0, false )]
+	[InlineData( -1, false )]
+	public void NextLoginBonusExists( int endInDays, bool exists )
+	{
+		LoginBonusData bonus = new LoginBonusData { endDate = DateTime.Now.AddDays( endInDays ).ToString( "yyyy-MM-dd" ) };
+		Assert.Equal( exists, bonus.IsExistNextBonus() );
+	}
+}

@@ -1,0 +1,334 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The menu scene behind the title: a new user with cards, the scene loaded by name, pages driven
+// the way the game drives them (footer and page buttons, MenuManager.RequestNextState).
+public abstract class MenuTest : GameTest
+{
+	protected static MenuManager Menu { get { return MenuManager.Instance(); } }
+
+	// A new user (its server state set up first, as earlier play left it) given cards as the
+	// partner step gives them and logged in again, with the default decks that the title builds
+	// for the menu (leader, helper slot 5); the first deckCards cards fill the decks in slot order
+	// (the tutorial sets a card into all five decks), saved to the server; then the menu loaded.
+	protected PlayerData EnterMenu( int deckCards, params int[] cardIds ) { return EnterMenu( null, deckCards, cardIds ); }
+
+	protected PlayerData EnterMenu( Action<GameServer.User> setup, int deckCards, params int[] cardIds )
+	{
+		PlayerData player = m_HelperCard == 0 ? LoginNewUser() : _LoginAfterHelper();
+		setup?.Invoke( m_Server.GetUser( player.userId ) );
+		for( int i = 0; i < cardIds.Length; i++ )
+		{
+			int id = cardIds[i], leader = i == 0 ? 1 : 0;
+			Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( id, leader ) ) );
+		}
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
+		DeckDataManager decks = DataManager.Instance().deckDataManager;
+		decks.CreateDefaultDeckData( false );
+		for( int i = 1, slot = 1; i < deckCards; i++, slot += slot == 4 ? 2 : 1 )
+			foreach( DeckData deck in decks.deckData ) deck.deckCardData[slot] = player.cardData[i];
+		decks.SetSelectedDeck( null );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlDeckSet() ) );
+		// Today's login bonus (the day turns at 05:00) already taken.
+		DataManager.Instance().loginBonusData.lastBonusTime = DateTime.Now.AddHours( -5 ).ToString( "yyyy/MM/dd" ) + ",05:00:00";
+		GameLoader.LoadAsync( GameLoader.MENU );
+		Assert.True( RunUntil( () => Menu != null, 10 ) );
+		Program.SetInspectorValues( m_Server.Url );
+		return player;
+	}
+
+	// A helper for the quests (another player with this leader card) registered first on the client.
+	protected int m_HelperCard;
+
+	PlayerData _LoginAfterHelper()
+	{
+		LoginNewUser( "Bob" );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( m_HelperCard, 1 ) ) );
+		PlatformsUnity.Instance.userName = "user-Alice";
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlRegisterPlatforms( "Alice" ) ) );
+		return DataManager.Instance().playerData;
+	}
+
+	// A page is shown once its object is in, its clip has ended and no request is in flight.
+	protected static bool IsShown( MenuPageBase page )
+	{
+		return page.pageObject != null && !page.pageObject.animation.isPlaying && !page.IsPlayOut()
+			&& !AppNetworkManager.Instance().connectionWWW;
+	}
+
+	protected static void WaitShown( MenuManager.EMenuState state, MenuPageBase page )
+	{
+		Assert.True( RunUntil( () => Menu.state == state && IsShown( page ), 600 ), "page " + state + " not shown" );
+	}
+
+	protected static void Frames( int n ) { RunUntil( () => false, n ); }
+
+	protected static Transform Part( GameObject root, string path )
+	{
+		Transform t = root.transform.Find( path );
+		Assert.True( t != null, path );
+		return t;
+	}
+
+	protected static string Text( GameObject root, string path ) { return Part( root, path ).GetComponent<UILabel>().text; }
+
+	protected static void Click( GameObject root, string path ) { Part( root, path ).gameObject.SendMessage( "OnClick" ); }
+
+	protected static void Footer( string button ) { Click( GameObject.Find( "headerfooter" ), button ); }
+
+	protected static void AssertNoException()
+	{
+		Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception:" ) );
+	}
+}
+
+public class MenuTests : MenuTest
+{
+	// J12: the shell shows My Page first, with the header (the coins) and the footer badge of
+	// new cards; footer buttons play the shown page out and the next one in.
+	[Fact]
+	public void FooterButtonsSwitchPagesUnderTheHeader()
+	{
+		PlayerData player = EnterMenu( 1, 100101, 100501, 103801 );
+		WaitShown( MenuManager.EMenuState.eSTATE_MYPAGE, Menu.myPage );
+		GameObject header = GameObject.Find( "headerfooter" );
+		Assert.Equal( player.coin.ToString(), Text( header, "current_coin" ) );
+		Assert.Equal( "3", Text( header, "footer_btn03_balloon/balloon_num" ) );
+
+		Footer( "footer_btn03" );
+		WaitShown( MenuManager.EMenuState.eSTATE_DECK_TOP, Menu.deckTopPage );
+		Assert.Null( Menu.myPage.pageObject );
+		// Deck again while on Deck top: nothing is requested.
+		Footer( "footer_btn03" );
+		Assert.Equal( MenuManager.EMenuState.eSTATE_NONE, Menu.nextState );
+
+		Footer( "footer_btn01" );
+		WaitShown( MenuManager.EMenuState.eSTATE_MYPAGE, Menu.myPage );
+		Assert.Null( Menu.deckTopPage.pageObject );
+		AssertNoException();
+	}
+
+	// J14: My Page shows the Message.getMessage reply (present box count, friend points) and the
+	// deck; a tapped card shows large, a tapped empty slot changes nothing.
+	[Fact]
+	public void MyPageShowsTheServersMessageReplyAndTheDeck()
+	{
+		PlayerData player = EnterMenu( 2, 100101, 100501 );
+		m_Server.GivePresent( player.userId, 2, 200002, 1 );
+		m_Server.GivePresent( player.userId, 2, 200003, 1 );
+		m_Server.GetUser( player.userId ).FriendPoint = 30;
+		WaitShown( MenuManager.EMenuState.eSTATE_MYPAGE, Menu.myPage );
+		GameObject page = Menu.myPage.pageObject;
+		Assert.Equal( "2", Text( page, "scroll_panel/fukidashi/Label" ) );
+		Assert.Equal( "30/10000", Text( page, "scroll_panel/friend_table/friend_points" ) );
+		CardData leader = DataManager.Instance().deckDataManager.GetSelectedDeckData().GetLeaderCard();
+		Assert.Equal( leader.databaseCard.cardName, Text( page, "scroll_panel/status_table/name_text" ) );
+
+		Click( page, "scroll_panel/card_table/card_05" );	// an empty slot
+		Frames( 2 );
+		Assert.Equal( leader.databaseCard.cardName, Text( page, "scroll_panel/status_table/name_text" ) );
+		Click( page, "scroll_panel/card_table/card_01" );
+		Frames( 2 );
+		CardData second = DataManager.Instance().deckDataManager.GetSelectedDeckData().GetCardByIndex( 1 );
+		Assert.Equal( 100501, second.databaseCard.cardId );
+		Assert.Equal( second.databaseCard.cardName, Text( page, "scroll_panel/status_table/name_text" ) );
+		AssertNoException();
+	}
+
+	// J13: the header's menu button opens the scrolling menu; Notices with no notice shows the
+	// alert instead of a page; Owned cards opens the having page, listing every owned card.
+	[Fact]
+	public void MenuOverlayOpensPagesOrAlertsWhenEmpty()
+	{
+		PlayerData player = EnterMenu( 1, 100101, 103801, 100501 );
+		WaitShown( MenuManager.EMenuState.eSTATE_MYPAGE, Menu.myPage );
+		GameObject overlay = OpenMenuOverlay();
+		Click( overlay, "scroll_panel/scroll_grid/menu_btn_00" );	// notices from the managers: none
+		Assert.True( RunUntil( () => Menu.menuPage.dialogObject != null && Menu.menuPage.dialogObject.name == "common/common_dialog", 200 ) );
+		Assert.Equal( MenuManager.EMenuState.eSTATE_NONE, Menu.nextState );
+		Click( Menu.menuPage.dialogObject, "ok_btn" );
+		Assert.True( RunUntil( () => Menu.menuPage.dialogObject == null, 200 ) );
+		Frames( 1 );	// the alert's out state ends on the next frame
+
+		overlay = OpenMenuOverlay();
+		Click( overlay, "scroll_panel/scroll_grid/menu_btn_07" );	// owned cards
+		WaitShown( MenuManager.EMenuState.eSTATE_DECK_HAVING, Menu.deckHavingPage );
+		GameObject list = Menu.deckHavingPage.pageObject;
+		Assert.Equal( 3, Enumerable.Range( 0, 50 ).Count( i => Part( list, "page_top/scroll_panel/scroll_grid/card_" + i.ToString( "D3" ) ).gameObject.activeSelf ) );
+		Click( list, "page_top/scroll_panel/scroll_grid/card_002" );
+		Frames( 1 );
+		Assert.Equal( player.cardData[2].databaseCard.cardName, Text( list, "card_data_table/name" ) );
+		AssertNoException();
+	}
+
+	static GameObject OpenMenuOverlay()
+	{
+		Footer( "menu_btn" );
+		GameObject overlay = null;
+		Assert.True( RunUntil( () => ( overlay = Menu.menuPage.dialogObject ) != null && !MenuUtility.IsPlayColorObneren( overlay, true ), 200 ) );
+		return overlay;
+	}
+
+	// J20: the gacha page lists the server's gachas; the friend gacha draws a card from its table
+	// for friend points (the box opens, the card is shown, the result lists it); the stone gacha
+	// without enough stones alerts and leads to the shop's stone tab.
+	[Fact]
+	public void GachaDrawsForFriendPointsAndSendsShortStonesToTheShop()
+	{
+		m_Server.Gachas.Add( new GameServer.Gacha { Id = 1, CostType = 3, Cost = 5, GachaType = 4, CardIds = { 109203 } } );
+		m_Server.Gachas.Add( new GameServer.Gacha { Id = 2, CostType = 2, Cost = 100, GachaType = 2, CardIds = { 100501, 103801 } } );
+		m_Server.Shop.Add( new GameServer.Goods { Type = 1, GoodsNo = 10, ItemId = 100001, SetNum = 5, Cost = 6 } );
+		PlayerData player = EnterMenu( 1, 100101 );
+		m_Server.GetUser( player.userId ).FriendPoint = 250;
+		WaitShown( MenuManager.EMenuState.eSTATE_MYPAGE, Menu.myPage );
+		Footer( "footer_btn05" );
+		WaitShown( MenuManager.EMenuState.eSTATE_GACHA, Menu.gachaPage );
+		GameObject page = Menu.gachaPage.pageObject;
+		Assert.EndsWith( "250", Text( page, "scroll_panel/scroll_grid/gacha_table_01/friend_text/having_friend_point" ) );
+		Assert.EndsWith( "5", Text( page, "scroll_panel/scroll_grid/gacha_table_00/stone_cost/text_stone_cost" ) );
+
+		Click( page, "scroll_panel/scroll_grid/gacha_table_01/open_btn_active" );
+		// The box opens, then the card is shown until tapped.
+		Assert.True( RunUntil( () =>
+		{
+			GameObject card = GameObject.Find( "e_cat_get_card_item" );
+			if( card != null ) Click( card, "e_cat_back/e_cat_back" );
+			return Menu.gachaPage.pageObject != null && Menu.gachaPage.pageObject.name == "gacha/21_gacha_result";
+		}, 900 ) );
+		Assert.Equal( 150, player.friendPoint );
+		Assert.Equal( 2, player.GetCardNum() );
+		int drawn = player.cardData[1].databaseCard.cardId;
+		Assert.Contains( drawn, new[] { 100501, 103801 } );
+		Assert.Equal( player.cardData[1].databaseCard.cardName, Text( Menu.gachaPage.pageObject, "scroll_panel/scroll_grid/table_00/name" ) );
+		Assert.Equal( new[] { 100101, drawn }, m_Server.GetUser( player.userId ).Cards.Select( c => c.CardId ) );
+
+		Click( Menu.gachaPage.pageObject, "scroll_panel/scroll_grid/table_end/ok_btn" );
+		Assert.True( RunUntil( () => IsShown( Menu.gachaPage ) && Menu.gachaPage.pageObject.name == "gacha/21_gacha", 300 ) );
+		Click( Menu.gachaPage.pageObject, "scroll_panel/scroll_grid/gacha_table_00/open_btn_active" );	// stones: 0 of 5
+		Assert.True( RunUntil( () => Menu.gachaPage.dialogObject != null && Menu.gachaPage.dialogObject.name == "gacha/gacha_alert", 60 ) );
+		Click( Menu.gachaPage.dialogObject, "ok_btn" );
+		WaitShown( MenuManager.EMenuState.eSTATE_SHOP, Menu.shopPage );
+		Assert.Equal( "shop/shop_stone", Menu.shopPage.pageObject.name );
+		Assert.Equal( 2, m_Server.GetUser( player.userId ).Cards.Count );
+		AssertNoException();
+	}
+
+	// J22: the shop lists the server's goods; items are bought with stones (the count chosen in
+	// the list), a purchase beyond the stones left is refused and leads to the stone tab; a stone
+	// pack goes to the platform's payment, which the user cancels: no stone is added.
+	[Fact]
+	public void ShopSellsItemsForStonesAndStonesOnlyWhenPaid()
+	{
+		m_Server.Shop.Add( new GameServer.Goods { Type = 0, GoodsNo = 1, ItemId = 200014, Cost = 4 } );
+		m_Server.Shop.Add( new GameServer.Goods { Type = 1, GoodsNo = 10, ItemId = 100001, SetNum = 5, Cost = 6 } );
+		PlayerData player = EnterMenu( u => u.Dia = 10, 1, 100101 );
+		WaitShown( MenuManager.EMenuState.eSTATE_MYPAGE, Menu.myPage );
+		Footer( "footer_btn04" );
+		WaitShown( MenuManager.EMenuState.eSTATE_SHOP, Menu.shopPage );
+		GameObject table = Part( Menu.shopPage.pageObject, "scroll_panel/scroll_grid/item_table_00" ).gameObject;
+		Assert.Equal( "item_portion_half", Part( table, "icon_item" ).GetComponent<UISprite>().spriteName );
+
+		Part( table, "count_num" ).GetComponent<UIPopupList>().selection = "2";
+		Click( table, "buy_btn" );
+		Frames( 2 );
+		Click( Menu.shopPage.dialogObject, "yes_btn" );
+		Assert.True( RunUntil( () => Menu.shopPage.dialogObject != null && Menu.shopPage.dialogObject.name == "shop/shop_buy_confirm", 300 ) );
+		Assert.Equal( 2, player.dia );
+		Assert.Equal( 2, player.itemData.GetItemNum( ItemData.EItemType.eITEM_TYPE_PORTION_HALF ) );
+		Assert.Equal( 2, m_Server.GetUser( player.userId ).Dia );
+		Click( Menu.shopPage.dialogObject, "ok_btn" );
+		Frames( 2 );
+
+		Part( table, "count_num" ).GetComponent<UIPopupList>().selection = "1";	// 4 stones, 2 left
+		Click( table, "buy_btn" );
+		Frames( 2 );
+		Assert.False( Part( Menu.shopPage.dialogObject, "yes_btn" ).gameObject.activeSelf );
+		Click( Menu.shopPage.dialogObject, "ok_btn" );
+		Assert.True( RunUntil( () => IsShown( Menu.shopPage ) && Menu.shopPage.pageObject.name == "shop/shop_stone", 300 ) );
+		Frames( 1 );	// the stone tab's loop begins with its taps cleared
+
+		Click( Menu.shopPage.pageObject, "scroll_panel/scroll_grid/stone_table_00/buy_btn" );
+		Frames( 2 );
+		Click( Menu.shopPage.dialogObject, "yes_btn" );
+		Assert.True( RunUntil( () => !string.IsNullOrEmpty( PlatformsUnity.Instance.orderNumer ), 300 ) );
+		Frames( 5 );
+		Assert.True( Menu.shopPage.dialogObject == null );	// waiting for the platform's payment
+		PlatformsUnity.Instance.gameObject.SendMessage( "onPaymentCancel", "cancel" );
+		Assert.True( RunUntil( () => Menu.shopPage.dialogObject != null && Menu.shopPage.dialogObject.name == "shop/shop_buy_confirm", 60 ) );
+		Assert.Equal( 2, player.dia );
+		Assert.Equal( 2, m_Server.GetUser( player.userId ).Dia );
+		AssertNoException();
+	}
+
+	// J15: Quest: the areas are listed, an area's released stages, the helpers (Bob); the start
+	// confirm pages through the decks and refuses an incomplete one; a complete deck starts the
+	// quest on the server with that deck and helper, and the menu loads the quest scene.
+	[Fact]
+	public void QuestStartsOnAStageWithAHelperAndACompleteDeck()
+	{
+		m_Server.EncodeCoin = coin => { Crypt c = new Crypt(); byte[] iv = c.GetNewIV(); return new[] { c.EncodeForNetwork( coin, iv ), Crypt.ToHexString( iv ) }; };
+		m_HelperCard = 100301;
+		PlayerData player = EnterMenu( u => { u.LatestArea = 3; u.LatestStage = 3; }, 5, 100101, 100501, 103801, 102201, 103701 );
+		DataManager.Instance().deckDataManager.deckData[0].deckCardData[4] = new CardData();	// the first deck one card short
+		WaitShown( MenuManager.EMenuState.eSTATE_MYPAGE, Menu.myPage );
+		Footer( "footer_btn02" );
+		WaitShown( MenuManager.EMenuState.eSTATE_QUEST, Menu.questPage );
+		Click( Menu.questPage.pageObject, "page_top/scroll_panel/scroll_grid/area_btn_00" );	// area 3, the latest
+		Assert.True( RunUntil( () => IsShown( Menu.questPage ) && Menu.questPage.pageObject.name == "quest/quest_stage_list", 300 ) );
+		GameObject stage = Part( Menu.questPage.pageObject, "scroll_panel/scroll_grid/quest_stage_00" ).gameObject;
+		Assert.Equal( 3, Part( stage, "start_btn" ).GetComponent<MenuPageQuestStageButton>().stageId );
+		Click( stage, "start_btn" );
+		Assert.True( RunUntil( () => IsShown( Menu.questPage ) && Menu.questPage.pageObject.name == "quest/quest_select_cooperator", 300 ) );
+		Assert.Equal( "Bob", Part( Menu.questPage.pageObject, "scroll_panel/scroll_grid/traveller_table_00/user_name" ).GetComponent<UISysFontLabel>().Text );
+		Click( Menu.questPage.pageObject, "scroll_panel/scroll_grid/traveller_table_00/call_btn" );
+		Assert.True( RunUntil( () => Menu.questPage.dialogObject != null && !Menu.questPage.dialogObject.animation.isPlaying, 60 ) );
+		GameObject confirm = Menu.questPage.dialogObject;
+		Click( confirm, "ok_btn" );	// deck 1 is not complete
+		Frames( 3 );
+		Assert.False( AppNetworkManager.Instance().connectionWWW );
+		Assert.Same( confirm, Menu.questPage.dialogObject );
+		Click( confirm, "btn_table/next_btn" );
+		Assert.True( RunUntil( () => DataManager.Instance().deckDataManager.selectedDeckNum == 2 && !Part( confirm, "card_table" ).GetComponent<Animation>().isPlaying, 60 ) );
+		Frames( 1 );
+		Click( confirm, "ok_btn" );
+		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.PUSHER, 600 ) );
+		GameServer.User user = m_Server.GetUser( player.userId );
+		Assert.Equal( 2, user.SelectedDeck );
+		Assert.Equal( 3, DataManager.Instance().questManager.questData.databaseStage.stageId );
+		Assert.Equal( m_Server.Users.First( u => u.Name == "Bob" ).Id, user.CoopId );
+		Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception:" ) && l.Contains( " at Menu" ) );	// the quest scene is not this test's
+	}
+
+	// The gacha tables count the draws the player can pay: the friend gacha the least of the card
+	// box's room, the points over the cost and its draw count (a single draw: 1 or 0); the stone
+	// gacha its draw count; the footer badge is the friend points over 100.
+	[Theory]
+	[InlineData( 10, 350, 10, 3 )]
+	[InlineData( 10, 2000, 2, 2 )]
+	[InlineData( 10, 5000, 50, 10 )]
+	[InlineData( 1, 99, 50, 0 )]
+	public void GachaTablesCountTheDrawsThePlayerCanPay( int choiceNum, int points, int room, int draws )
+	{
+		PlayerData player = EnterMenu( 1, 100101 );
+		WaitShown( MenuManager.EMenuState.eSTATE_MYPAGE, Menu.myPage );
+		player.AddCardMax( player.GetCardNum() + room - player.cardMax );
+		player.friendPoint = points;
+		Transform tables = ( (GameObject)UnityEngine.Object.Instantiate( LoadAssetBundle.Load( "UI/prefab/parts/menu/gacha/21_gacha" ) ) ).transform.Find( "scroll_panel/scroll_grid" );
+		foreach( string table in new[] { "friend_table_00", "stone_table_00" } )
+		{
+			// the digits that the draw count button names in the prefab's inspector
+			Transform button = tables.Find( table + "/open_btn_multiple" );
+			button.GetComponent<GachaButtonNumObject>().TargetObject10 = button.Find( "num_10" ).gameObject;
+			button.GetComponent<GachaButtonNumObject>().TargetObject01 = button.Find( "num_01" ).gameObject;
+		}
+		FriendGachaTable friend = new FriendGachaTable( tables.Find( "friend_table_00" ).gameObject );
+		friend.SetGachaTable( new GachaInfo { gachaType = GachaInfo.EGachaType.eTYPE_FRIEND, cost = 100, choiceNum = choiceNum } );
+		Assert.Equal( draws, friend.GetEnableNum() );
+		StoneGachaTable stone = new StoneGachaTable( tables.Find( "stone_table_00" ).gameObject );
+		stone.SetGachaTable( new GachaInfo { gachaType = GachaInfo.EGachaType.eTYPE_STONE, cost = 50, choiceNum = choiceNum } );
+		Assert.Equal( choiceNum, stone.GetEnableNum() );
+		Assert.Equal( points / 100, MenuPageGacha.GetFriendGachaNum() );
+	}
+}

@@ -1,0 +1,107 @@
+using System.IO;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+public class SaveDataTests : GameTest
+{
+	// The engine stops and starts again on the same save folder: the startup's resident layer
+	// reads the files back (McPrefs, TextPrefs) and DataManager loads what it saved.
+	void Restart()
+	{
+		EngineHost.Reset();
+		Program.RegisterBuildSettings();
+		CreateResident();
+	}
+
+	// J52: DataManager saves on pause and on quit into the McPrefs file, texts live in the
+	// TextPrefs file; both are read back after a restart. A damaged text file is dropped.
+	[Fact]
+	public void PauseAndQuitSaveToFilesReadBackAfterRestart()
+	{
+		int userId = LoginNewUser( "Saver" ).userId;
+		DataManager.Instance().isFinishTutorial = true;
+		TextData.SaveAddText( 990001, "hello" );
+		EngineHost.Pause( true );
+		RunUntil( () => File.Exists( Path.Combine( m_DataPath, "CoinSagaText" ) ), 60 );
+		Assert.True( File.Exists( Path.Combine( m_DataPath, "CoinSagaData" ) ) );
+
+		Restart();
+		PlayerData player = DataManager.Instance().playerData;
+		Assert.Equal( userId, player.userId );
+		Assert.Equal( "Saver", player.userName );
+		Assert.True( DataManager.Instance().isFinishTutorial );
+		Assert.Equal( "hello", TextData.GetTextByID( 990001 ) );
+
+		DataManager.Instance().playerData.coin = 321;
+		EngineHost.Quit();
+		File.WriteAllBytes( Path.Combine( m_DataPath, "CoinSagaText" ), new byte[] { 1, 2, 3 } );
+		Restart();
+		Assert.Equal( 321, DataManager.Instance().playerData.coin );
+		Assert.Contains( "Error: TextFile Read Error", EngineHost.log );
+		Assert.Equal( "?????(TextID:990001)", TextData.GetTextByID( 990001 ) );
+		Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception:" ) );
+	}
+
+	static byte[] Call( string method, params byte[] data )
+	{
+		typeof( TextPrefs ).GetMethod( method, BindingFlags.NonPublic | BindingFlags.Static ).Invoke( null, new object[] { data } );
+		return data;
+	}
+
+	// Values are XORed with 90; the file is chained: each byte XORed with the previous output byte minus 1.
+	[Fact]
+	public void ScramblesAreTheirOwnInverse()
+	{
+		Assert.Equal( new byte[] { 0x5A, 0x00, 0xA5 }, Call( "Scramble", 0x00, 0x5A, 0xFF ) );
+		Assert.Equal( new byte[] { 0x5A, 0x59, 0x58 }, Call( "SaveScramble", 0, 0, 0 ) );
+		byte[] data = Encoding.UTF8.GetBytes( "PlayerName\u00ffAlice" );
+		Assert.Equal( data, Call( "LoadScramble", Call( "SaveScramble", (byte[])data.Clone() ) ) );
+	}
+
+	// The McPrefs file keeps no value in plain text and gives every value back after a new start;
+	// an empty string keeps the earlier value, a value too short for an int reads as the default.
+	[Fact]
+	public void McPrefsFileRoundTrip()
+	{
+		McPrefs.InitMcPrefs();
+		McPrefs.SetString( "PlayerName", "Alice" );
+		McPrefs.SetString( "PlayerName", "" );
+		McPrefs.SetInt( "PlayerLevel", 12 );
+		McPrefs.SetFloat( "PlayerCoinRecoverTime", 1.5f );
+		McPrefs.SetString( "Short", "ab" );
+		McPrefs.Save();
+		string file = Path.Combine( m_DataPath, "CoinSagaData" );
+		Assert.DoesNotContain( "Alice", Encoding.UTF8.GetString( File.ReadAllBytes( file ) ) );
+
+		McPrefs.InitMcPrefs();
+		Assert.Equal( "Alice", McPrefs.GetString( "PlayerName" ) );
+		Assert.Equal( 12, McPrefs.GetInt( "PlayerLevel" ) );
+		Assert.Equal( 1.5f, McPrefs.GetFloat( "PlayerCoinRecoverTime" ) );
+		Assert.Equal( 7, McPrefs.GetInt( "Short", 7 ) );
+		Assert.Equal( 5, McPrefs.GetInt( "Missing", 5 ) );
+
+		File.WriteAllBytes( file, new byte[] { 0xC1 } );
+		McPrefs.InitMcPrefs();
+		Assert.False( McPrefs.HasKey( "PlayerName" ) );
+	}
+
+	// Reward keys are one-based; the clear removes the counted entries and the count only.
+	[Fact]
+	public void PlayerRewardKeysAndClear()
+	{
+		McPrefs.InitMcPrefs();
+		Assert.Equal( "PlayerRewardAppID_1", SaveDataList.GetPlayerRewardKey( "PlayerRewardAppID", 0 ) );
+		Assert.Equal( "PlayerRewardAppID_3", SaveDataList.GetPlayerRewardKey( "PlayerRewardAppID", 2 ) );
+		McPrefs.SetString( "PlayerRewardAppID_1", "a" );
+		McPrefs.SetString( "PlayerRewardAppName_2", "b" );
+		McPrefs.SetString( "PlayerRewardAppID_3", "c" );
+		McPrefs.SetInt( SaveDataList.PLAYER_REWARD_COUNT, 2 );
+		SaveDataList.DeletePlayerReward();
+		Assert.False( McPrefs.HasKey( "PlayerRewardAppID_1" ) );
+		Assert.False( McPrefs.HasKey( "PlayerRewardAppName_2" ) );
+		Assert.False( McPrefs.HasKey( SaveDataList.PLAYER_REWARD_COUNT ) );
+		Assert.True( McPrefs.HasKey( "PlayerRewardAppID_3" ) );
+	}
+}
