@@ -6,34 +6,11 @@ using Xunit;
 
 public class BattleTests : GameTest
 {
-	// The pause bits are static: the ones a quest left set (shop, battle) are cleared as the next
-	// quest scene's Awake would.
-	public override void Dispose()
-	{
-		PauseManager.SetPause( false );
-		base.Dispose();
-	}
-
-	// Behind the title with a partner card in the deck, a quest on stage 1 started as the quest
-	// page does (its quest data, the start request with the client's coin form, LoadQuestScene);
-	// user sets the server's account before the login that reads it; ready runs with the quest
-	// manager as the start reply left it.
+	// A quest on stage 1 (GameTest.StartStageOneQuest), then LoadQuestScene; ready runs with the
+	// quest manager as the start reply left it.
 	PlayerData StartQuest( Action<GameServer.User> user = null, Action<QuestManager> ready = null )
 	{
-		PlayerData player = LoginNewUser();
-		if( user != null ) user( m_Server.GetUser( player.userId ) );
-		m_Server.EncodeCoin = coin => { Crypt c = new Crypt(); byte[] iv = c.GetNewIV(); return new[] { c.EncodeForNetwork( coin, iv ), Crypt.ToHexString( iv ) }; };
-		m_Server.DecodeCoin = ( s, iv ) => new Crypt().DecodeToIntForNetwork( s, iv );
-		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
-		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
-		QuestData data = new QuestData();
-		data.databaseArea = DatabaseArea.Load( "database/area" )[0];
-		data.databaseStage = DatabaseStage.Load( "database/stage/stage000001" )[0];
-		DataManager.Instance().CreateQuestData( data );
-		DataManager.Instance().CreateBossDataManager();
-		DataManager.Instance().questManager.questData.SetQuestDrop();
-		DataManager.Instance().deckDataManager.SetSelectedDeck( null );
-		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlQuestStart( 1, 0 ) ) );
+		PlayerData player = StartStageOneQuest( user );
 		if( ready != null ) ready( DataManager.Instance().questManager );
 		DataManager.Instance().questManager.LoadQuestScene();
 		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.PUSHER, 10 ) );

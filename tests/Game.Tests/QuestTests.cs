@@ -5,31 +5,11 @@ using Xunit;
 
 public class QuestTests : GameTest
 {
-	// Behind the title with a partner card as deck leader, a quest on stage 1 started as the quest
-	// page does: its deck and quest data, the start request (the server given the client's coin form).
-	PlayerData NewQuest()
-	{
-		PlayerData player = LoginNewUser();
-		m_Server.EncodeCoin = coin => { Crypt c = new Crypt(); byte[] iv = c.GetNewIV(); return new[] { c.EncodeForNetwork( coin, iv ), Crypt.ToHexString( iv ) }; };
-		m_Server.DecodeCoin = ( coin, iv ) => new Crypt().DecodeToIntForNetwork( coin, iv );
-		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
-		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
-		DataManager.Instance().deckDataManager.SetSelectedDeck();
-		QuestData data = new QuestData();
-		data.databaseArea = DatabaseArea.Load( "database/area" )[0];
-		data.databaseStage = DatabaseStage.Load( "database/stage/stage000001" )[0];
-		DataManager.Instance().CreateQuestData( data );
-		DataManager.Instance().CreateBossDataManager();
-		DataManager.Instance().questManager.questData.SetQuestDrop();
-		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlQuestStart( 1, 0 ) ) );
-		return player;
-	}
-
-	// ... then LoadQuestScene (its mission draw replaced by the given one), and frames until the
-	// pusher plays; the scene's main camera looks at the table.
+	// A quest on stage 1 (GameTest.StartStageOneQuest), then LoadQuestScene (its mission draw
+	// replaced by the given one), and frames until the pusher plays; the main camera looks at the table.
 	PlayerData StartQuest( int mission = 0 )
 	{
-		PlayerData player = NewQuest();
+		PlayerData player = StartStageOneQuest();
 		DataManager.Instance().questManager.LoadQuestScene();
 		if( mission > 0 ) DataManager.Instance().questManager.currentMissionId = mission;
 		Assert.True( Play( () => Application.loadedLevelName == GameLoader.PUSHER, 10 ) );
@@ -241,7 +221,7 @@ public class QuestTests : GameTest
 	[Fact]
 	public void QuestProgressAndExpFollowTheStageTarget()
 	{
-		NewQuest();
+		StartStageOneQuest();
 		QuestManager quest = DataManager.Instance().questManager;
 		quest.AddProgress( 30 );
 		Assert.Equal( 0.3f, quest.GetProgressRate() );
@@ -264,7 +244,7 @@ public class QuestTests : GameTest
 	[Fact]
 	public void QuestStateSurvivesSaveAndLoad()
 	{
-		NewQuest();
+		StartStageOneQuest();
 		QuestManager quest = DataManager.Instance().questManager;
 		quest.AddProgress( 42 );
 		quest.AddDropCoin( 17 );
@@ -312,7 +292,7 @@ public class QuestTests : GameTest
 	// A slot for stage 1, its draw weights set so that one hit type alone can come up.
 	SlotManager SlotFor( SlotManager.ESlotHitType only )
 	{
-		NewQuest();
+		StartStageOneQuest();
 		SlotManager slot = new GameObject( "slot_manager" ).AddComponent<SlotManager>();
 		int[] weights = new int[slot.hitWeight.Length];
 		weights[(int)only] = 1;
@@ -395,7 +375,7 @@ public class QuestTests : GameTest
 	[Fact]
 	public void SocialJackpotReelDrawsItsSideByTheHitTypesRow()
 	{
-		NewQuest();
+		StartStageOneQuest();
 		JackPotSuperRoll reel = new GameObject( "jackpot_Superroll" ).AddComponent<JackPotSuperRoll>();
 		DatabaseSocialJackpot lucky = reel.databaseSocialJackpot.Single( row => row.id == 2 );
 		for( int i = 0; i < lucky.rate.Length; i++ ) lucky.rate[i] = i == 7 ? 1 : 0;
@@ -416,7 +396,7 @@ public class QuestTests : GameTest
 	[InlineData( 14, 0f, true, JackpotData.EGetJackpotType.eTYPE_JACKPOT )]
 	public void SocialJackpotReelStopsFacingItsSide( int side, float pastSide, bool stops, JackpotData.EGetJackpotType type )
 	{
-		PlayerData player = NewQuest();
+		PlayerData player = StartStageOneQuest();
 		JackPotSuperRoll reel = new GameObject( "jackpot_Superroll" ).AddComponent<JackPotSuperRoll>();
 		reel.InitSlowDown();
 		reel.stopSideNum = side;

@@ -20,11 +20,17 @@ public abstract class GameTest : IDisposable
 		EngineHost.Reset();
 		Program.RegisterBuildSettings();
 		m_Server = new GameServer();
+		// The quest replies carry coins in the client's own Crypt form.
+		m_Server.EncodeCoin = coin => { Crypt c = new Crypt(); byte[] iv = c.GetNewIV(); return new[] { c.EncodeForNetwork( coin, iv ), Crypt.ToHexString( iv ) }; };
+		m_Server.DecodeCoin = ( coin, iv ) => new Crypt().DecodeToIntForNetwork( coin, iv );
 		m_Server.Start();
 	}
 
 	public virtual void Dispose()
 	{
+		// The pause bits are static: the ones a quest left set are cleared as the next quest
+		// scene's Awake would.
+		PauseManager.SetPause( false );
 		EngineHost.Reset();
 		m_Server.Dispose();
 		try { Directory.Delete( m_DataPath, true ); } catch( IOException ) { }
@@ -52,6 +58,26 @@ public abstract class GameTest : IDisposable
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlRegisterPlatforms( name ) ) );
 		PlayerData player = DataManager.Instance().playerData;
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
+		return player;
+	}
+
+	// Behind the title with the partner card in the deck, a quest on stage 1 started as the quest
+	// page does: its deck and quest data, the start request. user changes the server's account
+	// before the login that reads it.
+	protected PlayerData StartStageOneQuest( Action<GameServer.User> user = null )
+	{
+		PlayerData player = LoginNewUser();
+		if( user != null ) user( m_Server.GetUser( player.userId ) );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
+		DataManager.Instance().deckDataManager.SetSelectedDeck();
+		QuestData data = new QuestData();
+		data.databaseArea = DatabaseArea.Load( "database/area" )[0];
+		data.databaseStage = DatabaseStage.Load( "database/stage/stage000001" )[0];
+		DataManager.Instance().CreateQuestData( data );
+		DataManager.Instance().CreateBossDataManager();
+		DataManager.Instance().questManager.questData.SetQuestDrop();
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlQuestStart( 1, 0 ) ) );
 		return player;
 	}
 
