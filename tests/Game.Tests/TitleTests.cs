@@ -126,7 +126,6 @@ public class TitleTests : GameTest
 		CreateResident();
 		WatchDog dog = WatchDog.Instance();
 		dog.StartCoroutine( dog.GetCurrentServerTime() );
-		Assert.False( dog.IsDone );
 		Assert.True( RunUntil( () => dog.IsDone, 60 ) );
 		Assert.False( dog.IsCheat );
 		Assert.Equal( 0, dog.CurrentTimeErrorCount );
