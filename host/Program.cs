@@ -28,7 +28,7 @@ public static class Program
 			"menu_UI Root (2D)/Camera/Anchor/Panel", "menu_UI Root (2D)/Camera/Anchor/Panel(POPUP)", "menu_UI Root (2D)/Camera/Anchor/Panel(VFX)",
 			"legend_panel_manager", typeof( LegendPanelManager ), "vip_manager", typeof( VIPManager ), "friendlist_obj", typeof( FriendList ),
 			"menu_UI Root (2D)/Camera(POPUP)", typeof( Camera ) );
-		EngineHost.RegisterScene( 9, GameLoader.LOGIN_BONUS, "bonus_manager", typeof( BonusManager ) );
+		EngineHost.RegisterScene( 9, GameLoader.LOGIN_BONUS, "bonus_manager", typeof( BonusManager ), "UI Root (2D)/Camera/Anchor/Panel(POPUP)" );
 		EngineHost.RegisterScene( 10, GameLoader.PUSHER, "pusher_manager", typeof( InitLoader ), typeof( PusherManager ),
 			"3d", "ui_pusher", "ui_pusher_popup", "ui_pusher_vfx", "ui_manager", "clip_panel", typeof( UIPanel ), typeof( MarqueeText ), "clip_panel/label", typeof( UILabel ),
 			"Main Camera", typeof( Camera ), "Camera2D", typeof( Camera ), "drop_box", typeof( DropBox ), "drop_object", typeof( DropBoxObject ), "pusher", typeof( BoxCollider ), typeof( Rigidbody ), typeof( Pusher ),

@@ -41,8 +41,6 @@ public class AfterQuestTests : GameTest
 		PlayerData player = DataManager.Instance().playerData;
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
-		m_Server.EncodeCoin = coin => { Crypt c = new Crypt(); byte[] iv = c.GetNewIV(); return new[] { c.EncodeForNetwork( coin, iv ), Crypt.ToHexString( iv ) }; };
-		m_Server.DecodeCoin = ( coin, iv ) => new Crypt().DecodeToIntForNetwork( coin, iv );
 		m_Server.Log = s => { lock( m_Calls ) m_Calls.Add( s ); };
 		DataManager.Instance().deckDataManager.CreateDefaultDeckData( true );
 		QuestCoopInfo helper = new QuestCoopInfo { coop_id = bob, card_id = 100101, card_level = 1, coop_level = 1, coop_name = "Bob", rest_time = 1430 };
@@ -167,22 +165,22 @@ public class AfterQuestTests : GameTest
 		NoException();
 	}
 
-	// J49: sharing to Weibo is a plain stand-in: the server offers no share after the quest, so the
-	// result goes on to the boxes with the share buttons hidden; pressing them only asks to sign
-	// in, the plug-in's failure report asks no reward, and "share again" with no failure dialog
-	// open changes nothing.
+	// J49: the server offers a share after the quest: the result enters its share screen with the
+	// share buttons shown; sharing is a plain stand-in (the buttons only ask to sign in, the plug-in's
+	// failure report asks no reward, "share again" with no failure dialog open changes nothing), so
+	// the player goes on to the boxes as after a cancelled share, the share buttons hidden again.
 	[Fact]
 	public void WeiboShareRaisesNoSuccess()
 	{
 		AfterQuest( 2, 5 );
+		m_Server.ShareQuest = true;
 		for( int id = 32221601; id < 32221606; id++ ) TextData.SaveAddText( id, "Play *!" );
 		LoadResult();
 		Tap( "result_result/ok_btn" );
 		Tap( "result_dialog_friend_apply/cancel_btn" );
-		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_TREASURE ), 600 ) );
-		Assert.Contains( "Microblog.requestShareQuest ok", Calls() );
-		Assert.False( AppNetworkManager.Instance().weiboShareFlag );
-		Assert.Null( GameObject.Find( "share/ShareS" ) );
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_SHARE_WEIBO ) && GameObject.Find( "share/ShareS" ) != null, 600 ) );
+		Assert.NotNull( GameObject.Find( "share/ShareT" ) );
+		Assert.True( AppNetworkManager.Instance().weiboShareFlag );
 
 		UnishareDeliver.ud.SinaWeiboShare();
 		UnishareDeliver.ud.TencentWeiboShare();
@@ -192,28 +190,33 @@ public class AfterQuestTests : GameTest
 		Assert.DoesNotContain( Calls(), c => c.StartsWith( "Microblog.succeed" ) );
 		Assert.Null( GameObject.Find( "share/level_share_complete" ) );
 		Assert.Null( GameObject.Find( "share/level_share_fails" ) );
-		Assert.True( In( ResultManager.EResultState.eSTATE_TREASURE ) );
+		Assert.True( In( ResultManager.EResultState.eSTATE_SHARE_WEIBO ) );
+		Tap( "result_get_weibo/open_btn" );
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_TREASURE ), 600 ) );
+		Assert.Null( GameObject.Find( "share/ShareS" ) );
 		NoException();
 	}
 
 	// Result rewards: the box counts shown before opening (green: card, star, coin and item boxes;
 	// red: red and gold boxes), the helper's friend points added, and the exp counted up past the
-	// next level opens the level-up table (level, deck cost, coins, stamina, friends before and
-	// after). The table waits for a tap on the screen, which the engine stand-in cannot give.
+	// next level (the server raising the level by the level table) opens the level-up table (level,
+	// deck cost, coins, stamina, friends before and after). The table waits for a tap on the screen,
+	// which the engine stand-in cannot give.
 	[Fact]
 	public void ResultCountsTheBoxesAddsFriendPointsAndLevelsUpOnTheCountedExp()
 	{
-		PlayerData player = AfterQuest( 2, 105 );
+		PlayerData player = AfterQuest( 2, 50 );
+		m_Server.GetUser( player.userId ).Exp = player.exp = 60;	// from earlier quests
 		QuestManager quest = DataManager.Instance().questManager;
 		quest.coopInfo.friend_point = 10;
 		quest.AddTreasureBox( CommonDefine.ETreasureBoxType.eBOX_TYPE_STAR_GREEN );
 		quest.AddTreasureBox( CommonDefine.ETreasureBoxType.eBOX_TYPE_GOLD );
-		m_Server.GetUser( player.userId ).Level = 2;	// the level the server gives for the exp (the stand-in keeps the level it is given)
+		DatabasePlayerLevelupParam[] levels = DatabasePlayerLevelupParam.Load( "database/player_level_param" );
+		m_Server.LevelExp.AddRange( levels.Select( l => l.exp ) );
 		LoadResult();
 		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_LEVEL_UP ), 600 ) );
 		Assert.Equal( 10, player.friendPoint );
 		Assert.Equal( new[] { "Lv1", "Lv2" }, new[] { Label( "level_table/before_num" ), Label( "level_table/after_num" ) } );
-		DatabasePlayerLevelupParam[] levels = DatabasePlayerLevelupParam.Load( "database/player_level_param" );
 		Assert.Equal( levels[1].cost - levels[0].cost, int.Parse( Label( "deck_cost_table/after_num" ) ) - int.Parse( Label( "deck_cost_table/before_num" ) ) );
 		Assert.Equal( levels[1].stamina - levels[0].stamina, int.Parse( Label( "stamina_table/after_num" ) ) - int.Parse( Label( "stamina_table/before_num" ) ) );
 		Assert.Equal( 1, ResultManager.Instance().resultData.levelupNum );

@@ -183,6 +183,52 @@ public class MenuDeckTests : MenuTest
 		AssertNoException();
 	}
 
+	// J19 (evolution): a card that does not evolve is refused as the base with a dialog; the capped leader takes a
+	// material of its group (its cost in stars shown) and its element card, picked for it; the server takes the stars
+	// and replaces the three cards by the evolved card, which takes the leader's place and which the result shows.
+	[Fact]
+	public void EvolutionReplacesBaseMaterialAndElementByTheNextCard()
+	{
+		m_Server.NextCardId = id => CardData.GetDatabaseCardStatic( id ).nextCardId;
+		PlayerData player = EnterMenu( u => { u.Star = 150; u.Cards.Add( new GameServer.Card { Uid = 100, CardId = 100101, Level = 20 } ); }, 1, 103801, 190001 );
+		WaitShown( MenuManager.EMenuState.eSTATE_MYPAGE, Menu.myPage );
+		Menu.RequestNextState( MenuManager.EMenuState.eSTATE_DECK_EVOLUTION, 0 );
+		MenuPageDeckEvolution page = Menu.deckEvolutionPage;
+		WaitShown( MenuManager.EMenuState.eSTATE_DECK_EVOLUTION, page );
+		// The deck's card first (the leader 100101), then the material and the element card.
+		Click( page.pageObject, "page_top/scroll_panel/scroll_grid/card_001" );
+		Frames( 1 );
+		Click( page.pageObject, "ok_btn" );
+		Frames( 1 );
+		Assert.Equal( "common/common_dialog_left", page.dialogObject.name );
+		Assert.Equal( "deck/evolution_select_base", page.pageObject.name );
+		Click( page.dialogObject, "ok_btn" );
+		Click( page.pageObject, "page_top/scroll_panel/scroll_grid/card_000" );
+		Frames( 1 );
+		Click( page.pageObject, "ok_btn" );
+		Assert.True( RunUntil( () => IsShown( page ) && page.pageObject.name == "deck/evolution_confirm", 300 ) );
+		Click( page.pageObject, "scroll_panel/material_card_table/select_material_btn" );
+		Assert.True( RunUntil( () => IsShown( page ) && page.pageObject.name == "deck/evolution_select_material", 300 ) );
+		Click( page.pageObject, "page_top/scroll_panel/scroll_grid/card_000" );
+		Frames( 1 );
+		Assert.Equal( "100", Text( page.pageObject, "star_table/star_cost_num" ) );
+		Click( page.pageObject, "ok_btn" );
+		Assert.True( RunUntil( () => IsShown( page ) && page.pageObject.name == "deck/evolution_confirm", 300 ) );
+		Assert.Equal( CardData.GetDatabaseCardStatic( 190001 ).cardName, Text( page.pageObject, "scroll_panel/element_card_table/name" ) );
+		Click( page.pageObject, "scroll_panel/ok_btn" );
+		Assert.True( RunUntil( () => GameObject.Find( "e_cat_evolution" ) != null, 900 ) );
+		CardData evolved = player.cardData.Single( c => !c.IsEmpty() );
+		Assert.Equal( 100102, evolved.databaseCard.cardId );
+		Assert.Same( evolved, Decks.GetSelectedDeckData().GetLeaderCard() );
+		Assert.Equal( 50, player.star );
+		GameServer.User user = m_Server.GetUser( player.userId );
+		Assert.Equal( new[] { 100102 }, user.Cards.Select( c => c.CardId ) );
+		Assert.Equal( evolved.uniqueId, user.Cards[0].Uid );
+		Assert.Equal( evolved.uniqueId, user.Decks[0][0][0] );
+		Frames( 120 );
+		AssertNoException();
+	}
+
 	// ---- the rules the deck and card pages rest on, on the player data behind the title ----
 
 	// Owned cards at level 1 with unique ids 1.. in the given order.

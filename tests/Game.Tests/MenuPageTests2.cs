@@ -78,31 +78,53 @@ public partial class MenuPageTests
 		AssertNoException();
 	}
 
-	// J33: past the tutorial the menu opens with the day-change dialog; its OK claims the login bonus
-	// (this server holds no bonus program, so the menu goes on to My Page) and keeps 05:00 of the
-	// day. Claimed twice on a day (the client's record lost), the server refuses and the day is kept.
+	// J33: past the tutorial the menu opens with the day-change dialog; its OK claims the day's login
+	// bonus, which the server grants and the "bonus" scene shows (the stamp, then the item) before it
+	// goes back to My Page; the client keeps 05:00 of the day. Claimed again that day (the client's
+	// record lost), the server refuses; on the next day the one-day program is over: straight to My Page.
 	[Fact]
 	public void DayChange()
 	{
+		m_Server.LoginBonuses.Add( new GameServer.Reward { Id = 200001, Num = 3 } );
 		PlayerData player = LoadMenu( latestStage: 3 );
-		foreach( bool again in new[] { false, true } )
-		{
-			Assert.True( RunUntil( () => Menu.state == MenuManager.EMenuState.eSTATE_DIALY && Menu.dialyPage.dialogObject != null && !Fade.IsFade() ), "dialog" );
-			Assert.Equal( "?????(TextID:410002)", LabelText( Menu.dialyPage.dialogObject, "text" ) );
-			Press( Menu.dialyPage.dialogObject, "ok_btn" );
-			if( again )
-			{
-				Assert.True( RunUntil( () => GameObject.Find( "connect_w_a/ok_btn" ) != null ), "refusal" );
-				Assert.True( Menu.dialyPage.bonusInOneDay );
-				GameObject.Find( "connect_w_a/ok_btn" ).SendMessage( "OnClick" );
-			}
-			WaitMyPage();
-			Assert.Equal( BonusDay( 0 ), DataManager.Instance().loginBonusData.lastBonusTime );
-			Assert.NotNull( m_Server.GetUser( player.userId ).BonusDay );
-			DataManager.Instance().loginBonusData.Reset();
-			LoadMenuScene();
-		}
+		GameServer.User user = m_Server.GetUser( player.userId );
+		ClaimBonus();
+		CommonButton back = null;
+		Assert.True( RunUntil( () => ( back = GameObject.Find( "e_login_bonus/back_black" )?.GetComponent<CommonButton>() ) != null ), "bonus scene" );
+		Assert.True( RunUntil( () => { if( !back.isTap ) back.SendMessage( "OnClick" ); return GameObject.Find( "e_login_bonus/serif_table/get_obj" ) != null; } ), "today's item" );
+		GameObject bonus = GameObject.Find( "e_login_bonus" );
+		Assert.Equal( "bonus_friendship_100", bonus.transform.Find( "serif_table/get_obj/item_icon" ).GetComponent<UISprite>().spriteName );
+		Assert.Equal( player.itemData.databaseItem[0].name + TextData.GetTextByID( 160008 ) + "3", LabelText( bonus, "serif_table/serif_text" ) );
+		Assert.True( RunUntil( () => { if( back && !back.isTap ) back.SendMessage( "OnClick" ); return Menu != null; } ), "menu" );
+		Program.SetInspectorValues( m_Server.Url );
+		WaitMyPage();
+		Assert.Equal( BonusDay( 0 ), DataManager.Instance().loginBonusData.lastBonusTime );
+		Assert.Equal( 3, user.Items[200001] );
+
+		DataManager.Instance().loginBonusData.Reset();
+		LoadMenuScene();
+		ClaimBonus();
+		Assert.True( RunUntil( () => GameObject.Find( "connect_w_a/ok_btn" ) != null ), "refusal" );
+		Assert.True( Menu.dialyPage.bonusInOneDay );
+		GameObject.Find( "connect_w_a/ok_btn" ).SendMessage( "OnClick" );
+		WaitMyPage();
+		Assert.Equal( BonusDay( 0 ), DataManager.Instance().loginBonusData.lastBonusTime );
+
+		user.BonusDay = null;	// the next day
+		DataManager.Instance().loginBonusData.Reset();
+		LoadMenuScene();
+		ClaimBonus();
+		WaitMyPage();
+		Assert.Equal( BonusDay( 0 ), DataManager.Instance().loginBonusData.lastBonusTime );
+		Assert.Equal( 3, user.Items[200001] );
 		AssertNoException();
+	}
+
+	void ClaimBonus()
+	{
+		Assert.True( RunUntil( () => Menu.state == MenuManager.EMenuState.eSTATE_DIALY && Menu.dialyPage.dialogObject != null && !Fade.IsFade() ), "dialog" );
+		Assert.Equal( "?????(TextID:410002)", LabelText( Menu.dialyPage.dialogObject, "text" ) );
+		Press( Menu.dialyPage.dialogObject, "ok_btn" );
 	}
 
 	// J34: behind the title with the tutorial not done (the partner just chosen), the menu starts the

@@ -268,7 +268,6 @@ public class MenuTests : MenuTest
 	[Fact]
 	public void QuestStartsOnAStageWithAHelperAndACompleteDeck()
 	{
-		m_Server.EncodeCoin = coin => { Crypt c = new Crypt(); byte[] iv = c.GetNewIV(); return new[] { c.EncodeForNetwork( coin, iv ), Crypt.ToHexString( iv ) }; };
 		m_HelperCard = 100301;
 		PlayerData player = EnterMenu( u => { u.LatestArea = 3; u.LatestStage = 3; }, 5, 100101, 100501, 103801, 102201, 103701 );
 		DataManager.Instance().deckDataManager.deckData[0].deckCardData[4] = new CardData();	// the first deck one card short
@@ -299,6 +298,122 @@ public class MenuTests : MenuTest
 		Assert.Equal( 3, DataManager.Instance().questManager.questData.databaseStage.stageId );
 		Assert.Equal( m_Server.Users.First( u => u.Name == "Bob" ).Id, user.CoopId );
 		Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception:" ) && l.Contains( " at Menu" ) );	// the quest scene is not this test's
+	}
+
+	// J16: a held event: the Quest page offers it (not new: a stage of it is cleared), the event page lists its area with
+	// the time left, its stages with the server's clear state; the start confirm refuses an incomplete deck, a complete
+	// one starts the event stage on the server with the helper, and the menu loads the quest scene.
+	[Fact]
+	public void EventQuestListsTheHeldEventAndStartsItsStage()
+	{
+		m_Server.Events.Add( new GameServer.HeldEvent { AreaId = 201001, RestMinutes = 3 * 24 * 60 + 5, StageIds = { 2010011, 2010012 } } );
+		m_HelperCard = 100301;
+		PlayerData player = EnterMenu( u => u.Cleared.Add( 2010011 ), 5, 100101, 100501, 103801, 102201, 103701 );
+		DataManager.Instance().deckDataManager.deckData[0].deckCardData[4] = new CardData();	// the first deck one card short
+		WaitShown( MenuManager.EMenuState.eSTATE_MYPAGE, Menu.myPage );
+		Footer( "footer_btn02" );
+		WaitShown( MenuManager.EMenuState.eSTATE_QUEST, Menu.questPage );
+		Assert.True( Part( Menu.questPage.pageObject, "event_btn" ).gameObject.activeSelf );
+		Assert.False( Part( Menu.questPage.pageObject, "event_btn/new_icon" ).gameObject.activeSelf );
+		Click( Menu.questPage.pageObject, "event_btn" );
+		MenuPageEventQuest page = Menu.eventQuestPage;
+		WaitShown( MenuManager.EMenuState.eSTATE_EVENT_QUEST, page );
+		GameObject area = Part( page.pageObject, "scroll_panel/scroll_grid/area_object_00" ).gameObject;
+		Assert.Equal( DatabaseArea.Load( "database/area" ).First( a => a.areaId == 201001 ).areaName, Text( area, "area_btn/Label" ) );
+		Assert.Equal( "num_g3", Part( area, "area_btn/limit_object/font_num01" ).GetComponent<UISprite>().spriteName );
+		Assert.Equal( "font_day", Part( area, "area_btn/limit_object/font_time" ).GetComponent<UISprite>().spriteName );
+
+		Click( area, "area_btn" );
+		Assert.True( RunUntil( () => IsShown( page ) && page.pageObject.name == "quest/quest_event_stage_list", 300 ) );
+		GameObject stages = Part( page.pageObject, "scroll_panel/scroll_grid" ).gameObject;	// listed from the last stage
+		Assert.True( Part( stages, "quest_stage_01/clear_icon" ).gameObject.activeSelf );
+		Assert.False( Part( stages, "quest_stage_01/new_icon" ).gameObject.activeSelf );
+		Assert.False( Part( stages, "quest_stage_00/clear_icon" ).gameObject.activeSelf );
+		Assert.True( Part( stages, "quest_stage_00/new_icon" ).gameObject.activeSelf );
+		Assert.Equal( 2010012, Part( stages, "quest_stage_00/start_btn" ).GetComponent<MenuPageQuestStageButton>().stageId );
+		Click( stages, "quest_stage_00/start_btn" );
+		Assert.True( RunUntil( () => IsShown( page ) && page.pageObject.name == "quest/quest_select_cooperator", 300 ) );
+		Click( page.pageObject, "scroll_panel/scroll_grid/traveller_table_00/call_btn" );
+		Assert.True( RunUntil( () => page.dialogObject != null && !page.dialogObject.animation.isPlaying, 60 ) );
+		GameObject confirm = page.dialogObject;
+		Click( confirm, "ok_btn" );	// deck 1 is not complete
+		Frames( 3 );
+		Assert.False( AppNetworkManager.Instance().connectionWWW );
+		Assert.Same( confirm, page.dialogObject );
+		Click( confirm, "btn_table/next_btn" );
+		Assert.True( RunUntil( () => DataManager.Instance().deckDataManager.selectedDeckNum == 2 && !Part( confirm, "card_table" ).GetComponent<Animation>().isPlaying, 60 ) );
+		Frames( 1 );
+		Click( confirm, "ok_btn" );
+		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.PUSHER, 600 ) );
+		GameServer.User user = m_Server.GetUser( player.userId );
+		Assert.Equal( 2, user.SelectedDeck );
+		Assert.Equal( m_Server.Users.First( u => u.Name == "Bob" ).Id, user.CoopId );
+		Assert.Equal( 2010012, DataManager.Instance().questManager.questData.databaseStage.stageId );
+		Assert.Equal( 201001, DataManager.Instance().questManager.questData.databaseArea.areaId );
+		Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception:" ) && l.Contains( " at Menu" ) );	// the quest scene is not this test's
+	}
+
+	// J21: the server's legend sheets, newest first: My Page's legend buttons; the Quest page's legend pages list each
+	// sheet's areas, with no page newer than the first; the legend button opens the sheet (new:
+	// first opened) with its reward card and panels, the panel pages to the newer sheet, where a panel cleared in play
+	// vanishes and its clear shows, once.
+	[Fact]
+	public void LegendSheetsListTheirAreasAndShowAClearedPanelOnce()
+	{
+		GameServer.LegendSheet older = new GameServer.LegendSheet { Id = 1, StartArea = 3, EndArea = 3, CardId = 103701 };
+		GameServer.LegendSheet newer = new GameServer.LegendSheet { Id = 2, StartArea = 4, EndArea = 4, CardId = 109203 };
+		older.Panels[0].TextId = 189100;
+		newer.Panels[4].RewardId = 200014;	// a half potion
+		newer.Panels[4].State = 1;
+		m_Server.LegendSheets.Add( older );
+		m_Server.LegendSheets.Add( newer );
+		EnterMenu( u => u.LatestArea = 4, 1, 100101 );
+		WaitShown( MenuManager.EMenuState.eSTATE_MYPAGE, Menu.myPage );
+		Assert.Equal( "panel002", Sprite( Menu.myPage.pageObject, "scroll_panel/legend_grid/panel_00/banner_image" ) );
+		Assert.Equal( "panel001", Sprite( Menu.myPage.pageObject, "scroll_panel/legend_grid/panel_01/banner_image" ) );
+		Footer( "footer_btn02" );
+		WaitShown( MenuManager.EMenuState.eSTATE_QUEST, Menu.questPage );
+		GameObject list = Menu.questPage.pageObject;
+		Func<int, int> area = i => Part( list, "page_top/scroll_panel/scroll_grid/area_btn_0" + i ).gameObject.activeSelf
+			? Part( list, "page_top/scroll_panel/scroll_grid/area_btn_0" + i ).GetComponent<MenuPageQuestAreaButton>().areaId : 0;
+		Assert.Equal( new[] { 4, 0 }, new[] { area( 0 ), area( 1 ) } );
+		Assert.Equal( "panel002", Sprite( list, "page_top/scroll_panel/legend_btn/banner_image" ) );
+		Assert.Equal( "status_new", Sprite( list, "page_top/scroll_panel/legend_btn/status_icon" ) );
+		Click( list, "page_top/scroll_panel/scroll_grid/btn_object/next_btn" );	// no newer page
+		Frames( 3 );
+		Assert.Equal( "panel002", Sprite( list, "page_top/scroll_panel/legend_btn/banner_image" ) );
+		Click( list, "page_top/scroll_panel/scroll_grid/btn_object/prev_btn" );
+		Assert.True( RunUntil( () => !Part( list, "page_top" ).GetComponent<Animation>().isPlaying
+			&& Sprite( list, "page_top/scroll_panel/legend_btn/banner_image" ) == "panel001", 120 ) );
+		Assert.Equal( new[] { 3, 0 }, new[] { area( 0 ), area( 1 ) } );
+
+		Click( list, "page_top/scroll_panel/legend_btn" );
+		GameObject panel = null;
+		Assert.True( RunUntil( () => ( panel = Under( "Panel(VFX)", "quest/quest_legend_panel_3x3" ) ) != null && !panel.animation.isPlaying, 300 ) );
+		Frames( 1 );
+		Assert.Equal( CardData.GetDatabaseCardStatic( 103701 ).cardName, Text( panel, "page_top/scroll_panel/card_status/name" ) );
+		Assert.Equal( TextData.GetTextByID( 189100 ), Text( panel, "page_top/scroll_panel/scroll_grid/condition_00/title" ) );
+		Assert.False( Part( panel, "page_top/scroll_panel/left_btn" ).gameObject.activeSelf );
+		Click( panel, "page_top/scroll_panel/right_btn" );
+		Assert.True( RunUntil( () => Under( "Panel(POPUP)", "quest/quest_legend_panel_clear" ) != null, 600 ) );
+		GameObject clear = Under( "Panel(POPUP)", "quest/quest_legend_panel_clear" );
+		Assert.Equal( "item_portion_half", Sprite( clear, "item_icon" ) );
+		Assert.Equal( CardData.GetDatabaseCardStatic( 109203 ).cardName, Text( panel, "page_top/scroll_panel/card_status/name" ) );
+		Assert.False( Part( panel, "page_top/scroll_panel/panel_top/panel_4/panel" ).gameObject.activeSelf );
+		Assert.True( Part( panel, "page_top/scroll_panel/panel_top/panel_3/panel" ).gameObject.activeSelf );
+		Assert.Equal( 2, newer.Panels[4].State );	// shown once
+		Assert.True( older.Opened && newer.Opened );
+		AssertNoException();
+	}
+
+	static string Sprite( GameObject root, string path ) { return Part( root, path ).GetComponent<UISprite>().spriteName; }
+
+	static GameObject Under( string parent, string name )
+	{
+		Transform p = GameObject.Find( parent ).transform;
+		for( int i = 0; i < p.childCount; i++ )
+			if( p.GetChild( i ).name == name ) return p.GetChild( i ).gameObject;
+		return null;
 	}
 
 	// The gacha tables count the draws the player can pay: the friend gacha the least of the card
