@@ -13,7 +13,7 @@ using System;
 /// </summary>
 public class McPrefs : MonoBehaviour
 {
-	private const string			FILENAME	= "/CoinSagaData";
+	private const string			FILENAME	= "/McPrefsData";
 	private const float				WAITTIME	= 0.2f;
 	
 	/// <summary>

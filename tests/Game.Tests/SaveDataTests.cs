@@ -25,7 +25,7 @@ public class SaveDataTests : GameTest
 		TextData.SaveAddText( 990001, "hello" );
 		EngineHost.Pause( true );
 		RunUntil( () => File.Exists( Path.Combine( m_DataPath, "CoinSagaText" ) ), 60 );
-		Assert.True( File.Exists( Path.Combine( m_DataPath, "CoinSagaData" ) ) );
+		Assert.True( File.Exists( Path.Combine( m_DataPath, "McPrefsData" ) ) );
 
 		Restart();
 		PlayerData player = DataManager.Instance().playerData;
@@ -72,7 +72,7 @@ public class SaveDataTests : GameTest
 		McPrefs.SetFloat( "PlayerCoinRecoverTime", 1.5f );
 		McPrefs.SetString( "Short", "ab" );
 		McPrefs.Save();
-		string file = Path.Combine( m_DataPath, "CoinSagaData" );
+		string file = Path.Combine( m_DataPath, "McPrefsData" );
 		Assert.DoesNotContain( "Alice", Encoding.UTF8.GetString( File.ReadAllBytes( file ) ) );
 
 		McPrefs.InitMcPrefs();
