@@ -262,6 +262,24 @@ public class MenuTests : MenuTest
 		AssertNoException();
 	}
 
+	// Calls the first helper of the page's list; the confirm refuses deck 1 (not complete), then
+	// takes deck 2 and the quest scene loads.
+	void StartWithTheFirstHelperOnDeckTwo( MenuPageBase page )
+	{
+		Click( page.pageObject, "scroll_panel/scroll_grid/traveller_table_00/call_btn" );
+		Assert.True( RunUntil( () => page.dialogObject != null && !page.dialogObject.animation.isPlaying, 60 ) );
+		GameObject confirm = page.dialogObject;
+		Click( confirm, "ok_btn" );	// deck 1 is not complete
+		Frames( 3 );
+		Assert.False( AppNetworkManager.Instance().connectionWWW );
+		Assert.Same( confirm, page.dialogObject );
+		Click( confirm, "btn_table/next_btn" );
+		Assert.True( RunUntil( () => DataManager.Instance().deckDataManager.selectedDeckNum == 2 && !Part( confirm, "card_table" ).GetComponent<Animation>().isPlaying, 60 ) );
+		Frames( 1 );
+		Click( confirm, "ok_btn" );
+		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.PUSHER, 600 ) );
+	}
+
 	// J15: Quest: the areas are listed, an area's released stages, the helpers (Bob); the start
 	// confirm pages through the decks and refuses an incomplete one; a complete deck starts the
 	// quest on the server with that deck and helper, and the menu loads the quest scene.
@@ -281,18 +299,7 @@ public class MenuTests : MenuTest
 		Click( stage, "start_btn" );
 		Assert.True( RunUntil( () => IsShown( Menu.questPage ) && Menu.questPage.pageObject.name == "quest/quest_select_cooperator", 300 ) );
 		Assert.Equal( "Bob", Part( Menu.questPage.pageObject, "scroll_panel/scroll_grid/traveller_table_00/user_name" ).GetComponent<UISysFontLabel>().Text );
-		Click( Menu.questPage.pageObject, "scroll_panel/scroll_grid/traveller_table_00/call_btn" );
-		Assert.True( RunUntil( () => Menu.questPage.dialogObject != null && !Menu.questPage.dialogObject.animation.isPlaying, 60 ) );
-		GameObject confirm = Menu.questPage.dialogObject;
-		Click( confirm, "ok_btn" );	// deck 1 is not complete
-		Frames( 3 );
-		Assert.False( AppNetworkManager.Instance().connectionWWW );
-		Assert.Same( confirm, Menu.questPage.dialogObject );
-		Click( confirm, "btn_table/next_btn" );
-		Assert.True( RunUntil( () => DataManager.Instance().deckDataManager.selectedDeckNum == 2 && !Part( confirm, "card_table" ).GetComponent<Animation>().isPlaying, 60 ) );
-		Frames( 1 );
-		Click( confirm, "ok_btn" );
-		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.PUSHER, 600 ) );
+		StartWithTheFirstHelperOnDeckTwo( Menu.questPage );
 		GameServer.User user = m_Server.GetUser( player.userId );
 		Assert.Equal( 2, user.SelectedDeck );
 		Assert.Equal( 3, DataManager.Instance().questManager.questData.databaseStage.stageId );
@@ -333,18 +340,7 @@ public class MenuTests : MenuTest
 		Assert.Equal( 2010012, Part( stages, "quest_stage_00/start_btn" ).GetComponent<MenuPageQuestStageButton>().stageId );
 		Click( stages, "quest_stage_00/start_btn" );
 		Assert.True( RunUntil( () => IsShown( page ) && page.pageObject.name == "quest/quest_select_cooperator", 300 ) );
-		Click( page.pageObject, "scroll_panel/scroll_grid/traveller_table_00/call_btn" );
-		Assert.True( RunUntil( () => page.dialogObject != null && !page.dialogObject.animation.isPlaying, 60 ) );
-		GameObject confirm = page.dialogObject;
-		Click( confirm, "ok_btn" );	// deck 1 is not complete
-		Frames( 3 );
-		Assert.False( AppNetworkManager.Instance().connectionWWW );
-		Assert.Same( confirm, page.dialogObject );
-		Click( confirm, "btn_table/next_btn" );
-		Assert.True( RunUntil( () => DataManager.Instance().deckDataManager.selectedDeckNum == 2 && !Part( confirm, "card_table" ).GetComponent<Animation>().isPlaying, 60 ) );
-		Frames( 1 );
-		Click( confirm, "ok_btn" );
-		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.PUSHER, 600 ) );
+		StartWithTheFirstHelperOnDeckTwo( page );
 		GameServer.User user = m_Server.GetUser( player.userId );
 		Assert.Equal( 2, user.SelectedDeck );
 		Assert.Equal( m_Server.Users.First( u => u.Name == "Bob" ).Id, user.CoopId );
