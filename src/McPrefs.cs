@@ -1,7 +1,6 @@
 using System.IO;
 using System.Collections.Generic;
 using System.Text;
-using MsgPack;
 using UnityEngine;
 using System;
 
@@ -181,10 +180,7 @@ public class McPrefs : MonoBehaviour
 		{
 			try
 			{
-				ObjectPacker objptk = new ObjectPacker();
-				byte[] data = objptk.Pack(m_Data);
-				TextPrefs.SaveScramble(data);
-				File.WriteAllBytes(m_Path, data);
+				TextPrefs.WriteFile(m_Path, m_Data);
 			}
 			catch
 			{
@@ -213,10 +209,7 @@ public class McPrefs : MonoBehaviour
 			{
 				try
 				{
-					ObjectPacker objptk = new ObjectPacker();
-					byte[] data			= File.ReadAllBytes(m_Path);
-					TextPrefs.LoadScramble(data);
-					m_Data				= objptk.Unpack<Dictionary<string, byte[]>>(data);
+					m_Data				= TextPrefs.ReadFile(m_Path);
 				}
 				catch
 				{

@@ -161,17 +161,7 @@ public class TextPrefs : MonoBehaviour
 			Debug.Log("=========================== TEXT SAVE ===================================");
 			try
 			{
-				ObjectPacker objptk = new ObjectPacker();
-				byte[] data = objptk.Pack(m_Data);
-				// Chained scramble: each byte is XORed with the previous output byte minus 1,
-				// starting from MAGICN. Example: a first byte 0x00 becomes 0x5A, so the next byte
-				// is XORed with 0x59.
-				SaveScramble(data);
-				FileStream fs = new FileStream(m_Path, FileMode.Create, FileAccess.Write);
-				BinaryWriter bw = new BinaryWriter(fs);
-				bw.Write(data);
-				bw.Close();
-				fs.Close();
+				WriteFile(m_Path, m_Data);
 			}
 			catch
 			{
@@ -188,6 +178,28 @@ public class TextPrefs : MonoBehaviour
 		}
 	}
 	
+	/// <summary>
+	/// Writes a store to its file, packed and scrambled; McPrefs keeps its file the same way.
+	/// </summary>
+	internal static void WriteFile(string path, Dictionary<string, byte[]> store)
+	{
+		ObjectPacker objptk = new ObjectPacker();
+		byte[] data = objptk.Pack(store);
+		// Chained scramble: each byte is XORed with the previous output byte minus 1,
+		// starting from MAGICN. Example: a first byte 0x00 becomes 0x5A, so the next byte
+		// is XORed with 0x59.
+		SaveScramble(data);
+		File.WriteAllBytes(path, data);
+	}
+	
+	internal static Dictionary<string, byte[]> ReadFile(string path)
+	{
+		ObjectPacker objptk = new ObjectPacker();
+		byte[] data = File.ReadAllBytes(path);
+		LoadScramble(data);
+		return objptk.Unpack<Dictionary<string, byte[]>>(data);
+	}
+	
 	internal static void Scramble(byte[] data)
 	{
 		for(int i=0 ; i<data.Length ; ++i)
@@ -196,7 +208,7 @@ public class TextPrefs : MonoBehaviour
 		}
 	}
 	
-	internal static void SaveScramble(byte[] data)
+	private static void SaveScramble(byte[] data)
 	{
 		byte prev = MAGICN;
 		for(int i=0 ; i<data.Length ; ++i)
@@ -206,7 +218,7 @@ public class TextPrefs : MonoBehaviour
 		}
 	}
 	
-	internal static void LoadScramble(byte[] data)
+	private static void LoadScramble(byte[] data)
 	{
 		byte prev = MAGICN;
 		for(int i=0 ; i<data.Length ; ++i)
@@ -240,14 +252,7 @@ public class TextPrefs : MonoBehaviour
 				Debug.Log("=========================== TEXT LOAD ===================================");
 				try
 				{
-					ObjectPacker objptk = new ObjectPacker();
-					FileStream fs		= new FileStream(m_Path, FileMode.Open, FileAccess.Read);
-					BinaryReader	br	= new BinaryReader(fs);
-					byte[] data			= br.ReadBytes((int)(fs.Length));
-					br.Close();
-					fs.Close();
-					LoadScramble(data);
-					m_Data				= objptk.Unpack<Dictionary<string, byte[]>>(data);
+					m_Data				= ReadFile(m_Path);
 				}
 				catch
 				{
