@@ -26,14 +26,16 @@ public static class Program
 		EngineHost.RegisterScene( 7, GameLoader.SERVICE, "service_terms_manager", typeof( ServiceTermsManager ), "normal_panel" );
 		EngineHost.RegisterScene( 8, GameLoader.MENU, "menu_manager", typeof( MenuManager ),
 			"menu_UI Root (2D)/Camera/Anchor/Panel", "menu_UI Root (2D)/Camera/Anchor/Panel(POPUP)", "menu_UI Root (2D)/Camera/Anchor/Panel(VFX)",
-			"legend_panel_manager", typeof( LegendPanelManager ), "vip_manager", typeof( VIPManager ), "friendlist_obj", typeof( FriendList ),
+			"legend_panel_manager", typeof( LegendPanelManager ), "vip_manager", typeof( VIPManager ), "VIPManager.VIPRequest_userID = userID", "VIPManager.VIPRequest_userCode = password", "friendlist_obj", typeof( FriendList ),
 			"menu_UI Root (2D)/Camera(POPUP)", typeof( Camera ) );
 		EngineHost.RegisterScene( 9, GameLoader.LOGIN_BONUS, "bonus_manager", typeof( BonusManager ), "UI Root (2D)/Camera/Anchor/Panel(POPUP)" );
 		EngineHost.RegisterScene( 10, GameLoader.PUSHER, "pusher_manager", typeof( InitLoader ), typeof( PusherManager ),
+			"PusherManager.m_BombEffect = effect/prefab/bomb_effect", "PusherManager.m_BombSe = effect/prefab/bomb_se",
 			"3d", "ui_pusher", "ui_pusher_popup", "ui_pusher_vfx", "ui_manager", "clip_panel", typeof( UIPanel ), typeof( MarqueeText ), "clip_panel/label", typeof( UILabel ),
-			"Main Camera", typeof( Camera ), "Camera2D", typeof( Camera ), "drop_box", typeof( DropBox ), "drop_object", typeof( DropBoxObject ), "pusher", typeof( BoxCollider ), typeof( Rigidbody ), typeof( Pusher ),
+			"Main Camera", typeof( Camera ), "GameObject.tag = MainCamera", "Transform.localPosition = 0 10 -14", "Camera2D", typeof( Camera ), "drop_box", typeof( DropBox ), "drop_object", typeof( DropBoxObject ), "pusher", typeof( BoxCollider ), typeof( Rigidbody ), typeof( Pusher ),
 			"player", typeof( Player ), "ui_player", typeof( UIPlayer ), "progress_coin", typeof( ProgressCoin ), "rest_coin", typeof( RestCoin ),
-			"slot_manager", typeof( SlotManager ), "wall_manager", typeof( WallManager ), "boss_manager", typeof( BossManager ),
+			"slot_manager", typeof( SlotManager ), "SlotManager.m_ReelFlash = effect/prefab/reel_flash", "SlotManager.m_ReelSpark = effect/prefab/reel_spark",
+			"SlotManager.m_FeverVfxRes = effect/prefab/fever", "SlotManager.m_feverFrameVfxRes = effect/prefab/fever_frame", "wall_manager", typeof( WallManager ), "boss_manager", typeof( BossManager ),
 			"active_skill_manager", typeof( ActiveSkillManager ), "boss_skill_manager", typeof( BossSkillManager ),
 			"ui_pusher_menu", typeof( UIPusherMenu ), "camera_root", typeof( Animation ), typeof( PusherCameraRoot ),
 			"bgm_player", typeof( BgmPlayerPusher ), "jackpot_lamp_manager", typeof( JackpotLampManager ) );
@@ -59,42 +61,13 @@ public static class Program
 		EngineHost.RegisterScene( 16, GameLoader.LOGIN, "login_manager", typeof( LoginManager ), "Camera/Anchor/Panel" );
 	}
 
-	// The inspector values: server choice 0 (local), the local server's URL, the menu's VIP request names.
+	// The inspector values that point the client at the server: server choice 0 (local), the local server's URL.
 	public static void SetInspectorValues( string serverUrl )
 	{
 		DataManager data = DataManager.Instance();
 		if( data != null ) data.serverAccessTypeAndroid = 0;
 		AppNetworkManager network = AppNetworkManager.Instance();
 		if( network != null && string.IsNullOrEmpty( network.localServerURL ) ) network.localServerURL = serverUrl;
-		VIPManager vip = VIPManager.Instance();	// the menu scene's VIP requests name their two parameters
-		if( vip != null ) { vip.VIPRequest_userID = "userID"; vip.VIPRequest_userCode = "password"; }
-		// The quest scene's effect templates (plain prefabs under effect/prefab named after the fields).
-		PotManager pot = PotManager.Instance();
-		if( pot != null && pot.m_PotShineRes == null ) pot.m_PotShineRes = (GameObject)Resources.Load( "effect/prefab/pot_shine" );
-		SlotManager slot = SlotManager.Instance();
-		if( slot != null && slot.m_ReelFlash == null )
-		{
-			slot.m_ReelFlash = ( (GameObject)Resources.Load( "effect/prefab/reel_flash" ) ).transform;
-			slot.m_ReelSpark = ( (GameObject)Resources.Load( "effect/prefab/reel_spark" ) ).transform;
-			slot.m_FeverVfxRes = ( (GameObject)Resources.Load( "effect/prefab/fever" ) ).transform;
-			slot.m_feverFrameVfxRes = ( (GameObject)Resources.Load( "effect/prefab/fever_frame" ) ).transform;
-		}
-		PusherManager pusher = PusherManager.Instance();
-		if( pusher != null && pusher.m_BombEffect == null )
-		{
-			pusher.m_BombEffect = (GameObject)Resources.Load( "effect/prefab/bomb_effect" );
-			pusher.m_BombSe = (GameObject)Resources.Load( "effect/prefab/bomb_se" );
-		}
-		// References the battle prefabs hold: the skull coin's and bomb's bursts, the atlases of the enemy
-		// intro picture and the skill cut-in's card.
-		SkullCoin skull = ( (GameObject)Resources.Load( "model/prefab/drop_obj/obj_skull_coin" ) ).GetComponent<SkullCoin>();
-		if( skull.m_Bomb == null ) skull.m_Bomb = (GameObject)Resources.Load( "effect/prefab/bomb" );
-		SkullBomb bomb = ( (GameObject)Resources.Load( "model/prefab/drop_obj/obj_bomb" ) ).GetComponent<SkullBomb>();
-		if( bomb.m_BlastVfx == null ) bomb.m_BlastVfx = (GameObject)Resources.Load( "effect/prefab/blast_vfx" );
-		UISprite enemyPict = ( (GameObject)Resources.Load( "event/prefab/e_enemy_coming" ) ).transform.Find( "enemy_pict" ).GetComponent<UISprite>();
-		UISprite skillChar = ( (GameObject)Resources.Load( "event/prefab/skill_event" ) ).transform.Find( "skill_char_a/char" ).GetComponent<UISprite>();
-		foreach( UISprite sprite in new[] { enemyPict, skillChar } )
-			if( sprite.atlas == null ) sprite.atlas = ( (GameObject)Resources.Load( "UI/atlas/common/hit_dmg_num1" ) ).GetComponent<UIAtlas>();
 	}
 
 	public static int Main( string[] args )

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: Animation, AnimationState, AnimationClip, WrapMode.
 // No curves are evaluated: a clip that is played plays during the frame of the Play call and the
 // next one (code that polls it from its next Update sees it playing), and has ended after that.
-// A clip's state is made the first time it is named.
+// A clip's state is made the first time it is named; the clips a prefab names (m_Animations) are found by GetClip.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -40,6 +40,7 @@ namespace UnityEngine
 	public sealed class Animation : Behaviour, IEnumerable
 	{
 		readonly List<AnimationState> m_States = new List<AnimationState>();
+		[SerializeField] List<string> m_Animations = new List<string>();
 		AnimationClip m_Clip;
 
 		AnimationState _State(string name)
@@ -64,7 +65,7 @@ namespace UnityEngine
 		{
 			foreach (AnimationState s in m_States)
 				if (s.name == name) return s.clip;
-			return null;
+			return m_Animations.Contains(name) ? _State(name).clip : null;
 		}
 
 		public bool isPlaying

@@ -77,13 +77,16 @@ namespace UnityEngine
 		}
 
 		// Builds a scene's or prefab's objects: types go on the root, a string names a child path under
-		// the root ("" is the root itself; made as needed), and the types after it go on that child.
+		// the root ("" is the root itself; made as needed), and the types after it go on that child; a
+		// string "Type.member = value" is a value of that object's, set once all objects are made.
 		internal static void AddParts(GameObject root, IEnumerable<object> parts)
 		{
 			GameObject target = root;
+			var values = new List<KeyValuePair<GameObject, string>>();
 			foreach (object part in parts)
 			{
 				if (!(part is string path)) { target.AddComponentRaw((Type)part); continue; }
+				if (path.Contains("=")) { values.Add(new KeyValuePair<GameObject, string>(target, path)); continue; }
 				target = root;
 				foreach (string name in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
 				{
@@ -92,6 +95,7 @@ namespace UnityEngine
 					target = child.gameObject;
 				}
 			}
+			foreach (KeyValuePair<GameObject, string> value in values) Resources.SetValue(root, value.Key, value.Value);
 		}
 
 		// --- frames ---

@@ -176,10 +176,8 @@ public class AccountTests : GameTest
 		Tap( page.transform.Find( "table_top/entry_table/input_btn" ).gameObject );
 		GameObject dialog = null;
 		Assert.True( RunUntil( () => ( dialog = Child( "popup_panel", "common/common_result" ) ) != null, 3000 ) );
-		dialog.animation["scale_out"].speed = 1f;	// the dialog prefab's close clip, which the plain prefab cannot name
 		Tap( dialog.transform.Find( "ok_btn" ).gameObject );
 
-		page.transform.Find( "table_top" ).GetComponent<TweenColorObneren>().to = Color.clear;	// the page's fade-out, as the prefab sets it
 		input.text = code;
 		Tap( page.transform.Find( "table_top/entry_table/input_btn" ).gameObject );
 		Assert.True( RunUntil( () => GameObject.Find( "friend_invite_bonus" ) != null, 3000 ) );

@@ -17,10 +17,9 @@ public class BattleTests : GameTest
 		return player;
 	}
 
-	// Frames as the host runs them: the scene's inspector values set before each.
 	bool Play( Func<bool> cond, int maxFrames = 600 )
 	{
-		return RunUntil( () => { Program.SetInspectorValues( m_Server.Url ); return cond(); }, maxFrames );
+		return RunUntil( cond, maxFrames );
 	}
 
 	// Runs frames until the quest plays (after the ready effect, the fade-in over).

@@ -26,7 +26,6 @@ public partial class MenuPageTests : GameTest
 		GameLoader.LoadAsync( GameLoader.MENU );
 		RunUntil( () => Menu == null, 5 );
 		Assert.True( RunUntil( () => Menu != null ), "menu" );
-		Program.SetInspectorValues( m_Server.Url );	// as the host does each frame
 	}
 
 	PlayerData EnterMenu( string name = "Alice" )

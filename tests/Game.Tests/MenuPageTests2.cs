@@ -96,7 +96,6 @@ public partial class MenuPageTests
 		Assert.Equal( "bonus_friendship_100", bonus.transform.Find( "serif_table/get_obj/item_icon" ).GetComponent<UISprite>().spriteName );
 		Assert.Equal( player.itemData.databaseItem[0].name + TextData.GetTextByID( 160008 ) + "3", LabelText( bonus, "serif_table/serif_text" ) );
 		Assert.True( RunUntil( () => { if( back && !back.isTap ) back.SendMessage( "OnClick" ); return Menu != null; } ), "menu" );
-		Program.SetInspectorValues( m_Server.Url );
 		WaitMyPage();
 		Assert.Equal( BonusDay( 0 ), DataManager.Instance().loginBonusData.lastBonusTime );
 		Assert.Equal( 3, user.Items[200001] );

@@ -35,7 +35,6 @@ public abstract class MenuTest : GameTest
 		DataManager.Instance().loginBonusData.lastBonusTime = DateTime.Now.AddHours( -5 ).ToString( "yyyy/MM/dd" ) + ",05:00:00";
 		GameLoader.LoadAsync( GameLoader.MENU );
 		Assert.True( RunUntil( () => Menu != null, 10 ) );
-		Program.SetInspectorValues( m_Server.Url );
 		return player;
 	}
 

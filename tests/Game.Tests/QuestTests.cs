@@ -6,24 +6,20 @@ using Xunit;
 public class QuestTests : GameTest
 {
 	// A quest on stage 1 (GameTest.StartStageOneQuest), then LoadQuestScene (its mission draw
-	// replaced by the given one), and frames until the pusher plays; the main camera looks at the table.
+	// replaced by the given one), and frames until the pusher plays.
 	PlayerData StartQuest( int mission = 0 )
 	{
 		PlayerData player = StartStageOneQuest();
 		DataManager.Instance().questManager.LoadQuestScene();
 		if( mission > 0 ) DataManager.Instance().questManager.currentMissionId = mission;
 		Assert.True( Play( () => Application.loadedLevelName == GameLoader.PUSHER, 10 ) );
-		GameObject camera = GameObject.Find( "Main Camera" );
-		camera.tag = "MainCamera";
-		camera.transform.position = new Vector3( 0f, 10f, -14f );
 		Assert.True( Play( () => State( PusherManager.Instance() ) == "eSTATE_GAME", 600 ) );
 		return player;
 	}
 
-	// Frames as the host runs them: the scene's inspector values set before each.
 	bool Play( System.Func<bool> cond, int maxFrames )
 	{
-		return RunUntil( () => { Program.SetInspectorValues( m_Server.Url ); return cond(); }, maxFrames );
+		return RunUntil( cond, maxFrames );
 	}
 
 	static string State( object target )
