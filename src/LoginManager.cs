@@ -173,6 +173,7 @@ public class LoginManager : MonoBehaviour {
 
 		int inputNum = 0;
 		int.TryParse(userIDInput.label.text, out inputNum);
+		AppNetworkManager.Instance().RequestXmlLogin(inputNum, passWordInput.label.text);
 	}
 
 	// ----------------------------------------------

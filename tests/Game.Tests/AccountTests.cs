@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -200,25 +199,38 @@ public class AccountTests : GameTest
 		return null;
 	}
 
-	// J11: nothing loads the login scene; loaded directly it shows its texts, its OK sends no
-	// request and leaves the screen waiting, and cancel goes back to the title.
+	// J11: nothing loads the login scene; loaded directly it shows its texts and OK logs in with the
+	// typed id and password: a wrong password gets the client's error dialog, whose OK leads back to
+	// the title; the right one reads the player's data, marks the tutorial done and goes to the menu.
+	// Cancel goes back to the title.
 	[Fact]
-	public void LoginSceneSendsNothingAndCancelGoesToTitle()
+	public void LoginSceneWrongPasswordShowsTheErrorRightOneGoesToTheMenu()
 	{
-		CreateResident();
-		var calls = new List<string>();
-		m_Server.Log = calls.Add;
+		PlayerData player = LoginNewUser();
+		string password = player.password;	// the login keeps the typed one
+		m_Server.GetUser( player.userId ).Coin = 4321;
 		TextData.SaveAddText( 200069, "Password" );
+		TextData.SaveAddText( 421011, "Wrong password" );
 		EngineHost.LoadScene( GameLoader.LOGIN );
 		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.LOGIN ) );
 		Assert.Equal( "Password", Label( "PassWordInput/text_password" ) );
-		GameObject.Find( "UserIDInput" ).GetComponent<UIInput>().text = "100001";
+		GameObject.Find( "UserIDInput" ).GetComponent<UIInput>().text = player.userId.ToString();
 		GameObject.Find( "PassWordInput" ).GetComponent<UIInput>().text = "wrong";
 		Tap( "ok_btn" );
-		GameObject.Find( "cancel_btn" ).SendMessage( "OnClick" );
-		RunUntil( () => false, 120 );
-		Assert.Equal( GameLoader.LOGIN, Application.loadedLevelName );
-		Assert.Empty( calls );
+		Assert.True( RunUntil( () => GameObject.Find( "connect_w_a/ok_btn" ) != null ) );
+		Assert.Equal( "Wrong password", Label( "connect_w_a/text_title" ) );
+		Assert.True( TitleTests.RunTappingOk( () => GameObject.Find( "close_confirm_a" ) != null ) );	// the title, stopped in its CLOSE state
+		Assert.NotEqual( 4321, player.coin );
+		Assert.False( DataManager.Instance().isFinishTutorial );
+
+		EngineHost.LoadScene( GameLoader.LOGIN );
+		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.LOGIN ) );
+		GameObject.Find( "UserIDInput" ).GetComponent<UIInput>().text = player.userId.ToString();
+		GameObject.Find( "PassWordInput" ).GetComponent<UIInput>().text = password;
+		Tap( "ok_btn" );
+		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.MENU, 3000 ) );
+		Assert.Equal( 4321, player.coin );
+		Assert.True( DataManager.Instance().isFinishTutorial );
 
 		EngineHost.LoadScene( GameLoader.LOGIN );
 		Tap( "cancel_btn" );
