@@ -5,7 +5,7 @@ using UnityEngine;
 
 // 通信の共通処理（リクエスト開始、レスポンスの解析とサーバー状態の判定）
 //
-// Reply shape read here (same text in notes/reply-shape.md):
+// Reply shape read here:
 // * Compact XML, no whitespace between tags: <?xml ...?><methodResponse><params><param>VALUE</param>
 //   </params></methodResponse>. Numbers the client converts are <int>; other scalars arrive as raw text.
 // * VALUE is mostly the outer array O = <value><array><data>...</data></array></value>, whose elements

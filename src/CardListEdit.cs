@@ -220,7 +220,7 @@ public class CardListEdit : CardListBase
 		}
 		// Passive positions, and slots holding a COOP card, hide the "set as leader" entry.
 		if ((int)m_PosType >= (int)DeckData.EPositionType.eTYPE_PASSIVE_0
-			|| (int)m_DeckData.cardType[(int)m_PosType] == (int)DeckData.ECardType.eTYPE_COOP)
+			|| (int)m_DeckData.cardType[(int)m_PosType] == (int)CardData.ECategory.COMPANION)
 		{
 			// リーダーに設定
 			MenuUtility.SetActive("page_top/scroll_panel/scroll_grid/_set_leader", false, m_Parent.pageObject);

@@ -82,22 +82,20 @@ public class Crypt
     MemoryStream memoryStream = new MemoryStream();
     try
     {
-    using (CryptoStream cryptStream = new CryptoStream(memoryStream,
-                                                        rijndael.CreateDecryptor(_key, IV),
-                                                        CryptoStreamMode.Write))
-    {
-      //書き込む
+      using (CryptoStream cryptStream = new CryptoStream(memoryStream,
+                                                          rijndael.CreateDecryptor(_key, IV),
+                                                          CryptoStreamMode.Write))
       {
+        //書き込む
         cryptStream.Write(source, 0, source.Length);
         cryptStream.FlushFinalBlock();
         decoded = memoryStream.ToArray();
       }
     }
+    catch(Exception)
+    {
+      decoded = null;
     }
-      catch(Exception)
-      {
-        decoded = null;
-      }
     return decoded;
   }
 

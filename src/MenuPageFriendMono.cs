@@ -7,8 +7,8 @@ using System.Collections.Generic;
 /// </summary>
 public class InfoMenuPageFriendList {
 
-	/// <summary>フレンド状態. The server states are 1 friend, 2 applying, 3 applied to me and
-	/// 4 pending; MAX is past them, for players the server gave no state.</summary>
+	/// <summary>フレンド状態. The server states are 1 friend, 2 a request I sent and 4 a request
+	/// sent to me, awaiting my approval; MAX is past them, for players the server gave no state.</summary>
 	public enum EFriendState {
 		eFRIEND_STATE_MAX = 5,
 	}
