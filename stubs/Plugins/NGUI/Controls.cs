@@ -1,5 +1,5 @@
 // Stand-in for NGUI (2.x) controls: UIInput, UIPopupList, UICheckbox, UIImageButton, UIButtonMessage,
-// UICamera. Controls hold their values; UIButtonMessage sends its message when clicked.
+// UICamera. Controls hold their values.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -58,15 +58,6 @@ public class UIImageButton : MonoBehaviour
 public class UIButtonMessage : MonoBehaviour
 {
 	public GameObject target;
-	public string functionName;
-
-	// Sends functionName to the target (this object when none is set), with this object as the argument.
-	void OnClick()
-	{
-		if (string.IsNullOrEmpty(functionName)) return;
-		GameObject go = target != null ? target : gameObject;
-		go.SendMessage(functionName, gameObject);
-	}
 }
 
 public class UICamera : MonoBehaviour

@@ -16,10 +16,7 @@ public class UIPanel : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	// Cells per row; 0 puts every child in one column.
-	public int maxPerLine;
 	public bool repositionNow;
 
 	void Start() { Reposition(); }
@@ -33,7 +30,7 @@ public class UIGrid : MonoBehaviour
 		}
 	}
 
-	// Places the active children in rows from the top left, in child order.
+	// Places the active children in one column from the top, in child order.
 	public void Reposition()
 	{
 		Transform t = transform;
@@ -42,9 +39,7 @@ public class UIGrid : MonoBehaviour
 		{
 			Transform child = t.GetChild(c);
 			if (!child.gameObject.activeSelf) continue;
-			int x = maxPerLine > 0 ? i % maxPerLine : 0;
-			int y = maxPerLine > 0 ? i / maxPerLine : i;
-			child.localPosition = new Vector3(cellWidth * x, -cellHeight * y, child.localPosition.z);
+			child.localPosition = new Vector3(0f, -cellHeight * i, child.localPosition.z);
 			++i;
 		}
 	}
