@@ -54,21 +54,6 @@ public class NetworkTests : GameTest
 		Assert.False( network.nextSequenceOK );
 	}
 
-	// The maintenance reply's title, text and rest time reach the maintenance window; a negative
-	// rest time is taken as 5 seconds.
-	[Fact]
-	public void MaintenanceReplyIsRead()
-	{
-		LoginNewUser();
-		m_Server.Maintenance = true;
-		m_Server.MaintenanceSeconds = -1;
-		AppNetworkManager.Instance().RequestXmlUpdateData();
-		Assert.True( RunUntil( () => AppNetworkManager.Instance().IsMaintenanceMode() ) );
-		Assert.Equal( 5, DataManager.Instance().maintenanceRestTime );
-		Assert.Equal( "Maintenance", MaintenanceManager.Instance().titleString );
-		Assert.Equal( "The server is under maintenance.", MaintenanceManager.Instance().infoString );
-	}
-
 	// A data version older than the server's gets the bundle version-up reply: its text and a
 	// return to the title.
 	[Fact]

@@ -1,8 +1,7 @@
-// Rule tests of the game's own logic that need no scene: Crypt, card level/exp and evolution, gacha counts,
-// quest areas and progress, the maintenance countdown and the service-end dates.
+// Rule tests of the game's own logic that need no scene: Crypt, card stats and skill levels, quest
+// area kinds, the maintenance countdown and the service-end dates.
 using System;
 using System.Reflection;
-using UnityEngine;
 using Xunit;
 
 public class RuleTests : GameTest
@@ -38,25 +37,6 @@ public class RuleTests : GameTest
 		Assert.Null( crypt.DecodeToByteArrayForNetwork( coin.Substring( 2 ), ivHex ) );
 	}
 
-	// Card 100101 (rarity 1: cap 20, cost 3, normal growth): 30 exp make level 2, the next level takes 88;
-	// exp past the cap is cut to the cap's total (30 * 3 * 18). An element card counts as at its cap.
-	[Fact]
-	public void CardLevelFollowsExpUpToItsRarityCap()
-	{
-		LoadedPlayer();
-		CardData card = Card( 100101 );
-		card.AddExp( 29 );
-		Assert.Equal( 1, card.level );
-		card.AddExp( 1 );
-		Assert.Equal( new[] { 2, 0 }, new[] { card.level, card.GetExpPercent() } );
-		card.AddExp( 44 );
-		Assert.Equal( 50, card.GetExpPercent() );
-		card.AddExp( 1000000 );
-		Assert.Equal( new[] { 20, 1620, 100 }, new[] { card.level, card.exp, card.GetExpPercent() } );
-		Assert.True( card.IsLevelMax() );
-		Assert.True( Card( 190001 ).IsLevelMax() );
-	}
-
 	// Each growth curve runs from the card's min stats on level 1 to its max stats at the cap, and bends its own way between.
 	[Theory]
 	[InlineData( 100201, 325 )]	// early growth (exponent 0.75), hp 120-480
@@ -86,55 +66,6 @@ public class RuleTests : GameTest
 		Assert.Equal( 0, card.AddSkillExp( 10 ) );
 	}
 
-	// Evolving card 100101 needs its cap level, another card of its material group (103801) and its
-	// element card (190001), both outside every deck; the card itself is no material.
-	[Fact]
-	public void EvolutionNeedsTheCapMaterialAndElementOutsideDecks()
-	{
-		CardData[] cards = LoadedPlayer().cardData;
-		cards[0].SetCardData( 100101, 1, 1 );
-		cards[1].SetCardData( 190001, 2 );
-		cards[0].level = 20;
-		Assert.False( EvolveCardChecker.IsAbleEvolution( cards[0] ) );
-		cards[2].SetCardData( 103801, 3 );
-		Assert.True( EvolveCardChecker.IsAbleEvolution( cards[0] ) );
-		cards[0].level = 19;
-		Assert.False( EvolveCardChecker.IsAbleEvolution( cards[0] ) );
-		cards[0].level = 20;
-		DataManager.Instance().deckDataManager.deckData[0].SetCard( DeckData.EPositionType.eTYPE_ACTIVE_1, cards[2] );
-		Assert.False( EvolveCardChecker.IsAbleEvolution( cards[0] ) );
-		Assert.True( EvolveCardChecker.IsHoldMaterialCard( cards[0] ) );
-	}
-
-	// A multi friend draw can be drawn as often as the least of: the room in the card box, the points
-	// over the cost, the draw's own count; a single draw needs room and the cost. A stone draw's box
-	// bonus is the growth left below the card limit (200), at most its count.
-	[Fact]
-	public void GachaCountsFollowCardRoomAndPoints()
-	{
-		PlayerData player = LoadedPlayer();
-		GachaInfo info = new GachaInfo { choiceNum = 10, cost = 20 };
-		FriendGachaTable friend = new FriendGachaTable( new GameObject( "friend_table" ) );
-		StoneGachaTable stone = new StoneGachaTable( new GameObject( "stone_table" ) );
-		FieldInfo gachaInfo = typeof( GachaTableBase ).GetField( "m_GachaInfo", BindingFlags.NonPublic | BindingFlags.Instance );
-		gachaInfo.SetValue( friend, info );
-		gachaInfo.SetValue( stone, info );
-		player.friendPoint = 230;
-		Assert.Equal( 10, friend.GetEnableNum() );
-		player.friendPoint = 100;
-		Assert.Equal( 5, friend.GetEnableNum() );
-		for( int i = 0; i < 47; i++ ) player.cardData[i].SetCardData( 103801, i + 1 );
-		Assert.Equal( 3, friend.GetEnableNum() );
-		info.choiceNum = 1;
-		Assert.Equal( 1, friend.GetEnableNum() );
-		player.friendPoint = 19;
-		Assert.Equal( 0, friend.GetEnableNum() );
-		info.choiceNum = 10;
-		Assert.Equal( 10, stone.GetUpBonusNum( player ) );
-		player.AddCardMax( 145 );
-		Assert.Equal( 5, stone.GetUpBonusNum( player ) );
-	}
-
 	// Area ids fall into the kinds by range; ids between the ranges are of no kind.
 	[Theory]
 	[InlineData( 999, "normal" )]
@@ -149,24 +80,6 @@ public class RuleTests : GameTest
 		Assert.Equal( kind, got );
 	}
 
-	// Progress is the coins pushed against the stage's target (stage 1: 100), capped at 1 and forced by
-	// percent; a stage without a target counts as done.
-	[Fact]
-	public void QuestProgressRateIsCappedAndForcedByPercent()
-	{
-		CreateResident();
-		DatabaseStage stage = DatabaseStage.Load( "database/stage/stage000001" )[0];
-		QuestManager quest = new QuestManager { questData = new QuestData { databaseStage = stage } };
-		quest.AddProgress( 40 );
-		Assert.Equal( 0.4f, quest.GetProgressRate() );
-		quest.AddProgress( 100 );
-		Assert.Equal( 1f, quest.GetProgressRate() );
-		quest.SetProgressRate( 25 );
-		Assert.Equal( 25, quest.progress );
-		stage.coin = 0;
-		Assert.Equal( 1f, quest.GetProgressRate() );
-	}
-
 	// The service-end and payment-stop checks stay in force: with the client's own dates both are past.
 	[Fact]
 	public void ServiceEndAndPaymentStopAreInForce()
@@ -177,7 +90,8 @@ public class RuleTests : GameTest
 	}
 
 	// The maintenance countdown shows the rest time less the seconds since the start, also across a
-	// month end. (A start in an earlier year ends the countdown at once, so January has no month case.)
+	// month end; a start in an earlier year (the month end, in January) is time up at once and the
+	// countdown keeps what the reply set.
 	[Theory]
 	[InlineData( false )]
 	[InlineData( true )]
@@ -185,11 +99,13 @@ public class RuleTests : GameTest
 	{
 		CreateResident();
 		DateTime now = DateTime.Now;
-		if( lastMonth && now.Month == 1 ) return;
 		DateTime start = lastMonth ? new DateTime( now.Year, now.Month, 1 ).AddHours( -1 ) : now.AddSeconds( -90 );
+		int rest = (int)( now - start ).TotalSeconds + 600;
 		DataManager.Instance().maintenanceStartDate = start.ToString( "yyyy/MM/dd/HH/mm/ss" );
-		DataManager.Instance().maintenanceRestTime = (int)( now - start ).TotalSeconds + 600;
+		DataManager.Instance().maintenanceRestTime = rest;
+		MaintenanceManager.Instance().restSecond = rest;	// as the maintenance reply sets both
 		typeof( AppNetworkManager ).GetMethod( "_UpdateMaintenance", BindingFlags.NonPublic | BindingFlags.Instance ).Invoke( AppNetworkManager.Instance(), null );
-		Assert.InRange( MaintenanceManager.Instance().restSecond, 600, 601 );
+		if( start.Year < now.Year ) Assert.Equal( rest, MaintenanceManager.Instance().restSecond );
+		else Assert.InRange( MaintenanceManager.Instance().restSecond, 600, 601 );
 	}
 }

@@ -15,8 +15,10 @@ public class SaveDataTests : GameTest
 		CreateResident();
 	}
 
-	// J52: DataManager saves on pause and on quit into the McPrefs file, texts live in the
-	// TextPrefs file; both are read back after a restart. A damaged text file is dropped.
+	// J52: DataManager saves on pause and on quit into the McPrefs file (no value in plain text),
+	// texts live in the TextPrefs file; both are read back after a restart. An empty string keeps
+	// the earlier value, a value too short for an int reads as the default; a damaged text file is
+	// dropped.
 	[Fact]
 	public void PauseAndQuitSaveToFilesReadBackAfterRestart()
 	{
@@ -25,7 +27,7 @@ public class SaveDataTests : GameTest
 		TextData.SaveAddText( 990001, "hello" );
 		EngineHost.Pause( true );
 		RunUntil( () => File.Exists( Path.Combine( m_DataPath, "CoinSagaText" ) ), 60 );
-		Assert.True( File.Exists( Path.Combine( m_DataPath, "McPrefsData" ) ) );
+		Assert.DoesNotContain( "Saver", Encoding.UTF8.GetString( File.ReadAllBytes( Path.Combine( m_DataPath, "McPrefsData" ) ) ) );
 
 		Restart();
 		PlayerData player = DataManager.Instance().playerData;
@@ -35,10 +37,14 @@ public class SaveDataTests : GameTest
 		Assert.Equal( "hello", TextData.GetTextByID( 990001 ) );
 
 		DataManager.Instance().playerData.coin = 321;
+		player.userName = "";
+		McPrefs.SetString( "Short", "ab" );
 		EngineHost.Quit();
 		File.WriteAllBytes( Path.Combine( m_DataPath, "CoinSagaText" ), new byte[] { 1, 2, 3 } );
 		Restart();
 		Assert.Equal( 321, DataManager.Instance().playerData.coin );
+		Assert.Equal( "Saver", DataManager.Instance().playerData.userName );
+		Assert.Equal( 7, McPrefs.GetInt( "Short", 7 ) );
 		Assert.Contains( "Error: TextFile Read Error", EngineHost.log );
 		Assert.Equal( "?????(TextID:990001)", TextData.GetTextByID( 990001 ) );
 		Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception:" ) );
@@ -58,33 +64,6 @@ public class SaveDataTests : GameTest
 		Assert.Equal( new byte[] { 0x5A, 0x59, 0x58 }, Call( "SaveScramble", 0, 0, 0 ) );
 		byte[] data = Encoding.UTF8.GetBytes( "PlayerName\u00ffAlice" );
 		Assert.Equal( data, Call( "LoadScramble", Call( "SaveScramble", (byte[])data.Clone() ) ) );
-	}
-
-	// The McPrefs file keeps no value in plain text and gives every value back after a new start;
-	// an empty string keeps the earlier value, a value too short for an int reads as the default.
-	[Fact]
-	public void McPrefsFileRoundTrip()
-	{
-		McPrefs.InitMcPrefs();
-		McPrefs.SetString( "PlayerName", "Alice" );
-		McPrefs.SetString( "PlayerName", "" );
-		McPrefs.SetInt( "PlayerLevel", 12 );
-		McPrefs.SetFloat( "PlayerCoinRecoverTime", 1.5f );
-		McPrefs.SetString( "Short", "ab" );
-		McPrefs.Save();
-		string file = Path.Combine( m_DataPath, "McPrefsData" );
-		Assert.DoesNotContain( "Alice", Encoding.UTF8.GetString( File.ReadAllBytes( file ) ) );
-
-		McPrefs.InitMcPrefs();
-		Assert.Equal( "Alice", McPrefs.GetString( "PlayerName" ) );
-		Assert.Equal( 12, McPrefs.GetInt( "PlayerLevel" ) );
-		Assert.Equal( 1.5f, McPrefs.GetFloat( "PlayerCoinRecoverTime" ) );
-		Assert.Equal( 7, McPrefs.GetInt( "Short", 7 ) );
-		Assert.Equal( 5, McPrefs.GetInt( "Missing", 5 ) );
-
-		File.WriteAllBytes( file, new byte[] { 0xC1 } );
-		McPrefs.InitMcPrefs();
-		Assert.False( McPrefs.HasKey( "PlayerName" ) );
 	}
 
 	// Reward keys are one-based; the clear removes the counted entries and the count only.

@@ -52,20 +52,22 @@ public class TitleTests : GameTest
 		Assert.Empty( m_Calls );
 	}
 
-	// J4: the server marks maintenance; the window counts the rest time down on the clock, offers
-	// OK once it is over, and the game goes back to the title.
+	// J4: the server marks maintenance; the window counts the rest time down on the clock (a
+	// negative one is taken as 5 seconds), offers OK once it is over, and the game goes back to the
+	// title.
 	[Fact]
 	public void MaintenanceCountsDownThenGoesBackToTheTitle()
 	{
 		LoginNewUser();
 		m_Server.Maintenance = true;
-		m_Server.MaintenanceSeconds = 1;
+		m_Server.MaintenanceSeconds = -1;
 		AppNetworkManager.Instance().RequestXmlUpdateData();
 		Assert.True( RunUntil( () => AppNetworkManager.Instance().IsMaintenanceMode() ) );
+		Assert.Equal( 5, DataManager.Instance().maintenanceRestTime );
 		Assert.Equal( "Maintenance", GameObject.Find( "maintenance_text/title" ).GetComponent<UILabel>().text );
 		Assert.Contains( "The server is under maintenance.", GameObject.Find( "maintenance_text/scroll_panel/scroll_grid/text" ).GetComponent<UILabel>().text );
 		EngineHost.Step();
-		Assert.InRange( MaintenanceManager.Instance().restSecond, 1, 2 );
+		Assert.InRange( MaintenanceManager.Instance().restSecond, 5, 6 );
 		Assert.Null( GameObject.Find( "maintenance_text/ok_btn" ) );
 		m_Server.Maintenance = false;
 		Assert.True( RunUntil( () => { System.Threading.Thread.Sleep( 5 ); return GameObject.Find( "maintenance_text/ok_btn" ) != null; }, 2000 ) );
