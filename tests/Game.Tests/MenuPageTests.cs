@@ -263,13 +263,18 @@ public partial class MenuPageTests : GameTest
 		AssertNoException();
 	}
 
-	// J28: the card book marks the owned cards (the partner and one more) on its page; an unknown
-	// card does not open, an owned one opens its detail, and the arrow moves to the next owned card.
+	// J28: the card book marks the cards the server says the user has had (the partner and one sold), the
+	// client's own record cleared; an unknown card does not open, an owned one opens its detail, and the
+	// arrow moves to the next owned card.
 	[Fact]
 	public void CardBook()
 	{
-		EnterMenu();
+		m_Server.BookId = id => CardData.GetDatabaseCardStatic( id ).bookId;
+		PlayerData player = EnterMenu();
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100201, 0 ) ) );
+		CardData water = player.cardData.First( c => c.databaseCard.cardId == 100201 );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlSelloutCard( new[] { water }, 0 ) ) );
+		DataManager.Instance().bookData.Reset();
 		MenuPageBook book = Menu.bookPage;
 		Open( MenuManager.EMenuState.eSTATE_BOOK, 0, () => book.pageObject != null );
 		GameObject list = book.pageObject;
@@ -292,39 +297,67 @@ public partial class MenuPageTests : GameTest
 		AssertNoException();
 	}
 
-	// J29: the ranking top asks the server for the current ranking; the total ranking lists the
-	// players by experience; the list is one page, so "previous" does not page.
+	// J29: the ranking top asks the server for the current ranking. Alice played today, Bob on earlier days: the
+	// daily ranking lists Alice alone, the total lists both by experience on one page, so "previous" does not page;
+	// the daily reward page lists the daily bands' rewards.
 	[Fact]
 	public void Ranking()
 	{
-		LoginNewUser( "Bob" );
-		PlatformsUnity.Instance.userName = "user-Alice";
-		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlRegisterPlatforms( "Alice" ) ) );
+		GameServer.User alice = m_Server.GetUser( LoginNewUser( "Alice" ).userId );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
+		alice.Exp = alice.DayExp[DateTime.Now.AddHours( -5 ).ToString( "yyyy-MM-dd" )] = 20;	// her quests of the game day
+		PlatformsUnity.Instance.userName = "user-Bob";
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlRegisterPlatforms( "Bob" ) ) );
 		PlayerData player = DataManager.Instance().playerData;
-		m_Server.GetUser( player.userId ).Exp = 500;
+		m_Server.GetUser( player.userId ).Exp = 500;	// from earlier days
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
+		m_Server.RankingRewards.Add( new GameServer.RankingBand { LastRank = 3, Rewards = {
+			new GameServer.Reward { Type = 3, Num = 5 }, new GameServer.Reward { Id = 100101 } } } );
+		m_Server.RankingRewards.Add( new GameServer.RankingBand { Type = 2, Rewards = { new GameServer.Reward { Type = 3 } } } );
 		LoadMenuScene();
 		WaitMyPage();
 
 		MenuPageRanking ranking = Menu.rankingPage;
 		Open( MenuManager.EMenuState.eSTATE_RANKING, 0, () => ranking.pageObject != null );
 		Assert.Equal( 1, ranking.currentRankingID );
-		Press( ranking.pageObject, "scroll_panel/btn_grid/btn_02" );
-		Assert.True( RunUntil( () => ranking.pageObject != null && ranking.pageObject.name == "ranking/ranking_list" ), "list" );
-		GameObject list = ranking.pageObject;
 		string grid = "page_top/scroll_panel/scroll_grid/";
+		GameObject list = OpenRanking( ranking, "btn_00", "ranking/ranking_list" );
 		Assert.Equal( "Alice", LabelText( list, grid + "table_00/name" ) );
-		Assert.Equal( "Bob", LabelText( list, grid + "table_01/name" ) );
+		Assert.Equal( "Lv1", LabelText( list, grid + "table_00/level" ) );
+		Assert.False( list.transform.Find( grid + "table_01" ).gameObject.activeSelf );
+		Assert.Equal( 0, ranking.dailyRankNum );
+		Press( list, "back_btn" );
+		Assert.True( RunUntil( () => ranking.pageObject != null && ranking.pageObject.name == "ranking/ranking_top" ), "top" );
+
+		list = OpenRanking( ranking, "btn_02", "ranking/ranking_list" );
+		Assert.Equal( "Bob", LabelText( list, grid + "table_00/name" ) );
+		Assert.Equal( "Alice", LabelText( list, grid + "table_01/name" ) );
 		Assert.Equal( "2?????(TextID:190410)", LabelText( list, grid + "table_01/ranking" ) );
+		Assert.Equal( "?????(TextID:190411) 1 ?????(TextID:190410)", LabelText( list, grid + "table_00/prev_ranking" ) );
+		Assert.Equal( "?????(TextID:190411) - ?????(TextID:190410)", LabelText( list, grid + "table_01/prev_ranking" ) );
 		Assert.False( list.transform.Find( grid + "table_02" ).gameObject.activeSelf );
 		Assert.Equal( 1, ranking.totalRankNum );
-
 		Press( list, "prev_btn" );
 		RunUntil( () => ranking.pageObject != list, 10 );
 		Assert.Same( list, ranking.pageObject );
 		Press( list, "back_btn" );
 		Assert.True( RunUntil( () => ranking.pageObject != null && ranking.pageObject.name == "ranking/ranking_top" ), "top" );
+
+		GameObject reward = OpenRanking( ranking, "btn_01", "ranking/ranking_payment" );
+		Assert.Equal( "1?????(TextID:190410)?????(TextID:190412)3?????(TextID:190410)", LabelText( reward, grid + "table_00/title" ) );
+		Assert.Equal( "?????(TextID:143007) ?????(TextID:190413)5\n" + CardData.GetDatabaseCardStatic( 100101 ).cardName,
+			LabelText( reward, grid + "table_00/text" ) );
+		Assert.Null( reward.transform.Find( grid + "table_01" ) );
+		Press( reward, "back_btn" );
+		Assert.True( RunUntil( () => ranking.pageObject != null && ranking.pageObject.name == "ranking/ranking_top" ), "top" );
 		AssertNoException();
+	}
+
+	static GameObject OpenRanking( MenuPageRanking ranking, string button, string page )
+	{
+		Press( ranking.pageObject, "scroll_panel/btn_grid/" + button );
+		Assert.True( RunUntil( () => ranking.pageObject != null && ranking.pageObject.name == page ), page );
+		return ranking.pageObject;
 	}
 }

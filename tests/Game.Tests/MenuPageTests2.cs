@@ -46,7 +46,8 @@ public partial class MenuPageTests
 	}
 
 	// J32: options switch BGM and SE off and on into the player data; the credits list the credit
-	// table; My Page's VIP button asks the server for the VIP tiers and opens the VIP page with them.
+	// table; My Page's VIP button asks the server for the VIP tiers and opens the VIP page with them, at VIP
+	// level 0 and at 3.
 	[Fact]
 	public void OptionsCreditsVip()
 	{
@@ -75,6 +76,15 @@ public partial class MenuPageTests
 		Assert.Equal( "VIP 0", LabelText( vip.pageObject, "scroll_panel/scroll_grid/credit_text_000/vip_number" ) );
 		Assert.Equal( "card", LabelText( vip.pageObject, "scroll_panel/scroll_grid/credit_text_010/card/name_text" ) );
 		Assert.Equal( "coin*1000", LabelText( vip.pageObject, "scroll_panel/scroll_grid/credit_text_010/coin/text" ) );
+
+		m_Server.GetUser( player.userId ).VipLevel = 3;
+		Press( vip.pageObject, "back_btn" );
+		Assert.True( RunUntil( () => Menu.myPage.pageObject != null ), "My Page" );
+		WaitMyPage();
+		Press( Menu.myPage.pageObject, "title/vip_btn" );
+		Assert.True( RunUntil( () => Menu.state == MenuManager.EMenuState.eSTATE_VIP && vip.pageObject != null ), "VIP page at 3" );
+		Assert.Equal( "VIP 3", LabelText( vip.pageObject, "scroll_panel/scroll_grid/credit_text_000/vip_number" ) );
+		Assert.Equal( "coin*200", LabelText( vip.pageObject, "scroll_panel/scroll_grid/credit_text_002/coin/text" ) );
 		AssertNoException();
 	}
 

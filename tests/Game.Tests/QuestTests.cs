@@ -176,13 +176,13 @@ public class QuestTests : GameTest
 	[Fact]
 	public void JackpotAndSocialJackpotPayAndReturnToTheQuest()
 	{
+		m_Server.JackpotPool = 300;	// filled by other players' quests
 		PlayerData player = StartQuest();
 		JackpotData jackpot = DataManager.Instance().jackpotData;
 		Collect( DropBoxObject.Instance().Drop( DropObjectData.EDropType.eDROP_TYPE_ROULETTE_BALL_EARTH ) );
 		Assert.True( Play( () => Application.loadedLevelName == GameLoader.ROULETTE && State( RouletteManager.Instance() ) == "eSTATE_LOOP", 600 ) );
 		GameObject.Find( "planet_hole05_prefab" ).SendMessage( "OnTriggerEnter", GameObject.Find( "planet_ball" ).GetComponent<Collider>() );
 		Assert.True( Play( () => Application.loadedLevelName == GameLoader.JACKPOT && State( JackPotManager.Instance() ) == "eSTATE_BALL_IN", 600 ) );
-		jackpot.jackpotNum = 300f;	// the pool as a quest start reports it
 		Collider ball = GameObject.Find( JackPotManager.Instance().ballName ).GetComponent<Collider>();
 		GameObject hole = GameObject.Find( "jackpot_nomalflag09_col" ), other = GameObject.Find( "jackpot_nomalflag01_col" );
 		hole.SendMessage( "OnCollisionEnter", new Collision( other.GetComponent<Collider>(), Vector3.zero ) );
@@ -194,6 +194,7 @@ public class QuestTests : GameTest
 		Assert.True( Play( () => State( JackPotManager.Instance() ) == "eSTATE_BACK_TO_QUEST", 600 ) );
 		Assert.Equal( bonus + 300, player.bonusCoinNum );
 		Assert.Equal( 0f, jackpot.jackpotNum );
+		Assert.Equal( 0, m_Server.JackpotPool );
 		Assert.True( Play( () => Application.loadedLevelName == GameLoader.PUSHER && State( PusherManager.Instance() ) == "eSTATE_GAME", 600 ) );
 
 		foreach( string letter in new[] { "J", "J", "A", "C", "K", "P", "O", "T" } )

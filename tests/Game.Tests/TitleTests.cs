@@ -88,12 +88,21 @@ public class TitleTests : GameTest
 		Assert.True( RunUntil( () => GameObject.Find( "maintenance_text/ok_btn" ) != null, 120 ) );
 	}
 
-	// J5: a server that wants a newer app answers the version request with the version-up prompt;
-	// its OK leads back to the title.
+	// J5: a server whose version reply asks for an update (code 1) gets the update window, whose button
+	// ends the request as failed; a server that wants a newer app answers the version request with the
+	// version-up prompt; its OK leads back to the title.
 	[Fact]
 	public void AnOlderAppIsPromptedAndSentBackToTheTitle()
 	{
 		LoginNewUser();
+		AppNetworkManager network = AppNetworkManager.Instance();
+		m_Server.VersionCode = 1;
+		network.ResetValue();
+		network.RequestXmlVersionInitGame();
+		Assert.True( RunTappingOk( () => { EtceteraAndroidManager.alertButtonClicked( "update" ); return network.nextSequenceNG; } ) );
+		Assert.False( network.nextSequenceOK );
+		network.ResetValue();
+		m_Server.VersionCode = 0;
 		m_Server.RequiredAppVersion = "99.0";
 		AppNetworkManager.Instance().RequestXmlVersionInitGame();
 		Assert.True( RunUntil( () => GameObject.Find( "connect_w_a/ok_btn" ) != null ) );
