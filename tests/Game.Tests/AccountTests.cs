@@ -214,6 +214,7 @@ public class AccountTests : GameTest
 		Assert.Equal( "Password", Label( "PassWordInput/text_password" ) );
 		GameObject.Find( "UserIDInput" ).GetComponent<UIInput>().text = player.userId.ToString();
 		GameObject.Find( "PassWordInput" ).GetComponent<UIInput>().text = "wrong";
+		Assert.Equal( "Password", Label( "PassWordInput/text_password" ) );	// the caption stays beside what is typed
 		Tap( "ok_btn" );
 		Assert.True( RunUntil( () => GameObject.Find( "connect_w_a/ok_btn" ) != null ) );
 		Assert.Equal( "Wrong password", Label( "connect_w_a/text_title" ) );
