@@ -104,20 +104,28 @@ namespace UnityEngine
 			if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		// Finds an active object by name, or by a path "a/b/c" (a leading "/" ties the first part to a root object).
+		// Finds an active object by name, or by a path matched from its end: the object's own name, then
+		// its parent's and so on up, a '/' between two names optional ("a/b/c", "a/bc"); a leading "/"
+		// ties the path's first name to a root object.
 		public static GameObject Find(string name)
 		{
 			bool rooted = name.StartsWith("/");
 			string path = rooted ? name.Substring(1) : name;
-			int slash = path.IndexOf('/');
-			string first = slash < 0 ? path : path.Substring(0, slash);
 			foreach (GameObject go in EngineHost.s_Objects)
-			{
-				if (go.name != first || go.m_Destroyed || !go.activeInHierarchy || (rooted && go.m_Transform.m_Parent != null)) continue;
-				Transform t = slash < 0 ? go.m_Transform : go.m_Transform.Find(path.Substring(slash + 1));
-				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-			}
+				if (!go.m_Destroyed && go.activeInHierarchy && Matches(go.m_Transform, path, rooted)) return go;
 			return null;
+		}
+
+		static bool Matches(Transform t, string path, bool rooted)
+		{
+			for (; t != null; t = t.m_Parent)
+			{
+				if (!path.EndsWith(t.gameObject.name, StringComparison.Ordinal)) return false;
+				path = path.Substring(0, path.Length - t.gameObject.name.Length);
+				if (path.Length == 0) return !rooted || t.m_Parent == null;
+				if (path.EndsWith("/", StringComparison.Ordinal)) path = path.Substring(0, path.Length - 1);
+			}
+			return false;
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)

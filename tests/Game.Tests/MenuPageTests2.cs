@@ -26,7 +26,8 @@ public partial class MenuPageTests
 		AssertNoException();
 	}
 
-	// J31: each support category opens the text page; back goes to the list, back again to My Page.
+	// J31: each support category opens the text page with its title and text; back goes to the list,
+	// back again to My Page.
 	[Fact]
 	public void Support()
 	{
@@ -37,6 +38,9 @@ public partial class MenuPageTests
 		{
 			Press( support.pageObject, "scroll_panel/scroll_grid/" + category + "/support_btn" );
 			Assert.True( RunUntil( () => support.pageObject != null && support.pageObject.name == "support/support_detail" ), "detail" );
+			int title = category == "support_btn_00" ? 173110 : 32115812, text = category == "support_btn_00" ? 173117 : 32115820;
+			Assert.Equal( "?????(TextID:" + title + ")", LabelText( support.pageObject, "main_table/title" ) );
+			Assert.Equal( "?????(TextID:" + text + ")", LabelText( support.pageObject, "scroll_panel/text" ) );
 			Press( support.pageObject, "back_red_btn" );
 			Assert.True( RunUntil( () => support.pageObject != null && support.pageObject.name == "support/support_top" ), "top" );
 		}
