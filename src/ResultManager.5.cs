@@ -434,7 +434,7 @@ public partial class ResultManager : MonoBehaviour
 		}
 
 		//ゆにゅチュートリアルの時はボタンをタッチできなくする
-		if( m_ResultTutorial != null && (int)m_ResultTutorial.state < (int)ResultTutorial.ETutorialResultState.eSTATE_NUM ){
+		if( m_ResultTutorial != null && (int)m_ResultTutorial.state < (int)ResultTutorial.ETutorialResultState.eSTATE_RESULT_FIN_WAIT ){
 			m_FriendTop.transform.Find( "cancel_btn" ).GetComponent<BoxCollider>().enabled = false;
 			m_FriendTop.transform.Find( "friend_btn" ).GetComponent<BoxCollider>().enabled = false;
 		}

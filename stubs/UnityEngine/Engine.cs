@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the player loop. EngineHost is the stand-in's own API for the host program
-// and tests: build settings, scene loading, frame stepping, messages, coroutines, deferred destroys.
+// and tests: build settings, scene loading, frame stepping, taps and swipes, messages, coroutines, deferred destroys.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -96,9 +96,14 @@ namespace UnityEngine
 
 		// --- frames ---
 
+		// A tap or a swipe at screen positions, played by Input over the frames after.
+		public static void Tap(Vector2 screenPosition) { Input.Tap(screenPosition); }
+		public static void Swipe(Vector2 from, Vector2 to) { Input.Swipe(from, to); }
+
 		public static void Step()
 		{
 			Time.BeginFrame(frameStep);
+			Input.NextFrame();
 			CallStarts();
 			Time.s_InFixedUpdate = true;
 			while (Time.s_FixedTime + Time.fixedDeltaTime <= Time.s_Time)
@@ -164,6 +169,7 @@ namespace UnityEngine
 			quitRequested = false;
 			s_QuitSent = false;
 			Time.Reset();
+			Input.Reset();
 			Resources.ClearCache();
 			lock (log) log.Clear();
 		}

@@ -28,6 +28,18 @@ public class AfterQuestTests : GameTest
 
 	static bool In( ResultManager.EResultState state ) { return ResultManager.Instance() != null && ResultManager.Instance().state == state; }
 
+	// Opens the boxes and taps each shown reward once it has come in, up to the list of rewards.
+	static void OpenTheBoxes()
+	{
+		Tap( "result_get_gacha/open_btn" );
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_CAT_GET ), 600 ) );
+		ObnerenAnimation reveal = GameObject.Find( "e_cat_get_card_item" ).GetComponent<ObnerenAnimation>();
+		CommonButton next = reveal.transform.Find( "e_cat_back/e_cat_back" ).GetComponent<CommonButton>();
+		Assert.True( RunUntil( () => {
+			if( reveal && reveal.IsStopOwn( true, true ) && !next.isTap ) next.SendMessage( "OnClick" );
+			return In( ResultManager.EResultState.eSTATE_GET_LIST ); }, 600 ) );
+	}
+
 	// Behind the title: Alice (partner card, default decks) has just cleared a quest on the given
 	// stage with Bob's card as her helper, as the quest page and the quest scene leave it: the
 	// quest data, the start request, the end state, the exp gained, a green card box and a red coin box.
@@ -91,13 +103,7 @@ public class AfterQuestTests : GameTest
 		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_FRIEND ), 60 ) );
 		Assert.Equal( "Bob", GameObject.Find( "result_dialog_friend_apply/text_coop_name" ).GetComponent<UISysFontLabel>().Text );
 		Tap( "result_dialog_friend_apply/cancel_btn" );
-		Tap( "result_get_gacha/open_btn" );
-		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_CAT_GET ), 600 ) );
-		ObnerenAnimation reveal = GameObject.Find( "e_cat_get_card_item" ).GetComponent<ObnerenAnimation>();
-		CommonButton next = reveal.transform.Find( "e_cat_back/e_cat_back" ).GetComponent<CommonButton>();
-		Assert.True( RunUntil( () => {	// a tap on each shown reward once it has come in
-			if( reveal && reveal.IsStopOwn( true, true ) && !next.isTap ) next.SendMessage( "OnClick" );
-			return In( ResultManager.EResultState.eSTATE_GET_LIST ); }, 600 ) );
+		OpenTheBoxes();
 		Assert.Equal( CardData.GetDatabaseCardStatic( 100101 ).cardName, Label( "table_01/text_name" ) );
 		Assert.Equal( "100", Label( "table_end/text_coin_num" ) );
 		Assert.Equal( cards + 1, player.GetCardNum() );
@@ -200,8 +206,8 @@ public class AfterQuestTests : GameTest
 	// Result rewards: the box counts shown before opening (green: card, star, coin and item boxes;
 	// red: red and gold boxes), the helper's friend points added, and the exp counted up past the
 	// next level (the server raising the level by the level table) opens the level-up table (level,
-	// deck cost, coins, stamina, friends before and after). The table waits for a tap on the screen,
-	// which the engine stand-in cannot give.
+	// deck cost, coins, stamina, friends before and after). The table waits for a tap on the screen;
+	// after it the top screen counts the rest of the exp and its OK goes on to the friend request.
 	[Fact]
 	public void ResultCountsTheBoxesAddsFriendPointsAndLevelsUpOnTheCountedExp()
 	{
@@ -224,14 +230,17 @@ public class AfterQuestTests : GameTest
 		Assert.Equal( 2, ResultManager.Instance().resultData.redTreasureNum );
 		RunUntil( () => false, 60 );
 		Assert.True( In( ResultManager.EResultState.eSTATE_LEVEL_UP ) );
+		EngineHost.Tap( new Vector2( 320, 480 ) );
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_TOP ), 120 ) );
+		Assert.Null( GameObject.Find( "level_table" ) );
+		Tap( "result_result/ok_btn" );
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_FRIEND ), 60 ) );
 		NoException();
 	}
 
 	// J45: the friend page's first visit opens its tutorial window (title and text from the text
 	// table) over the page, whose buttons are ignored meanwhile (a tap on "back" does nothing);
 	// closing it marks the tutorial done in the save data.
-	// The quest, battle and result tutorials go on only on a tap anywhere on the screen (Input),
-	// which the engine stand-in never reports; ResultTutorialHoldsTheResult covers their first step.
 	[Fact]
 	public void FriendTutorialShowsOnceOverTheFriendPage()
 	{
@@ -256,24 +265,51 @@ public class AfterQuestTests : GameTest
 		NoException();
 	}
 
-	// The result tutorial (first quest) starts on the result's top screen: its cat window tells
-	// about the exp and holds the result (pause 512), so the OK button is not taken until the
-	// player taps the window, which the engine stand-in cannot do.
+	// J45's result tutorial (first quest) starts on the result's top screen: its cat window tells
+	// about the exp and holds the result (pause 512: the OK button is not taken) until the player taps
+	// on through it; then the OK goes on, the window tells about friend points and friends, and at
+	// the tour's end the friend request to the helper comes with its buttons to answer; after the
+	// boxes the tutorial's bonus screen leads to the menu.
 	[Fact]
-	public void ResultTutorialHoldsTheResult()
+	public void ResultTutorialHoldsTheResultUntilTappedThrough()
 	{
 		AfterQuest( 2, 5 );
 		DataManager.Instance().CreateTutorialManager();
 		DataManager.Instance().tutorialManager.state = TutorialManager.ETutorialState.eSTATE_RESULT;
-		TextData.SaveAddText( 211026, "Exp!" );
+		string[] texts = { "Exp!", "Stars!", "Friend points!", "Friends!" };
+		int[] ids = { 211026, 211027, 211031, 211032 };
+		for( int i = 0; i < ids.Length; i++ ) TextData.SaveAddText( ids[i], texts[i] );
 		LoadResult();
 		Assert.True( RunUntil( () => GameObject.Find( "tutorial_cat_window_result" ) != null, 600 ) );
 		Assert.Equal( "Exp!", Label( "tutorial_cat_window_result/window_mid_a/text" ) );
 		GameObject.Find( "result_result/ok_btn" ).SendMessage( "OnClick" );
 		RunUntil( () => false, 60 );
-		Assert.Equal( ResultTutorial.ETutorialResultState.eSTATE_EXP, ResultManager.Instance().resultTutorial.state );
+		ResultTutorial tutorial = ResultManager.Instance().resultTutorial;
+		Assert.Equal( ResultTutorial.ETutorialResultState.eSTATE_EXP, tutorial.state );
 		Assert.True( PauseManager.IsPause( 512 ) );
 		Assert.True( In( ResultManager.EResultState.eSTATE_TOP ) );
+
+		Assert.True( TapUntil( () => tutorial.state == ResultTutorial.ETutorialResultState.eSTATE_STAR ) );
+		Assert.Equal( "Stars!", Label( "tutorial_cat_window_result/window_mid_a/text" ) );
+		Assert.True( TapUntil( () => tutorial.state == ResultTutorial.ETutorialResultState.eSTATE_LEVELUP_WAIT ) );
+		Assert.False( PauseManager.IsPause( 512 ) );
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_FRIEND_IN_WAIT ), 600 ) );
+		Assert.True( RunUntil( () => tutorial.state == ResultTutorial.ETutorialResultState.eSTATE_FRIEND_POINT, 600 ) );
+		Assert.Equal( "Friend points!", Label( "tutorial_cat_window_result/window_mid_a/text" ) );
+		Assert.True( TapUntil( () => tutorial.state == ResultTutorial.ETutorialResultState.eSTATE_FRIEND ) );
+		Assert.Equal( "Friends!", Label( "tutorial_cat_window_result/window_mid_a/text" ) );
+		Assert.True( TapUntil( () => In( ResultManager.EResultState.eSTATE_FRIEND ) ) );
+		Assert.Equal( ResultTutorial.ETutorialResultState.eSTATE_RESULT_FIN_WAIT, tutorial.state );
+		Assert.Null( GameObject.Find( "tutorial_cat_window_result" ) );
+		Assert.True( GameObject.Find( "result_dialog_friend_apply/cancel_btn" ).GetComponent<BoxCollider>().enabled );
+		Assert.True( GameObject.Find( "result_dialog_friend_apply/friend_btn" ).GetComponent<BoxCollider>().enabled );
+		Tap( "result_dialog_friend_apply/cancel_btn" );
+		OpenTheBoxes();
+		Tap( "result_card_multi_detail/ok_btn" );
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_BONUS ), 600 ) );
+		Assert.Equal( "+30", Label( "tutorial_s36/stone_num1" ) );
+		Tap( "tutorial_s36/ok_btn" );
+		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.MENU, 600 ) );
 		NoException();
 	}
 }

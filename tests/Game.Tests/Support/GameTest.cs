@@ -88,6 +88,16 @@ public abstract class GameTest : IDisposable
 		return EngineHost.RunUntil( () => { Thread.Sleep( 1 ); return cond(); }, maxFrames );
 	}
 
+	// Taps the middle of the screen, again each time the last tap is over, until cond holds: a player
+	// tapping on through the steps that wait for a tap anywhere.
+	protected static bool TapUntil( Func<bool> cond, int maxFrames = 600 )
+	{
+		return RunUntil( () => {
+			if( cond() ) return true;
+			if( Input.touchCount == 0 ) EngineHost.Tap( new Vector2( Screen.width / 2, Screen.height / 2 ) );
+			return false; }, maxFrames );
+	}
+
 	// Sends one request through the client and runs frames until its reply is read;
 	// true when the client took it as a success.
 	protected static bool Send( Action request )
