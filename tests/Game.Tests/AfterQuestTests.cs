@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using HutongGames.PlayMaker;
-using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
 
@@ -116,51 +114,38 @@ public class AfterQuestTests : GameTest
 		Assert.DoesNotContain( Calls(), c => c.StartsWith( "Friend.application" ) );
 	}
 
-	// The FSM of an event object that the scene has just loaded gets the states its asset holds.
-	static void Script( string eventName, params FsmState[] states )
-	{
-		Assert.True( RunUntil( () => GameObject.Find( eventName ) != null, 60 ), eventName );
-		GameObject.Find( eventName ).GetComponent<PlayMakerFSM>().Fsm.States = states;
-	}
-
-	static FsmOwnerDefault Target( GameObject go ) { return new FsmOwnerDefault { GameObject = new FsmGameObject { Value = go } }; }
-
-	// J46: at the quest's end its story events play in "quest_event" one after the other, each FSM
-	// running the game's actions until its "finish" state (a text set, a window hidden, a picture
-	// set, an effect made); an event without a prefab is skipped; then the result scene loads.
+	// J46: a stage's story events come with its quest start; at the quest's end they play in
+	// "quest_event" one after the other, each prefab's FSM running the game's actions to its
+	// "finish" state (the speaker and a line set, the window hidden, a picture set, an effect made);
+	// an event without a prefab is skipped; then the result scene loads.
 	[Fact]
 	public void QuestEndEventsPlayInTurnThenTheResultLoads()
 	{
+		m_Server.StoryEvents[2] = new[] { new[] { 1, 1, 2 }, new[] { 1, 3, 2 }, new[] { 1, 2, 2 } };
 		AfterQuest( 2, 5 );
 		TextData.SaveAddText( 211046, "The end" );
-		EventData events = DataManager.Instance().eventData;
-		events.InitEventParam();
-		foreach( int effect in new[] { 1, 3, 2 } ) events.AddEventParam( 1, effect, (int)EventData.EPlayType.eTYPE_QUEST_END );
+		TextData.SaveAddText( 31100101, "Cat" );
+		EventData events = DataManager.Instance().eventData;	// as the quest scene ends a cleared quest
 		events.playType = EventData.EPlayType.eTYPE_QUEST_END;
 		events.nextSceneName = GameLoader.RESULT;
 		GameLoader.LoadAsync( GameLoader.QUEST_EVENT );
 
 		Assert.True( RunUntil( () => GameObject.Find( "event_001_001" ) != null, 60 ) );
+		PlayMakerFSM talk = GameObject.Find( "event_001_001" ).GetComponent<PlayMakerFSM>();
 		GameObject serif = GameObject.Find( "event_001_001/serif" );
-		UILabel text = serif.transform.Find( "text" ).GetComponent<UILabel>();
-		Script( "event_001_001",
-			new FsmState { Name = "talk", Actions = new FsmStateAction[] { new SetUILabelTextId { gameObject = Target( text.gameObject ), textId = 211046 } } },
-			new FsmState { Name = "close", Actions = new FsmStateAction[] { new GameObjectActive { gameObject = Target( serif ), active = false, chidrenInclude = true } } },
-			new FsmState { Name = "finish" } );
+		UILabel text = serif.transform.Find( "text" ).GetComponent<UILabel>(), name = serif.transform.Find( "serif_name_text" ).GetComponent<UILabel>();
 		Assert.True( RunUntil( () => GameObject.Find( "event_001_002" ) != null, 60 ) );
+		Assert.Equal( "finish", talk.ActiveStateName );
+		PlayMakerFSM show = GameObject.Find( "event_001_002" ).GetComponent<PlayMakerFSM>();
 		UITexture still = GameObject.Find( "event_001_002/still" ).GetComponent<UITexture>();
-		Texture picture = (Texture)LoadAssetBundle.Load( "UI/texture/event/ev_001", typeof( Texture ) );
-		FsmGameObject made = new FsmGameObject();
-		Script( "event_001_002",
-			new FsmState { Name = "show", Actions = new FsmStateAction[] { new SetUITexture { gameObject = Target( still.gameObject ), texture = picture },
-				new CreateObjectByPath { objectPath = "event/prefab/e_gacha_get", storeObject = made } } },
-			new FsmState { Name = "finish" } );
 		Assert.True( RunUntil( () => GameObject.Find( "event_001_002" ) == null, 5 ) );
-		Assert.True( made.Value != null );
-		Assert.NotNull( picture );
-		Assert.Same( picture, still.mainTexture );
+		Assert.Equal( "finish", show.ActiveStateName );
+		Assert.NotNull( GameObject.Find( "fever" ) );
+		Assert.NotNull( still.mainTexture );
+		Assert.Same( LoadAssetBundle.Load( "UI/texture/event/ev_001", typeof( Texture ) ), still.mainTexture );
 		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.RESULT, 60 ) );
 		Assert.Equal( "The end", text.text );
+		Assert.Equal( "Cat", name.text );
 		Assert.False( serif.activeSelf );
 		NoException();
 	}
