@@ -62,26 +62,40 @@ public class BattleTests : GameTest
 		Assert.True( e == null, e );
 	}
 
-	// J47: event cards in the party (the start reply's special cards and rates) play the
-	// special-bonus effect before the ready effect: two cards take the two-card layout, the
-	// attack bonus (x1.5, three digits) shows, and a coin rate of 1.0 (no bonus) hides the coin
-	// figures; then the quest goes on to its ready effect.
-	[Fact]
-	public void TokkouEffectShowsTheEventCardBonusBeforeReady()
+	// J47: an event stage's event cards (its start reply's cards and rates, each +50 % attack, no
+	// coin bonus) play the special-bonus effect before the ready effect: the layout for their
+	// count with a slot a card, the attack bonus with its x sign for three figures, no coin figures;
+	// then the quest goes on to its ready effect.
+	[Theory]
+	[InlineData( 1, "character01" )]
+	[InlineData( 2, "character02" )]
+	[InlineData( 4, "character04_05" )]
+	public void TokkouEffectShowsTheEventCardBonusBeforeReady( int cards, string layout )
 	{
-		StartQuest( ready: quest => {
-			quest.AddSpecialCardID( 100101 );
-			quest.AddSpecialCardID( 100201 );
-			quest.attackSpecialRate = 1.5f;
-			quest.coinSpecialRate = 1f;
-		} );
+		m_Server.Events.Add( new GameServer.HeldEvent { AreaId = 201001, StageIds = { 2010011 } } );
+		m_Server.EventCards[2010011] = new[] { 100101, 100201, 100301, 100501 }.Take( cards ).Select( id => new[] { id, 50, 0 } ).ToArray();
+		PlayerData player = LoginNewUser();
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
+		DataManager.Instance().deckDataManager.SetSelectedDeck();
+		QuestData data = new QuestData();	// as the event quest page starts its stage
+		data.databaseArea = DatabaseArea.Load( "database/area" ).First( a => a.areaId == 201001 );
+		data.databaseStage = DatabaseStage.Load( "database/stage/stage201001" )[0];
+		DataManager.Instance().CreateQuestData( data );
+		DataManager.Instance().CreateBossDataManager();
+		DataManager.Instance().questManager.questData.SetQuestDrop();
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlEventQuestStart( 2010011, 0 ) ) );
+		DataManager.Instance().questManager.LoadQuestScene();
+
 		Assert.True( Play( () => GameObject.Find( StartTokkouEffect.OBJECT_NAME ) != null, 120 ) );
 		Assert.Null( GameObject.Find( "e_ready_go" ) );
 		GameObject effect = GameObject.Find( StartTokkouEffect.OBJECT_NAME );
-		Assert.False( Utility.FindChild( effect, "character01" ).activeSelf );
-		Assert.True( Utility.FindChild( effect, "char2" ).activeInHierarchy );
-		Assert.True( Utility.FindChild( effect, "x2" ).activeInHierarchy );
-		Assert.False( Utility.FindChild( effect, "x1" ).activeSelf );
+		foreach( string tag in new[] { "character01", "character02", "character03", "character04_05", "character06_10" } )
+			Assert.Equal( tag == layout, Utility.FindChild( effect, tag ).activeSelf );
+		Transform slots = Utility.FindChild( effect, layout ).transform;
+		Assert.Equal( cards, Enumerable.Range( 1, slots.childCount ).Count( i => slots.Find( "char" + i ).gameObject.activeSelf ) );
+		Assert.True( effect.transform.Find( "f_atk_num/x2" ).gameObject.activeInHierarchy );
+		Assert.False( effect.transform.Find( "f_atk_num/x1" ).gameObject.activeSelf );
 		Assert.False( Utility.FindChild( effect, "f_coin_num" ).activeSelf );
 		Assert.True( Play( () => GameObject.Find( StartTokkouEffect.OBJECT_NAME ) == null && GameObject.Find( "e_ready_go" ) != null, 120 ) );
 		AssertNoException();
