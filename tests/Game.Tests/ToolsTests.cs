@@ -1,6 +1,4 @@
 using System.Reflection;
-using HutongGames.PlayMaker;
-using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
 
@@ -38,9 +36,9 @@ public class ToolsTests : GameTest
 	void OpenDebugScene()
 	{
 		LoginNewUser();
-		m_Server.Texts = "{31000101}Bob";
+		m_Server.Texts = "{31100101}Bob";
 		GameLoader.LoadAsync( GameLoader.DEBUG_MENU );
-		Assert.True( RunUntil( () => GameObject.Find( "event_play" ) != null && TextData.GetTextByID( 31000101 ) == "Bob", 300 ) );
+		Assert.True( RunUntil( () => GameObject.Find( "event_play" ) != null && TextData.GetTextByID( 31100101 ) == "Bob", 300 ) );
 	}
 
 	// J51: the debug scene's event button plays the event typed in its labels in "quest_event" and
@@ -63,9 +61,6 @@ public class ToolsTests : GameTest
 		Click( "event_play" );
 		Assert.True( RunUntil( () => GameObject.Find( "event_001_001" ) != null, 300 ) );
 		UILabel name = GameObject.Find( "serif_name_text" ).GetComponent<UILabel>();
-		GameObject.Find( "event_001_001" ).GetComponent<PlayMakerFSM>().Fsm.States = new[] {
-			new FsmState { Name = "serif", Actions = new FsmStateAction[] { new SetSerifCharacter { cardId = 101 } } },
-			new FsmState { Name = "finish" } };
 		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.DEBUG_MENU, 120 ) );
 		Assert.Equal( "Bob", name.text );
 		Assert.Equal( 2, DataManager.Instance().questManager.questData.databaseStage.stageId );
