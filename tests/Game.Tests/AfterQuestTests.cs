@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using HutongGames.PlayMaker;
-using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +25,18 @@ public class AfterQuestTests : GameTest
 	static string Label( string path ) { return GameObject.Find( path ).GetComponent<UILabel>().text; }
 
 	static bool In( ResultManager.EResultState state ) { return ResultManager.Instance() != null && ResultManager.Instance().state == state; }
+
+	// Opens the boxes and taps each shown reward once it has come in, up to the list of rewards.
+	static void OpenTheBoxes()
+	{
+		Tap( "result_get_gacha/open_btn" );
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_CAT_GET ), 600 ) );
+		ObnerenAnimation reveal = GameObject.Find( "e_cat_get_card_item" ).GetComponent<ObnerenAnimation>();
+		CommonButton next = reveal.transform.Find( "e_cat_back/e_cat_back" ).GetComponent<CommonButton>();
+		Assert.True( RunUntil( () => {
+			if( reveal && reveal.IsStopOwn( true, true ) && !next.isTap ) next.SendMessage( "OnClick" );
+			return In( ResultManager.EResultState.eSTATE_GET_LIST ); }, 600 ) );
+	}
 
 	// Behind the title: Alice (partner card, default decks) has just cleared a quest on the given
 	// stage with Bob's card as her helper, as the quest page and the quest scene leave it: the
@@ -91,13 +101,7 @@ public class AfterQuestTests : GameTest
 		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_FRIEND ), 60 ) );
 		Assert.Equal( "Bob", GameObject.Find( "result_dialog_friend_apply/text_coop_name" ).GetComponent<UISysFontLabel>().Text );
 		Tap( "result_dialog_friend_apply/cancel_btn" );
-		Tap( "result_get_gacha/open_btn" );
-		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_CAT_GET ), 600 ) );
-		ObnerenAnimation reveal = GameObject.Find( "e_cat_get_card_item" ).GetComponent<ObnerenAnimation>();
-		CommonButton next = reveal.transform.Find( "e_cat_back/e_cat_back" ).GetComponent<CommonButton>();
-		Assert.True( RunUntil( () => {	// a tap on each shown reward once it has come in
-			if( reveal && reveal.IsStopOwn( true, true ) && !next.isTap ) next.SendMessage( "OnClick" );
-			return In( ResultManager.EResultState.eSTATE_GET_LIST ); }, 600 ) );
+		OpenTheBoxes();
 		Assert.Equal( CardData.GetDatabaseCardStatic( 100101 ).cardName, Label( "table_01/text_name" ) );
 		Assert.Equal( "100", Label( "table_end/text_coin_num" ) );
 		Assert.Equal( cards + 1, player.GetCardNum() );
@@ -116,51 +120,38 @@ public class AfterQuestTests : GameTest
 		Assert.DoesNotContain( Calls(), c => c.StartsWith( "Friend.application" ) );
 	}
 
-	// The FSM of an event object that the scene has just loaded gets the states its asset holds.
-	static void Script( string eventName, params FsmState[] states )
-	{
-		Assert.True( RunUntil( () => GameObject.Find( eventName ) != null, 60 ), eventName );
-		GameObject.Find( eventName ).GetComponent<PlayMakerFSM>().Fsm.States = states;
-	}
-
-	static FsmOwnerDefault Target( GameObject go ) { return new FsmOwnerDefault { GameObject = new FsmGameObject { Value = go } }; }
-
-	// J46: at the quest's end its story events play in "quest_event" one after the other, each FSM
-	// running the game's actions until its "finish" state (a text set, a window hidden, a picture
-	// set, an effect made); an event without a prefab is skipped; then the result scene loads.
+	// J46: a stage's story events come with its quest start; at the quest's end they play in
+	// "quest_event" one after the other, each prefab's FSM running the game's actions to its
+	// "finish" state (the speaker and a line set, the window hidden, a picture set, an effect made);
+	// an event without a prefab is skipped; then the result scene loads.
 	[Fact]
 	public void QuestEndEventsPlayInTurnThenTheResultLoads()
 	{
+		m_Server.StoryEvents[2] = new[] { new[] { 1, 1, 2 }, new[] { 1, 3, 2 }, new[] { 1, 2, 2 } };
 		AfterQuest( 2, 5 );
 		TextData.SaveAddText( 211046, "The end" );
-		EventData events = DataManager.Instance().eventData;
-		events.InitEventParam();
-		foreach( int effect in new[] { 1, 3, 2 } ) events.AddEventParam( 1, effect, (int)EventData.EPlayType.eTYPE_QUEST_END );
+		TextData.SaveAddText( 31100101, "Cat" );
+		EventData events = DataManager.Instance().eventData;	// as the quest scene ends a cleared quest
 		events.playType = EventData.EPlayType.eTYPE_QUEST_END;
 		events.nextSceneName = GameLoader.RESULT;
 		GameLoader.LoadAsync( GameLoader.QUEST_EVENT );
 
 		Assert.True( RunUntil( () => GameObject.Find( "event_001_001" ) != null, 60 ) );
+		PlayMakerFSM talk = GameObject.Find( "event_001_001" ).GetComponent<PlayMakerFSM>();
 		GameObject serif = GameObject.Find( "event_001_001/serif" );
-		UILabel text = serif.transform.Find( "text" ).GetComponent<UILabel>();
-		Script( "event_001_001",
-			new FsmState { Name = "talk", Actions = new FsmStateAction[] { new SetUILabelTextId { gameObject = Target( text.gameObject ), textId = 211046 } } },
-			new FsmState { Name = "close", Actions = new FsmStateAction[] { new GameObjectActive { gameObject = Target( serif ), active = false, chidrenInclude = true } } },
-			new FsmState { Name = "finish" } );
+		UILabel text = serif.transform.Find( "text" ).GetComponent<UILabel>(), name = serif.transform.Find( "serif_name_text" ).GetComponent<UILabel>();
 		Assert.True( RunUntil( () => GameObject.Find( "event_001_002" ) != null, 60 ) );
+		Assert.Equal( "finish", talk.ActiveStateName );
+		PlayMakerFSM show = GameObject.Find( "event_001_002" ).GetComponent<PlayMakerFSM>();
 		UITexture still = GameObject.Find( "event_001_002/still" ).GetComponent<UITexture>();
-		Texture picture = (Texture)LoadAssetBundle.Load( "UI/texture/event/ev_001", typeof( Texture ) );
-		FsmGameObject made = new FsmGameObject();
-		Script( "event_001_002",
-			new FsmState { Name = "show", Actions = new FsmStateAction[] { new SetUITexture { gameObject = Target( still.gameObject ), texture = picture },
-				new CreateObjectByPath { objectPath = "event/prefab/e_gacha_get", storeObject = made } } },
-			new FsmState { Name = "finish" } );
 		Assert.True( RunUntil( () => GameObject.Find( "event_001_002" ) == null, 5 ) );
-		Assert.True( made.Value != null );
-		Assert.NotNull( picture );
-		Assert.Same( picture, still.mainTexture );
+		Assert.Equal( "finish", show.ActiveStateName );
+		Assert.NotNull( GameObject.Find( "fever" ) );
+		Assert.NotNull( still.mainTexture );
+		Assert.Same( LoadAssetBundle.Load( "UI/texture/event/ev_001", typeof( Texture ) ), still.mainTexture );
 		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.RESULT, 60 ) );
 		Assert.Equal( "The end", text.text );
+		Assert.Equal( "Cat", name.text );
 		Assert.False( serif.activeSelf );
 		NoException();
 	}
@@ -200,8 +191,8 @@ public class AfterQuestTests : GameTest
 	// Result rewards: the box counts shown before opening (green: card, star, coin and item boxes;
 	// red: red and gold boxes), the helper's friend points added, and the exp counted up past the
 	// next level (the server raising the level by the level table) opens the level-up table (level,
-	// deck cost, coins, stamina, friends before and after). The table waits for a tap on the screen,
-	// which the engine stand-in cannot give.
+	// deck cost, coins, stamina, friends before and after). The table waits for a tap on the screen;
+	// after it the top screen counts the rest of the exp and its OK goes on to the friend request.
 	[Fact]
 	public void ResultCountsTheBoxesAddsFriendPointsAndLevelsUpOnTheCountedExp()
 	{
@@ -224,14 +215,17 @@ public class AfterQuestTests : GameTest
 		Assert.Equal( 2, ResultManager.Instance().resultData.redTreasureNum );
 		RunUntil( () => false, 60 );
 		Assert.True( In( ResultManager.EResultState.eSTATE_LEVEL_UP ) );
+		EngineHost.Tap( new Vector2( 320, 480 ) );
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_TOP ), 120 ) );
+		Assert.Null( GameObject.Find( "level_table" ) );
+		Tap( "result_result/ok_btn" );
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_FRIEND ), 60 ) );
 		NoException();
 	}
 
 	// J45: the friend page's first visit opens its tutorial window (title and text from the text
 	// table) over the page, whose buttons are ignored meanwhile (a tap on "back" does nothing);
 	// closing it marks the tutorial done in the save data.
-	// The quest, battle and result tutorials go on only on a tap anywhere on the screen (Input),
-	// which the engine stand-in never reports; ResultTutorialHoldsTheResult covers their first step.
 	[Fact]
 	public void FriendTutorialShowsOnceOverTheFriendPage()
 	{
@@ -256,24 +250,51 @@ public class AfterQuestTests : GameTest
 		NoException();
 	}
 
-	// The result tutorial (first quest) starts on the result's top screen: its cat window tells
-	// about the exp and holds the result (pause 512), so the OK button is not taken until the
-	// player taps the window, which the engine stand-in cannot do.
+	// J45's result tutorial (first quest) starts on the result's top screen: its cat window tells
+	// about the exp and holds the result (pause 512: the OK button is not taken) until the player taps
+	// on through it; then the OK goes on, the window tells about friend points and friends, and at
+	// the tour's end the friend request to the helper comes with its buttons to answer; after the
+	// boxes the tutorial's bonus screen leads to the menu.
 	[Fact]
-	public void ResultTutorialHoldsTheResult()
+	public void ResultTutorialHoldsTheResultUntilTappedThrough()
 	{
 		AfterQuest( 2, 5 );
 		DataManager.Instance().CreateTutorialManager();
 		DataManager.Instance().tutorialManager.state = TutorialManager.ETutorialState.eSTATE_RESULT;
-		TextData.SaveAddText( 211026, "Exp!" );
+		string[] texts = { "Exp!", "Stars!", "Friend points!", "Friends!" };
+		int[] ids = { 211026, 211027, 211031, 211032 };
+		for( int i = 0; i < ids.Length; i++ ) TextData.SaveAddText( ids[i], texts[i] );
 		LoadResult();
 		Assert.True( RunUntil( () => GameObject.Find( "tutorial_cat_window_result" ) != null, 600 ) );
 		Assert.Equal( "Exp!", Label( "tutorial_cat_window_result/window_mid_a/text" ) );
 		GameObject.Find( "result_result/ok_btn" ).SendMessage( "OnClick" );
 		RunUntil( () => false, 60 );
-		Assert.Equal( ResultTutorial.ETutorialResultState.eSTATE_EXP, ResultManager.Instance().resultTutorial.state );
+		ResultTutorial tutorial = ResultManager.Instance().resultTutorial;
+		Assert.Equal( ResultTutorial.ETutorialResultState.eSTATE_EXP, tutorial.state );
 		Assert.True( PauseManager.IsPause( 512 ) );
 		Assert.True( In( ResultManager.EResultState.eSTATE_TOP ) );
+
+		Assert.True( TapUntil( () => tutorial.state == ResultTutorial.ETutorialResultState.eSTATE_STAR ) );
+		Assert.Equal( "Stars!", Label( "tutorial_cat_window_result/window_mid_a/text" ) );
+		Assert.True( TapUntil( () => tutorial.state == ResultTutorial.ETutorialResultState.eSTATE_LEVELUP_WAIT ) );
+		Assert.False( PauseManager.IsPause( 512 ) );
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_FRIEND_IN_WAIT ), 600 ) );
+		Assert.True( RunUntil( () => tutorial.state == ResultTutorial.ETutorialResultState.eSTATE_FRIEND_POINT, 600 ) );
+		Assert.Equal( "Friend points!", Label( "tutorial_cat_window_result/window_mid_a/text" ) );
+		Assert.True( TapUntil( () => tutorial.state == ResultTutorial.ETutorialResultState.eSTATE_FRIEND ) );
+		Assert.Equal( "Friends!", Label( "tutorial_cat_window_result/window_mid_a/text" ) );
+		Assert.True( TapUntil( () => In( ResultManager.EResultState.eSTATE_FRIEND ) ) );
+		Assert.Equal( ResultTutorial.ETutorialResultState.eSTATE_RESULT_FIN_WAIT, tutorial.state );
+		Assert.Null( GameObject.Find( "tutorial_cat_window_result" ) );
+		Assert.True( GameObject.Find( "result_dialog_friend_apply/cancel_btn" ).GetComponent<BoxCollider>().enabled );
+		Assert.True( GameObject.Find( "result_dialog_friend_apply/friend_btn" ).GetComponent<BoxCollider>().enabled );
+		Tap( "result_dialog_friend_apply/cancel_btn" );
+		OpenTheBoxes();
+		Tap( "result_card_multi_detail/ok_btn" );
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_BONUS ), 600 ) );
+		Assert.Equal( "+30", Label( "tutorial_s36/stone_num1" ) );
+		Tap( "tutorial_s36/ok_btn" );
+		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.MENU, 600 ) );
 		NoException();
 	}
 }
