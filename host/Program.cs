@@ -29,10 +29,11 @@ public static class Program
 			"legend_panel_manager", typeof( LegendPanelManager ), "vip_manager", typeof( VIPManager ), "VIPManager.VIPRequest_userID = userID", "VIPManager.VIPRequest_userCode = password", "friendlist_obj", typeof( FriendList ),
 			"menu_UI Root (2D)/Camera(POPUP)", typeof( Camera ) );
 		EngineHost.RegisterScene( 9, GameLoader.LOGIN_BONUS, "bonus_manager", typeof( BonusManager ), "UI Root (2D)/Camera/Anchor/Panel(POPUP)" );
-		EngineHost.RegisterScene( 10, GameLoader.PUSHER, "pusher_manager", typeof( InitLoader ), typeof( PusherManager ),
-			"PusherManager.m_BombEffect = effect/prefab/bomb_effect", "PusherManager.m_BombSe = effect/prefab/bomb_se",
+		// The quest scene's pusher wakes before its manager, which resets it when a quest tutorial starts.
+		EngineHost.RegisterScene( 10, GameLoader.PUSHER, "init_loader", typeof( InitLoader ), "pusher", typeof( BoxCollider ), typeof( Rigidbody ), typeof( Pusher ),
+			"pusher_manager", typeof( PusherManager ), "PusherManager.m_BombEffect = effect/prefab/bomb_effect", "PusherManager.m_BombSe = effect/prefab/bomb_se",
 			"3d", "ui_pusher", "ui_pusher_popup", "ui_pusher_vfx", "ui_manager", "clip_panel", typeof( UIPanel ), typeof( MarqueeText ), "clip_panel/label", typeof( UILabel ),
-			"Main Camera", typeof( Camera ), "GameObject.tag = MainCamera", "Transform.localPosition = 0 10 -14", "Camera2D", typeof( Camera ), "drop_box", typeof( DropBox ), "drop_object", typeof( DropBoxObject ), "pusher", typeof( BoxCollider ), typeof( Rigidbody ), typeof( Pusher ),
+			"Main Camera", typeof( Camera ), "GameObject.tag = MainCamera", "Transform.localPosition = 0 10 -14", "Camera2D", typeof( Camera ), "drop_box", typeof( DropBox ), "drop_object", typeof( DropBoxObject ),
 			"player", typeof( Player ), "ui_player", typeof( UIPlayer ), "progress_coin", typeof( ProgressCoin ), "rest_coin", typeof( RestCoin ),
 			"slot_manager", typeof( SlotManager ), "SlotManager.m_ReelFlash = effect/prefab/reel_flash", "SlotManager.m_ReelSpark = effect/prefab/reel_spark",
 			"SlotManager.m_FeverVfxRes = effect/prefab/fever", "SlotManager.m_feverFrameVfxRes = effect/prefab/fever_frame", "wall_manager", typeof( WallManager ), "boss_manager", typeof( BossManager ),
