@@ -297,4 +297,71 @@ public class AfterQuestTests : GameTest
 		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.MENU, 600 ) );
 		NoException();
 	}
+
+	// A new player's quest (tutorial state from the save: none yet, so the battle tutorial's) on
+	// stage 1 with the given deck, played until the pusher runs.
+	void StartTutorialQuest( TutorialManager.ETutorialState state, params int[] deck )
+	{
+		StartStageOneQuest( null, deck );
+		DataManager.Instance().CreateTutorialManager();
+		DataManager.Instance().tutorialManager.Load();
+		if( state != TutorialManager.ETutorialState.eSTATE_BATTLE ) DataManager.Instance().tutorialManager.state = state;
+		DataManager.Instance().questManager.LoadQuestScene();
+		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.PUSHER && PusherManager.Instance() != null && !Fade.IsFade(), 600 ) );
+	}
+
+	// J45: the first battle's tutorial (the battle deck's cards) starts with the battle (the stage's
+	// boss pattern): its coin window tells about the shot over two pages that the player taps
+	// through; then a tap on the table shoots a coin, and once it lands the attack's window opens.
+	[Fact]
+	public void BattleTutorialTeachesTheCoinShot()
+	{
+		StartTutorialQuest( TutorialManager.ETutorialState.eSTATE_BATTLE, PusherBattleTutorial.BATTLE_CARD_IDS.Take( 6 ).ToArray() );
+		TextData.SaveAddText( 211002, "Tap the table!" );
+		TextData.SaveAddText( 211003, "It hits!" );
+		PusherBattleTutorial tutorial = PusherManager.Instance().battleTutorial;
+		Assert.True( RunUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_NONE, 600 ) );
+		QuestManager quest = DataManager.Instance().questManager;
+		quest.AddMonsterPatternID( quest.questData.databaseStage.bossPatternID );	// its one enemy faces the middle gauge
+		Assert.True( RunUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_COIN_TEXT1, 1200 ) );
+		Assert.True( TapUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_COIN_TEXT2 ) );
+		Assert.Equal( "Tap the table!", Label( "tutorial_d1_d6/d12456_window_a/text" ) );
+		Assert.True( GameObject.Find( "tutorial_d1_d6/d2_s3_area_touch" ) != null );
+		Assert.True( TapUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_COIN_SHOOT_WAIT ) );
+		Assert.False( PauseManager.IsPause( (int)PauseManager.EPauseType.ePAUSE_TOUCH ) );
+		Transform table = GameObject.Find( "coins" ).transform;
+		EngineHost.Tap( new Vector2( Screen.width / 2f, Screen.height / 2f ) );
+		Assert.True( RunUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_COIN_LAND_WAIT, 30 ) );
+		GameObject coin = table.GetChild( table.childCount - 1 ).gameObject;
+		coin.SendMessage( "OnCollisionEnter", new Collision( GameObject.Find( "floor" ).GetComponent<Collider>(), Vector3.zero ) );
+		Assert.True( RunUntil( () => GameObject.Find( "tutorial_d3_7_13/window_a/text" ) != null, 60 ) );
+		Assert.Equal( "It hits!", Label( "tutorial_d3_7_13/window_a/text" ) );
+		NoException();
+	}
+
+	// J45: the quest tutorial (a player come from the menu's quest tutorial, with a deck of two)
+	// pages through its windows on the progress, the coins, the shop and the items as the player
+	// taps; then a planet falls onto the table, and once it lands the cat tells about it; a tap
+	// leads to the frame around the item button, which opens the item list with its back button off.
+	[Fact]
+	public void QuestTutorialLeadsToTheItemButton()
+	{
+		StartTutorialQuest( TutorialManager.ETutorialState.eSTATE_QUEST, 100201, 100301 );
+		TextData.SaveAddText( 211047, "A planet!" );
+		PusherQuestTutorial tutorial = PusherManager.Instance().questTutorial;
+		Assert.True( RunUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_PROGRESS1_TEXT1, 300 ) );
+		Assert.NotNull( GameObject.Find( "tutorial_m4_m5/m4_01window_a/text1" ) );
+		Assert.True( TapUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_FALL_PLANET, 3000 ) );
+		GameObject planet = GameObject.Find( "coins/" + DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_ROULETTE_BALL_EARTH] );
+		Assert.True( RunUntil( () => !planet.GetComponent<DropObject>().isFirstHit, 10 ) );	// falling
+		planet.SendMessage( "OnCollisionEnter", new Collision( GameObject.Find( "floor" ).GetComponent<Collider>(), Vector3.zero ) );
+		Assert.True( RunUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_GET_PLANET_TEXT1, 120 ) );
+		Assert.Equal( "A planet!", Label( "tutorial_cat_window_mid/d32_window_a/text" ) );
+		Assert.True( TapUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_TAP_ITEM1_WAIT ) );
+		Assert.NotNull( GameObject.Find( "tutorial_d25_3_9" ) );
+		GameObject.Find( "Button_item" ).SendMessage( "OnClick" );
+		Assert.True( RunUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_ITEM_LIST1, 300 ) );
+		Assert.False( GameObject.Find( "item_use_list/back_btn" ).GetComponent<BoxCollider>().enabled );
+		NoException();
+	}
 }

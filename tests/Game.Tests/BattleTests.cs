@@ -6,11 +6,11 @@ using Xunit;
 
 public class BattleTests : GameTest
 {
-	// A quest on stage 1 (GameTest.StartStageOneQuest), then LoadQuestScene; ready runs with the
-	// quest manager as the start reply left it.
-	PlayerData StartQuest( Action<GameServer.User> user = null, Action<QuestManager> ready = null )
+	// A quest on stage 1 with the given deck (GameTest.StartStageOneQuest), then LoadQuestScene;
+	// ready runs with the quest manager as the start reply left it.
+	PlayerData StartQuest( Action<GameServer.User> user = null, Action<QuestManager> ready = null, params int[] deck )
 	{
-		PlayerData player = StartStageOneQuest( user );
+		PlayerData player = StartStageOneQuest( user, deck );
 		if( ready != null ) ready( DataManager.Instance().questManager );
 		DataManager.Instance().questManager.LoadQuestScene();
 		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.PUSHER, 10 ) );
@@ -178,49 +178,79 @@ public class BattleTests : GameTest
 		AssertNoException();
 	}
 
+	// A coin collected in a card's column (its collector); true once an enemy's HP falls, when the
+	// combo it started ends in the card's attack (no reply to wait for: frames run at full speed).
+	static bool CoinAttack( string column, BossData enemy )
+	{
+		int hp = enemy.hp;
+		GameObject.Find( column ).SendMessage( "OnTriggerEnter", DropBoxObject.Instance().Drop( DropObjectData.EDropType.eDROP_TYPE_COIN ).GetComponent<Collider>() );
+		return EngineHost.RunUntil( () => enemy.hp < hp, 600 );
+	}
+
 	// J39: a monster pattern starts a battle: its two monsters come with their stats from
-	// database/boss, the party's coin attacks (a coin in card 1's collector) hit the target
-	// through the damage rules until both fall, a tap on the fallen one changes no target, and
-	// the win gives the enemies' stars, drops the pattern and ends the battle.
+	// database/boss, coins in the party's columns charge their cards' attacks, which hit the target
+	// through the damage rules until both fall, while the enemies' attacks take the party's HP; a
+	// tap on the fallen one changes no target, and the win gives the enemies' stars, drops the
+	// pattern and ends the battle. Full progress then brings the stage's boss: its intro shows its
+	// name and waits for taps; below half its HP the boss plays its skill (slow pusher, its cut-in
+	// pausing the game), and the battle goes on, past a minute of the quest (the rest coin's refill
+	// pays a coin).
 	[Fact]
 	public void MonsterBattleIsWonByThePartysCoinAttacks()
 	{
-		PlayerData player = StartQuest();
+		PlayerData player = StartQuest( deck: new[] { 100201, 100301, 102302 } );
+		float start = Time.time;
 		BossDataManager bosses = StartBattle();
 		Assert.Equal( new[] { 2, 3 }, bosses.bossDataList.Select( b => b.databaseBoss.id ) );
 		Assert.Equal( 300 + 2700 * 4 / 98, bosses.bossDataList[0].hpMax );	// monster_tree, level 5
 		Assert.Equal( 2, BossManager.Instance().bossUIList.Count );
-		int star = DataManager.Instance().questManager.star;
-		player.swordNum[0] = 99;	// swords: every hit critical
-		while( bosses.bossDataList[0].hp > 0 )
-		{
-			int hp = bosses.bossDataList[0].hp;
-			Player.Instance().AddAttack( 0 );
-			Assert.True( Play( () => bosses.bossDataList[0].hp < hp ) );
-		}
-		BossManager.Instance().TouchTargetEnemy( bosses.bossDataList[0].positionType );
+		QuestManager quest = DataManager.Instance().questManager;
+		int star = quest.star, partyHp = player.GetTotalHp();
+		for( int i = 0; i < 3; i++ ) player.swordNum[i] = 99;	// swords: every hit critical
+		while( bosses.bossDataList[0].hp > 0 ) Assert.True( CoinAttack( "pc3", bosses.bossDataList[0] ) );
+		Assert.True( Play( () => player.GetTotalHp() < partyHp, 1200 ) );
+		GameObject.Find( "pusher_bsgauge2l" ).SendMessage( "OnClick" );
 		Assert.False( bosses.targetLockOn );
 		Assert.Equal( 1, bosses.targetNo );
-		while( bosses.bossDataList[1].hp > 0 )
-		{
-			Player.Instance().AddAttack( 0 );
-			Play( () => false, 20 );
-		}
-		QuestManager quest = DataManager.Instance().questManager;
+		while( bosses.bossDataList[1].hp > 0 ) Assert.True( CoinAttack( "pc1", bosses.bossDataList[1] ) );
 		Assert.True( Play( () => !quest.isBattle && !quest.isBattleWinLooseEvent, 1200 ) );
 		Assert.Equal( star + 1 + 2, quest.star );
 		Assert.Equal( 0, quest.GetMonsterPatternIDNum() );
+
+		quest.AddProgress( quest.questData.databaseStage.coin );
+		// The checkpoints the gauge passes on its way may bring monsters first: they are beaten too.
+		Func<bool> bossComing = () => GameObject.Find( "e_boss_coming" ) != null;
+		Func<bool> monsters = () => quest.isBattle && PusherManager.Instance().pusherBattle.IsAttackEnable();
+		while( !bossComing() )
+		{
+			Assert.True( Play( () => bossComing() || monsters(), 1200 ) );
+			while( monsters() && bosses.bossDataList.Any( b => b.hp > 0 ) ) Assert.True( CoinAttack( "pc1", bosses.bossDataList[bosses.targetNo] ) );
+			Assert.True( Play( () => bossComing() || !quest.isBattle && !quest.isBattleWinLooseEvent, 1200 ) );
+		}
+		Assert.Equal( "boss_dark", GameObject.Find( "e_boss_coming/e_bc_font/e_bc_f_bsname_a/text_bsname01" ).GetComponent<UILabel>().text );
+		Assert.True( TapUntil( () => PusherManager.Instance().pusherBattle.IsAttackEnable(), 1200 ) );
+		BossData boss = bosses.bossDataList.Single();
+		while( boss.hp * 2 > boss.hpMax ) Assert.True( CoinAttack( "pc2", boss ) );
+		Assert.True( Play( () => GameObject.Find( "skill_event_boss" ) != null && PauseManager.IsPause( 16 ), 300 ) );
+		Assert.Equal( "slow_pusher", GameObject.Find( "skill_event_boss/skill_title_a/skl_name" ).GetComponent<UILabel>().text );
+		Assert.True( Play( () => GameObject.Find( "skill_event_boss" ) == null && !PauseManager.IsPause( 16 ), 600 ) );
+		Assert.True( CoinAttack( "pc2", boss ) );
+		Assert.True( quest.isBattle );
+		Assert.True( Play( () => Time.time - start > 61f, 600 ) );
 		AssertNoException();
 	}
 
 	// J42: the party falls in battle and the continue offer opens with the stones held (1);
 	// declining and then refusing to give up comes back to it; continuing spends the stone on the
 	// server, restores HP and resumes the battle; a second defeat with no stones left leads to
-	// the need-stones window, and the server is not asked.
+	// the need-stones window, and the server is not asked; it leads on to the stone shop, which
+	// lists the server's stone goods with their prices, and its back button returns to the offer.
 	[Fact]
 	public void ContinueAfterDefeatSpendsAStoneAndResumesTheBattle()
 	{
-		PlayerData player = StartQuest( u => u.Dia = 1 );
+		m_Server.Shop.Add( new GameServer.Goods { GoodsNo = 1, Type = (int)CommonDefine.EShopSaleType.STONE_SALE, SetNum = 10, Cost = 100 } );
+		m_Server.Shop.Add( new GameServer.Goods { GoodsNo = 2, Type = (int)CommonDefine.EShopSaleType.STONE_SALE, SetNum = 50, Cost = 450 } );
+		PlayerData player = StartQuest( u => u.Dia = 1, null, 100201, 100501 );
 		GameServer.User user = m_Server.GetUser( player.userId );
 		StartBattle();
 		DefeatParty( player );
@@ -234,7 +264,7 @@ public class BattleTests : GameTest
 		Assert.True( Play( () => GameObject.Find( "continue_restart" ) != null ) );
 		Assert.Equal( 0, user.Dia );
 		Assert.Equal( 0, player.dia );
-		Assert.Equal( player.GetHpMax( 0 ), player.GetTotalHp() );
+		Assert.Equal( player.GetHpMaxAll(), player.GetTotalHp() );
 		Tap( GameObject.Find( "continue_restart" ), "yes_btn" );
 		Assert.True( Play( () => PusherManager.Instance().pusherBattle.IsAttackEnable() ) );
 
@@ -244,16 +274,25 @@ public class BattleTests : GameTest
 		Assert.True( Play( () => GameObject.Find( "continue_need_stamina" ) != null ) );
 		Assert.Null( GameObject.Find( "continue_restart" ) );
 		Assert.Equal( 0, player.GetTotalHp() );
+		Tap( GameObject.Find( "continue_need_stamina" ), "yes_btn" );
+		Assert.True( Play( () => GameObject.Find( "continue_stoneshop/shop_inner/scroll_panel/scroll_grid/table_01" ) != null ) );
+		Transform grid = GameObject.Find( "continue_stoneshop/shop_inner/scroll_panel/scroll_grid" ).transform;
+		Assert.Equal( 2, grid.childCount );
+		Assert.EndsWith( "450", grid.Find( "table_01/text_price" ).GetComponent<UILabel>().text );
+		Tap( GameObject.Find( "continue_stoneshop" ), "shop_inner/back_btn" );
+		Assert.True( Play( () => GameObject.Find( "continue_stoneshop" ) == null && GameObject.Find( "continue_continue" ) != null ) );
+		Assert.Equal( 0, user.Dia );
 		AssertNoException();
 	}
 
 	// J40: a card's active skill (fire_attack_1, charge 8): held down with the charge short, the
-	// card's skill window shows without its ready sign and the skill cannot be used; charged by
-	// fire jewels, the window shows ready, and using it plays the cut-in and hits every enemy.
+	// card's skill window shows without its ready sign and the skill cannot be used; a fire jewel
+	// taken in the water card's column fills the charge of that card and of every fire card; the
+	// window then shows ready, and a swipe up from the button plays the cut-in and hits every enemy.
 	[Fact]
 	public void ChargedCardSkillHitsEveryEnemy()
 	{
-		PlayerData player = StartQuest();
+		PlayerData player = StartQuest( deck: new[] { 100101, 100201, 100301 } );
 		BossDataManager bosses = StartBattle();
 		PusherCharacter card = Player.Instance().character[0];
 		GameObject button = GameObject.Find( "pusher_pc1/pc_a/pusher_pc" );
@@ -265,12 +304,15 @@ public class BattleTests : GameTest
 		button.SendMessage( "OnPress", false );
 		Play( () => GameObject.Find( "skill_popup_window" ) == null );
 
-		player.GetActiveCard( 0 ).AddSkillCharge( 8 );
+		GameObject.Find( "pc2" ).SendMessage( "OnTriggerEnter", DropBoxObject.Instance().Drop( DropObjectData.EDropType.eDROP_TYPE_JEM_RED ).GetComponent<Collider>() );
+		Assert.Equal( new[] { 8, 8, 0 }, Enumerable.Range( 0, 3 ).Select( i => player.GetActiveCard( i ).skillCharge ) );
+		Vector2 from = new Vector2( 100f, 100f );
+		EngineHost.Swipe( from, new Vector2( from.x + 60f, from.y + 80f ) );
 		button.SendMessage( "OnPress", true );
 		Assert.True( Play( () => GameObject.Find( "skill_popup_window/skill_sigh" ) != null ) );
-		button.SendMessage( "OnPress", false );
 		int[] hp = bosses.bossDataList.Select( b => b.hp ).ToArray();
-		card.UseSkill();
+		Assert.True( Play( () => Input.touchCount == 0 ) );
+		button.SendMessage( "OnPress", false );
 		Assert.True( Play( () => GameObject.Find( "skill_event" ) != null ) );
 		Assert.True( Play( () => bosses.bossDataList[0].hp < hp[0] && bosses.bossDataList[1].hp < hp[1] ) );
 		Assert.Equal( 1, player.activeSkillUseNum[0] );

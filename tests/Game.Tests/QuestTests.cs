@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -5,11 +6,11 @@ using Xunit;
 
 public class QuestTests : GameTest
 {
-	// A quest on stage 1 (GameTest.StartStageOneQuest), then LoadQuestScene (its mission draw
-	// replaced by the given one), and frames until the pusher plays.
-	PlayerData StartQuest( int mission = 0 )
+	// A quest on stage 1 with the given deck (GameTest.StartStageOneQuest), then LoadQuestScene
+	// (its mission draw replaced by the given one), and frames until the pusher plays.
+	PlayerData StartQuest( int mission = 0, params int[] deck )
 	{
-		PlayerData player = StartStageOneQuest();
+		PlayerData player = StartStageOneQuest( null, deck );
 		DataManager.Instance().questManager.LoadQuestScene();
 		if( mission > 0 ) DataManager.Instance().questManager.currentMissionId = mission;
 		Assert.True( Play( () => Application.loadedLevelName == GameLoader.PUSHER, 10 ) );
@@ -17,7 +18,7 @@ public class QuestTests : GameTest
 		return player;
 	}
 
-	bool Play( System.Func<bool> cond, int maxFrames )
+	bool Play( Func<bool> cond, int maxFrames )
 	{
 		return RunUntil( cond, maxFrames );
 	}
@@ -38,55 +39,82 @@ public class QuestTests : GameTest
 		Assert.True( exception == null, exception );
 	}
 
-	// A touch at the table's middle (the drop box maps it to the floor), once a progress coin is ready;
+	// A tap at the table's middle (the drop box maps it to the floor), once a progress coin is ready;
 	// the coin it dropped.
 	Collider DropCoin()
 	{
 		Assert.True( Play( () => GameObject.Find( "progress_coin" ).GetComponent<ProgressCoin>().GetCoin() > 0, 120 ) );
 		Transform coins = GameObject.Find( "coins" ).transform;
-		int count = coins.childCount;
-		Call( DropBox.Instance(), "_UpdateInputDropCoinCommonLogic", new Vector3( Screen.width / 2f, Screen.height / 2f, 0f ), 0 );
-		Assert.Equal( count + 1, coins.childCount );
-		return coins.GetChild( count ).GetComponent<Collider>();
+		Transform[] before = Enumerable.Range( 0, coins.childCount ).Select( coins.GetChild ).ToArray();
+		EngineHost.Tap( new Vector2( Screen.width / 2f, Screen.height / 2f ) );
+		Func<Transform[]> added = () => Enumerable.Range( 0, coins.childCount ).Select( coins.GetChild ).Except( before ).ToArray();
+		Assert.True( Play( () => Input.touchCount == 0 && added().Length > 0, 10 ) );
+		return added().Single().GetComponent<Collider>();
 	}
 
-	// J35: touches drop coins from the drop box (1 coin each; a touch beside the table drops none);
-	// collectors take them in; the combo they start adds quest progress when it ends.
+	// J35: a quest with a deck of six cards starts with a character a card; taps on the table drop
+	// coins from the drop box (1 coin each; a tap beside the table drops none); the collectors of
+	// the six columns take them in, the side drops them; the combo they start adds quest progress
+	// when it ends. A chest on the table is kept by the table's save and counted once collected.
 	[Fact]
 	public void PusherDropsCoinsThatCollectorsTurnIntoProgress()
 	{
-		PlayerData player = StartQuest();
+		int[] deck = { 100201, 100301, 100501, 101802, 102201, 102302 };
+		PlayerData player = StartQuest( 0, deck );
+		Assert.Equal( deck.Select( id => "card_s_" + id ), Player.Instance().character.Select( c => c.skillButton.GetComponent<UITexture>().material.name ) );
 		QuestManager quest = DataManager.Instance().questManager;
 		int coin = player.coin;
-		Call( DropBox.Instance(), "_UpdateInputDropCoinCommonLogic", Vector3.zero, 0 );
+		EngineHost.Tap( new Vector2( 0f, 0f ) );
+		Play( () => false, 5 );
 		Assert.Equal( coin, player.coin );
-		Collider first = DropCoin(), second = DropCoin();
-		Assert.Equal( coin - 2, player.coin );
-		GameObject.Find( "pc1" ).SendMessage( "OnTriggerEnter", first );
-		GameObject.Find( "pc2" ).SendMessage( "OnTriggerEnter", second );
-		Assert.Equal( 2, quest.comboNum );
-		Assert.Equal( coin, player.coin );
+		string[] columns = { "pc1", "pc2", "pc3", "pc4", "pc5", "pc6_1" };
+		Collider[] dropped = columns.Select( c => DropCoin() ).ToArray();
+		Assert.Equal( coin - 6, player.coin );
+		for( int i = 0; i < columns.Length; i++ ) GameObject.Find( columns[i] ).SendMessage( "OnTriggerEnter", dropped[i] );
+		GameObject.Find( "side" ).SendMessage( "OnTriggerEnter", DropCoin() );
+		Assert.Equal( 6, quest.comboNum );
+		Assert.Equal( 1, quest.dropCoinSide );
+		Assert.Equal( coin - 1, player.coin );
 		Assert.True( Play( () => quest.GetProgressRate() > 0f, 120 ) );
-		Assert.Equal( 2f / quest.questData.databaseStage.coin, quest.GetProgressRate() );
+		Assert.Equal( 6f / quest.questData.databaseStage.coin, quest.GetProgressRate() );
 		Assert.Equal( 0, GameObject.Find( "coins" ).transform.childCount );
+
+		GameObject chest = DropBoxObject.Instance().Drop( DropObjectData.EDropType.eDROP_TYPE_TREASURE_BOX_UNIT_GREEN );
+		DataManager.Instance().SaveCoins();
+		Assert.Equal( DropObjectData.EDropType.eDROP_TYPE_TREASURE_BOX_UNIT_GREEN, DataManager.Instance().GetDropObjectData( 0 ).type );
+		GameObject.Find( "pc6_2" ).SendMessage( "OnTriggerEnter", chest.GetComponent<Collider>() );
+		Assert.Equal( 1, quest.GetTreasureGreenNum() );
 		AssertNoException();
 	}
 
-	// J36: coins falling into the pot light the slot's lamps (five at most); a spin uses one up; a
-	// crown dropped onto the table and collected switches the slot to its fever weights.
+	// J36: coins falling into the pot light the slot's lamps (five at most); a spin uses one up.
+	// A quest left in the middle of a 777 spin takes it up again: the sevens show their text, pay
+	// 100 bonus coins and drop their prizes onto the table. A crown dropped onto the table and
+	// collected switches the slot to its fever weights.
 	[Fact]
 	public void PotCoinsSpinTheSlotAndACrownStartsFever()
 	{
 		PlayerData player = StartQuest();
 		SlotManager slot = SlotManager.Instance();
+		QuestManager quest = DataManager.Instance().questManager;
 		int[] normal = slot.hitWeight;
+		quest.slotHitType = (int)SlotManager.ESlotHitType.eTYPE_SEVEN;	// the saved spin
+		for( int i = 0; i < 3; i++ ) quest.slotPictNumer[i] = (int)SlotManager.EPictType.ePICT_SEVEN;
+		int bonus = player.bonusCoinNum;
 		for( int i = 0; i < 6; i++ ) GameObject.Find( "pot_remover" ).SendMessage( "OnTriggerEnter", DropCoin() );
 		Assert.Equal( 5, player.slotNum );
 		EngineHost.Step();
 		Assert.NotNull( GameObject.Find( "redlamp_5" ) );
+		Assert.True( Play( () => GameObject.Find( "e_777get" ) != null, 600 ) );
 		Assert.True( Play( () => player.slotNum == 4, 600 ) );
 		Assert.Null( GameObject.Find( "redlamp_5" ) );
-		Assert.Equal( -1, DataManager.Instance().questManager.slotHitType );
+		Assert.Equal( -1, quest.slotHitType );
+		Assert.Equal( bonus + 100, player.bonusCoinNum );
+		Transform table = GameObject.Find( "coins" ).transform;
+		Collider[] prizes = Enumerable.Range( 0, table.childCount ).Select( table.GetChild )
+			.Where( t => t.name != DropObjectData.OBJECT_NAME[0] ).Select( t => t.GetComponent<Collider>() ).ToArray();
+		Assert.Equal( 4, prizes.Length );
+		foreach( Collider prize in prizes ) GameObject.Find( "side" ).SendMessage( "OnTriggerEnter", prize );
 		GameObject crown = DropBoxObject.Instance().Drop( DropObjectData.EDropType.eDROP_TYPE_CROWN );
 		GameObject.Find( "pc1" ).SendMessage( "OnTriggerEnter", crown.GetComponent<Collider>() );
 		Assert.True( player.isFever );
@@ -104,11 +132,13 @@ public class QuestTests : GameTest
 	}
 
 	// J44: the menu button opens the quest menu (the game pauses); the options turn BGM and SE off;
-	// the cross closes it; retire asks first (No keeps playing, Yes retires to the tips).
+	// the cross closes it; the items-got tab counts the chests taken and the how-to-play tab goes
+	// back to the top; retire asks first (No keeps playing, Yes retires to the tips).
 	[Fact]
 	public void QuestMenuSetsOptionsAndRetires()
 	{
-		PlayerData player = StartQuest();
+		PlayerData player = StartQuest( 0, 100301, 100201 );
+		DataManager.Instance().questManager.AddTreasureBox( CommonDefine.ETreasureBoxType.eBOX_TYPE_COIN_RED );
 		GameObject.Find( "menu_button" ).SendMessage( "OnPress", true );
 		Assert.True( PauseManager.IsPause( 32 ) );
 		Tap( "menu_top/menu_option_button" );
@@ -122,6 +152,17 @@ public class QuestTests : GameTest
 		Assert.Null( GameObject.Find( "option_top" ) );
 
 		GameObject.Find( "menu_button" ).SendMessage( "OnPress", true );
+		Tap( "menu_top/menu_get_button" );
+		Assert.True( Play( () => GameObject.Find( "get_top/box_red/box_red_num" ) != null, 30 ) );
+		Assert.Equal( "1", GameObject.Find( "get_top/box_red/box_red_num" ).GetComponent<UILabel>().text );
+		Assert.Equal( "0", GameObject.Find( "get_top/box_green/box_green_num" ).GetComponent<UILabel>().text );
+		Tap( "get_top/common_window/cross_button" );
+		Assert.True( Play( () => !PauseManager.IsPause( 32 ) && GameObject.Find( "get_top" ) == null, 30 ) );
+
+		GameObject.Find( "menu_button" ).SendMessage( "OnPress", true );
+		Tap( "menu_top/menu_close_button" );
+		Tap( "how2play/close_btn" );
+		Assert.True( Play( () => GameObject.Find( "how2play" ) == null && GameObject.Find( "menu_top" ) != null, 30 ) );
 		Tap( "menu_top/menu_retire_button" );
 		Assert.True( Play( () => GameObject.Find( "retire_top/no_button" ) != null, 30 ) );
 		GameObject.Find( "retire_top/no_button" ).SendMessage( "OnPress", true );

@@ -2,6 +2,7 @@
 // settings, with the server stand-in answering on loopback; the client is pointed at it as the host does.
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -61,15 +62,24 @@ public abstract class GameTest : IDisposable
 		return player;
 	}
 
-	// Behind the title with the partner card in the deck, a quest on stage 1 started as the quest
-	// page does: its deck and quest data, the start request. user changes the server's account
-	// before the login that reads it.
-	protected PlayerData StartStageOneQuest( Action<GameServer.User> user = null )
+	// Behind the title with a deck of the given cards (the first leads; by default the partner
+	// card alone), a quest on stage 1 started as the quest page does: its deck and quest data, the
+	// start request. user changes the server's account before the login that reads it.
+	protected PlayerData StartStageOneQuest( Action<GameServer.User> user = null, params int[] deck )
 	{
+		if( deck.Length == 0 ) deck = new[] { 100101 };
 		PlayerData player = LoginNewUser();
 		if( user != null ) user( m_Server.GetUser( player.userId ) );
-		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
+		for( int i = 0; i < deck.Length; i++ )
+		{
+			int card = deck[i], leader = i == 0 ? 1 : 0;
+			Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( card, leader ) ) );
+		}
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
+		// The other cards go into the next slots of deck 1, which is saved as the deck page saves it.
+		for( int i = 1; i < deck.Length; i++ )
+			DataManager.Instance().deckDataManager.SetDeckData( 1, player.cardData.First( c => c.uniqueId > 0 && c.databaseCard.cardId == deck[i] ).uniqueId, i + 1, 2, 1 );
+		if( deck.Length > 1 ) Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlDeckSet() ) );
 		DataManager.Instance().deckDataManager.SetSelectedDeck();
 		QuestData data = new QuestData();
 		data.databaseArea = DatabaseArea.Load( "database/area" )[0];
