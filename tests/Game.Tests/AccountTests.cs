@@ -98,7 +98,7 @@ public class AccountTests : GameTest
 	}
 
 	// J8: an empty name is shown in the confirm dialog and cancelled (nothing is sent); the typed
-	// name is registered through the platform call, the starter items and 250 coins are given,
+	// name, shown in the confirm dialog, is registered through the platform call, the starter items and 250 coins are given,
 	// then the partner choice follows.
 	[Fact]
 	public void CreateAccountCancelEmptyNameThenRegister()
@@ -112,6 +112,7 @@ public class AccountTests : GameTest
 
 		GameObject.Find( "UserNameInput" ).GetComponent<UIInput>().text = "Alice";
 		Tap( "CreateButton" );
+		Assert.Equal( "Alice", GameObject.Find( "identry_confirm_dialog/text_contents" ).GetComponent<UISysFontLabel>().Text );
 		Tap( "ok_btn" );
 		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.PARTNER, 3000 ) );
 		PlayerData player = DataManager.Instance().playerData;
@@ -177,6 +178,8 @@ public class AccountTests : GameTest
 		GameObject dialog = null;
 		Assert.True( RunUntil( () => ( dialog = Child( "popup_panel", "common/common_result" ) ) != null, 3000 ) );
 		Tap( dialog.transform.Find( "ok_btn" ).gameObject );
+		Assert.True( RunUntil( () => Child( "popup_panel", "common/common_result" ) == null ) );
+		Assert.NotNull( Child( "popup_panel", "friend_invite_headerfooter" ) );	// the dialog closes alone
 
 		input.text = code;
 		Tap( page.transform.Find( "table_top/entry_table/input_btn" ).gameObject );

@@ -144,7 +144,7 @@ public class MenuDeckTests : MenuTest
 	}
 
 	// J19 (buildup): a base card, then materials from outside the decks (a deck card is not
-	// taken); the server pays the stars and the base gains the materials' exp (a level here), the
+	// taken), taken back by the reset (confirmed) and picked again; the server pays the stars and the base gains the materials' exp (a level here), the
 	// materials are gone, and the composition and result effects play.
 	[Fact]
 	public void BuildupFeedsMaterialsOutsideTheDecksToTheBase()
@@ -158,17 +158,14 @@ public class MenuDeckTests : MenuTest
 		Frames( 1 );
 		Click( page.pageObject, "ok_btn" );
 		Assert.True( RunUntil( () => IsShown( page ) && page.pageObject.name == "deck/buildup_confirm", 300 ) );
-		Click( page.pageObject, "scroll_panel/material_card_table/card_grid/card_000" );
-		Assert.True( RunUntil( () => IsShown( page ) && page.pageObject.name == "deck/buildup_select_material", 300 ) );
-		// The other deck card first (100501), then 103701, 103801, 102201.
-		for( int i = 0; i < 4; i++ )
-		{
-			Click( page.pageObject, "page_top/scroll_panel/scroll_grid/card_" + i.ToString( "D3" ) );
-			Frames( 1 );
-		}
-		Assert.Equal( "12", Text( page.pageObject, "star_table/star_cost_num" ) );
-		Click( page.pageObject, "ok_btn" );
-		Assert.True( RunUntil( () => IsShown( page ) && page.pageObject.name == "deck/buildup_confirm", 300 ) );
+		SelectMaterials( page );
+		Click( page.pageObject, "scroll_panel/reset_btn" );	// the materials taken back
+		Assert.True( RunUntil( () => page.dialogObject != null && page.dialogObject.name == "common/common_confirm" && !page.dialogObject.animation.isPlaying, 60 ) );
+		Click( page.dialogObject, "yes_btn" );
+		Assert.True( RunUntil( () => page.dialogObject == null, 60 ) );
+		Assert.Equal( "0", Text( page.pageObject, "scroll_panel/star_table/star_cost_num" ) );
+		Assert.False( Part( page.pageObject, "scroll_panel/ok_btn" ).gameObject.activeSelf );
+		SelectMaterials( page );
 		Click( page.pageObject, "scroll_panel/ok_btn" );
 		Assert.True( RunUntil( () => GameObject.Find( "e_cat_buildup" ) != null, 900 ) );
 		CardData card = player.cardData.First( c => c.databaseCard.cardId == 100101 );
@@ -183,9 +180,26 @@ public class MenuDeckTests : MenuTest
 		AssertNoException();
 	}
 
+	// From the buildup confirm: the material list, four materials picked, back to the confirm.
+	static void SelectMaterials( MenuPageDeckBuildup page )
+	{
+		Click( page.pageObject, "scroll_panel/material_card_table/card_grid/card_000" );
+		Assert.True( RunUntil( () => IsShown( page ) && page.pageObject.name == "deck/buildup_select_material", 300 ) );
+		// The other deck card first (100501), then 103701, 103801, 102201.
+		for( int i = 0; i < 4; i++ )
+		{
+			Click( page.pageObject, "page_top/scroll_panel/scroll_grid/card_" + i.ToString( "D3" ) );
+			Frames( 1 );
+		}
+		Assert.Equal( "12", Text( page.pageObject, "star_table/star_cost_num" ) );
+		Click( page.pageObject, "ok_btn" );
+		Assert.True( RunUntil( () => IsShown( page ) && page.pageObject.name == "deck/buildup_confirm", 300 ) );
+	}
+
 	// J19 (evolution): a card that does not evolve is refused as the base with a dialog; the capped leader takes a
-	// material of its group (its cost in stars shown) and its element card, picked for it; the server takes the stars
-	// and replaces the three cards by the evolved card, which takes the leader's place and which the result shows.
+	// material of its group (its cost in stars shown) and its element card, picked for it (a reset not confirmed keeps
+	// them); the server takes the stars and replaces the three cards by the evolved card, which takes the leader's
+	// place and which the result shows.
 	[Fact]
 	public void EvolutionReplacesBaseMaterialAndElementByTheNextCard()
 	{
@@ -214,6 +228,11 @@ public class MenuDeckTests : MenuTest
 		Assert.Equal( "100", Text( page.pageObject, "star_table/star_cost_num" ) );
 		Click( page.pageObject, "ok_btn" );
 		Assert.True( RunUntil( () => IsShown( page ) && page.pageObject.name == "deck/evolution_confirm", 300 ) );
+		Assert.Equal( CardData.GetDatabaseCardStatic( 190001 ).cardName, Text( page.pageObject, "scroll_panel/element_card_table/name" ) );
+		Click( page.pageObject, "scroll_panel/reset_btn" );	// asked, then not reset
+		Assert.True( RunUntil( () => page.dialogObject != null && page.dialogObject.name == "common/common_confirm" && !page.dialogObject.animation.isPlaying, 60 ) );
+		Click( page.dialogObject, "no_btn" );
+		Assert.True( RunUntil( () => page.dialogObject == null, 60 ) );
 		Assert.Equal( CardData.GetDatabaseCardStatic( 190001 ).cardName, Text( page.pageObject, "scroll_panel/element_card_table/name" ) );
 		Click( page.pageObject, "scroll_panel/ok_btn" );
 		Assert.True( RunUntil( () => GameObject.Find( "e_cat_evolution" ) != null, 900 ) );

@@ -196,37 +196,60 @@ public partial class MenuPageTests : GameTest
 		AssertNoException();
 	}
 
-	// J26: the present box lists what the server holds for the player (stones and potions); "get all"
-	// asks to confirm, receives both into the player's stock, and a second "get all" finds nothing.
+	// J26: the present box lists what the server holds for the player (stones and coin items); one
+	// present is received alone, "get all" asks to confirm and receives the rest into the player's
+	// stock, and a second "get all" finds nothing; then the item page uses one coin item.
 	[Fact]
 	public void PresentBox()
 	{
 		PlayerData player = EnterMenu();
 		m_Server.GivePresent( player.userId, 2, 100001, 50 );
-		m_Server.GivePresent( player.userId, 2, 200015, 3 );
+		m_Server.GivePresent( player.userId, 2, 200007, 2 );
 		MenuPageItem item = Menu.itemPage;
 		Open( MenuManager.EMenuState.eSTATE_ITEM, 29, () => item.pageObject != null && !item.pageObject.animation.isPlaying );
 		GameObject box = item.pageObject;
 		string grid = "page_top/scroll_panel/scroll_grid/";
 		Assert.Equal( "2", LabelText( box, "count_num" ) );
-		Assert.Equal( "?????(TextID:380014)", LabelText( box, grid + "table_01/name" ) );
+		Assert.Equal( "?????(TextID:380006)", LabelText( box, grid + "table_01/name" ) );
 		Assert.False( box.transform.Find( grid + "table_02" ).gameObject.activeSelf );
+
+		Press( box, grid + "table_00/get_btn" );	// the stones alone
+		Assert.True( RunUntil( () => GameObject.Find( "item_get_confirm" ) != null ), "one received" );
+		Assert.EndsWith( "*50", LabelText( GameObject.Find( "item_get_confirm" ), "grid_00/Label" ) );
+		Assert.Equal( 50, player.dia );
+		Assert.Equal( 200007, m_Server.GetUser( player.userId ).Presents.Single().ObjectId );
+		Press( GameObject.Find( "item_get_confirm" ), "ok_btn" );
+		Assert.True( RunUntil( () => GameObject.Find( "item_get_confirm" ) == null ), "closed" );
+		RunUntil( () => false, 6 );	// the list turns its page (rebuilt, its buttons reset) before it reads them again
 
 		Press( box, "get_all_btn" );
 		Assert.True( RunUntil( () => GameObject.Find( "item_getall_confirm" ) != null ), "confirm" );
 		Press( GameObject.Find( "item_getall_confirm" ), "ok_btn" );
 		Assert.True( RunUntil( () => GameObject.Find( "item_getall_finish" ) != null ), "received" );
 		Assert.Equal( 50, m_Server.GetUser( player.userId ).Dia );
-		Assert.Equal( 3, m_Server.GetUser( player.userId ).Items[200015] );
+		Assert.Equal( 2, m_Server.GetUser( player.userId ).Items[200007] );
 		Assert.Empty( m_Server.GetUser( player.userId ).Presents );
-		Assert.Equal( 50, player.dia );
 		Press( GameObject.Find( "item_getall_finish" ), "ok_btn" );
 		Assert.True( RunUntil( () => GameObject.Find( "item_getall_finish" ) == null ), "closed" );
-		RunUntil( () => false, 6 );	// the list turns its page (rebuilt, its buttons reset) before it reads them again
+		RunUntil( () => false, 6 );
 
 		Press( box, "get_all_btn" );
 		Assert.True( RunUntil( () => GameObject.Find( "item_get_error" ) != null ), "nothing" );
 		Assert.Equal( "?????(TextID:144005)", LabelText( GameObject.Find( "item_get_error" ), "grid_00/hold_num" ) );
+		Press( GameObject.Find( "item_get_error" ), "ok_btn" );
+		Assert.True( RunUntil( () => GameObject.Find( "item_get_error" ) == null ), "closed" );
+
+		int coin = player.coin;
+		Press( box, "hold_item_btn" );
+		Assert.True( RunUntil( () => item.pageObject != null && item.pageObject.name == "item_hold_list" && !item.pageObject.animation.isPlaying ), "items" );
+		Assert.Equal( "?????(TextID:380006)", LabelText( item.pageObject, "scroll_panel/scroll_grid/table_00/name" ) );
+		Press( item.pageObject, "scroll_panel/scroll_grid/table_00/use_btn" );
+		Assert.True( RunUntil( () => GameObject.Find( "item_use_confirm" ) != null ), "use" );
+		Press( GameObject.Find( "item_use_confirm" ), "ok_btn" );
+		Assert.True( RunUntil( () => GameObject.Find( "item_use_finish" ) != null ), "used" );
+		Assert.Equal( coin + " ?????(TextID:144202) " + ( coin + 120 ), LabelText( GameObject.Find( "item_use_finish" ), "text_coin_num" ) );
+		Assert.Equal( coin + 120, player.coin );
+		Assert.Equal( 1, m_Server.GetUser( player.userId ).Items[200007] );
 		AssertNoException();
 	}
 

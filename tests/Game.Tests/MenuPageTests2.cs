@@ -45,7 +45,7 @@ public partial class MenuPageTests
 		AssertNoException();
 	}
 
-	// J32: options switch BGM and SE off and on into the player data; the credits list the credit
+	// J32: options switch BGM and SE off and on into the player data (the menu music follows); the credits list the credit
 	// table; My Page's VIP button asks the server for the VIP tiers and opens the VIP page with them.
 	[Fact]
 	public void OptionsCreditsVip()
@@ -56,6 +56,7 @@ public partial class MenuPageTests
 		Press( option.pageObject, "bgm_off_btn" );
 		Press( option.pageObject, "se_off_btn" );
 		Assert.True( RunUntil( () => !player.isBgmOn && !player.isSeOn, 5 ), "off" );
+		Assert.True( RunUntil( () => GameObject.Find( "sound_bgm_menu" ).audio.mute, 2 ), "the menu music muted" );
 		Assert.Equal( "btn_gray_on1", option.pageObject.transform.Find( "bgm_on_btn" ).GetComponent<UIImageButton>().normalSprite );
 		Press( option.pageObject, "se_on_btn" );
 		Assert.True( RunUntil( () => player.isSeOn, 5 ), "on" );
@@ -128,12 +129,15 @@ public partial class MenuPageTests
 
 	// J34: behind the title with the tutorial not done (the partner just chosen), the menu starts the
 	// quest tour instead of My Page: the cat comes in, the first text shows, the footer and menu
-	// buttons are switched off, and the tutorial step becomes MENU_QUEST.
+	// buttons are switched off, and the tutorial step becomes MENU_QUEST. Back from the quest (no
+	// stones to draw with), the tour goes on at the deck top, whose edit button leads to deck edit,
+	// where the cat explains the edit.
 	[Fact]
 	public void MenuTutorialStart()
 	{
 		LoginNewUser();
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100501, 0 ) ) );
 		DataManager.Instance().CreateTutorialManager();
 		DataManager.Instance().tutorialManager.state = TutorialManager.ETutorialState.eSTATE_PARTNER;
 		LoadMenuScene();
@@ -142,6 +146,13 @@ public partial class MenuPageTests
 		Assert.Equal( TutorialManager.ETutorialState.eSTATE_MENU_QUEST, DataManager.Instance().tutorialManager.state );
 		Assert.All( new[] { "footer_btn01", "footer_btn02", "footer_btn05", "menu_btn" }, b => Assert.False( GameObject.Find( b ).GetComponent<BoxCollider>().enabled ) );
 		Assert.Equal( MenuManager.EMenuState.eSTATE_NONE, Menu.state );
+
+		DataManager.Instance().tutorialManager.state = TutorialManager.ETutorialState.eSTATE_RESULT;	// as the quest's result leaves it
+		LoadMenuScene();
+		Assert.True( RunUntil( () => Menu.menuTutorial != null && Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_TOP_WAIT ), "deck top" );
+		Press( Menu.deckTopPage.pageObject, "edit_btn" );
+		Assert.True( RunUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_EDIT_TEXT1 ), "deck edit" );
+		Assert.Equal( "?????(TextID:173150)", LabelText( GameObject.Find( "tutorial_cat_window_mid" ), "d32_window_a/text" ) );
 		AssertNoException();
 	}
 

@@ -136,29 +136,39 @@ public class MenuTests : MenuTest
 		AssertNoException();
 	}
 
-	// J13: the header's menu button opens the scrolling menu; Notices with no notice shows the
-	// alert instead of a page; Owned cards opens the having page, listing every owned card.
+	// J13: the header's menu button opens the scrolling menu; Notices opens the managers' notice
+	// list; the new notices, of which there is none, show the alert instead, which closes alone
+	// (the list stays); Owned cards opens the having page, listing every owned card.
 	[Fact]
 	public void MenuOverlayOpensPagesOrAlertsWhenEmpty()
 	{
+		m_Server.Notices.Add( new[] { "Maintenance", "Tonight from 2:00.", "1" } );
 		PlayerData player = EnterMenu( 1, 100101, 103801, 100501 );
 		WaitShown( MenuManager.EMenuState.eSTATE_MYPAGE, Menu.myPage );
 		GameObject overlay = OpenMenuOverlay();
-		Click( overlay, "scroll_panel/scroll_grid/menu_btn_00" );	// notices from the managers: none
+		Click( overlay, "scroll_panel/scroll_grid/menu_btn_00" );	// notices from the managers
+		Assert.True( RunUntil( () => Menu.state == MenuManager.EMenuState.eSTATE_INFO && Menu.infoPage.pageObject != null
+			&& !MenuUtility.IsPlayColorObneren( Menu.infoPage.pageObject, true ), 300 ) );
+		GameObject list = Menu.infoPage.pageObject;
+
+		overlay = OpenMenuOverlay();
+		Click( overlay, "scroll_panel/scroll_grid/menu_btn_01" );	// new notices: none
 		Assert.True( RunUntil( () => Menu.menuPage.dialogObject != null && Menu.menuPage.dialogObject.name == "common/common_dialog", 200 ) );
 		Assert.Equal( MenuManager.EMenuState.eSTATE_NONE, Menu.nextState );
 		Click( Menu.menuPage.dialogObject, "ok_btn" );
 		Assert.True( RunUntil( () => Menu.menuPage.dialogObject == null, 200 ) );
 		Frames( 1 );	// the alert's out state ends on the next frame
+		Assert.Same( list, Menu.infoPage.pageObject );
+		Assert.True( list != null );
 
 		overlay = OpenMenuOverlay();
 		Click( overlay, "scroll_panel/scroll_grid/menu_btn_07" );	// owned cards
 		WaitShown( MenuManager.EMenuState.eSTATE_DECK_HAVING, Menu.deckHavingPage );
-		GameObject list = Menu.deckHavingPage.pageObject;
-		Assert.Equal( 3, Enumerable.Range( 0, 50 ).Count( i => Part( list, "page_top/scroll_panel/scroll_grid/card_" + i.ToString( "D3" ) ).gameObject.activeSelf ) );
-		Click( list, "page_top/scroll_panel/scroll_grid/card_002" );
+		GameObject cards = Menu.deckHavingPage.pageObject;
+		Assert.Equal( 3, Enumerable.Range( 0, 50 ).Count( i => Part( cards, "page_top/scroll_panel/scroll_grid/card_" + i.ToString( "D3" ) ).gameObject.activeSelf ) );
+		Click( cards, "page_top/scroll_panel/scroll_grid/card_002" );
 		Frames( 1 );
-		Assert.Equal( player.cardData[2].databaseCard.cardName, Text( list, "card_data_table/name" ) );
+		Assert.Equal( player.cardData[2].databaseCard.cardName, Text( cards, "card_data_table/name" ) );
 		AssertNoException();
 	}
 
@@ -279,31 +289,51 @@ public class MenuTests : MenuTest
 		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.PUSHER, 600 ) );
 	}
 
-	// J15: Quest: the areas are listed, an area's released stages, the helpers (Bob); the start
-	// confirm pages through the decks and refuses an incomplete one; a complete deck starts the
-	// quest on the server with that deck and helper, and the menu loads the quest scene.
+	// J15: Quest: the areas are listed, an area's released stages; a stage that costs more stamina
+	// than is left asks to recover it: no stays, yes leads to the shop (no potion held); a stage
+	// within the stamina lists the helpers (Bob); the start confirm pages through the decks and
+	// refuses an incomplete one; a complete deck starts the quest on the server with that deck and
+	// helper, and the menu loads the quest scene.
 	[Fact]
 	public void QuestStartsOnAStageWithAHelperAndACompleteDeck()
 	{
 		m_HelperCard = 100301;
-		PlayerData player = EnterMenu( u => { u.LatestArea = 3; u.LatestStage = 3; }, 5, 100101, 100501, 103801, 102201, 103701 );
+		PlayerData player = EnterMenu( u => { u.LatestArea = 4; u.LatestStage = 5; u.Stamina = 6; }, 5, 100101, 100501, 103801, 102201, 103701 );
 		DataManager.Instance().deckDataManager.deckData[0].deckCardData[4] = new CardData();	// the first deck one card short
 		WaitShown( MenuManager.EMenuState.eSTATE_MYPAGE, Menu.myPage );
-		Footer( "footer_btn02" );
-		WaitShown( MenuManager.EMenuState.eSTATE_QUEST, Menu.questPage );
-		Click( Menu.questPage.pageObject, "page_top/scroll_panel/scroll_grid/area_btn_00" );	// area 3, the latest
-		Assert.True( RunUntil( () => IsShown( Menu.questPage ) && Menu.questPage.pageObject.name == "quest/quest_stage_list", 300 ) );
-		GameObject stage = Part( Menu.questPage.pageObject, "scroll_panel/scroll_grid/quest_stage_00" ).gameObject;
-		Assert.Equal( 3, Part( stage, "start_btn" ).GetComponent<MenuPageQuestStageButton>().stageId );
+		GameObject stage = OpenStageList( 0 );	// area 4, the latest: 8 stamina a stage
+		Click( stage, "start_btn" );
+		Assert.True( RunUntil( () => Menu.questPage.dialogObject != null && !Menu.questPage.dialogObject.animation.isPlaying, 60 ) );
+		Assert.Equal( "common/common_confirm", Menu.questPage.dialogObject.name );
+		Click( Menu.questPage.dialogObject, "no_btn" );
+		Assert.True( RunUntil( () => Menu.questPage.dialogObject == null, 60 ) );
+		Assert.Equal( "quest/quest_stage_list", Menu.questPage.pageObject.name );
+		Click( stage, "start_btn" );
+		Assert.True( RunUntil( () => Menu.questPage.dialogObject != null && !Menu.questPage.dialogObject.animation.isPlaying, 60 ) );
+		Click( Menu.questPage.dialogObject, "yes_btn" );
+		WaitShown( MenuManager.EMenuState.eSTATE_SHOP, Menu.shopPage );
+
+		stage = OpenStageList( 1 );	// area 3: 5 stamina
+		Assert.Equal( 4, Part( stage, "start_btn" ).GetComponent<MenuPageQuestStageButton>().stageId );
 		Click( stage, "start_btn" );
 		Assert.True( RunUntil( () => IsShown( Menu.questPage ) && Menu.questPage.pageObject.name == "quest/quest_select_cooperator", 300 ) );
 		Assert.Equal( "Bob", Part( Menu.questPage.pageObject, "scroll_panel/scroll_grid/traveller_table_00/user_name" ).GetComponent<UISysFontLabel>().Text );
 		StartWithTheFirstHelperOnDeckTwo( Menu.questPage );
 		GameServer.User user = m_Server.GetUser( player.userId );
 		Assert.Equal( 2, user.SelectedDeck );
-		Assert.Equal( 3, DataManager.Instance().questManager.questData.databaseStage.stageId );
+		Assert.Equal( 4, DataManager.Instance().questManager.questData.databaseStage.stageId );
 		Assert.Equal( m_Server.Users.First( u => u.Name == "Bob" ).Id, user.CoopId );
 		Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception:" ) && l.Contains( " at Menu" ) );	// the quest scene is not this test's
+	}
+
+	// The Quest page from the footer, an area of its list (0: the latest), its first stage listed.
+	static GameObject OpenStageList( int area )
+	{
+		Footer( "footer_btn02" );
+		WaitShown( MenuManager.EMenuState.eSTATE_QUEST, Menu.questPage );
+		Click( Menu.questPage.pageObject, "page_top/scroll_panel/scroll_grid/area_btn_0" + area );
+		Assert.True( RunUntil( () => IsShown( Menu.questPage ) && Menu.questPage.pageObject.name == "quest/quest_stage_list", 300 ) );
+		return Part( Menu.questPage.pageObject, "scroll_panel/scroll_grid/quest_stage_00" ).gameObject;
 	}
 
 	// J16: a held event: the Quest page offers it (not new: a stage of it is cleared), the event page lists its area with
