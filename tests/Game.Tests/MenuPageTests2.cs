@@ -26,7 +26,8 @@ public partial class MenuPageTests
 		AssertNoException();
 	}
 
-	// J31: each support category opens the text page; back goes to the list, back again to My Page.
+	// J31: each support category opens the text page with its title and text; back goes to the list,
+	// back again to My Page.
 	[Fact]
 	public void Support()
 	{
@@ -37,6 +38,9 @@ public partial class MenuPageTests
 		{
 			Press( support.pageObject, "scroll_panel/scroll_grid/" + category + "/support_btn" );
 			Assert.True( RunUntil( () => support.pageObject != null && support.pageObject.name == "support/support_detail" ), "detail" );
+			int title = category == "support_btn_00" ? 173110 : 32115812, text = category == "support_btn_00" ? 173117 : 32115820;
+			Assert.Equal( "?????(TextID:" + title + ")", LabelText( support.pageObject, "main_table/title" ) );
+			Assert.Equal( "?????(TextID:" + text + ")", LabelText( support.pageObject, "scroll_panel/text" ) );
 			Press( support.pageObject, "back_red_btn" );
 			Assert.True( RunUntil( () => support.pageObject != null && support.pageObject.name == "support/support_top" ), "top" );
 		}
@@ -45,8 +49,9 @@ public partial class MenuPageTests
 		AssertNoException();
 	}
 
-	// J32: options switch BGM and SE off and on into the player data (the menu music follows); the credits list the credit
-	// table; My Page's VIP button asks the server for the VIP tiers and opens the VIP page with them.
+	// J32: options switch BGM and SE off and on into the player data (the menu music follows); the credits list
+	// the credit table; My Page's VIP button asks the server for the VIP tiers and opens the VIP page with them,
+	// at VIP level 0 and at 3.
 	[Fact]
 	public void OptionsCreditsVip()
 	{
@@ -76,6 +81,15 @@ public partial class MenuPageTests
 		Assert.Equal( "VIP 0", LabelText( vip.pageObject, "scroll_panel/scroll_grid/credit_text_000/vip_number" ) );
 		Assert.Equal( "card", LabelText( vip.pageObject, "scroll_panel/scroll_grid/credit_text_010/card/name_text" ) );
 		Assert.Equal( "coin*1000", LabelText( vip.pageObject, "scroll_panel/scroll_grid/credit_text_010/coin/text" ) );
+
+		m_Server.GetUser( player.userId ).VipLevel = 3;
+		Press( vip.pageObject, "back_btn" );
+		Assert.True( RunUntil( () => Menu.myPage.pageObject != null ), "My Page" );
+		WaitMyPage();
+		Press( Menu.myPage.pageObject, "title/vip_btn" );
+		Assert.True( RunUntil( () => Menu.state == MenuManager.EMenuState.eSTATE_VIP && vip.pageObject != null ), "VIP page at 3" );
+		Assert.Equal( "VIP 3", LabelText( vip.pageObject, "scroll_panel/scroll_grid/credit_text_000/vip_number" ) );
+		Assert.Equal( "coin*200", LabelText( vip.pageObject, "scroll_panel/scroll_grid/credit_text_002/coin/text" ) );
 		AssertNoException();
 	}
 
