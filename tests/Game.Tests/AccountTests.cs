@@ -167,6 +167,8 @@ public class AccountTests : GameTest
 		StartTutorial();
 		TextData.SaveAddText( 31100501, "Healer" );
 		TextData.SaveAddText( 150021, " is your reward" );
+		TextData.SaveAddText( 169023, "Invite code" );
+		TextData.SaveAddText( 169024, "Unknown code" );
 
 		Load( GameLoader.INVITE );
 		GameObject page = null;
@@ -176,6 +178,8 @@ public class AccountTests : GameTest
 		Tap( page.transform.Find( "table_top/entry_table/input_btn" ).gameObject );
 		GameObject dialog = null;
 		Assert.True( RunUntil( () => ( dialog = Child( "popup_panel", "common/common_result" ) ) != null, 3000 ) );
+		Assert.Equal( "Invite code", dialog.transform.Find( "title" ).GetComponent<UILabel>().text );
+		Assert.Equal( "Unknown code", dialog.transform.Find( "text" ).GetComponent<UILabel>().text );
 		Tap( dialog.transform.Find( "ok_btn" ).gameObject );
 		Assert.True( RunUntil( () => Child( "popup_panel", "common/common_result" ) == null ) );
 		Assert.NotNull( Child( "popup_panel", "friend_invite_headerfooter" ) );	// the dialog closes alone

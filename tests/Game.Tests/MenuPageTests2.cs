@@ -143,15 +143,29 @@ public partial class MenuPageTests
 
 	// J34: behind the title with the tutorial not done (the partner just chosen), the menu starts the
 	// quest tour instead of My Page: the cat comes in, the first text shows, the footer and menu
-	// buttons are switched off, and the tutorial step becomes MENU_QUEST. Back from the quest (no
-	// stones to draw with), the tour goes on at the deck top, whose edit button leads to deck edit,
-	// where the cat explains the edit.
+	// buttons are switched off, and the tutorial step becomes MENU_QUEST; tapped through, the tour
+	// leads to the quest button, a stage, a helper (Bob) and the start confirm's OK. Back from the
+	// quest (no stones to draw with), the tour goes on at the deck top, whose edit button leads to
+	// deck edit, where the cat explains the edit, has a card set into the helper slot, explains the
+	// result and evolution, and ends: the tutorial is done.
 	[Fact]
 	public void MenuTutorialStart()
 	{
-		LoginNewUser();
-		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
-		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100501, 0 ) ) );
+		LoginNewUser( "Bob" );	// a player who may come along as the helper
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100301, 1 ) ) );
+		PlatformsUnity.Instance.userName = "user-Alice";
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlRegisterPlatforms( "Alice" ) ) );
+		PlayerData player = DataManager.Instance().playerData;
+		foreach( int card in new[] { 100101, 100501, 103801, 103701, 102201 } )
+			Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( card, card == 100101 ? 1 : 0 ) ) );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
+		// The decks as earlier play left them: the leader and three cards, the helper slot (1) free.
+		DeckDataManager decks = DataManager.Instance().deckDataManager;
+		decks.CreateDefaultDeckData( false );
+		foreach( DeckData deck in decks.deckData )
+			for( int i = 1; i < 4; i++ ) deck.deckCardData[i + 1] = player.cardData[i];
+		decks.SetSelectedDeck( null );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlDeckSet() ) );
 		DataManager.Instance().CreateTutorialManager();
 		DataManager.Instance().tutorialManager.state = TutorialManager.ETutorialState.eSTATE_PARTNER;
 		LoadMenuScene();
@@ -160,6 +174,17 @@ public partial class MenuPageTests
 		Assert.Equal( TutorialManager.ETutorialState.eSTATE_MENU_QUEST, DataManager.Instance().tutorialManager.state );
 		Assert.All( new[] { "footer_btn01", "footer_btn02", "footer_btn05", "menu_btn" }, b => Assert.False( GameObject.Find( b ).GetComponent<BoxCollider>().enabled ) );
 		Assert.Equal( MenuManager.EMenuState.eSTATE_NONE, Menu.state );
+		Assert.True( TapUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_QUEST_TEXT3 ), "the quest button's text" );
+		Press( GameObject.Find( "headerfooter" ), "footer_btn02" );
+		Assert.True( RunUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_QUEST_TAP_WAIT ), "stages" );
+		Press( Menu.questPage.pageObject, "scroll_panel/scroll_grid/quest_stage_00/start_btn" );
+		Assert.True( RunUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_QUEST_COOP_TEXT ), "helpers" );
+		Assert.True( TapUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_QUEST_COOP_TAP_WAIT ), "helper tap" );
+		Press( Menu.questPage.pageObject, "scroll_panel/scroll_grid/traveller_table_00/call_btn" );
+		Assert.True( RunUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_QUEST_DECK_TEXT1_1 ), "deck" );
+		Assert.True( TapUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_QUEST_DECK_TAP_WAIT ), "deck tap" );
+		Assert.True( GameObject.Find( "tutorial_hand_sigh/d24_3_skill_sigh" ) != null );	// on the start confirm's OK
+		Assert.Equal( "quest/quest_start_confirm", Menu.questPage.dialogObject.name );
 
 		DataManager.Instance().tutorialManager.state = TutorialManager.ETutorialState.eSTATE_RESULT;	// as the quest's result leaves it
 		LoadMenuScene();
@@ -167,6 +192,19 @@ public partial class MenuPageTests
 		Press( Menu.deckTopPage.pageObject, "edit_btn" );
 		Assert.True( RunUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_EDIT_TEXT1 ), "deck edit" );
 		Assert.Equal( "?????(TextID:173150)", LabelText( GameObject.Find( "tutorial_cat_window_mid" ), "d32_window_a/text" ) );
+		Assert.True( TapUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_ASSIST_TAP_WAIT ), "the helper slot" );
+		Press( Menu.deckEditPage.pageObject, "scroll_panel/card_table/active_card/card_01" );
+		Assert.True( RunUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_CARD_TAP_WAIT ), "the card list" );
+		Press( Menu.deckEditPage.pageObject, "page_top/scroll_panel/scroll_grid/card_004" );	// the card out of the deck, listed after the deck's
+		RunUntil( () => false, 1 );
+		Press( Menu.deckEditPage.pageObject, "ok_btn" );
+		Assert.True( RunUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_EDIT_RESULT_TEXT1 ), "the edit's result" );
+		Assert.True( TapUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_EVOL_TEXT1 ), "evolution" );
+		Assert.Equal( "?????(TextID:211133)", LabelText( GameObject.Find( "tutorial_m6" ), "window_a/text_top/text01" ) );
+		Assert.True( TapUntil( () => Menu.menuTutorial == null, 3000 ), "the tour's end" );
+		Assert.True( DataManager.Instance().isFinishTutorial );
+		Assert.Null( DataManager.Instance().tutorialManager );
+		Assert.Equal( 102201, DataManager.Instance().deckDataManager.GetSelectedDeckData().deckCardData[1].databaseCard.cardId );
 		AssertNoException();
 	}
 

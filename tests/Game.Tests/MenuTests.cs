@@ -154,6 +154,7 @@ public class MenuTests : MenuTest
 		overlay = OpenMenuOverlay();
 		Click( overlay, "scroll_panel/scroll_grid/menu_btn_01" );	// new notices: none
 		Assert.True( RunUntil( () => Menu.menuPage.dialogObject != null && Menu.menuPage.dialogObject.name == "common/common_dialog", 200 ) );
+		Assert.Equal( "?????(TextID:420193)", Text( Menu.menuPage.dialogObject, "text" ) );
 		Assert.Equal( MenuManager.EMenuState.eSTATE_NONE, Menu.nextState );
 		Click( Menu.menuPage.dialogObject, "ok_btn" );
 		Assert.True( RunUntil( () => Menu.menuPage.dialogObject == null, 200 ) );
@@ -217,6 +218,7 @@ public class MenuTests : MenuTest
 		Assert.True( RunUntil( () => IsShown( Menu.gachaPage ) && Menu.gachaPage.pageObject.name == "gacha/21_gacha", 300 ) );
 		Click( Menu.gachaPage.pageObject, "scroll_panel/scroll_grid/gacha_table_00/open_btn_active" );	// stones: 0 of 5
 		Assert.True( RunUntil( () => Menu.gachaPage.dialogObject != null && Menu.gachaPage.dialogObject.name == "gacha/gacha_alert", 60 ) );
+		Assert.Equal( "?????(TextID:150031)\n?????(TextID:150032)", Text( Menu.gachaPage.dialogObject, "text" ) );
 		Click( Menu.gachaPage.dialogObject, "ok_btn" );
 		WaitShown( MenuManager.EMenuState.eSTATE_SHOP, Menu.shopPage );
 		Assert.Equal( "shop/shop_stone", Menu.shopPage.pageObject.name );
@@ -244,6 +246,7 @@ public class MenuTests : MenuTest
 		Frames( 2 );
 		Click( Menu.shopPage.dialogObject, "yes_btn" );
 		Assert.True( RunUntil( () => Menu.shopPage.dialogObject != null && Menu.shopPage.dialogObject.name == "shop/shop_buy_confirm", 300 ) );
+		Assert.Equal( "?????(TextID:143009)\n2", Text( Menu.shopPage.dialogObject, "text" ) );	// held now
 		Assert.Equal( 2, player.dia );
 		Assert.Equal( 2, player.itemData.GetItemNum( ItemData.EItemType.eITEM_TYPE_PORTION_HALF ) );
 		Assert.Equal( 2, m_Server.GetUser( player.userId ).Dia );
@@ -254,6 +257,7 @@ public class MenuTests : MenuTest
 		Click( table, "buy_btn" );
 		Frames( 2 );
 		Assert.False( Part( Menu.shopPage.dialogObject, "yes_btn" ).gameObject.activeSelf );
+		Assert.Equal( "?????(TextID:143000)", Text( Menu.shopPage.dialogObject, "title" ) );
 		Click( Menu.shopPage.dialogObject, "ok_btn" );
 		Assert.True( RunUntil( () => IsShown( Menu.shopPage ) && Menu.shopPage.pageObject.name == "shop/shop_stone", 300 ) );
 		Frames( 1 );	// the stone tab's loop begins with its taps cleared
@@ -305,6 +309,8 @@ public class MenuTests : MenuTest
 		Click( stage, "start_btn" );
 		Assert.True( RunUntil( () => Menu.questPage.dialogObject != null && !Menu.questPage.dialogObject.animation.isPlaying, 60 ) );
 		Assert.Equal( "common/common_confirm", Menu.questPage.dialogObject.name );
+		Assert.Equal( "?????(TextID:200072)", Text( Menu.questPage.dialogObject, "title" ) );
+		Assert.Equal( "?????(TextID:200073)", Text( Menu.questPage.dialogObject, "text" ) );
 		Click( Menu.questPage.dialogObject, "no_btn" );
 		Assert.True( RunUntil( () => Menu.questPage.dialogObject == null, 60 ) );
 		Assert.Equal( "quest/quest_stage_list", Menu.questPage.pageObject.name );
