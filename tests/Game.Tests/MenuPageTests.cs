@@ -254,7 +254,8 @@ public partial class MenuPageTests : GameTest
 	}
 
 	// J27: the daily tasks from the server are listed with their state; an ongoing task only shows
-	// its description, a finished one is claimed (the server marks it) and then shows as claimed.
+	// its description (in a dialog), a finished one is claimed (the server marks it) and then shows
+	// as claimed.
 	[Fact]
 	public void DailyTaskRewards()
 	{
@@ -271,6 +272,7 @@ public partial class MenuPageTests : GameTest
 		GameObject list = reward.pageObject;
 		Press( list, grid + "item_table_01/ongoing_button" );
 		Assert.True( RunUntil( () => reward.dialogObject != null && reward.dialogObject.name == "rewards/rewards_detail" ), "detail" );
+		Assert.Equal( "Clear any stage.", LabelText( reward.dialogObject, "text" ) );
 		Press( reward.dialogObject, "yes_btn" );
 		Assert.True( RunUntil( () => reward.pageObject != list ), "listed again" );
 		Assert.Equal( "0", m_Server.DailyTasks[1][4] );
@@ -286,8 +288,8 @@ public partial class MenuPageTests : GameTest
 	}
 
 	// J28: the card book marks the cards the server says the user has had (the partner and one sold), the
-	// client's own record cleared; an unknown card does not open, an owned one opens its detail, and the
-	// arrow moves to the next owned card.
+	// client's own record cleared; an unknown card does not open, an owned one opens its detail (its cost,
+	// HP, attack, skill and attribute), and the arrow moves to the next owned card.
 	[Fact]
 	public void CardBook()
 	{
@@ -312,6 +314,10 @@ public partial class MenuPageTests : GameTest
 		Assert.True( RunUntil( () => book.pageObject != null && book.pageObject.name == "book/book_card_detail" ), "detail" );
 		GameObject detail = book.pageObject;
 		Assert.Equal( "0001", LabelText( detail, "scroll_panel/status_table/id_text" ) );
+		CardData partner = new CardData();
+		partner.SetCardData( 100101, -1, 1 );
+		Assert.Equal( new[] { partner.databaseCard.cost.ToString(), partner.hp.ToString(), partner.attack.ToString(), partner.GetActiveSkill().skillName, partner.GetAttributeString() },
+			new[] { "cost_text", "hp_text", "atk_text", "active_name", "attribute_text" }.Select( l => LabelText( detail, "scroll_panel/status_table/" + l ) ) );
 		Press( detail, "right_btn" );
 		Assert.True( RunUntil( () => LabelText( detail, "scroll_panel/status_table/id_text" ) == "0003" ), "next card" );
 		Press( detail, "back_btn" );

@@ -448,8 +448,9 @@ public class MenuTests : MenuTest
 	}
 
 	// The gacha tables count the draws the player can pay: the friend gacha the least of the card
-	// box's room, the points over the cost and its draw count (a single draw: 1 or 0); the stone
-	// gacha its draw count; the footer badge is the friend points over 100.
+	// box's room, the points over the cost and its draw count (a single draw: 1 or 0), shown on its
+	// multiple draw button; the stone gacha its draw count; the footer badge is the friend points
+	// over 100.
 	[Theory]
 	[InlineData( 10, 350, 10, 3 )]
 	[InlineData( 10, 2000, 2, 2 )]
@@ -462,16 +463,11 @@ public class MenuTests : MenuTest
 		player.AddCardMax( player.GetCardNum() + room - player.cardMax );
 		player.friendPoint = points;
 		Transform tables = ( (GameObject)UnityEngine.Object.Instantiate( LoadAssetBundle.Load( "UI/prefab/parts/menu/gacha/21_gacha" ) ) ).transform.Find( "scroll_panel/scroll_grid" );
-		foreach( string table in new[] { "friend_table_00", "stone_table_00" } )
-		{
-			// the digits that the draw count button names in the prefab's inspector
-			Transform button = tables.Find( table + "/open_btn_multiple" );
-			button.GetComponent<GachaButtonNumObject>().TargetObject10 = button.Find( "num_10" ).gameObject;
-			button.GetComponent<GachaButtonNumObject>().TargetObject01 = button.Find( "num_01" ).gameObject;
-		}
 		FriendGachaTable friend = new FriendGachaTable( tables.Find( "friend_table_00" ).gameObject );
 		friend.SetGachaTable( new GachaInfo { gachaType = GachaInfo.EGachaType.eTYPE_FRIEND, cost = 100, choiceNum = choiceNum } );
 		Assert.Equal( draws, friend.GetEnableNum() );
+		if( choiceNum > 1 )	// the multiple draw's button shows the count
+			Assert.Equal( "num" + draws % 10, tables.Find( "friend_table_00/open_btn_multiple/num_01" ).GetComponent<UISprite>().spriteName );
 		StoneGachaTable stone = new StoneGachaTable( tables.Find( "stone_table_00" ).gameObject );
 		stone.SetGachaTable( new GachaInfo { gachaType = GachaInfo.EGachaType.eTYPE_STONE, cost = 50, choiceNum = choiceNum } );
 		Assert.Equal( choiceNum, stone.GetEnableNum() );
