@@ -1,5 +1,6 @@
 // Menu pages J30-J34 and the date rules they rest on (the 05:00 day change, the login bonus).
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -145,9 +146,10 @@ public partial class MenuPageTests
 	// quest tour instead of My Page: the cat comes in, the first text shows, the footer and menu
 	// buttons are switched off, and the tutorial step becomes MENU_QUEST; tapped through, the tour
 	// leads to the quest button, a stage, a helper (Bob) and the start confirm's OK. Back from the
-	// quest (no stones to draw with), the tour goes on at the deck top, whose edit button leads to
-	// deck edit, where the cat explains the edit, has a card set into the helper slot, explains the
-	// result and evolution, and ends: the tutorial is done.
+	// quest, the tour goes on at the gacha, whose tutorial draw (for the player's stones) brings a
+	// card, then at the deck top, whose edit button leads to deck edit, where the cat explains the
+	// edit, has the drawn card set into the helper slot, explains the result and evolution, and
+	// ends: the tutorial is done.
 	[Fact]
 	public void MenuTutorialStart()
 	{
@@ -156,8 +158,10 @@ public partial class MenuPageTests
 		PlatformsUnity.Instance.userName = "user-Alice";
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlRegisterPlatforms( "Alice" ) ) );
 		PlayerData player = DataManager.Instance().playerData;
-		foreach( int card in new[] { 100101, 100501, 103801, 103701, 102201 } )
+		foreach( int card in new[] { 100101, 100501, 103801, 103701 } )
 			Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( card, card == 100101 ? 1 : 0 ) ) );
+		m_Server.GetUser( player.userId ).Dia = 5;	// the stones for the tour's draw
+		m_Server.Gachas.Add( new GameServer.Gacha { Id = 1, CostType = 3, Cost = 5, GachaType = 5, CardIds = { 102201 } } );	// the tutorial's
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
 		// The decks as earlier play left them: the leader and three cards, the helper slot (1) free.
 		DeckDataManager decks = DataManager.Instance().deckDataManager;
@@ -188,14 +192,31 @@ public partial class MenuPageTests
 
 		DataManager.Instance().tutorialManager.state = TutorialManager.ETutorialState.eSTATE_RESULT;	// as the quest's result leaves it
 		LoadMenuScene();
-		Assert.True( RunUntil( () => Menu.menuTutorial != null && Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_TOP_WAIT ), "deck top" );
+		Assert.True( RunUntil( () => Menu.menuTutorial != null && Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_GACHA_TEXT1 ), "the draw's text" );
+		Assert.True( TapUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_GACHA_TEXT2 ), "the gacha button" );
+		Press( GameObject.Find( "headerfooter" ), "footer_btn05" );
+		Assert.True( RunUntil( () => Menu.state == MenuManager.EMenuState.eSTATE_GACHA && Menu.gachaPage.state == MenuPageGacha.EGachaPageState.eSTATE_GACHA_LOOP ), "gacha" );
+		Press( Menu.gachaPage.pageObject, "scroll_panel/scroll_grid/gacha_table_00/open_btn_active" );
+		Assert.True( RunUntil( () => Menu.gachaPage.state == MenuPageGacha.EGachaPageState.eSTATE_GACHA_CONFIRM_LOOP ), "confirm" );
+		Press( Menu.gachaPage.dialogObject, "yes_btn" );
+		Assert.True( RunUntil( () =>
+		{
+			GameObject card = GameObject.Find( "e_cat_get_card_item" );
+			if( card != null ) Press( card, "e_cat_back/e_cat_back" );
+			return Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_CARD_TEXT1;
+		}, 900 ), "the card drawn" );
+		Assert.Equal( 0, player.dia );
+		Assert.Contains( 102201, m_Server.GetUser( player.userId ).Cards.Select( c => c.CardId ) );
+		Assert.True( TapUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_TAP_WAIT ), "the deck button" );
+		Press( GameObject.Find( "headerfooter" ), "footer_btn03" );
+		Assert.True( RunUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_TOP_WAIT ), "deck top" );
 		Press( Menu.deckTopPage.pageObject, "edit_btn" );
 		Assert.True( RunUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_EDIT_TEXT1 ), "deck edit" );
 		Assert.Equal( "?????(TextID:173150)", LabelText( GameObject.Find( "tutorial_cat_window_mid" ), "d32_window_a/text" ) );
 		Assert.True( TapUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_ASSIST_TAP_WAIT ), "the helper slot" );
 		Press( Menu.deckEditPage.pageObject, "scroll_panel/card_table/active_card/card_01" );
 		Assert.True( RunUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_CARD_TAP_WAIT ), "the card list" );
-		Press( Menu.deckEditPage.pageObject, "page_top/scroll_panel/scroll_grid/card_004" );	// the card out of the deck, listed after the deck's
+		Press( Menu.deckEditPage.pageObject, "page_top/scroll_panel/scroll_grid/card_004" );	// the drawn card, listed after the deck's
 		RunUntil( () => false, 1 );
 		Press( Menu.deckEditPage.pageObject, "ok_btn" );
 		Assert.True( RunUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_EDIT_RESULT_TEXT1 ), "the edit's result" );
