@@ -241,6 +241,7 @@ public class MenuTests : MenuTest
 		GameObject table = Part( Menu.shopPage.pageObject, "scroll_panel/scroll_grid/item_table_00" ).gameObject;
 		Assert.Equal( "item_portion_half", Part( table, "icon_item" ).GetComponent<UISprite>().spriteName );
 
+		Assert.Equal( "1", Part( table, "count_num" ).GetComponent<UIPopupList>().selection );	// the count offered first
 		Part( table, "count_num" ).GetComponent<UIPopupList>().selection = "2";
 		Click( table, "buy_btn" );
 		Frames( 2 );
