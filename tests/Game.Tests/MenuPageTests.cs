@@ -85,17 +85,25 @@ public partial class MenuPageTests : GameTest
 		Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception:" ) );
 	}
 
-	// J23: Alice searches Bob by his ID (a name typed instead is refused), applies to him; Bob, logged
-	// in on the same client, finds her request in his friend list and approves it.
+	// J23: Alice, new, enters Bob's invite code; she searches Bob by his ID (a name typed instead is
+	// refused), applies to him; Bob, logged in on the same client, finds her request in his friend list
+	// and approves it, then opens his invite page: his code, one user invited, the campaign's period,
+	// its first band's card got (sent to his present box), the second not yet.
 	[Fact]
 	public void Friends()
 	{
 		PlayerData player = LoginNewUser( "Bob" );
+		m_Server.InviteStart = "2015-03-01";
+		m_Server.InviteEnd = "2015-03-31";
+		m_Server.InviteRewards.Add( new GameServer.InviteBand { Count = 2, CardId = 100502 } );
+		TextData.SaveAddText( 169016, "_STRING_ invited" );
+		TextData.SaveAddText( 169017, "_STRING_ - _STRING_" );
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
 		int bobId = player.userId;
-		string bobPassword = player.password;
+		string bobPassword = player.password, bobCode = player.inviteId;
 		PlatformsUnity.Instance.userName = "user-Alice";
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlRegisterPlatforms( "Alice" ) ) );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlInviteConfirmation( bobCode ) ) );
 		int aliceId = player.userId;
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100201, 1 ) ) );
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( aliceId, player.password ) ) );
@@ -138,6 +146,21 @@ public partial class MenuPageTests : GameTest
 		Assert.True( RunUntil( () => row.transform.Find( "btn_greeting" ).gameObject.activeSelf, 5 ), "greeting" );
 		Assert.Equal( 1, m_Server.GetUser( aliceId ).Friends[bobId] );
 		Assert.Equal( 1, m_Server.GetUser( bobId ).Friends[aliceId] );
+
+		Press( friend.pageObject, "back_btn" );
+		Assert.True( RunUntil( () => friend.State == MenuPageFriend.EFriendPageState.eSTATE_TOP_LOOP ), "friend top" );
+		Press( GameObject.Find( "announcement_text" ), "close_btn" );	// the friend tutorial, over the top on the first visit
+		Assert.True( RunUntil( () => GameObject.Find( "announcement_text" ) == null ), "tutorial closed" );
+		Press( friend.pageObject, "invite_btn" );
+		Assert.True( RunUntil( () => friend.State == MenuPageFriend.EFriendPageState.eSTATE_INVITE_LOOP ), "invite page" );
+		GameObject invite = friend.pageObject;
+		Assert.Equal( bobCode, LabelText( invite, "scroll_panel/invite_btn_table/invite_id/invite_num" ) );
+		Assert.Equal( "1 invited", LabelText( invite, "scroll_panel/success_table/success_num" ) );
+		Assert.Equal( "3/1 - 3/31", LabelText( invite, "scroll_panel/success_table/period" ) );
+		Assert.EndsWith( "\n" + CardData.GetDatabaseCardStatic( 100501 ).cardName, LabelText( invite, "scroll_panel/reward_table/table00/text" ) );
+		Assert.True( invite.transform.Find( "scroll_panel/reward_table/table00/stamp_image" ).gameObject.activeSelf );
+		Assert.False( invite.transform.Find( "scroll_panel/reward_table/table01/stamp_image" ).gameObject.activeSelf );
+		Assert.Contains( m_Server.GetUser( bobId ).Presents, p => p.Kind == 1 && p.ObjectId == 100501 );	// the band's card
 		AssertNoException();
 	}
 

@@ -2,6 +2,7 @@
 // settings, with the server stand-in answering on loopback; the client is pointed at it as the host does.
 using System;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -31,6 +32,9 @@ public abstract class GameTest : IDisposable
 		// The pause bits are static: the ones a quest left set are cleared as the next quest
 		// scene's Awake would.
 		PauseManager.SetPause( false );
+		// The friend tutorial's done flag is kept in a static, read once from the save data: cleared
+		// with the save data.
+		typeof( FriendTutorial ).GetField( "m_IsFinish", BindingFlags.NonPublic | BindingFlags.Static ).SetValue( null, false );
 		EngineHost.Reset();
 		m_Server.Dispose();
 		try { Directory.Delete( m_DataPath, true ); } catch( IOException ) { }
