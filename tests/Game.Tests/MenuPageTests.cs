@@ -85,17 +85,25 @@ public partial class MenuPageTests : GameTest
 		Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception:" ) );
 	}
 
-	// J23: Alice searches Bob by his ID (a name typed instead is refused), applies to him; Bob, logged
-	// in on the same client, finds her request in his friend list and approves it.
+	// J23: Alice, new, enters Bob's invite code; she searches Bob by his ID (a name typed instead is
+	// refused), applies to him; Bob, logged in on the same client, finds her request in his friend list
+	// and approves it, then opens his invite page: his code, one user invited, the campaign's period,
+	// its first band's card got (sent to his present box), the second not yet.
 	[Fact]
 	public void Friends()
 	{
 		PlayerData player = LoginNewUser( "Bob" );
+		m_Server.InviteStart = "2015-03-01";
+		m_Server.InviteEnd = "2015-03-31";
+		m_Server.InviteRewards.Add( new GameServer.InviteBand { Count = 2, CardId = 100502 } );
+		TextData.SaveAddText( 169016, "_STRING_ invited" );
+		TextData.SaveAddText( 169017, "_STRING_ - _STRING_" );
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
 		int bobId = player.userId;
-		string bobPassword = player.password;
+		string bobPassword = player.password, bobCode = player.inviteId;
 		PlatformsUnity.Instance.userName = "user-Alice";
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlRegisterPlatforms( "Alice" ) ) );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlInviteConfirmation( bobCode ) ) );
 		int aliceId = player.userId;
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100201, 1 ) ) );
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( aliceId, player.password ) ) );
@@ -138,6 +146,21 @@ public partial class MenuPageTests : GameTest
 		Assert.True( RunUntil( () => row.transform.Find( "btn_greeting" ).gameObject.activeSelf, 5 ), "greeting" );
 		Assert.Equal( 1, m_Server.GetUser( aliceId ).Friends[bobId] );
 		Assert.Equal( 1, m_Server.GetUser( bobId ).Friends[aliceId] );
+
+		Press( friend.pageObject, "back_btn" );
+		Assert.True( RunUntil( () => friend.State == MenuPageFriend.EFriendPageState.eSTATE_TOP_LOOP ), "friend top" );
+		Press( GameObject.Find( "announcement_text" ), "close_btn" );	// the friend tutorial, over the top on the first visit
+		Assert.True( RunUntil( () => GameObject.Find( "announcement_text" ) == null ), "tutorial closed" );
+		Press( friend.pageObject, "invite_btn" );
+		Assert.True( RunUntil( () => friend.State == MenuPageFriend.EFriendPageState.eSTATE_INVITE_LOOP ), "invite page" );
+		GameObject invite = friend.pageObject;
+		Assert.Equal( bobCode, LabelText( invite, "scroll_panel/invite_btn_table/invite_id/invite_num" ) );
+		Assert.Equal( "1 invited", LabelText( invite, "scroll_panel/success_table/success_num" ) );
+		Assert.Equal( "3/1 - 3/31", LabelText( invite, "scroll_panel/success_table/period" ) );
+		Assert.EndsWith( "\n" + CardData.GetDatabaseCardStatic( 100501 ).cardName, LabelText( invite, "scroll_panel/reward_table/table00/text" ) );
+		Assert.True( invite.transform.Find( "scroll_panel/reward_table/table00/stamp_image" ).gameObject.activeSelf );
+		Assert.False( invite.transform.Find( "scroll_panel/reward_table/table01/stamp_image" ).gameObject.activeSelf );
+		Assert.Contains( m_Server.GetUser( bobId ).Presents, p => p.Kind == 1 && p.ObjectId == 100501 );	// the band's card
 		AssertNoException();
 	}
 
@@ -196,42 +219,66 @@ public partial class MenuPageTests : GameTest
 		AssertNoException();
 	}
 
-	// J26: the present box lists what the server holds for the player (stones and potions); "get all"
-	// asks to confirm, receives both into the player's stock, and a second "get all" finds nothing.
+	// J26: the present box lists what the server holds for the player (stones and coin items); one
+	// present is received alone, "get all" asks to confirm and receives the rest into the player's
+	// stock, and a second "get all" finds nothing; then the item page uses one coin item.
 	[Fact]
 	public void PresentBox()
 	{
 		PlayerData player = EnterMenu();
 		m_Server.GivePresent( player.userId, 2, 100001, 50 );
-		m_Server.GivePresent( player.userId, 2, 200015, 3 );
+		m_Server.GivePresent( player.userId, 2, 200007, 2 );
 		MenuPageItem item = Menu.itemPage;
 		Open( MenuManager.EMenuState.eSTATE_ITEM, 29, () => item.pageObject != null && !item.pageObject.animation.isPlaying );
 		GameObject box = item.pageObject;
 		string grid = "page_top/scroll_panel/scroll_grid/";
 		Assert.Equal( "2", LabelText( box, "count_num" ) );
-		Assert.Equal( "?????(TextID:380014)", LabelText( box, grid + "table_01/name" ) );
+		Assert.Equal( "?????(TextID:380006)", LabelText( box, grid + "table_01/name" ) );
 		Assert.False( box.transform.Find( grid + "table_02" ).gameObject.activeSelf );
+
+		Press( box, grid + "table_00/get_btn" );	// the stones alone
+		Assert.True( RunUntil( () => GameObject.Find( "item_get_confirm" ) != null ), "one received" );
+		Assert.EndsWith( "*50", LabelText( GameObject.Find( "item_get_confirm" ), "grid_00/Label" ) );
+		Assert.Equal( 50, player.dia );
+		Assert.Equal( 200007, m_Server.GetUser( player.userId ).Presents.Single().ObjectId );
+		Press( GameObject.Find( "item_get_confirm" ), "ok_btn" );
+		Assert.True( RunUntil( () => GameObject.Find( "item_get_confirm" ) == null ), "closed" );
+		RunUntil( () => false, 6 );	// the list turns its page (rebuilt, its buttons reset) before it reads them again
 
 		Press( box, "get_all_btn" );
 		Assert.True( RunUntil( () => GameObject.Find( "item_getall_confirm" ) != null ), "confirm" );
 		Press( GameObject.Find( "item_getall_confirm" ), "ok_btn" );
 		Assert.True( RunUntil( () => GameObject.Find( "item_getall_finish" ) != null ), "received" );
 		Assert.Equal( 50, m_Server.GetUser( player.userId ).Dia );
-		Assert.Equal( 3, m_Server.GetUser( player.userId ).Items[200015] );
+		Assert.Equal( 2, m_Server.GetUser( player.userId ).Items[200007] );
 		Assert.Empty( m_Server.GetUser( player.userId ).Presents );
-		Assert.Equal( 50, player.dia );
 		Press( GameObject.Find( "item_getall_finish" ), "ok_btn" );
 		Assert.True( RunUntil( () => GameObject.Find( "item_getall_finish" ) == null ), "closed" );
-		RunUntil( () => false, 6 );	// the list turns its page (rebuilt, its buttons reset) before it reads them again
+		RunUntil( () => false, 6 );
 
 		Press( box, "get_all_btn" );
 		Assert.True( RunUntil( () => GameObject.Find( "item_get_error" ) != null ), "nothing" );
 		Assert.Equal( "?????(TextID:144005)", LabelText( GameObject.Find( "item_get_error" ), "grid_00/hold_num" ) );
+		Press( GameObject.Find( "item_get_error" ), "ok_btn" );
+		Assert.True( RunUntil( () => GameObject.Find( "item_get_error" ) == null ), "closed" );
+
+		int coin = player.coin;
+		Press( box, "hold_item_btn" );
+		Assert.True( RunUntil( () => item.pageObject != null && item.pageObject.name == "item_hold_list" && !item.pageObject.animation.isPlaying ), "items" );
+		Assert.Equal( "?????(TextID:380006)", LabelText( item.pageObject, "scroll_panel/scroll_grid/table_00/name" ) );
+		Press( item.pageObject, "scroll_panel/scroll_grid/table_00/use_btn" );
+		Assert.True( RunUntil( () => GameObject.Find( "item_use_confirm" ) != null ), "use" );
+		Press( GameObject.Find( "item_use_confirm" ), "ok_btn" );
+		Assert.True( RunUntil( () => GameObject.Find( "item_use_finish" ) != null ), "used" );
+		Assert.Equal( coin + " ?????(TextID:144202) " + ( coin + 120 ), LabelText( GameObject.Find( "item_use_finish" ), "text_coin_num" ) );
+		Assert.Equal( coin + 120, player.coin );
+		Assert.Equal( 1, m_Server.GetUser( player.userId ).Items[200007] );
 		AssertNoException();
 	}
 
 	// J27: the daily tasks from the server are listed with their state; an ongoing task only shows
-	// its description, a finished one is claimed (the server marks it) and then shows as claimed.
+	// its description (in a dialog), a finished one is claimed (the server marks it) and then shows
+	// as claimed.
 	[Fact]
 	public void DailyTaskRewards()
 	{
@@ -248,6 +295,7 @@ public partial class MenuPageTests : GameTest
 		GameObject list = reward.pageObject;
 		Press( list, grid + "item_table_01/ongoing_button" );
 		Assert.True( RunUntil( () => reward.dialogObject != null && reward.dialogObject.name == "rewards/rewards_detail" ), "detail" );
+		Assert.Equal( "Clear any stage.", LabelText( reward.dialogObject, "text" ) );
 		Press( reward.dialogObject, "yes_btn" );
 		Assert.True( RunUntil( () => reward.pageObject != list ), "listed again" );
 		Assert.Equal( "0", m_Server.DailyTasks[1][4] );
@@ -263,8 +311,8 @@ public partial class MenuPageTests : GameTest
 	}
 
 	// J28: the card book marks the cards the server says the user has had (the partner and one sold), the
-	// client's own record cleared; an unknown card does not open, an owned one opens its detail, and the
-	// arrow moves to the next owned card.
+	// client's own record cleared; an unknown card does not open, an owned one opens its detail (its cost,
+	// HP, attack, skill and attribute), and the arrow moves to the next owned card.
 	[Fact]
 	public void CardBook()
 	{
@@ -289,6 +337,10 @@ public partial class MenuPageTests : GameTest
 		Assert.True( RunUntil( () => book.pageObject != null && book.pageObject.name == "book/book_card_detail" ), "detail" );
 		GameObject detail = book.pageObject;
 		Assert.Equal( "0001", LabelText( detail, "scroll_panel/status_table/id_text" ) );
+		CardData partner = new CardData();
+		partner.SetCardData( 100101, -1, 1 );
+		Assert.Equal( new[] { partner.databaseCard.cost.ToString(), partner.hp.ToString(), partner.attack.ToString(), partner.GetActiveSkill().skillName, partner.GetAttributeString() },
+			new[] { "cost_text", "hp_text", "atk_text", "active_name", "attribute_text" }.Select( l => LabelText( detail, "scroll_panel/status_table/" + l ) ) );
 		Press( detail, "right_btn" );
 		Assert.True( RunUntil( () => LabelText( detail, "scroll_panel/status_table/id_text" ) == "0003" ), "next card" );
 		Press( detail, "back_btn" );

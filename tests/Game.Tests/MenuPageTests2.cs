@@ -1,5 +1,6 @@
 // Menu pages J30-J34 and the date rules they rest on (the 05:00 day change, the login bonus).
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -49,9 +50,9 @@ public partial class MenuPageTests
 		AssertNoException();
 	}
 
-	// J32: options switch BGM and SE off and on into the player data; the credits list the credit
-	// table; My Page's VIP button asks the server for the VIP tiers and opens the VIP page with them, at VIP
-	// level 0 and at 3.
+	// J32: options switch BGM and SE off and on into the player data (the menu music follows); the credits list
+	// the credit table; My Page's VIP button asks the server for the VIP tiers and opens the VIP page with them,
+	// at VIP level 0 and at 3.
 	[Fact]
 	public void OptionsCreditsVip()
 	{
@@ -61,6 +62,7 @@ public partial class MenuPageTests
 		Press( option.pageObject, "bgm_off_btn" );
 		Press( option.pageObject, "se_off_btn" );
 		Assert.True( RunUntil( () => !player.isBgmOn && !player.isSeOn, 5 ), "off" );
+		Assert.True( RunUntil( () => GameObject.Find( "sound_bgm_menu" ).audio.mute, 2 ), "the menu music muted" );
 		Assert.Equal( "btn_gray_on1", option.pageObject.transform.Find( "bgm_on_btn" ).GetComponent<UIImageButton>().normalSprite );
 		Press( option.pageObject, "se_on_btn" );
 		Assert.True( RunUntil( () => player.isSeOn, 5 ), "on" );
@@ -142,12 +144,32 @@ public partial class MenuPageTests
 
 	// J34: behind the title with the tutorial not done (the partner just chosen), the menu starts the
 	// quest tour instead of My Page: the cat comes in, the first text shows, the footer and menu
-	// buttons are switched off, and the tutorial step becomes MENU_QUEST.
+	// buttons are switched off, and the tutorial step becomes MENU_QUEST; tapped through, the tour
+	// leads to the quest button, a stage, a helper (Bob) and the start confirm's OK. Back from the
+	// quest, the tour goes on at the gacha, whose tutorial draw (for the player's stones) brings a
+	// card, then at the deck top, whose edit button leads to deck edit, where the cat explains the
+	// edit, has the drawn card set into the helper slot, explains the result and evolution, and
+	// ends: the tutorial is done.
 	[Fact]
 	public void MenuTutorialStart()
 	{
-		LoginNewUser();
-		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
+		LoginNewUser( "Bob" );	// a player who may come along as the helper
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100301, 1 ) ) );
+		PlatformsUnity.Instance.userName = "user-Alice";
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlRegisterPlatforms( "Alice" ) ) );
+		PlayerData player = DataManager.Instance().playerData;
+		foreach( int card in new[] { 100101, 100501, 103801, 103701 } )
+			Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( card, card == 100101 ? 1 : 0 ) ) );
+		m_Server.GetUser( player.userId ).Dia = 5;	// the stones for the tour's draw
+		m_Server.Gachas.Add( new GameServer.Gacha { Id = 1, CostType = 3, Cost = 5, GachaType = 5, CardIds = { 102201 } } );	// the tutorial's
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
+		// The decks as earlier play left them: the leader and three cards, the helper slot (1) free.
+		DeckDataManager decks = DataManager.Instance().deckDataManager;
+		decks.CreateDefaultDeckData( false );
+		foreach( DeckData deck in decks.deckData )
+			for( int i = 1; i < 4; i++ ) deck.deckCardData[i + 1] = player.cardData[i];
+		decks.SetSelectedDeck( null );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlDeckSet() ) );
 		DataManager.Instance().CreateTutorialManager();
 		DataManager.Instance().tutorialManager.state = TutorialManager.ETutorialState.eSTATE_PARTNER;
 		LoadMenuScene();
@@ -156,6 +178,54 @@ public partial class MenuPageTests
 		Assert.Equal( TutorialManager.ETutorialState.eSTATE_MENU_QUEST, DataManager.Instance().tutorialManager.state );
 		Assert.All( new[] { "footer_btn01", "footer_btn02", "footer_btn05", "menu_btn" }, b => Assert.False( GameObject.Find( b ).GetComponent<BoxCollider>().enabled ) );
 		Assert.Equal( MenuManager.EMenuState.eSTATE_NONE, Menu.state );
+		Assert.True( TapUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_QUEST_TEXT3 ), "the quest button's text" );
+		Press( GameObject.Find( "headerfooter" ), "footer_btn02" );
+		Assert.True( RunUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_QUEST_TAP_WAIT ), "stages" );
+		Press( Menu.questPage.pageObject, "scroll_panel/scroll_grid/quest_stage_00/start_btn" );
+		Assert.True( RunUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_QUEST_COOP_TEXT ), "helpers" );
+		Assert.True( TapUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_QUEST_COOP_TAP_WAIT ), "helper tap" );
+		Press( Menu.questPage.pageObject, "scroll_panel/scroll_grid/traveller_table_00/call_btn" );
+		Assert.True( RunUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_QUEST_DECK_TEXT1_1 ), "deck" );
+		Assert.True( TapUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_QUEST_DECK_TAP_WAIT ), "deck tap" );
+		Assert.True( GameObject.Find( "tutorial_hand_sigh/d24_3_skill_sigh" ) != null );	// on the start confirm's OK
+		Assert.Equal( "quest/quest_start_confirm", Menu.questPage.dialogObject.name );
+
+		DataManager.Instance().tutorialManager.state = TutorialManager.ETutorialState.eSTATE_RESULT;	// as the quest's result leaves it
+		LoadMenuScene();
+		Assert.True( RunUntil( () => Menu.menuTutorial != null && Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_GACHA_TEXT1 ), "the draw's text" );
+		Assert.True( TapUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_GACHA_TEXT2 ), "the gacha button" );
+		Press( GameObject.Find( "headerfooter" ), "footer_btn05" );
+		Assert.True( RunUntil( () => Menu.state == MenuManager.EMenuState.eSTATE_GACHA && Menu.gachaPage.state == MenuPageGacha.EGachaPageState.eSTATE_GACHA_LOOP ), "gacha" );
+		Press( Menu.gachaPage.pageObject, "scroll_panel/scroll_grid/gacha_table_00/open_btn_active" );
+		Assert.True( RunUntil( () => Menu.gachaPage.state == MenuPageGacha.EGachaPageState.eSTATE_GACHA_CONFIRM_LOOP ), "confirm" );
+		Press( Menu.gachaPage.dialogObject, "yes_btn" );
+		Assert.True( RunUntil( () =>
+		{
+			GameObject card = GameObject.Find( "e_cat_get_card_item" );
+			if( card != null ) Press( card, "e_cat_back/e_cat_back" );
+			return Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_CARD_TEXT1;
+		}, 900 ), "the card drawn" );
+		Assert.Equal( 0, player.dia );
+		Assert.Contains( 102201, m_Server.GetUser( player.userId ).Cards.Select( c => c.CardId ) );
+		Assert.True( TapUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_TAP_WAIT ), "the deck button" );
+		Press( GameObject.Find( "headerfooter" ), "footer_btn03" );
+		Assert.True( RunUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_TOP_WAIT ), "deck top" );
+		Press( Menu.deckTopPage.pageObject, "edit_btn" );
+		Assert.True( RunUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_EDIT_TEXT1 ), "deck edit" );
+		Assert.Equal( "?????(TextID:173150)", LabelText( GameObject.Find( "tutorial_cat_window_mid" ), "d32_window_a/text" ) );
+		Assert.True( TapUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_ASSIST_TAP_WAIT ), "the helper slot" );
+		Press( Menu.deckEditPage.pageObject, "scroll_panel/card_table/active_card/card_01" );
+		Assert.True( RunUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_CARD_TAP_WAIT ), "the card list" );
+		Press( Menu.deckEditPage.pageObject, "page_top/scroll_panel/scroll_grid/card_004" );	// the drawn card, listed after the deck's
+		RunUntil( () => false, 1 );
+		Press( Menu.deckEditPage.pageObject, "ok_btn" );
+		Assert.True( RunUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_EDIT_RESULT_TEXT1 ), "the edit's result" );
+		Assert.True( TapUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_DECK_EVOL_TEXT1 ), "evolution" );
+		Assert.Equal( "?????(TextID:211133)", LabelText( GameObject.Find( "tutorial_m6" ), "window_a/text_top/text01" ) );
+		Assert.True( TapUntil( () => Menu.menuTutorial == null, 3000 ), "the tour's end" );
+		Assert.True( DataManager.Instance().isFinishTutorial );
+		Assert.Null( DataManager.Instance().tutorialManager );
+		Assert.Equal( 102201, DataManager.Instance().deckDataManager.GetSelectedDeckData().deckCardData[1].databaseCard.cardId );
 		AssertNoException();
 	}
 
