@@ -49,10 +49,10 @@ public static class PauseManager
 	private static int m_Pause = 0;
 
 	/// <summary>
-	/// Sets (isPause true) or clears the given bits; the other bits are kept. With no mask every
-	/// bit is set or cleared.
+	/// Sets (isPause true) or clears the given bits; the other bits are kept. With no mask the
+	/// tutorial bit (512) is set or cleared: the battle tutorial's pause, which the skill's masks leave out.
 	/// </summary>
-	public static void SetPause( bool isPause, int mask = PAUSE_ALL )
+	public static void SetPause( bool isPause, int mask = 512 )
 	{
 		if( isPause )
 		{

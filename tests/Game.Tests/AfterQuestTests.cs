@@ -310,13 +310,17 @@ public class AfterQuestTests : GameTest
 		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.PUSHER && PusherManager.Instance() != null && !Fade.IsFade(), 600 ) );
 	}
 
-	// J45: the first battle's tutorial (the battle deck's cards) starts with the battle (the stage's
-	// boss pattern): its coin window tells about the shot over two pages that the player taps
-	// through; then a tap on the table shoots a coin, and once it lands the attack's window opens.
+	// J45: the first battle's tutorial (the battle deck's seven cards) starts with the battle (the
+	// stage's boss pattern): its coin window tells about the shot over two pages that the player taps
+	// through; then a tap on the table shoots a coin, and once it lands the attack's window opens; a
+	// coin in a card's column makes the attack that the combo pages tell about; after the pot, reel,
+	// chain and skill pages a swipe up from the third card's button plays its skill; a skull coin
+	// falls, and its pages follow once it lands; the boss's attack takes a card's HP, the reserve card
+	// comes in, and the last pages hand over to the battle: the pause lifted, skull coins dropped again.
 	[Fact]
 	public void BattleTutorialTeachesTheCoinShot()
 	{
-		StartTutorialQuest( TutorialManager.ETutorialState.eSTATE_BATTLE, PusherBattleTutorial.BATTLE_CARD_IDS.Take( 6 ).ToArray() );
+		StartTutorialQuest( TutorialManager.ETutorialState.eSTATE_BATTLE, PusherBattleTutorial.BATTLE_CARD_IDS );
 		TextData.SaveAddText( 211002, "Tap the table!" );
 		TextData.SaveAddText( 211003, "It hits!" );
 		PusherBattleTutorial tutorial = PusherManager.Instance().battleTutorial;
@@ -336,6 +340,28 @@ public class AfterQuestTests : GameTest
 		coin.SendMessage( "OnCollisionEnter", new Collision( GameObject.Find( "floor" ).GetComponent<Collider>(), Vector3.zero ) );
 		Assert.True( RunUntil( () => GameObject.Find( "tutorial_d3_7_13/window_a/text" ) != null, 60 ) );
 		Assert.Equal( "It hits!", Label( "tutorial_d3_7_13/window_a/text" ) );
+		Assert.True( TapUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_COIN_ATTACK_WAIT ) );
+		GameObject.Find( "pc1" ).SendMessage( "OnTriggerEnter", DropBoxObject.Instance().Drop( DropObjectData.EDropType.eDROP_TYPE_COIN ).GetComponent<Collider>() );
+		Assert.True( RunUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_COIN_ATTACK_TEXT1, 600 ) );
+		Assert.True( TapUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_SKILL_USE_WAIT, 3000 ) );
+		GameObject button = Player.Instance().character[2].skillButton.gameObject;
+		EngineHost.Swipe( new Vector2( 100f, 100f ), new Vector2( 160f, 180f ) );
+		button.SendMessage( "OnPress", true );
+		Assert.True( RunUntil( () => tutorial.isPressCheck && Input.touchCount == 0, 60 ) );
+		button.SendMessage( "OnPress", false );
+		Assert.True( RunUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_SKILL4_TEXT1, 300 ) );
+		PlayerData player = DataManager.Instance().playerData;
+		Assert.Equal( 1, player.activeSkillUseNum[2] );
+		Assert.True( TapUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_SKULL_COIN_DROP ) );
+		GameObject skull = GameObject.Find( "coins/" + DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_SKULL] );
+		skull.SendMessage( "OnCollisionEnter", new Collision( GameObject.Find( "floor" ).GetComponent<Collider>(), Vector3.zero ) );
+		UnityEngine.Random.seed = 2;	// the boss's stun_fire comes with 30 % of its attacks: a draw that brings the plain attack
+		Assert.True( TapUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_HP1_CHANGE_CHARACTER, 3000 ) );
+		Assert.Equal( 0, player.GetHp( (int)player.activeCardPosition[3] ) );
+		Assert.True( TapUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_BATTLE, 3000 ) );
+		Assert.Equal( PusherBattleTutorial.BATTLE_CARD_IDS[6], player.GetActiveCard( 3 ).databaseCard.cardId );
+		Assert.False( PauseManager.IsPause( 512 ) );
+		Assert.True( DropBoxObject.Instance().isDropSkullCoin );
 		NoException();
 	}
 

@@ -32,7 +32,7 @@ public abstract class GameTest : IDisposable
 	{
 		// The pause bits are static: the ones a quest left set are cleared as the next quest
 		// scene's Awake would.
-		PauseManager.SetPause( false );
+		PauseManager.SetPause( false, 1022 );
 		// The friend tutorial's done flag is kept in a static, read once from the save data: cleared
 		// with the save data.
 		typeof( FriendTutorial ).GetField( "m_IsFinish", BindingFlags.NonPublic | BindingFlags.Static ).SetValue( null, false );
