@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -299,10 +301,10 @@ public class AfterQuestTests : GameTest
 	}
 
 	// A new player's quest (tutorial state from the save: none yet, so the battle tutorial's) on
-	// stage 1 with the given deck, played until the pusher runs.
-	void StartTutorialQuest( TutorialManager.ETutorialState state, params int[] deck )
+	// stage 1 with the given deck (user changes the server's account first), played until the pusher runs.
+	void StartTutorialQuest( TutorialManager.ETutorialState state, Action<GameServer.User> user, params int[] deck )
 	{
-		StartStageOneQuest( null, deck );
+		StartStageOneQuest( user, deck );
 		DataManager.Instance().CreateTutorialManager();
 		DataManager.Instance().tutorialManager.Load();
 		if( state != TutorialManager.ETutorialState.eSTATE_BATTLE ) DataManager.Instance().tutorialManager.state = state;
@@ -320,7 +322,7 @@ public class AfterQuestTests : GameTest
 	[Fact]
 	public void BattleTutorialTeachesTheCoinShot()
 	{
-		StartTutorialQuest( TutorialManager.ETutorialState.eSTATE_BATTLE, PusherBattleTutorial.BATTLE_CARD_IDS );
+		StartTutorialQuest( TutorialManager.ETutorialState.eSTATE_BATTLE, null, PusherBattleTutorial.BATTLE_CARD_IDS );
 		TextData.SaveAddText( 211002, "Tap the table!" );
 		TextData.SaveAddText( 211003, "It hits!" );
 		PusherBattleTutorial tutorial = PusherManager.Instance().battleTutorial;
@@ -365,15 +367,20 @@ public class AfterQuestTests : GameTest
 		NoException();
 	}
 
-	// J45: the quest tutorial (a player come from the menu's quest tutorial, with a deck of two)
-	// pages through its windows on the progress, the coins, the shop and the items as the player
-	// taps; then a planet falls onto the table, and once it lands the cat tells about it; a tap
-	// leads to the frame around the item button, which opens the item list with its back button off.
+	// J45: the quest tutorial (a player come from the menu's quest tutorial, with a deck of two and a
+	// coin pack) pages through its windows on the progress, the coins, the shop and the items as the
+	// player taps; then a planet falls onto the table, and once it lands the cat tells about it; a tap
+	// leads to the frame around the item button, which opens the item list with its back button off
+	// and only its third row usable: the wall given by the tutorial, used; once the wall has risen the
+	// green orb pages lead to a second round, the long pusher's. The planet collected in a column takes
+	// the quest to the roulette, whose tutorial pages are tapped through; its ball in a hole brings the
+	// quest back, where the tutorial resumes after the roulette: its roulette pages, then play goes on.
 	[Fact]
 	public void QuestTutorialLeadsToTheItemButton()
 	{
-		StartTutorialQuest( TutorialManager.ETutorialState.eSTATE_QUEST, 100201, 100301 );
+		StartTutorialQuest( TutorialManager.ETutorialState.eSTATE_QUEST, u => u.Items[200005] = 1, 100201, 100301 );
 		TextData.SaveAddText( 211047, "A planet!" );
+		TextData.SaveAddText( 211077, "Roulette!" );
 		PusherQuestTutorial tutorial = PusherManager.Instance().questTutorial;
 		Assert.True( RunUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_PROGRESS1_TEXT1, 300 ) );
 		Assert.NotNull( GameObject.Find( "tutorial_m4_m5/m4_01window_a/text1" ) );
@@ -388,6 +395,39 @@ public class AfterQuestTests : GameTest
 		GameObject.Find( "Button_item" ).SendMessage( "OnClick" );
 		Assert.True( RunUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_ITEM_LIST1, 300 ) );
 		Assert.False( GameObject.Find( "item_use_list/back_btn" ).GetComponent<BoxCollider>().enabled );
+		Transform grid = GameObject.Find( "item_use_list/scroll_panel/scroll_grid" ).transform;
+		Assert.Equal( new[] { "icon_coin", "icon_longpusher", "icon_wall" }, Enumerable.Range( 0, grid.childCount ).Select( i => grid.Find( "item_table_" + i.ToString( "D2" ) + "/icon_item" ).GetComponent<UISprite>().spriteName ) );
+		grid.Find( "item_table_02/use_btn" ).SendMessage( "OnClick" );
+		Assert.True( RunUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_ITEM_USE1, 300 ) );
+		GameObject.Find( "item_use_confirm/ok_btn" ).SendMessage( "OnClick" );
+		Assert.True( RunUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_ITEM_RESULT1, 300 ) );
+		GameObject.Find( "item_use_pusher_item/ok_btn" ).SendMessage( "OnClick" );
+		Assert.True( RunUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_MOVE_WALL, 300 ) );
+		Assert.True( TapUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_TAP_ITEM2_WAIT, 3000 ) );
+		GameObject.Find( "Button_item" ).SendMessage( "OnClick" );
+		Assert.True( RunUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_ITEM_LIST2, 300 ) );
+		GameObject.Find( "item_use_list/scroll_panel/scroll_grid/item_table_01/use_btn" ).SendMessage( "OnClick" );
+		Assert.True( RunUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_ITEM_USE2, 300 ) );
+		GameObject.Find( "item_use_confirm/ok_btn" ).SendMessage( "OnClick" );
+		Assert.True( RunUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_ITEM_RESULT2, 300 ) );
+		GameObject.Find( "item_use_pusher_item/ok_btn" ).SendMessage( "OnClick" );
+		Assert.True( RunUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_LONG_PUSHER, 300 ) );
+		ItemData items = DataManager.Instance().playerData.itemData;
+		Assert.Equal( new[] { 1, 0, 0 }, new[] { ItemData.EItemType.eITEM_TYPE_COIN_25, ItemData.EItemType.eITEM_TYPE_LONG_PUSHER, ItemData.EItemType.eITEM_TYPE_WALL }.Select( items.GetItemNum ) );
+
+		FieldInfo roulette = typeof( RouletteManager ).GetField( "m_State", BindingFlags.Instance | BindingFlags.NonPublic );
+		Func<string> rouletteState = () => RouletteManager.Instance() == null ? null : roulette.GetValue( RouletteManager.Instance() ).ToString();
+		GameObject.Find( "pc1" ).SendMessage( "OnTriggerEnter", planet.GetComponent<Collider>() );
+		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.ROULETTE && rouletteState() == "eSTATE_TUTORIAL_TEXT1", 600 ) );
+		Assert.True( TapUntil( () => rouletteState() == "eSTATE_LOOP", 1200 ) );
+		GameObject.Find( "planet_hole01_prefab" ).SendMessage( "OnTriggerEnter", GameObject.Find( "planet_ball" ).GetComponent<Collider>() );
+		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.PUSHER && PusherManager.Instance() != null && PusherManager.Instance().questTutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_ROULETTE_TEXT1, 1200 ) );
+		Assert.True( DataManager.Instance().tutorialManager.isGoRoulette );
+		Assert.Equal( "Roulette!", Label( "tutorial_cat_window_mid/d32_window_a/text" ) );
+		tutorial = PusherManager.Instance().questTutorial;
+		Assert.True( TapUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_QUEST, 600 ) );
+		Assert.False( PauseManager.IsPause( 512 ) );
+		Assert.False( DropBox.Instance().pause );
 		NoException();
 	}
 }

@@ -237,6 +237,12 @@ public class BattleTests : GameTest
 		Assert.True( CoinAttack( "pc2", boss ) );
 		Assert.True( quest.isBattle );
 		Assert.True( Play( () => Time.time - start > 61f, 600 ) );
+		while( boss.hp > 0 ) Assert.True( CoinAttack( "pc2", boss ) );
+		Assert.True( Play( () => quest.questState == QuestManager.EQuestState.eSTATE_CLEAR, 600 ) );
+		GameObject tip = null;
+		Assert.True( Play( () => ( tip = GameObject.Find( "tips_text_dialog" ) ?? GameObject.Find( "tips_icon_dialog" ) ) != null, 600 ) );
+		Tap( tip, "ok_btn" );
+		Assert.True( Play( () => Application.loadedLevelName == GameLoader.RESULT, 600 ) );
 		AssertNoException();
 	}
 
