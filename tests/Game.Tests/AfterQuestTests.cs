@@ -375,8 +375,12 @@ public class AfterQuestTests : GameTest
 	// green orb pages lead to a second round, the long pusher's. The planet collected in a column takes
 	// the quest to the roulette, whose tutorial pages are tapped through; its ball in a hole brings the
 	// quest back, where the tutorial resumes after the roulette: its roulette pages, then play goes on.
+	// Coins fill the progress to the first checkpoint, whose fixed drop is a battle with a left and a
+	// right enemy: the target pages are tapped through, a tap on the right enemy's gauge (the only one
+	// tappable) targets it, more pages lead on; once it falls its bonus drop is told about, and a tap
+	// ends the tutorial in its last state with play going on (the quest step kept for the result).
 	[Fact]
-	public void QuestTutorialLeadsToTheItemButton()
+	public void QuestTutorialRunsFromTheItemsAndRouletteToTheBonusDrop()
 	{
 		StartTutorialQuest( TutorialManager.ETutorialState.eSTATE_QUEST, u => u.Items[200005] = 1, 100201, 100301 );
 		TextData.SaveAddText( 211047, "A planet!" );
@@ -428,6 +432,37 @@ public class AfterQuestTests : GameTest
 		Assert.True( TapUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_QUEST, 600 ) );
 		Assert.False( PauseManager.IsPause( 512 ) );
 		Assert.False( DropBox.Instance().pause );
+
+		TextData.SaveAddText( 211110, "Two enemies!" );
+		TextData.SaveAddText( 211114, "A bonus!" );
+		for( int i = 0; i < 25; i++ )	// a combo of 25 coins: the progress reaches the first checkpoint
+			GameObject.Find( "pc1" ).SendMessage( "OnTriggerEnter", DropBoxObject.Instance().Drop( DropObjectData.EDropType.eDROP_TYPE_COIN ).GetComponent<Collider>() );
+		Assert.True( RunUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_TARGET_TEXT1, 1200 ) );
+		BossDataManager bosses = DataManager.Instance().bossDataManager;
+		Assert.Equal( new[] { BossData.EEnemyPosition.eSTATE_ENEMY_POS_2L, BossData.EEnemyPosition.eSTATE_ENEMY_POS_2R }, bosses.bossDataList.Select( b => b.positionType ).ToArray() );
+		Assert.Equal( "Two enemies!", Label( "tutorial_cat_window_small/window_small_a/text" ) );
+		Assert.True( TapUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_TARGET_TAP_WAIT ) );
+		Assert.NotNull( GameObject.Find( "tutorial_d25_20" ) );
+		Assert.False( GameObject.Find( "pusher_bsgauge2l" ).GetComponent<BoxCollider>().enabled );
+		GameObject.Find( "pusher_bsgauge2r" ).SendMessage( "OnClick" );
+		Assert.Equal( 1, bosses.targetNo );
+		Assert.True( TapUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_BONUS_DROP_START_WAIT ) );
+		Assert.True( GameObject.Find( "pusher_bsgauge2l" ).GetComponent<BoxCollider>().enabled );
+		BossData right = bosses.bossDataList[1];
+		while( right.hp > 0 )	// four coins in each card's column charge its attack
+		{
+			int hp = right.hp;
+			foreach( string column in new[] { "pc1", "pc2" } )
+				for( int i = 0; i < 4; i++ )
+					GameObject.Find( column ).SendMessage( "OnTriggerEnter", DropBoxObject.Instance().Drop( DropObjectData.EDropType.eDROP_TYPE_COIN ).GetComponent<Collider>() );
+			Assert.True( RunUntil( () => right.hp < hp, 600 ) );
+		}
+		Assert.True( RunUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_BONUS_DROP_TEXT, 600 ) );
+		Assert.Equal( "A bonus!", Label( "tutorial_cat_window_small/window_small_a/text" ) );
+		Assert.True( TapUntil( () => tutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_FINISH_WAIT ) );
+		Assert.Null( GameObject.Find( "tutorial_cat_window_small" ) );
+		Assert.False( PauseManager.IsPause( 512 ) );
+		Assert.Equal( TutorialManager.ETutorialState.eSTATE_QUEST, DataManager.Instance().tutorialManager.state );	// the result's tutorial follows on it
 		NoException();
 	}
 }
