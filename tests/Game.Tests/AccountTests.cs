@@ -196,14 +196,6 @@ public class AccountTests : GameTest
 		Assert.Equal( 1, m_Server.Users.Single( u => u.InviteId == code ).InviteCount );
 	}
 
-	static GameObject Child( string parent, string name )
-	{
-		Transform p = GameObject.Find( parent ).transform;
-		for( int i = 0; i < p.childCount; i++ )
-			if( p.GetChild( i ).name == name ) return p.GetChild( i ).gameObject;
-		return null;
-	}
-
 	// J11: nothing loads the login scene; loaded directly it shows its texts and OK logs in with the
 	// typed id and password: a wrong password gets the client's error dialog, whose OK leads back to
 	// the title; the right one reads the player's data, marks the tutorial done and goes to the menu.

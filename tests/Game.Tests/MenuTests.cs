@@ -421,14 +421,14 @@ public class MenuTests : MenuTest
 
 		Click( list, "page_top/scroll_panel/legend_btn" );
 		GameObject panel = null;
-		Assert.True( RunUntil( () => ( panel = Under( "Panel(VFX)", "quest/quest_legend_panel_3x3" ) ) != null && !panel.animation.isPlaying, 300 ) );
+		Assert.True( RunUntil( () => ( panel = Child( "Panel(VFX)", "quest/quest_legend_panel_3x3" ) ) != null && !panel.animation.isPlaying, 300 ) );
 		Frames( 1 );
 		Assert.Equal( CardData.GetDatabaseCardStatic( 103701 ).cardName, Text( panel, "page_top/scroll_panel/card_status/name" ) );
 		Assert.Equal( TextData.GetTextByID( 189100 ), Text( panel, "page_top/scroll_panel/scroll_grid/condition_00/title" ) );
 		Assert.False( Part( panel, "page_top/scroll_panel/left_btn" ).gameObject.activeSelf );
 		Click( panel, "page_top/scroll_panel/right_btn" );
-		Assert.True( RunUntil( () => Under( "Panel(POPUP)", "quest/quest_legend_panel_clear" ) != null, 600 ) );
-		GameObject clear = Under( "Panel(POPUP)", "quest/quest_legend_panel_clear" );
+		Assert.True( RunUntil( () => Child( "Panel(POPUP)", "quest/quest_legend_panel_clear" ) != null, 600 ) );
+		GameObject clear = Child( "Panel(POPUP)", "quest/quest_legend_panel_clear" );
 		Assert.Equal( "item_portion_half", Sprite( clear, "item_icon" ) );
 		Assert.Equal( CardData.GetDatabaseCardStatic( 109203 ).cardName, Text( panel, "page_top/scroll_panel/card_status/name" ) );
 		Assert.False( Part( panel, "page_top/scroll_panel/panel_top/panel_4/panel" ).gameObject.activeSelf );
@@ -439,14 +439,6 @@ public class MenuTests : MenuTest
 	}
 
 	static string Sprite( GameObject root, string path ) { return Part( root, path ).GetComponent<UISprite>().spriteName; }
-
-	static GameObject Under( string parent, string name )
-	{
-		Transform p = GameObject.Find( parent ).transform;
-		for( int i = 0; i < p.childCount; i++ )
-			if( p.GetChild( i ).name == name ) return p.GetChild( i ).gameObject;
-		return null;
-	}
 
 	// The gacha tables count the draws the player can pay: the friend gacha the least of the card
 	// box's room, the points over the cost and its draw count (a single draw: 1 or 0), shown on its

@@ -95,6 +95,16 @@ public abstract class GameTest : IDisposable
 		return player;
 	}
 
+	// The child of the object found by parent's path that has the given name (a dialog or page that
+	// is named after its prefab path, which Find would read as a path).
+	protected static GameObject Child( string parent, string name )
+	{
+		Transform p = GameObject.Find( parent ).transform;
+		for( int i = 0; i < p.childCount; i++ )
+			if( p.GetChild( i ).name == name ) return p.GetChild( i ).gameObject;
+		return null;
+	}
+
 	// Runs frames until cond holds; each frame also lets a little real time pass, for the
 	// replies that come over loopback meanwhile.
 	protected static bool RunUntil( Func<bool> cond, int maxFrames = 600 )
