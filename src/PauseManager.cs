@@ -20,6 +20,7 @@ public static class PauseManager
 		ePAUSE_LOADING1		= 1 << 6,
 		ePAUSE_SCENE_TRANS	= 1 << 3,
 		ePAUSE_LOADING2		= 1 << 2,
+		ePAUSE_TUTORIAL		= 1 << 9,
 	}
 
 	public enum Mask
@@ -50,9 +51,9 @@ public static class PauseManager
 
 	/// <summary>
 	/// Sets (isPause true) or clears the given bits; the other bits are kept. With no mask the
-	/// tutorial bit (512) is set or cleared: the battle tutorial's pause, which the skill's masks leave out.
+	/// tutorial bit is set or cleared: the battle tutorial's pause, which the skill's masks leave out.
 	/// </summary>
-	public static void SetPause( bool isPause, int mask = 512 )
+	public static void SetPause( bool isPause, int mask = (int)EPauseType.ePAUSE_TUTORIAL )
 	{
 		if( isPause )
 		{

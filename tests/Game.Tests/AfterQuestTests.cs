@@ -300,44 +300,55 @@ public class AfterQuestTests : GameTest
 		NoException();
 	}
 
-	// A new player's quest (tutorial state from the save: none yet, so the battle tutorial's) on
-	// stage 1 with the given deck (user changes the server's account first), played until the pusher runs.
-	void StartTutorialQuest( TutorialManager.ETutorialState state, Action<GameServer.User> user, params int[] deck )
+	// A player's quest at the quest tutorial's step on stage 1 with the given deck (user changes the
+	// server's account first), played until the pusher runs.
+	void StartTutorialQuest( Action<GameServer.User> user, params int[] deck )
 	{
 		StartStageOneQuest( user, deck );
 		DataManager.Instance().CreateTutorialManager();
-		DataManager.Instance().tutorialManager.Load();
-		if( state != TutorialManager.ETutorialState.eSTATE_BATTLE ) DataManager.Instance().tutorialManager.state = state;
+		DataManager.Instance().tutorialManager.state = TutorialManager.ETutorialState.eSTATE_QUEST;
 		DataManager.Instance().questManager.LoadQuestScene();
 		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.PUSHER && PusherManager.Instance() != null && !Fade.IsFade(), 600 ) );
 	}
 
-	// J45: the first battle's tutorial (the battle deck's seven cards) starts with the battle (the
-	// stage's boss pattern): its coin window tells about the shot over two pages that the player taps
-	// through; then a tap on the table shoots a coin, and once it lands the attack's window opens; a
-	// coin in a card's column makes the attack that the combo pages tell about; after the pot, reel,
-	// chain and skill pages a swipe up from the third card's button plays its skill; a skull coin
-	// falls, and its pages follow once it lands; the boss's attack takes a card's HP, the reserve card
-	// comes in, and the last pages hand over to the battle: the pause lifted, skull coins dropped again.
+	// J45: a new player's first quest, as the title sets it up (stage 1, the battle deck's seven
+	// cards, 200 coins) and the terms' agree starts it: coins shot by taps and collected fill the
+	// progress until the first battle comes, a checkpoint's monster or the stage's boss as the draws
+	// go, and its tutorial starts: its coin window tells about the shot over two pages that the
+	// player taps through; then a tap on the table shoots a coin, and once it lands the attack's
+	// window opens; a coin in a card's column makes the attack that the combo pages tell about;
+	// after the pot, reel, chain and skill pages a swipe up from the third card's button plays its
+	// skill; a skull coin falls, and its pages follow once it lands; the enemy's attack takes a
+	// card's HP, the reserve card comes in, and the last pages hand over to the battle: the pause
+	// lifted, skull coins dropped again.
 	[Fact]
 	public void BattleTutorialTeachesTheCoinShot()
 	{
-		StartTutorialQuest( TutorialManager.ETutorialState.eSTATE_BATTLE, null, PusherBattleTutorial.BATTLE_CARD_IDS );
+		CreateResident();
+		DataManager.Instance().ReloadDatabase();
+		EngineHost.LoadScene( GameLoader.TITLE );
+		EngineHost.Step();
+		typeof( TitleManager ).GetMethod( "_LoadScene", BindingFlags.Instance | BindingFlags.NonPublic ).Invoke( GameObject.Find( "title_manager" ).GetComponent<TitleManager>(), null );
+		Tap( "agree_btn" );
+		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.PUSHER && GameObject.Find( "coins" ) != null && !Fade.IsFade(), 600 ) );
 		TextData.SaveAddText( 211002, "Tap the table!" );
 		TextData.SaveAddText( 211003, "It hits!" );
 		PusherBattleTutorial tutorial = PusherManager.Instance().battleTutorial;
-		Assert.True( RunUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_NONE, 600 ) );
-		QuestManager quest = DataManager.Instance().questManager;
-		quest.AddMonsterPatternID( quest.questData.databaseStage.bossPatternID );	// its one enemy faces the middle gauge
-		Assert.True( RunUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_COIN_TEXT1, 1200 ) );
+		Transform table = GameObject.Find( "coins" ).transform;
+		string coinName = DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_COIN];
+		Assert.True( RunUntil( () => {
+			if( tutorial.state != PusherBattleTutorial.ETutorialBattleState.eSTATE_NONE ) return tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_COIN_TEXT1;
+			if( table.childCount >= 10 )	// a handful of coins at a time, each handful its own combo
+				for( int i = table.childCount - 1; i >= 0; i-- )
+					if( table.GetChild( i ).name == coinName ) GameObject.Find( "pc1" ).SendMessage( "OnTriggerEnter", table.GetChild( i ).GetComponent<Collider>() );
+			if( Input.touchCount == 0 ) EngineHost.Tap( new Vector2( Screen.width / 2f, Screen.height / 2f ) );
+			return false; }, 12000 ) );
 		Assert.True( TapUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_COIN_TEXT2 ) );
 		Assert.Equal( "Tap the table!", Label( "tutorial_d1_d6/d12456_window_a/text" ) );
 		Assert.True( GameObject.Find( "tutorial_d1_d6/d2_s3_area_touch" ) != null );
 		Assert.True( TapUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_COIN_SHOOT_WAIT ) );
 		Assert.False( PauseManager.IsPause( (int)PauseManager.EPauseType.ePAUSE_TOUCH ) );
-		Transform table = GameObject.Find( "coins" ).transform;
-		EngineHost.Tap( new Vector2( Screen.width / 2f, Screen.height / 2f ) );
-		Assert.True( RunUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_COIN_LAND_WAIT, 30 ) );
+		Assert.True( TapUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_COIN_LAND_WAIT, 120 ) );
 		GameObject coin = table.GetChild( table.childCount - 1 ).gameObject;
 		coin.SendMessage( "OnCollisionEnter", new Collision( GameObject.Find( "floor" ).GetComponent<Collider>(), Vector3.zero ) );
 		Assert.True( RunUntil( () => GameObject.Find( "tutorial_d3_7_13/window_a/text" ) != null, 60 ) );
@@ -357,7 +368,6 @@ public class AfterQuestTests : GameTest
 		Assert.True( TapUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_SKULL_COIN_DROP ) );
 		GameObject skull = GameObject.Find( "coins/" + DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_SKULL] );
 		skull.SendMessage( "OnCollisionEnter", new Collision( GameObject.Find( "floor" ).GetComponent<Collider>(), Vector3.zero ) );
-		UnityEngine.Random.seed = 2;	// the boss's stun_fire comes with 30 % of its attacks: a draw that brings the plain attack
 		Assert.True( TapUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_HP1_CHANGE_CHARACTER, 3000 ) );
 		Assert.Equal( 0, player.GetHp( (int)player.activeCardPosition[3] ) );
 		Assert.True( TapUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_BATTLE, 3000 ) );
@@ -382,7 +392,7 @@ public class AfterQuestTests : GameTest
 	[Fact]
 	public void QuestTutorialRunsFromTheItemsAndRouletteToTheBonusDrop()
 	{
-		StartTutorialQuest( TutorialManager.ETutorialState.eSTATE_QUEST, u => u.Items[200005] = 1, 100201, 100301 );
+		StartTutorialQuest( u => u.Items[200005] = 1, 100201, 100301 );
 		TextData.SaveAddText( 211047, "A planet!" );
 		TextData.SaveAddText( 211077, "Roulette!" );
 		PusherQuestTutorial tutorial = PusherManager.Instance().questTutorial;
