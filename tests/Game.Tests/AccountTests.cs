@@ -150,7 +150,7 @@ public class AccountTests : GameTest
 		NoException( "PartnerManager" );
 		Assert.True( player.IsCardIDExist( 100101 ) );
 		Assert.False( player.IsCardIDExist( 100201 ) );
-		Assert.Equal( new[] { 100101 }, m_Server.GetUser( player.userId ).Cards.Select( c => c.CardId ) );
+		Assert.Equal( new[] { 100501, 103801, 103701, 100101 }, m_Server.GetUser( player.userId ).Cards.Select( c => c.CardId ) );	// after the starter cards
 		Assert.Equal( 100101, player.cardDataActive[0].databaseCard.cardId );
 	}
 

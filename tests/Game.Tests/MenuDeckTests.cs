@@ -250,9 +250,12 @@ public class MenuDeckTests : MenuTest
 
 	// ---- the rules the deck and card pages rest on, on the player data behind the title ----
 
-	// Owned cards at level 1 with unique ids 1.. in the given order.
+	// Owned cards at level 1 with unique ids 1.. in the given order (the new account's starter cards
+	// gone from the cards and the decks).
 	static PlayerData Own( PlayerData player, params int[] cardIds )
 	{
+		foreach( CardData c in player.cardData.Where( c => !c.IsEmpty() ).ToArray() ) player.DeleteCard( c.uniqueId );
+		DataManager.Instance().deckDataManager.Reset();
 		for( int i = 0; i < cardIds.Length; i++ ) player.AddCard( cardIds[i], i + 1 );
 		return player;
 	}
@@ -310,7 +313,7 @@ public class MenuDeckTests : MenuTest
 	[Fact]
 	public void EvolutionNeedsTheCapAMaterialAndTheElementOutsideTheDecks()
 	{
-		PlayerData player = LoginNewUser();
+		PlayerData player = Own( LoginNewUser() );
 		player.AddCard( 100101, 1, 19 );
 		player.AddCard( 103801, 2 );
 		player.AddCard( 190001, 3 );

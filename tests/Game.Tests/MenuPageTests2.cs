@@ -145,11 +145,12 @@ public partial class MenuPageTests
 	// J34: behind the title with the tutorial not done (the partner just chosen), the menu starts the
 	// quest tour instead of My Page: the cat comes in, the first text shows, the footer and menu
 	// buttons are switched off, and the tutorial step becomes MENU_QUEST; tapped through, the tour
-	// leads to the quest button, a stage, a helper (Bob) and the start confirm's OK. Back from the
-	// quest, the tour goes on at the gacha, whose tutorial draw (for the player's stones) brings a
-	// card, then at the deck top, whose edit button leads to deck edit, where the cat explains the
-	// edit, has the drawn card set into the helper slot, explains the result and evolution, and
-	// ends: the tutorial is done.
+	// leads to the quest button, a stage, a helper (Bob) and the start confirm's OK, which (the decks
+	// complete with the new account's starter cards) starts the quest, where the quest tutorial shows
+	// its first window. Back from the quest, the tour goes on at the gacha, whose tutorial draw (for
+	// the player's stones) brings a card, then at the deck top, whose edit button leads to deck edit,
+	// where the cat explains the edit, has the drawn card set into the helper slot (the decks, now
+	// complete, saved on leaving), explains the result and evolution, and ends: the tutorial is done.
 	[Fact]
 	public void MenuTutorialStart()
 	{
@@ -158,18 +159,10 @@ public partial class MenuPageTests
 		PlatformsUnity.Instance.userName = "user-Alice";
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlRegisterPlatforms( "Alice" ) ) );
 		PlayerData player = DataManager.Instance().playerData;
-		foreach( int card in new[] { 100101, 100501, 103801, 103701 } )
-			Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( card, card == 100101 ? 1 : 0 ) ) );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );	// the partner
 		m_Server.GetUser( player.userId ).Dia = 5;	// the stones for the tour's draw
 		m_Server.Gachas.Add( new GameServer.Gacha { Id = 1, CostType = 3, Cost = 5, GachaType = 5, CardIds = { 102201 } } );	// the tutorial's
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
-		// The decks as earlier play left them: the leader and three cards, the helper slot (1) free.
-		DeckDataManager decks = DataManager.Instance().deckDataManager;
-		decks.CreateDefaultDeckData( false );
-		foreach( DeckData deck in decks.deckData )
-			for( int i = 1; i < 4; i++ ) deck.deckCardData[i + 1] = player.cardData[i];
-		decks.SetSelectedDeck( null );
-		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlDeckSet() ) );
 		DataManager.Instance().CreateTutorialManager();
 		DataManager.Instance().tutorialManager.state = TutorialManager.ETutorialState.eSTATE_PARTNER;
 		LoadMenuScene();
@@ -189,6 +182,10 @@ public partial class MenuPageTests
 		Assert.True( TapUntil( () => Menu.menuTutorial.state == MenuTutorial.ETutorialMenuState.eSTATE_QUEST_DECK_TAP_WAIT ), "deck tap" );
 		Assert.True( GameObject.Find( "tutorial_hand_sigh/d24_3_skill_sigh" ) != null );	// on the start confirm's OK
 		Assert.Equal( "quest/quest_start_confirm", Menu.questPage.dialogObject.name );
+		Press( Menu.questPage.dialogObject, "ok_btn" );
+		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.PUSHER && PusherManager.Instance() != null &&
+			PusherManager.Instance().questTutorial.state == PusherQuestTutorial.ETutorialQuestState.eSTATE_PROGRESS1_TEXT1, 1200 ), "the quest's tutorial" );
+		Assert.NotNull( GameObject.Find( "tutorial_m4_m5/m4_01window_a/text1" ) );
 
 		DataManager.Instance().tutorialManager.state = TutorialManager.ETutorialState.eSTATE_RESULT;	// as the quest's result leaves it
 		LoadMenuScene();

@@ -18,7 +18,10 @@ public abstract class MenuTest : GameTest
 	protected PlayerData EnterMenu( Action<GameServer.User> setup, int deckCards, params int[] cardIds )
 	{
 		PlayerData player = m_HelperCard == 0 ? LoginNewUser() : _LoginAfterHelper();
-		setup?.Invoke( m_Server.GetUser( player.userId ) );
+		GameServer.User user = m_Server.GetUser( player.userId );
+		user.Cards.Clear();	// the new account's starter cards gone (sold): it holds the given cards only
+		foreach( int[][] deck in user.Decks ) foreach( int[] slot in deck ) slot[0] = 0;
+		setup?.Invoke( user );
 		for( int i = 0; i < cardIds.Length; i++ )
 		{
 			int id = cardIds[i], leader = i == 0 ? 1 : 0;
