@@ -187,7 +187,7 @@ public partial class AppNetworkManager : MonoBehaviour
             // not added.
             if (monsterId > 0 && uniqueId > 0)
             {
-                m_NetDataManager.playerData.AddCard(monsterId, uniqueId, 1, 0, 0);
+                m_NetDataManager.playerData.AddCard(uniqueId, monsterId, 1, 0, 0);
             }
         }
         // デッキを初期化して保存
@@ -756,7 +756,7 @@ public partial class AppNetworkManager : MonoBehaviour
             int uniqueId = System.Convert.ToInt32(valueXmlCard[i, 1]);      //!< ユニークID
             if (monsterId > 0 && uniqueId > 0)
             {
-                m_NetDataManager.playerData.AddCard(monsterId, uniqueId, 1, 0, 0);
+                m_NetDataManager.playerData.AddCard(uniqueId, monsterId, 1, 0, 0);
             }
         }
         // デッキを初期化して保存
