@@ -320,7 +320,7 @@ public class AfterQuestTests : GameTest
 	// after the pot, reel, chain and skill pages a swipe up from the third card's button plays its
 	// skill; a skull coin falls, and its pages follow once it lands; the enemy's attack takes a
 	// card's HP, the reserve card comes in, and the last pages hand over to the battle: the pause
-	// lifted, skull coins dropped again.
+	// lifted, the enemy still standing and the battle going on, skull coins dropped again.
 	[Fact]
 	public void BattleTutorialTeachesTheCoinShot()
 	{
@@ -372,6 +372,8 @@ public class AfterQuestTests : GameTest
 		Assert.Equal( 0, player.GetHp( (int)player.activeCardPosition[3] ) );
 		Assert.True( TapUntil( () => tutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_BATTLE, 3000 ) );
 		Assert.Equal( PusherBattleTutorial.BATTLE_CARD_IDS[6], player.GetActiveCard( 3 ).databaseCard.cardId );
+		Assert.True( DataManager.Instance().bossDataManager.GetTotalHP() > 0 );	// the enemy still stands
+		Assert.True( PusherManager.Instance().pusherBattle.IsAttackEnable() );
 		Assert.False( PauseManager.IsPause( 512 ) );
 		Assert.True( DropBoxObject.Instance().isDropSkullCoin );
 		NoException();
