@@ -356,7 +356,7 @@ public partial class AppNetworkManager : MonoBehaviour {
 	void _XmlAnalyzeUpdateData(string xmlString)
 	{
 		// 最初に、ステータスを読み込む
-		object[,] val_array = _AnalyzeArrayXml(xmlString, TRY_CALL_VALID_PAYMENT_LIMIT);
+		object[,] val_array = _AnalyzeArrayXml(xmlString, 20);
 		for (int i = 0; i < val_array.GetLength(0); ++i)
 		{
 			// プレイヤー情報
