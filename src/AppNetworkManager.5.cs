@@ -571,8 +571,8 @@ public partial class AppNetworkManager : MonoBehaviour
 			}
 		}else
 		{
-			// This branch calls MenuManager.Instance() without the null check used elsewhere.
-			MenuManager.Instance().myPage.gachaPanelButtonData = null;
+			// This branch clears the gacha panel data, with the same null check used elsewhere.
+			if( MenuManager.Instance() != null )MenuManager.Instance().myPage.gachaPanelButtonData = null;
 		}
 		
 		//========================0926
