@@ -559,11 +559,14 @@ public partial class AppNetworkManager : MonoBehaviour
             // The server sends the rate as a whole-number percentage, for example 150 becomes 1.5.
             specialCoinRate = specialCoinRate / (float)100;
 
-            ResultManager.Instance().resultData.rankNumDaily = rankNumDaily;
-            ResultManager.Instance().resultData.rankNumTotal = rankNumTotal;
-            ResultManager.Instance().resultData.rankPointDaily = rankPointD;
-            ResultManager.Instance().resultData.rankPointTotal = rankPointT;
-            ResultManager.Instance().resultData.rankPointUp = rankPointUp;
+            if ((ResultManager.Instance() != null))
+            {
+                ResultManager.Instance().resultData.rankNumDaily = rankNumDaily;
+                ResultManager.Instance().resultData.rankNumTotal = rankNumTotal;
+                ResultManager.Instance().resultData.rankPointDaily = rankPointD;
+                ResultManager.Instance().resultData.rankPointTotal = rankPointT;
+                ResultManager.Instance().resultData.rankPointUp = rankPointUp;
+            }
         }
         //特殊なコイン倍率
         m_NetDataManager.questManager.coinSpecialRate = specialCoinRate;
