@@ -556,7 +556,7 @@ public partial class AppNetworkManager : MonoBehaviour
         int     value_0, value_1, value_2, value_3, value_4, value_5, value_6, value_7, value_8,
                 value_9, value_10, value_13, value_14, value_15, value_16, value_17, value_18, value_19;
         double  value_11, value_12;
-        object[,]   value = XmlRpcAnalyze.GetValueFromArrayString( xmlString, TRY_CALL_VALID_PAYMENT_LIMIT );
+        object[,]   value = XmlRpcAnalyze.GetValueFromArrayString( xmlString, 20 );
         for( int i = 0; i < value.GetLength( 0 ); i ++ )
         {
             value_0  = System.Convert.ToInt32(  value[ i, 0 ] ); // プレイヤー：レベル
