@@ -19,6 +19,7 @@ public class BannerData : InfoData
 	private string			m_SpriteName;		// スプライト名.
 	private EBannerState	m_State;			// 状態.
 	private WWW				m_WWW;				// ロード用.
+	private Coroutine		m_LoadCoroutine;	// ロード用コルーチン.
 
 	//-------------------------------------------------------------
 	// public static メソッド.
@@ -220,7 +221,7 @@ public class BannerData : InfoData
 			return;
 		}
 		// download処理.
-		DataManager.Instance().StartCoroutine(Load());
+		m_LoadCoroutine = DataManager.Instance().StartCoroutine(Load());
 	}
 	
 	/// <summary>
@@ -295,7 +296,10 @@ public class BannerData : InfoData
 		}
 		
 		// コールチン終了.
-		DataManager.Instance().StopCoroutine("Load");
+		if (m_LoadCoroutine != null) {
+			DataManager.Instance().StopCoroutine(m_LoadCoroutine);
+			m_LoadCoroutine = null;
+		}
 		
 		// 状態を解除する.
 		AppNetworkManager.Instance().etcetera.HideActiveView();

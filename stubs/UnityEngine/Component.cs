@@ -86,6 +86,9 @@ namespace UnityEngine
 		// Stops the coroutines of this behaviour that were started by name.
 		public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, methodName); }
 
+		// Stops the one coroutine that StartCoroutine returned.
+		public void StopCoroutine(Coroutine routine) { if (routine != null && ReferenceEquals(routine.m_Owner, this)) EngineHost.Stop(routine); }
+
 		public static void print(object message) { Debug.Log(message); }
 	}
 }

@@ -398,7 +398,7 @@ namespace UnityEngine
 				if (!co.m_Done && Ready(co, endOfFrame)) Advance(co);
 		}
 
-		static void Stop(Coroutine co)
+		internal static void Stop(Coroutine co)
 		{
 			co.m_Done = true;
 			co.m_Stack.Clear();
