@@ -609,7 +609,7 @@ public class BossCharacterAttack
 		string fx_shield_name = "fx_shield" + number;
 		GameObject a_shield_sign = GameLoader.Instance().AssetLoadObject("UI/prefab/parts/pusher/VFX/" + fx_shield_name, PusherManager.Instance().panelVfx);
 		// The shield sign is always loaded but only shown and tracked when a stored shield is
-		// used; otherwise it stays hidden.
+		// used; otherwise it is destroyed.
 		a_shield_sign.SetActive(false);
 
 		PlayerData a_data = DataManager.Instance().playerData;
@@ -682,6 +682,7 @@ public class BossCharacterAttack
 			//キャラ位置分ずらす
 			_pos.x = 106 * attackNo;
 			//セット
+			GameObject.Destroy(a_shield_sign);
 			a_damage.transform.localPosition = _pos;
 			a_damage.gameObject.SetActive(true);
 			a_damage.GetComponent<TweenColorObneren>().enabled = true;
@@ -692,6 +693,7 @@ public class BossCharacterAttack
 		{
 			DamageCalc calc_magic = new DamageCalc();
 			BossData a_boss_data_magic = DataManager.Instance().bossDataManager.bossDataList[m_EnemyNo];
+			GameObject.Destroy(a_shield_sign);
 			calc_magic.isPlayerAttack = false;
 			calc_magic.attack = a_boss_data_magic.attack;						// 攻撃力
 			calc_magic.attackLevel = a_boss_data_magic.level;					// 攻撃側のレベル
