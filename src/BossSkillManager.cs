@@ -1314,7 +1314,7 @@ public class BossSkillManager : MonoBehaviour
 		{
 			BossData bossData = bossDataManager.bossDataList[i];
 
-			for( int j = 0; j < bossData.usedSkillIDList.Count; j++ )
+			for( int j = bossData.usedSkillIDList.Count - 1; j >= 0; j-- )
 			{
 				if( bossData.usedSkillIDList[j] == skillID )
 				{
