@@ -324,7 +324,7 @@ public partial class CardData
 			}
 
 			// レベル表示を非表示
-			if( disableLevel )
+			if( disableLevel && levelTransform != null )
 			{
 				levelTransform.gameObject.SetActive(false);
 			}
