@@ -40,8 +40,8 @@ public class CommonButton : MonoBehaviour {
       }
     }
     if (m_ScrollPanel) {
-      m_ColliEnableYTop = (m_ScrollPanel.clipRange.w / 2.0f) + (m_ScrollPanel.clipRange.y / 2.0f);
-      m_ColliEnableYBottm = (-m_ScrollPanel.clipRange.w / 2.0f) + (m_ScrollPanel.clipRange.y / 2.0f);
+      m_ColliEnableYTop = (m_ScrollPanel.clipRange.w / 2.0f) + m_ScrollPanel.clipRange.y;
+      m_ColliEnableYBottm = (-m_ScrollPanel.clipRange.w / 2.0f) + m_ScrollPanel.clipRange.y;
     }
   }
 
