@@ -396,7 +396,7 @@ public class DamageCalc {
 			float	atkCork		= (float)atk;
 
 			//攻撃力計算
-			atkCork = atkCork * ( 1.0f + m_AttackStatus ) * ( 1.0f + attrRatio );
+			atkCork = atkCork * ( 1.0f + m_AttackStatus ) * ( 1.0f + attrRat );
 			
 			//防御力計算
 			//値が加算になるとプレイヤーとの差が開くので算出方式を変更(20170710)
