@@ -200,7 +200,7 @@ public class DatabaseBoss {
           words[ j ] = "0";
         }
         
-        // The eTYPE_TYPE column has no case here, so type always keeps its constructor default.
+        // Each column index selects the field it fills; unknown columns keep the constructor default.
         switch( type ) {
         case EBossDataType.eTYPE_ID:
           if( !int.TryParse( words[ j ], out w ) ) {
@@ -227,6 +227,13 @@ public class DatabaseBoss {
             DebugCommon.Assert( false );
           }
           table[ i ].attribute = (CommonDefine.EAttribute) w;
+          break;
+
+        case EBossDataType.eTYPE_TYPE:
+          if( !int.TryParse( words[ j ], out w ) ) {
+            DebugCommon.Assert( false );
+          }
+          table[ i ].type = (CommonDefine.EType) w;
           break;
 
         case EBossDataType.eTYPE_LEVEL:
