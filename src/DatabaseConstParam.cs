@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 ///  定数パラメータ用データベース
@@ -207,7 +208,7 @@ public class DatabaseConstParam
 		DatabaseConstParam[] databaseConstParam = Load();
 
 		// キーに対応するパラメータを取得
-		if ( float.TryParse( databaseConstParam[ (int)keyType ].param, out val_flt ) == false )
+		if ( float.TryParse( databaseConstParam[ (int)keyType ].param, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val_flt ) == false )
 		{
 			DebugCommon.Assert( false );
 		}
@@ -282,7 +283,7 @@ public class DatabaseConstParam
 			if ( databaseConstParam[ i ].key == key )
 			{
 				// キーに対応するパラメータを取得
-				if ( float.TryParse( databaseConstParam[ i ].param, out val_flt ) == false )
+				if ( float.TryParse( databaseConstParam[ i ].param, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val_flt ) == false )
 				{
 					DebugCommon.Assert( false );
 				}
