@@ -146,8 +146,10 @@ public class DeckTopCardButton : CommonButton
 		{
 			// Timings are taken from an existing icon so the reshown icons pulse in step with the
 			// others.
-			float time1 = GameObject.Find( "card_level" ).animation[ "pingpong_scale1" ].time;
-			float time2 = GameObject.Find( "card_rare" ).animation[ "pingpong_scale2" ].time;
+			GameObject levelIcon = GameObject.Find( "card_level" );
+			GameObject rareIcon = GameObject.Find( "card_rare" );
+			float time1 = levelIcon != null ? levelIcon.animation[ "pingpong_scale1" ].time : 0.0f;
+			float time2 = rareIcon != null ? rareIcon.animation[ "pingpong_scale2" ].time : 0.0f;
 
 			transform.FindChild( "card_level" ).gameObject.SetActive( true );
 			transform.FindChild( "card_rare" ).gameObject.SetActive( true );
