@@ -51,6 +51,8 @@ public class Dialog
 	/// </summary>
 	public void Play( GameObject parentObj, string filename, string text )
 	{
+		Destroy( );
+
 		m_ParentObj = parentObj;
 		m_Filename = filename;
 		m_Text = text;
