@@ -91,8 +91,13 @@ public class EventGachaTable : GachaTableBase
 		int cardMax = playerData.cardMax;
 		if( cardNum < cardMax )
 		{
-			// Only card space is checked here; item shortage does not lower the count.
-			return 1; // 引ける.
+			// Card space and the held cost items are both checked here.
+			int itemID = ItemData.GetItemIdByServerId( m_GachaInfo.costItemID );
+			int itemNum = playerData.itemData.GetItemNum( (ItemData.EItemType)itemID );
+			if( itemNum >= m_GachaInfo.cost )
+			{
+				return 1; // 引ける.
+			}
 		}
 		return 0;    //引けない.
 	}
