@@ -122,12 +122,16 @@ public class GachaGetEffect
 		case CommonDefine.ETreasureBoxType.eBOX_TYPE_RED:
 			leftStar.spriteName = "star_large";
 			rightStar.gameObject.SetActive( false );
+			leftKey.SetActive( true );
 			rightKey.SetActive( false );
 			break;
 		case CommonDefine.ETreasureBoxType.eBOX_TYPE_GOLD:
 		case CommonDefine.ETreasureBoxType.eBOX_TYPE_SILVER:
 			leftStar.spriteName = "star_large";
 			rightStar.spriteName = "star_large";
+			rightStar.gameObject.SetActive( true );
+			leftKey.SetActive( true );
+			rightKey.SetActive( true );
 			break;
 		}
 	}
