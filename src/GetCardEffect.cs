@@ -629,7 +629,7 @@ public class GetCardEffect
 		// Init turned all three frames on, so only one of the card or item frames is left showing
 		// after this.
 		bool soulFlag = false;
-		for( int i=0;i<m_GetCardEffectType.Length;i++ )
+		for( int i=0;m_GetCardEffectType != null && i<m_GetCardEffectType.Length;i++ )
 		{
 			if( m_GetCardEffectType[i].getType == GetCardEffectType.EGetType.eTYPE_CARD )
 			{
