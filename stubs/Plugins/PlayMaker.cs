@@ -46,6 +46,7 @@ namespace HutongGames.PlayMaker
 	{
 		public string Name;
 		public bool UseVariable;
+		public bool IsNone { get { return UseVariable && string.IsNullOrEmpty(Name); } }	// set to use a variable, and none named
 	}
 
 	public class FsmGameObject : NamedVariable
@@ -53,7 +54,10 @@ namespace HutongGames.PlayMaker
 		public GameObject Value;
 	}
 
-	public class FsmVector3 : NamedVariable { }
+	public class FsmVector3 : NamedVariable
+	{
+		public Vector3 Value;
+	}
 
 	public class FsmOwnerDefault
 	{

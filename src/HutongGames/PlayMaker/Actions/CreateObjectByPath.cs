@@ -40,6 +40,15 @@ namespace HutongGames.PlayMaker.Actions
 			// Loads by path only, with no parent and no name passed to the loader.
 			GameObject obj = GameLoader.Instance().AssetLoadObject(this.objectPath, null, null);
 			
+			if (obj != null) {
+				if (!position.IsNone) {
+					obj.transform.position = position.Value;
+				}
+				if (!rotation.IsNone) {
+					obj.transform.eulerAngles = rotation.Value;
+				}
+			}
+			
 			storeObject.Value = obj;
 			
 			Finish();
