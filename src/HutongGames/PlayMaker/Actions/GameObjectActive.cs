@@ -68,6 +68,10 @@ namespace HutongGames.PlayMaker.Actions
 					go.GetComponent<UISprite>().Update();
 				}
 			}
+			else
+			{
+				go.SetActive(active);
+			}
 		}
 		#endregion SetActive
 		
