@@ -36,6 +36,8 @@ namespace HutongGames.PlayMaker.Actions
             {
                 _FadeOut();
             }
+
+            Finish();
         }
 
         void _FadeIn()
