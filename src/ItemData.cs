@@ -281,9 +281,8 @@ public class ItemData
     /// <param name="useNum">アイテムの減少数</param>
     public void UseItem(ItemData.EItemType type, int useNum = 1)
     {
-        // Only an empty stock stops use; useNum larger than the stock still runs the effect for
-        // the full useNum while the stock drops to zero.
-        if (m_ItemNum[(int)type] <= 0)
+        // An empty stock, or useNum larger than the stock, stops use.
+        if (m_ItemNum[(int)type] <= 0 || m_ItemNum[(int)type] < useNum)
         {
             return;
         }
