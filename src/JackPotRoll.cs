@@ -14,7 +14,7 @@ public class JackPotRoll : MonoBehaviour
         float[] rotation = new float[4];
         for (int i = 0; i < 4; i++)
         {
-            rotation[i] = McPrefs.GetFloat("JackpotRollRotation" + i, 0.0f);
+            rotation[i] = McPrefs.GetFloat("JackpotRollRotation" + i, i == 3 ? 1.0f : 0.0f);
         }
         transform.localRotation = new Quaternion(rotation[0], rotation[1], rotation[2], rotation[3]);
 
@@ -34,7 +34,7 @@ public class JackPotRoll : MonoBehaviour
     public void Reset()
     {
         //穴部の初期化
-        transform.localRotation = new Quaternion();
+        transform.localRotation = Quaternion.identity;
         // Must match the start speed set in Awake.
         m_RotationSpeed = 50f;
     }
