@@ -130,10 +130,10 @@ public class JackpotData
 	/// </summary>
 	public void Load()
 	{
-		// A missing key loads as 0, not as the 500 or 1000 the constructor sets, so a fresh save
-		// starts with empty pools.
-		m_JackpotNum = McPrefs.GetFloat("JackpotCoinNum", 0);
-		m_SocialJackpotNum = McPrefs.GetFloat("SocialJackpotCoinNum", 0);
+		// A missing key loads as the same 500 or 1000 the constructor sets, so a fresh save
+		// starts with the initial pools.
+		m_JackpotNum = McPrefs.GetFloat("JackpotCoinNum", JACKPOT_NUM);
+		m_SocialJackpotNum = McPrefs.GetFloat("SocialJackpotCoinNum", SOCIAL_JACKPOT_NUM);
 		// The stored int is cast back without a range check. Reordering EGetJackpotType changes
 		// what already saved ids mean.
 		m_GetJackpotType = (JackpotData.EGetJackpotType)McPrefs.GetInt("GetJackpotTypeId", 0);
