@@ -485,6 +485,7 @@ public class LoadAssetBundle : MonoBehaviour
 		m_Filename = new string[ASSET_FILE_NAME_TABLE.Length];
 
 		// 更新チェック手動
+		hasChanged = false;
 		string[] files = www.text.Split();
 		for(int i=0;i< (files.Length-1);i++)
 		{
@@ -498,8 +499,6 @@ public class LoadAssetBundle : MonoBehaviour
 				m_Hash[idx]	= hash;
 				m_Filename[idx]	= file;
 				m_UpdateFile[idx]	= false;
-
-				hasChanged = false;
 
 				if( McPrefs.GetString( "asset"+file,string.Empty) != hash ){
 					m_UpdateFile[idx] = true;
@@ -546,7 +545,7 @@ public class LoadAssetBundle : MonoBehaviour
 			Debug.Log("##############IsVersionCached Check="+Caching.IsVersionCached( assetBundleUrl ,version));
 			www = WWW.LoadFromCacheOrDownload(assetBundleUrl, version);
 
-			if (hasChanged) {//データが変わっているときはここ...
+			if (hasChanged && i == 0) {//データが変わっているときはここ...
                 string deviceId = SystemInfo.deviceUniqueIdentifier;
                 byte [] b_Id = System.Text.Encoding.UTF8.GetBytes(deviceId);
                 deviceId = System.Convert.ToBase64String(b_Id);
