@@ -228,7 +228,7 @@ public class LoginBonusData
 	public bool IsExistNextBonus()
 	{
 		// 現在の日時
-		string nowDateTime = System.DateTime.Now.ToString("yyyy/MM/dd,HH:mm:ss");
+		string nowDateTime = System.DateTime.Now.ToString("yyyy/MM/dd,HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 		// The fixed format above makes index 0 the date and index 1 the time. Each later split
 		// relies on this.
 		string[] nowDateTimeSplit = nowDateTime.Split(new char[] { ',' });
