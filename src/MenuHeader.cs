@@ -298,6 +298,7 @@ public class MenuHeader
             }
             else
             {
+                m_PrevExpNum = m_PlayerData.exp;
                 m_ExpLabel.text = TextData.GetTextByID(110046);
             }
 
