@@ -208,7 +208,7 @@ public class MenuPageCDK : MenuPageFriendSub
 	{
 		// When the closing animation ends, control passes to whichever state the parent queued in
 		// NextState.
-		if ( !m_parent.PageObject.animation.isPlaying )
+		if ( !m_parent.PageObject || !m_parent.PageObject.animation.isPlaying )
 		{
 			m_parent._ChangeState( m_parent.NextState);
 		}
