@@ -1838,7 +1838,7 @@ public class MenuPageDeckEvolution : MenuPageBase
 				num++;
 			}
 			MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(130108), transform.gameObject);
-			MenuUtility.SetActive("scroll_panel/alert_table/alert_grid/text_alert_" + num, true, transform.gameObject);
+			MenuUtility.SetActive("text_alert_" + num, true, transform.gameObject);
 			num++;
 			// The base card's cost is compared with the cost of the card it evolves into, found
 			// through nextCardId.
