@@ -453,10 +453,11 @@ public class MenuPageDeckHaving : MenuPageBase
 			//キャンセル音
 			SoundCommon.PlaySound("sound_sys_cancel", false);
 			
-			// There is no return here, so the center button below is still checked in the same
+			// Returning here keeps the center button below from being checked in the same
 			// frame on the object that the out state is animating.
 			m_NextState = EDeckHavingPageState.eSTATE_CARD_LIST_IN;
 			_ChangeState(EDeckHavingPageState.eSTATE_DETAIL_OUT);
+			return;
 		}
 
 		// Both back and the center button lead back to the list; they differ only in sound.
