@@ -455,6 +455,7 @@ public class MenuPageDeckSell : MenuPageBase
       // list object was deleted when the detail page was loaded.
       m_NextState = EDeckSellPageState.eSTATE_SELECT_IN;
       _ChangeState(EDeckSellPageState.eSTATE_DETAIL_OUT);
+      return;
     }
 
     CommonButton okButton = m_PageObject.transform.Find("scroll_panel/center_btn").GetComponent<CommonButton>();
@@ -531,6 +532,7 @@ public class MenuPageDeckSell : MenuPageBase
       // beneath the dialog.
       m_NextState = EDeckSellPageState.eSTATE_SELECT_LOOP;
       _ChangeState(EDeckSellPageState.eSTATE_CONFIRM_OUT);
+      return;
     }
     
     //========================================================================
