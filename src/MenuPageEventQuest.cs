@@ -1187,7 +1187,7 @@ public class MenuPageEventQuest : MenuPageQuest
 		// The coop list is built into the page object just loaded.
 		m_CoopSelect.MakeCoopList(m_PageObject);
 		// 表示テキスト設定.
-		MenuUtility.SetText(m_PageObject.name + "title/title_label", TextData.GetTextByID(SELECT_COOP_TITLE), null);
+		MenuUtility.SetText("title/title_label", TextData.GetTextByID(SELECT_COOP_TITLE), m_PageObject);
 		MenuUtility.SetFooterText(FOOTER_TEXT_QUEST_COOP);
 		
 		// アニメーション.
