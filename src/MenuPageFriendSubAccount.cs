@@ -130,7 +130,11 @@ public class MenuPageFriendSubAccount : MenuPageFriendSub
 		// disabled. The existing component is reused, so entering the screen again does not add a
 		// second one.
 		var textAccount = nameInput.transform.Find("text_account").GetComponent<UILabel>();
-		var textAccountSys = textAccount.GetComponent<UISysFontLabel>() ?? textAccount.gameObject.AddComponent<UISysFontLabel>();
+		var textAccountSys = textAccount.GetComponent<UISysFontLabel>();
+		if( textAccountSys == null )
+		{
+			textAccountSys = textAccount.gameObject.AddComponent<UISysFontLabel>();
+		}
 		textAccountSys.AppleFontName = string.Empty;
 		textAccount.enabled = false;
 		textAccountSys.color = new Color(0f, 0f, 0f, 1f);
