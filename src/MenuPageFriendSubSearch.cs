@@ -282,6 +282,7 @@ public class MenuPageFriendSubSearch : MenuPageFriendSub
 			// Scroll back to the top so a fresh list does not open at the previous scroll
 			// position.
 			m_parent.PageObject.transform.FindChild("scroll_bar").GetComponent<UIScrollBar>().scrollValue = 0;
+			parent.gameObject.SetActive(true);
 			
 			//フレンド作成.
 			int friendNum = m_parent.FriendInfo.Count;
