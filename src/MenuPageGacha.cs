@@ -1157,7 +1157,7 @@ public class MenuPageGacha : MenuPageBase
     private void _UpdateStateGachaConfirmLoop()
     {
         // OKがタップされた場合
-        CommonButton yes = GameObject.Find(CONFIRM_OBJECT_NAME + "yes_btn").GetComponent<CommonButton>();
+        CommonButton yes = m_DialogObject.transform.Find("yes_btn").GetComponent<CommonButton>();
         if (yes.isTap)
         {
             // タップフラグのリセット
@@ -1172,7 +1172,7 @@ public class MenuPageGacha : MenuPageBase
         }
         
         // キャンセルがタップされた場合
-        CommonButton no = GameObject.Find(CONFIRM_OBJECT_NAME + "no_btn").GetComponent<CommonButton>();
+        CommonButton no = m_DialogObject.transform.Find("no_btn").GetComponent<CommonButton>();
         if (no.isTap)
         {
             // タップフラグのリセット
