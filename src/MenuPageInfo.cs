@@ -171,6 +171,7 @@ public class MenuPageInfo : MenuPageBase
 			this._ChangeState(MenuPageInfo.EInfoPageState.eSTATE_MANAGE_INFO_LIST_OUT);
 			break;
 		case MenuPageInfo.EInfoPageState.eSTATE_MANAGE_INFO_DETAIL_LOOP:
+			this.DestroyWebView();
 			this._ChangeState(MenuPageInfo.EInfoPageState.eSTATE_MANAGE_INFO_DETAIL_OUT);
 			break;
 		case MenuPageInfo.EInfoPageState.eSTATE_FRIEND_INFO_LIST_LOOP:
