@@ -166,8 +166,8 @@ public class MenuPageOption : MenuPageBase
 		_SetBgmButton();
 		_SetSeButton();
 		
-		// The path is built by plain concatenation of the object name and "title/title_label".
-		MenuUtility.SetText(m_PageObject.name + "title/title_label", TextData.GetTextByID(OPTION_TITLE), null);
+		// The title label is looked up under the page object.
+		MenuUtility.SetText("title/title_label", TextData.GetTextByID(OPTION_TITLE), m_PageObject);
 		MenuUtility.SetFooterText(FOOTER_TEXT_OPTION);
 	}
 	
