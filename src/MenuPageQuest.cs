@@ -1039,8 +1039,11 @@ public class MenuPageQuest : MenuPageBase
   ****************************************/
   private void _UpdateStateStageInNetworkError()
   {
-  //エリア選択ループに戻す
-    _ChangeState(EQuestPageState.eSTATE_AREA_LOOP);
+  //読み込み中のページのループに戻す
+    if(m_PageObject != null && m_PageObject.name == MenuPageQuest.COOP_OBJECT_NAME)
+      _ChangeState(EQuestPageState.eSTATE_COOP_LOOP);
+    else
+      _ChangeState(EQuestPageState.eSTATE_AREA_LOOP);
   }
 
   /****************************************
