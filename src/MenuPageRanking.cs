@@ -1525,7 +1525,7 @@ public class MenuPageRanking : MenuPageBase
 			trans.localPosition = new Vector3( pos.x, pos.y + BUTTON_HEIGHT, pos.z );
 		}
 
-		MenuUtility.SetActive( "btn_04", false, buttonTable.gameObject );
+		MenuUtility.SetActive( "btn_04", !isHidePrevDailyButton, buttonTable.gameObject );
 
 		if ( isHidePrevTotalButton )
 		{
@@ -1716,8 +1716,8 @@ public class MenuPageRanking : MenuPageBase
 
 				// ランキングポイント
 				string rankingPointText = m_RankingParam[ i ].rankingPoint + TextData.GetTextByID( m_RankingParam[ i ].unitTextId );
-				MenuUtility.SetText( "ranking_point", rankingPointText, m_RankingTable[ i ] );
 				MenuUtility.SetText( "ranking_point", string.Empty, m_RankingTable[ i ] );
+				MenuUtility.SetText( "ranking_point", rankingPointText, m_RankingTable[ i ] );
 			}
 			else
 			{
