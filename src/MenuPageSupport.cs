@@ -506,7 +506,7 @@ public class MenuPageSupport : MenuPageBase
 		// back_red_btn returns to the top list the same way, but does not respond to the device
 		// back key.
 		CommonButton svBackRedButton =  m_PageObject.transform.FindChild("back_red_btn").GetComponent<CommonButton>();
-		if(svBackRedButton.isTap)
+		if(m_State == ESupportPageState.eSTATE_SUPPORT_DETAIL_LOOP && svBackRedButton.isTap)
 		{
 			svBackRedButton.ResetTap();
 			
@@ -589,13 +589,14 @@ public class MenuPageSupport : MenuPageBase
 				
 				SoundCommon.PlaySound("sound_sys_decide", false);
 
-				// Several taps in one frame would each overwrite the category and restart TOP_OUT,
+				// Several taps in one frame each overwrite the category,
 				// so the last tapped button wins.
 				m_SelectedCategory = (ESupportCategory)i;
 				m_NextState = ESupportPageState.eSTATE_SUPPORT_DETAIL_IN;
 				// Entering TOP_OUT plays the out animation; the detail page is loaded only after
 				// it ends, when TOP_OUT's update moves to m_NextState.
-				_ChangeState(ESupportPageState.eSTATE_SUPPORT_TOP_OUT);
+				if(m_State != ESupportPageState.eSTATE_SUPPORT_TOP_OUT)
+					_ChangeState(ESupportPageState.eSTATE_SUPPORT_TOP_OUT);
 			}
 		}
 	}
