@@ -284,7 +284,11 @@ public class MenuPageVIPDetail : MenuPageBase
             //カードの色
             string appealillustColorName = "red";
             Material mat2 = null;
-            mat2 = LoadAssetBundle.Load("UI/material/card/bg/card_bg_N_" + appealillustColorName) as Material;
+            if (rarCardColor == "N" || rarCardColor == "R") {
+                mat2 = LoadAssetBundle.Load("UI/material/card/bg/card_bg_" + rarCardColor + "_" + appealillustColorName) as Material;
+            } else {
+                mat2 = LoadAssetBundle.Load("UI/material/card/bg/card_bg_" + rarCardColor) as Material;
+            }
 
             UITexture texture2 = vipCardBgTrans.GetComponent<UITexture>();
             if (texture2) {
@@ -497,7 +501,8 @@ public class MenuPageVIPDetail : MenuPageBase
 
         if (CardDetailflag) {
             // Lets outside code open the detail view by setting the flag. cardId is left as it
-            // was, and the flag is not cleared here.
+            // was, and the flag is cleared here so it opens only once.
+            CardDetailflag = false;
             _ChangeState(EVIPPageState.eSTATE_VIP_CARD_DETAIL);
         }
     }
