@@ -64,7 +64,9 @@ public class MenuUtility{
 				}
 				sysLabel.AppleFontName = string.Empty;
 				sysLabel.Text = text;	
-				sysLabel.FontColor = label.color;
+				if( label != null ){
+					sysLabel.FontColor = label.color;
+				}
 				sysLabel.FontSize = 25;
 				sysLabel.IsBold = true;
 				sysLabel.Pivot = SysFontText.PivotAlignment.TopLeft;
@@ -184,6 +186,7 @@ public class MenuUtility{
 			
 			// ダイアログ削除
 			DeleteDialog( dialogObject );
+			return;
 		}
 
 		// ダイアログを探して非表示アニメーション再生
@@ -274,9 +277,8 @@ public class MenuUtility{
 		if( ColorObneren != null ){
 			if( isIn == true ){
 				time = ColorObneren[0].duration;
-			}else{
-				// Unlike the two methods above, this reads tween 1 without checking that it
-				// exists.
+			}else if( ColorObneren.Length > 1 ){
+				// Like the two methods above, tween 1 is read only when it exists.
 				time = ColorObneren[1].duration;
 			}
 		}
