@@ -6,7 +6,7 @@ public class NewInfoData : InfoData
 	#region PUBLIC METHOD
 
 	/// <summary>
-	/// Only the base fields are copied; linkInfoID is not, so a copy falls back to ID 0.
+	/// The base fields and linkInfoID are copied.
 	/// </summary>
 	public NewInfoData Copy()
 	{
@@ -21,7 +21,8 @@ public class NewInfoData : InfoData
 				minute		= this.m_Minute,
 				second		= this.m_Second,
 				priority	= this.m_Priority,
-				linkType	= this.m_LinkType
+				linkType	= this.m_LinkType,
+				linkInfoID	= this.m_LinkInfoID
 			};
 	}
 
