@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 //==============================================================
 /** @brief	アニメーションをコード化しやすい対象を追加 */
@@ -29,6 +30,8 @@ public class ObnerenAnimation : MonoBehaviour {
     int m_PauseType;
     bool m_StopIgnoreLoop;
     bool m_PauseChild;
+    bool m_PauseByGlobal;
+    List<Behaviour> m_PausedBehaviours = new List<Behaviour>();
 
     public float time
     {
@@ -77,15 +80,17 @@ public class ObnerenAnimation : MonoBehaviour {
 				// every frame.
 				PauseOwn( true, m_PauseChild );
 				m_Pause = true;
+				m_PauseByGlobal = true;
 			}
 			return;
 		}
 		else 
 		{
-			if( m_Pause == true )
+			if( m_Pause == true && m_PauseByGlobal == true )
 			{
                 PauseOwn( false, m_PauseChild );
 				m_Pause = false;
+				m_PauseByGlobal = false;
 			}
 		}
 
@@ -150,6 +155,7 @@ public class ObnerenAnimation : MonoBehaviour {
 		// Unlike PauseOwn, this also sets m_Pause, which _IsStopInternal reads to skip tweens and
 		// sprite animations.
 		m_Pause = pause;
+		m_PauseByGlobal = false;
 		_PauseInternal( pause, _transform, isActionChild );
 	}
 	public bool IsStop( Transform _transform, bool isActionChild = true ,bool ignoreLoop = false)
@@ -163,6 +169,22 @@ public class ObnerenAnimation : MonoBehaviour {
 	public void SetStopType( EStopType stopType )
 	{
 		m_StopType = stopType;
+	}
+
+	private void _PauseBehaviour( Behaviour behaviour )
+	{
+		if( behaviour.enabled == true )
+		{
+			behaviour.enabled = false;
+			m_PausedBehaviours.Add( behaviour );
+		}
+	}
+	private void _ResumeBehaviour( Behaviour behaviour )
+	{
+		if( m_PausedBehaviours.Remove( behaviour ) )
+		{
+			behaviour.enabled = true;
+		}
 	}
 
 
@@ -184,6 +206,7 @@ public class ObnerenAnimation : MonoBehaviour {
 			{
 				state.time = time;
 			}
+			_animation.enabled = true;
 			_animation.Play();
 		}
 		if( null != _tweenPos )
@@ -253,8 +276,8 @@ public class ObnerenAnimation : MonoBehaviour {
 		{
 			_animation.enabled = false;
 		}
-		// Tweens and sprite animations are only disabled here, so a later resume re-enables them
-		// from where they were.
+		// Tweens and sprite animations are only disabled here, so they keep the state they were
+		// in.
 		if( null != _tweenPos )
 		{
 			_tweenPos.enabled = false;
@@ -325,29 +348,29 @@ public class ObnerenAnimation : MonoBehaviour {
 			}
 			if( null != _tweenPos )
 			{
-				_tweenPos.enabled = false;
+				_PauseBehaviour( _tweenPos );
 			}
 			if( null != _tweenColor )
 			{
-				_tweenColor.enabled = false;
+				_PauseBehaviour( _tweenColor );
 			}
 			if( null != _tweenPosesObneren ) 
 			{
 				for( int i=0; i<_tweenPosesObneren.Length; i++ )
 				{
-					_tweenPosesObneren[i].enabled = false;
+					_PauseBehaviour( _tweenPosesObneren[i] );
 				}
 			}
 			if( null != _tweenColorsObneren ) 
 			{
 				for( int i=0; i<_tweenColorsObneren.Length; i++ )
 				{
-					_tweenColorsObneren[i].enabled = false;
+					_PauseBehaviour( _tweenColorsObneren[i] );
 				}
 			}
             if (_uiSpriteAnimation != null)
             {
-                _uiSpriteAnimation.enabled = false;
+                _PauseBehaviour( _uiSpriteAnimation );
             }
 
 		}
@@ -366,31 +389,30 @@ public class ObnerenAnimation : MonoBehaviour {
 			}
 			if( null != _tweenPos )
 			{
-				_tweenPos.enabled = true;
+				_ResumeBehaviour( _tweenPos );
 			}
 			if( null != _tweenColor )
 			{
-				_tweenColor.enabled = true;
+				_ResumeBehaviour( _tweenColor );
 			}
 			if( null != _tweenPosesObneren ) 
 			{
 				for( int i=0; i<_tweenPosesObneren.Length; i++ )
 				{
-					// Resume enables every tween, including any that were disabled before the
-					// pause.
-					_tweenPosesObneren[i].enabled = true;
+					// Resume enables only the tweens that the pause disabled.
+					_ResumeBehaviour( _tweenPosesObneren[i] );
 				}
 			}
 			if( null != _tweenColorsObneren ) 
 			{
 				for( int i=0; i<_tweenColorsObneren.Length; i++ )
 				{
-					_tweenColorsObneren[i].enabled = true;
+					_ResumeBehaviour( _tweenColorsObneren[i] );
 				}
 			}
             if (_uiSpriteAnimation != null)
             {
-                _uiSpriteAnimation.enabled = true;
+                _ResumeBehaviour( _uiSpriteAnimation );
             }
 
 		}
@@ -424,9 +446,9 @@ public class ObnerenAnimation : MonoBehaviour {
 		{
 			if( null != _animation )
 			{
-                // With ignoreLoop, only Once and Default clips can block; looping clips never keep
-                // the tree from stopping. The clip is read only when ignoreLoop is true.
-                if (!ignoreLoop || _animation.clip.wrapMode == WrapMode.Once || _animation.clip.wrapMode == WrapMode.Default)
+                // With ignoreLoop, only Once, Default or missing default clips can block; looping clips
+                // never keep the tree from stopping. The clip is read only when ignoreLoop is true.
+                if (!ignoreLoop || _animation.clip == null || _animation.clip.wrapMode == WrapMode.Once || _animation.clip.wrapMode == WrapMode.Default)
                 {
                     if (_animation.isPlaying == true)
                     {
