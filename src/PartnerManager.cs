@@ -376,6 +376,7 @@ public class PartnerManager : MonoBehaviour
 			// flow goes straight to the exit fade, so a second grant is never asked for.
 			if( _IsExistMainThreeCards() )
 			{
+				DataManager.Instance().deckDataManager.CreateDefaultDeckData( true );
 				_ChangeState( EPartnerState.eSTATE_FADE_OUT_WAIT );
 			}
 			else
