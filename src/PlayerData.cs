@@ -1751,6 +1751,11 @@ public class PlayerData
 		long elapsedSec = (DateTime.Now.Ticks - m_QuitTime) / TimeSpan.TicksPerSecond;
 
 
+		if (elapsedSec < 0)
+		{
+			elapsedSec = 0;
+		}
+
 		// Comin
 		if(m_Coin < m_CoinMax)
 		{
@@ -1857,6 +1862,10 @@ public class PlayerData
         
 		// クイット時からの時間を算出
 		long elapsedSec = (DateTime.Now.Ticks - m_QuitTime) / TimeSpan.TicksPerSecond;
+		if (elapsedSec < 0)
+		{
+			elapsedSec = 0;
+		}
 
 		// Comin
 		if(m_Coin < m_CoinMax)
