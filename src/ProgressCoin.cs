@@ -37,7 +37,7 @@ public class ProgressCoin : MonoBehaviour
 		// 回復時間を初期化
 		m_RecoverTime = 0.0f;
 
-		m_IsSubContinue = true;
+		m_IsSubContinue = ( m_Coin >= 5 );
 	}
 
 	/// <summary>
@@ -87,7 +87,7 @@ public class ProgressCoin : MonoBehaviour
 				if (m_Coin < 5)
 				{
 					// isSubContinue becomes true only when the displayed count reaches 5. Until
-					// the first refill tick it keeps the true value set in Start.
+					// the first refill tick it keeps the value set in Start.
 					m_IsSubContinue = false;
 				}
 				else
