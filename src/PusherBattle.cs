@@ -900,7 +900,7 @@ public class PusherBattle
 	}
 	private void _ExitStateBattleFinWin(){
 		//演出が終了したら削除（ickectアニメーションの関係上）
-		Object.Destroy( m_BattleWin );
+		Object.Destroy( m_BattleWin.gameObject );
 		m_BattleWin = null;
 		
 		//敵の経験値取得はここ
