@@ -321,11 +321,11 @@ public class QuestManager
 			Vector3 a_pos = new Vector3(a_posx, a_posy, a_posz);
 			SetEnemyBonusList(a_num, a_pos);
 			
-			int o_id = McPrefs.GetInt("QuestEnemyBonusObjectId", 0);
-			float o_posx = McPrefs.GetInt("QuestEnemyBonusObjectPosx", 0);
-			float o_posy = McPrefs.GetInt("QuestEnemyBonusObjectPosy", 0);
-			float o_posz = McPrefs.GetInt("QuestEnemyBonusObjectPosz", 0);
-			int o_odds = McPrefs.GetInt("QuestEnemyBonusObjectOdds", 0);
+			int o_id = (int)McPrefs.GetFloat("QuestEnemyBonusObjectId", 0);
+			float o_posx = McPrefs.GetFloat("QuestEnemyBonusObjectPosx", 0);
+			float o_posy = McPrefs.GetFloat("QuestEnemyBonusObjectPosy", 0);
+			float o_posz = McPrefs.GetFloat("QuestEnemyBonusObjectPosz", 0);
+			int o_odds = (int)McPrefs.GetFloat("QuestEnemyBonusObjectOdds", 0);
 			Vector3 o_pos = new Vector3(o_posx, o_posy, o_posz);
 			// This goes through the odds roll in SetEnemyBonusObjectList, so a restored object is
 			// drawn again and may not be added.
@@ -594,11 +594,14 @@ public class QuestManager
 			McPrefs.SetFloat("QuestEnemyBonusCoinPosy", m_EnemyBonusCoin[i].pos.y);
 			McPrefs.SetFloat("QuestEnemyBonusCoinPosz", m_EnemyBonusCoin[i].pos.z);
 			
-			McPrefs.SetFloat("QuestEnemyBonusObjectId", m_EnemyBonusObject[i].id);
-			McPrefs.SetFloat("QuestEnemyBonusObjectPosx", m_EnemyBonusObject[i].pos.x);
-			McPrefs.SetFloat("QuestEnemyBonusObjectPosy", m_EnemyBonusObject[i].pos.y);
-			McPrefs.SetFloat("QuestEnemyBonusObjectPosz", m_EnemyBonusObject[i].pos.z);
-			McPrefs.SetFloat("QuestEnemyBonusObjectOdds", m_EnemyBonusObject[i].odds);
+			if (i < m_EnemyBonusObject.Count)
+			{
+				McPrefs.SetFloat("QuestEnemyBonusObjectId", m_EnemyBonusObject[i].id);
+				McPrefs.SetFloat("QuestEnemyBonusObjectPosx", m_EnemyBonusObject[i].pos.x);
+				McPrefs.SetFloat("QuestEnemyBonusObjectPosy", m_EnemyBonusObject[i].pos.y);
+				McPrefs.SetFloat("QuestEnemyBonusObjectPosz", m_EnemyBonusObject[i].pos.z);
+				McPrefs.SetFloat("QuestEnemyBonusObjectOdds", m_EnemyBonusObject[i].odds);
+			}
 		}
 		
 		if (m_CoopInfo != null) {
@@ -773,6 +776,7 @@ public class QuestManager
 			// so SaveQuestData writes back to the same suffixed keys until DeletePrevQuestData
 			// clears the flag.
 			m_QuestData.databaseStage.checkPointNum = 3;
+			m_DropItemId = new int[m_QuestData.databaseStage.checkPointNum + 1];
 			m_IsUsePrevQuestData = true;
 		}
 		
