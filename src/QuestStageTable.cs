@@ -185,6 +185,10 @@ public class QuestStageTable
                     // Bonus slots always show the card; obtained ones lose the lock, unobtained
                     // ones lose the bonus icon.
                     int reward = stageInfo.GetTreasureCardId(drop);
+                    if (reward <= 0)
+                    {
+                        reward = drop.param;
+                    }
                     CardData cardData = new CardData();
                     cardData.SetCardData(reward, -1, 1);
                     cardData.SetSmallCardImage(obj, false);
