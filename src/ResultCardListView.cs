@@ -152,7 +152,7 @@ public class ResultCardListView
 			MenuUtility.SetText("text_top",ticketName, tableEventTicketObject.gameObject);
 			MenuUtility.SetText("text_tocket_count", getTicketNum.ToString() + TextData.GetTextByID(150014), tableEventTicketObject.gameObject);
 			//ガチャチケット所持枚数
-			string gachaTicketCount	= " ";
+			string gachaTicketCount	= ticketCount.ToString();
 			gachaTicketCount = Utility.ConvertTagToString (gachaTicketCount, ticketCount.ToString(), ETagType.eTAG_STRING);
 			MenuUtility.SetText("text_bottom1", gachaTicketCount, tableEventTicketObject.gameObject);
 			string gachaType;
