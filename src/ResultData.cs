@@ -656,9 +656,9 @@ public class ResultData {
 		}
 		// レベルアップしてたらヘッダー更新
 		int newLevel = playerData.level;
-		if( oldLevel < newLevel ){
-			// Unlike the block above, this line does not check that MenuManager exists, so a
-			// level-up with no menu present throws.
+		if( oldLevel < newLevel && MenuManager.Instance() ){
+			// Like the block above, the header is only updated when MenuManager exists and has
+			// not been destroyed.
 			MenuManager.Instance().header.Update();
 		}
 
