@@ -43,8 +43,8 @@ public partial class ResultManager : MonoBehaviour
 		
 		QuestManager qManager = DataManager.Instance().questManager;
 		
-		// The share request is only sent for this event type, yet the clear branch of
-		// _UpdateStateTopOut waits for that response. Without it the screen stays in this state.
+		// The share request is only sent for this event type, and the clear branch of
+		// _UpdateStateTopOut waits for that response only for this event type.
 		if(qManager.isBattleWinLooseEvent)
 		{
 			AppNetworkManager.Instance().RequestXmlWeiboQuest();	
@@ -66,7 +66,12 @@ public partial class ResultManager : MonoBehaviour
 			// quest screen.
 			if(DataManager.Instance().questManager.questState == QuestManager.EQuestState.eSTATE_CLEAR)
 			{
-				if(AppNetworkManager.Instance().IsCallTypeCorrect(AppNetworkManager.ENetworkCallType.eNETWORK_CALL_TYPE_WEIBO_QUEST) && AppNetworkManager.Instance().nextSequenceOK)
+				if(!DataManager.Instance().questManager.isBattleWinLooseEvent)
+				{
+					//宝箱獲得へ
+					_ChangeState(EResultState.eSTATE_TREASURE_IN);
+				}
+				else if(AppNetworkManager.Instance().IsCallTypeCorrect(AppNetworkManager.ENetworkCallType.eNETWORK_CALL_TYPE_WEIBO_QUEST) && AppNetworkManager.Instance().nextSequenceOK)
 				{
 					if(AppNetworkManager.Instance().weiboShareFlag) 
 					{
