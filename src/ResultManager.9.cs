@@ -734,9 +734,9 @@ public partial class ResultManager : MonoBehaviour
 			PlayerData PlayerData = DataManager.Instance().playerData;
 			// アイテム購入
 			PlayerData.dia			 -= m_ResultData.itemShopInfo[m_ResultData.buySelectIndex].cost * m_ResultData.buyNum;
-			// Adds buyNum, not buyNum times setNum. The displayed count in the result dialog reads
+			// Adds buyNum times setNum. The displayed count in the result dialog reads
 			// this value.
-			PlayerData.itemData.AddItemNum( ItemType, m_ResultData.buyNum);
+			PlayerData.itemData.AddItemNum( ItemType, m_ResultData.buyNum * m_ResultData.itemShopInfo[m_ResultData.buySelectIndex].setNum);
 
 			_ChangeState(EResultState.eSTATE_SHOP_BUY_RESULT_IN);
 		}
