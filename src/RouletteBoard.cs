@@ -54,8 +54,8 @@ public class RouletteBoard : MonoBehaviour {
 	//--------------------
 	// 創発のトコに移動
 	public void Reset(){
-		// This writes an all-zero quaternion, not Quaternion.identity.
-		this.transform.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+		// This writes Quaternion.identity.
+		this.transform.localRotation = Quaternion.identity;
 		m_RotationSpeed = 100f;
 	}
 
