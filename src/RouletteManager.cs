@@ -263,12 +263,12 @@ public class RouletteManager : MonoBehaviour {
 		TutorialManager tutorialManager = DataManager.Instance().tutorialManager;
 		if(tutorialManager != null && tutorialManager.state == TutorialManager.ETutorialState.eSTATE_QUEST) {
 			// ステートが未生成 or チュートリアル内のステート
-			if(	m_State == ERouletteState.eSTATE_NONE ||
-				m_State == ERouletteState.eSTATE_TUTORIAL_IN    ||
-				m_State == ERouletteState.eSTATE_TUTORIAL_TEXT1 ||
-				m_State == ERouletteState.eSTATE_TUTORIAL_TEXT2 ||
-				m_State == ERouletteState.eSTATE_TUTORIAL_TEXT3 ||
-				m_State == ERouletteState.eSTATE_TUTORIAL_TEXT4 ) {
+			if(	m_NextState == ERouletteState.eSTATE_NONE ||
+				m_NextState == ERouletteState.eSTATE_TUTORIAL_IN    ||
+				m_NextState == ERouletteState.eSTATE_TUTORIAL_TEXT1 ||
+				m_NextState == ERouletteState.eSTATE_TUTORIAL_TEXT2 ||
+				m_NextState == ERouletteState.eSTATE_TUTORIAL_TEXT3 ||
+				m_NextState == ERouletteState.eSTATE_TUTORIAL_TEXT4 ) {
 
 				tutorialManager.isGoRoulette = true;											// シーンチェンジの変わり目でリセット
 				Transform jpGameObject = GameObject.Find("planet_board").transform;				// JPで押し戻す前にセットしておく
@@ -287,9 +287,9 @@ public class RouletteManager : MonoBehaviour {
 					mainCamera.animation.Sample();
 				}
 
-				// Re-entering the same state runs its Exit step against the fields it has at that
-				// point, then Init again.
-				_ChangeState( m_State );
+				// Enters the restored state through its Init step; no state is active yet, so no
+				// Exit step runs first.
+				_ChangeState( m_NextState );
 			}
 		}
 		else if( m_NextState != ERouletteState.eSTATE_NONE ) {
