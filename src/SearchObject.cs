@@ -34,8 +34,9 @@ public class SearchObject : MonoBehaviour {
 				if( _SearchAtlas( parent.GetChild(i) ) == true ){
 					return true;
 				}
-			}else{
-				// 子がいない場合はAtlas比較
+			}
+			{
+				// 子の有無にかかわらずAtlas比較
 				UISprite sprite = parent.GetChild(i).GetComponent<UISprite>();
 				if( sprite != null && sprite.atlas == atlas ){
 					// 設定されていたらTrue
