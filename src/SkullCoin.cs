@@ -399,7 +399,7 @@ public class SkullCoin : MonoBehaviour
         }
 
         // スタン中はスカルのタイマーを止める.
-        if (m_State == ESkullCoinState.eSTATE_TIME && BossManager.Instance().bossCharacterList[m_ControllerID].IsStun())
+        if (m_State == ESkullCoinState.eSTATE_TIME && BossManager.Instance() != null && BossManager.Instance().bossCharacterList[m_ControllerID].IsStun())
         {
             return;
         }
