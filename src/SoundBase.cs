@@ -40,6 +40,9 @@ public class SoundBase : MonoBehaviour {
 	//ポーズ状態を判定するフラグを無視したい場合、無視したいフラグのビットを立てる
 	private int m_PauseIgnore;
 
+	private bool m_IsPauseStopped;              // ポーズで一時停止したか
+	private bool m_WasPlaying;                  // 前フレームで再生中だったか
+
     //----------------------------------------------------------
     // プロパティ
     //----------------------------------------------------------
@@ -138,11 +141,12 @@ public class SoundBase : MonoBehaviour {
 				Transform trans = m_SoundRoot.GetChild( i );
 
 				for(int j=0; j<trans.childCount; ++j){
-					if( trans.GetChild(j).name == this.name || 
-						trans.GetChild(j).name == name
+					if( trans.GetChild(j) != this.transform &&
+						(trans.GetChild(j).name == this.name || 
+						trans.GetChild(j).name == name)
 					){
-						// This object is already a child of a group, so the search also finds
-						// itself.
+						// This object is already a child of a group, so it is skipped in the
+						// search.
 						Destroy(this.gameObject);
 						return;
 					}
@@ -158,11 +162,12 @@ public class SoundBase : MonoBehaviour {
 				Transform trans = m_SoundRoot.GetChild( i );
 
 				for(int j=0; j<trans.childCount; ++j){
-					if( trans.GetChild(j).name == this.name || 
-						trans.GetChild(j).name == name
+					if( trans.GetChild(j) != this.transform &&
+						(trans.GetChild(j).name == this.name || 
+						trans.GetChild(j).name == name)
 					){
-						// As in the first-come check, this object is already under a group and may
-						// match its own name, so it can destroy itself.
+						// As in the first-come check, this object is already under a group, so it
+						// is skipped.
 						Destroy( trans.GetChild(j).gameObject );
 					}
 				}
@@ -181,22 +186,27 @@ public class SoundBase : MonoBehaviour {
 			if( PauseManager.IsPause( invalid )){
 				if( m_AudioSource && m_AudioSource.isPlaying){
 					m_AudioSource.Pause();
+					m_IsPauseStopped = true;
 				}
 				// While paused, fades, auto-delete and ducking all stop.
 				return;
 			}else{
-				if( m_AudioSource && !m_AudioSource.isPlaying){
-					// Resuming calls Play on any sound that is not playing, so a finished
-					// non-looping clip can restart when the pause ends.
-					m_AudioSource.Play();
+				if( m_AudioSource && m_IsPauseStopped){
+					m_IsPauseStopped = false;
+					// Only a sound paused here is resumed, so a finished or stopped clip stays
+					// stopped.
+					if( !m_AudioSource.isPlaying ){
+						m_AudioSource.Play();
+					}
 				}
 			}
 		}
 
 		// ループ再生しない場合、サウンドを終了したら自動削除するならサウンド再生終了後に削除
-		if(m_AudioSource && !m_AudioSource.loop && m_IsEndDestroy && m_AudioSource.clip != null && m_AudioSource.time >= m_AudioSource.clip.length){
+		if(m_AudioSource && !m_AudioSource.loop && m_IsEndDestroy && m_AudioSource.clip != null && (m_AudioSource.time >= m_AudioSource.clip.length || (m_WasPlaying && !m_AudioSource.isPlaying && m_AudioSource.time == 0.0f))){
 			Destroy( this.gameObject );
 		}
+		m_WasPlaying = m_AudioSource && m_AudioSource.isPlaying;
 
 		// フェードイン
 		if( this.m_FadeInStart ){
@@ -241,7 +251,7 @@ public class SoundBase : MonoBehaviour {
 		// sound_root直下のオブジェクトがduckingオブジェクトなら音量比変更
 		if( this.duckingSe ){
 			// A duck source is matched by its prefab name or that name plus "(Clone)". OnDestroy
-			// appends "Clone" with no parentheses.
+			// matches the same two names.
 			string name = this.duckingSe.name + "(Clone)";
 
 			for(int i=0; i<this.m_SoundRoot.childCount; ++i){
@@ -279,7 +289,7 @@ public class SoundBase : MonoBehaviour {
 				SoundBase script = trans.GetChild( j ).GetComponent<SoundBase>();
 
 				if( script.duckingSe ){
-					string name = script.duckingSe.name + "Clone";
+					string name = script.duckingSe.name + "(Clone)";
 					if(script.duckingSe.name == this.name || name == this.name){
 						script.FadeInStart();
 					}
