@@ -207,9 +207,8 @@ public class TicketGachaTable : GachaTableBase
 		// 所持数設定
 		PlayerData	playerData	= DataManager.Instance().playerData;
 		string text = TextData.GetTextByID( HAVING_CARD_TEXT ) + playerData.GetCardNum().ToString( "D" ) + "/" + playerData.cardMax.ToString( "D" );
-		// Passes the table's name joined to the path with a null root instead of a path under
-		// m_TableObject; no separator is put between the name and alert_num.
-		MenuUtility.SetText( m_TableObject.name + "alert_num" + "/" + "having_num", text, null );
+		// Sets the red owned-count text under m_TableObject.
+		MenuUtility.SetText( "alert_num" + "/" + "having_num", text, m_TableObject );
 		
 		// テキスト下付けが下すぎるので調整
 		Transform trans = m_TableObject.transform.FindChild( "alert_num" + "/" + "having_num" );
