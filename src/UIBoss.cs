@@ -784,6 +784,8 @@ public class UIBoss
 						// 表示するんだぜ
 						int childLength = m_aDamageOneNum[i].transform.childCount;
 						for( int childIndex = 0; childIndex < childLength; childIndex++ ) {
+							// クリティカル表示(4番目)は PlayDamageOne で設定した状態のまま
+							if ( childIndex == 4 ) { continue; }
 							m_aDamageOneNum[ i ].transform.GetChild(childIndex).GetComponent<UISprite>().gameObject.SetActive( true );
 						}
 
