@@ -168,6 +168,7 @@ public class WallManager : MonoBehaviour
 			// While sliding out, the elapsed slide-out time is taken back so the wall reverses
 			// from where it is.
 			float nowTime = m_Time;
+			m_MoveTime = WALL_MOVE_TIME + nowTime;
 			_ChangeState(EHoldState.eSTATE_HOLD_IN);
 			m_PlayerData.wallTime -= nowTime;
 			break;
