@@ -253,7 +253,7 @@ public class WatchDog : MonoBehaviour
 			int strstart 			= www.text.IndexOf("<BODY>") + "<BODY>".Length + 1;
 			int strlength 			= www.text.IndexOf("</BODY>") - strstart;
 			string stim 			= www.text.Substring(strstart, strlength);
-			serverTime 				= double.Parse(stim);
+			serverTime 				= double.Parse(stim, System.Globalization.CultureInfo.InvariantCulture);
 		}
 		catch
 		{
