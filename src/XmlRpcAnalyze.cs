@@ -85,6 +85,10 @@ public class XmlRpcAnalyze
         
         Queue _indexQueue = new Queue();
         int _idx = resultXml.IndexOf(INDEX_START_NAME);
+        if (_idx < 0)
+        {
+            return new object[0, nodeNum];
+        }
         _indexQueue.Enqueue(_idx);
 
         // 値配列を取得しておく
@@ -324,6 +328,13 @@ public class XmlRpcAnalyze
                 // '<'を再度付け加える
                 string _textLine = "<" + _resultArray[i];
                 
+                // nil takes its column and stays null
+                if (_textLine.CompareTo("<nil/>") == 0)
+                {
+                    _valIdx++;
+                    continue;
+                }
+
                 // 読み込まない文字列ならパス
                 if (_IsIgnore(_textLine))
                 {
@@ -445,6 +456,9 @@ public class XmlRpcAnalyze
 			return true;
 		}
 		if (line.CompareTo ("<struct>") == 0) {
+			return true;
+		}
+		if (line.CompareTo ("<member>") == 0) {
 			return true;
 		}
 		if (line.CompareTo ("<name>") == 0) {
