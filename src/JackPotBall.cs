@@ -12,8 +12,8 @@ public class JackPotBall : MonoBehaviour
     public Vector3 m_BallInitVelocity = new Vector3(0f, 3f, 0f);
 
     /// <summary>
-    /// Keys not yet saved read as 0, so a first Load gives the origin, zero velocity and an
-    /// all-zero quaternion, not an identity rotation.
+    /// Keys not yet saved read as 0, so a first Load gives the origin and zero velocity; the
+    /// rotation's w reads as 1, so it gives the identity rotation.
     /// </summary>
     public void Load()
     {
@@ -27,7 +27,7 @@ public class JackPotBall : MonoBehaviour
         float[] rotation = new float[4];
         for (int i = 0; i < 4; i++)
         {
-            rotation[i] = McPrefs.GetFloat("JackpotBallRotation" + i, 0.0f);
+            rotation[i] = McPrefs.GetFloat("JackpotBallRotation" + i, i == 3 ? 1.0f : 0.0f);
         }
         // Components are read in x, y, z, w order to match Save.
         transform.localRotation = new Quaternion(rotation[0], rotation[1], rotation[2], rotation[3]);

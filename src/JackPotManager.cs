@@ -194,7 +194,7 @@ public class JackPotManager : MonoBehaviour
             float[] qu = new float[4];
             for (int i = 0; i < 4; i++)
             {
-                qu[i] = McPrefs.GetFloat("JackpotCameraRotation" + i.ToString(), 0.0f);
+                qu[i] = McPrefs.GetFloat("JackpotCameraRotation" + i.ToString(), i == 3 ? 1.0f : 0.0f);
             }
             m_CameraObject.transform.localRotation = new Quaternion(qu[0], qu[1], qu[2], qu[3]);
         }

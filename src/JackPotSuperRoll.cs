@@ -105,7 +105,7 @@ public class JackPotSuperRoll : MonoBehaviour
         float[] rotation = new float[4];
         for (int i = 0; i < 4; i++)
         {
-            rotation[i] = McPrefs.GetFloat("SjpReelRotation" + i, 0.0f);
+            rotation[i] = McPrefs.GetFloat("SjpReelRotation" + i, i == 3 ? 1.0f : 0.0f);
         }
         transform.localRotation = new Quaternion(rotation[0], rotation[1], rotation[2], rotation[3]);
     }
@@ -141,7 +141,7 @@ public class JackPotSuperRoll : MonoBehaviour
         m_RotationSpeed = 0f;
         m_Attenuation = 0f;
         m_EulerX = 0f;
-        transform.localRotation = new Quaternion();
+        transform.localRotation = Quaternion.identity;
     }
 
 	void Awake ()

@@ -38,10 +38,9 @@ public class RouletteBall : MonoBehaviour {
 		float[] list_rot = new float[4];
 		for (int i = 0; i < 4; ++i)
 		{
-			list_rot[i] = McPrefs.GetFloat("PgcBallRotation" + i.ToString(), 0f);
+			list_rot[i] = McPrefs.GetFloat("PgcBallRotation" + i.ToString(), i == 3 ? 1f : 0f);
 		}
-		// If none of the keys are stored, all four components are 0 and the quaternion is zero
-		// rather than a valid rotation.
+		// If none of the keys are stored, w reads as 1 and the rotation is the identity.
 		this.transform.localRotation = new Quaternion(list_rot[0], list_rot[1], list_rot[2], list_rot[3]);
 
 		float[] list_vel = new float[3];

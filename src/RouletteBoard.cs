@@ -29,9 +29,9 @@ public class RouletteBoard : MonoBehaviour {
 		float[] list_rot = new float[4];
 		for (int i = 0; i < 4; ++i)
 		{
-			list_rot[i] = McPrefs.GetFloat("PgcBoardRotation" + i.ToString(), 0f);
+			list_rot[i] = McPrefs.GetFloat("PgcBoardRotation" + i.ToString(), i == 3 ? 1f : 0f);
 		}
-		// If nothing is saved, all components are 0, which gives a zero quaternion.
+		// If nothing is saved, w reads as 1, which gives the identity rotation.
 		this.transform.localRotation = new Quaternion(list_rot[0], list_rot[1], list_rot[2], list_rot[3]);
 
 		// A missing key gives speed 0, so a board restored without saved data does not spin.
