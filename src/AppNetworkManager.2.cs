@@ -142,7 +142,7 @@ public partial class AppNetworkManager : MonoBehaviour {
 				}
 				
 				// メンテナンス開始日時
-				m_NetDataManager.maintenanceStartDate = DateTime.Now.ToString("yyyy/MM/dd/HH/mm/ss");
+				m_NetDataManager.maintenanceStartDate = DateTime.Now.ToString("yyyy/MM/dd/HH/mm/ss", System.Globalization.CultureInfo.InvariantCulture);
 
 				MaintenanceManager.Instance().OpenMaintenanceWindow();
 

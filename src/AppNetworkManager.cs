@@ -1077,7 +1077,7 @@ public partial class AppNetworkManager : MonoBehaviour
         // month, day, hour, minute, second). This only works if maintenanceStartDate uses this
         // exact format. A shorter start string throws IndexOutOfRangeException on the indexing
         // below.
-        string now_time = System.DateTime.Now.ToString("yyyy/MM/dd/HH/mm/ss");
+        string now_time = System.DateTime.Now.ToString("yyyy/MM/dd/HH/mm/ss", System.Globalization.CultureInfo.InvariantCulture);
         string start_time = m_NetDataManager.maintenanceStartDate;
         // One extra second is allowed beyond the server's remaining time, so the countdown reaches
         // zero before time_up fires. With 600 seconds left the limit is 601.
