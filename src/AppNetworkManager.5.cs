@@ -27,8 +27,8 @@ public partial class AppNetworkManager : MonoBehaviour
 		{
 			int recvBoxNum = Convert.ToInt32( indexArray[i, 0] );
 			
-			float jackpotNum = (float)Convert.ToDouble( indexArray[i, 1] );
-			float socialJackpotNum = (float)Convert.ToDouble( indexArray[i, 2] );
+			float jackpotNum = (float)Convert.ToDouble( indexArray[i, 1], System.Globalization.CultureInfo.InvariantCulture );
+			float socialJackpotNum = (float)Convert.ToDouble( indexArray[i, 2], System.Globalization.CultureInfo.InvariantCulture );
 			
 			// バナー画像保存が変わるまで取っておく
 			string smallBannerURL = indexArray[i, 3].ToString();
@@ -861,8 +861,8 @@ public partial class AppNetworkManager : MonoBehaviour
 		{
 			int stamina = Convert.ToInt32( indexArray[i, 0] );
 			//coinは使われておりその上スクランブル計算が行われているためdoubleを通しておく
-			double jackpot = Convert.ToDouble( indexArray[i, 1] );
-			double socialJackpot = Convert.ToDouble( indexArray[i, 2] );
+			double jackpot = Convert.ToDouble( indexArray[i, 1], System.Globalization.CultureInfo.InvariantCulture );
+			double socialJackpot = Convert.ToDouble( indexArray[i, 2], System.Globalization.CultureInfo.InvariantCulture );
 			int friendNum = Convert.ToInt32( indexArray[i, 3] );
 			int friendMax = Convert.ToInt32( indexArray[i, 4] );
 			int oldFriendMax = Convert.ToInt32( indexArray[i, 5] );
@@ -1067,8 +1067,8 @@ public partial class AppNetworkManager : MonoBehaviour
 		object[,] indexArray = this._AnalyzeArrayXml( xmlString, 2, false );
 		for( int i = 0; i < indexArray.GetLength(0); i++ )
 		{
-			float jackpotNum = (float)Convert.ToDouble( indexArray[i, 0] );
-			float socialJackpotNum = (float)Convert.ToDouble( indexArray[i, 1] );
+			float jackpotNum = (float)Convert.ToDouble( indexArray[i, 0], System.Globalization.CultureInfo.InvariantCulture );
+			float socialJackpotNum = (float)Convert.ToDouble( indexArray[i, 1], System.Globalization.CultureInfo.InvariantCulture );
 			
 			// 所持数更新
 			m_NetDataManager.jackpotData.jackpotNum = jackpotNum;

@@ -215,9 +215,9 @@ public partial class AppNetworkManager : MonoBehaviour
             //フレンド旧上限
             int friendOldMax = System.Convert.ToInt32( xmlParamArray[i, 10] );
             //ジャックポットSNS記録
-            double localJackpot = System.Convert.ToDouble( xmlParamArray[i, 11] );
+            double localJackpot = System.Convert.ToDouble( xmlParamArray[i, 11], System.Globalization.CultureInfo.InvariantCulture );
 			//ソーシャルジャックポット記録
-			double socialJackpot = System.Convert.ToDouble( xmlParamArray[i, 12] );
+			double socialJackpot = System.Convert.ToDouble( xmlParamArray[i, 12], System.Globalization.CultureInfo.InvariantCulture );
             // ミッションコンプリート
             int missionComplete = System.Convert.ToInt32( xmlParamArray[i, 13] );
             // ユーザーランク上限

@@ -221,8 +221,8 @@ public partial class AppNetworkManager : MonoBehaviour
         for( int i = 0; i < value.GetLength( 0 ); i ++ )
         {
             int     value_0 = System.Convert.ToInt32(    value[i, 0] );
-            double  value_1 = System.Convert.ToDouble(   value[i, 1] );
-            double  value_2 = System.Convert.ToDouble(   value[i, 2] );
+            double  value_1 = System.Convert.ToDouble(   value[i, 1], System.Globalization.CultureInfo.InvariantCulture );
+            double  value_2 = System.Convert.ToDouble(   value[i, 2], System.Globalization.CultureInfo.InvariantCulture );
             int     value_3 = System.Convert.ToInt32(    value[i, 3] );
             int     value_4 = System.Convert.ToInt32(    value[i, 4] );
             int     value_5 = System.Convert.ToInt32(    value[i, 5] );
@@ -570,8 +570,8 @@ public partial class AppNetworkManager : MonoBehaviour
             value_8  = System.Convert.ToInt32(  value[ i, 8 ] ); // プレイヤー：フレンド数
             value_9  = System.Convert.ToInt32(  value[ i, 9 ] ); // プレイヤー：フレンド最大数
             value_10 = System.Convert.ToInt32(  value[ i,10 ] ); // プレイヤー：フレンド旧最大数
-            value_11 = System.Convert.ToDouble( value[ i,11 ] ); // ジャックポット獲得数
-            value_12 = System.Convert.ToDouble( value[ i,12 ] ); // ソーシャルジャックポット獲得数
+            value_11 = System.Convert.ToDouble( value[ i,11 ], System.Globalization.CultureInfo.InvariantCulture ); // ジャックポット獲得数
+            value_12 = System.Convert.ToDouble( value[ i,12 ], System.Globalization.CultureInfo.InvariantCulture ); // ソーシャルジャックポット獲得数
             value_13 = System.Convert.ToInt32(  value[ i,13 ] ); // リザルト：claerCompleteStatus
             value_14 = System.Convert.ToInt32(  value[ i,14 ] ); // プレイヤー：最大レベル
             value_15 = System.Convert.ToInt32(  value[ i,15 ] ); // リザルト：firstClear

@@ -331,9 +331,9 @@ public partial class AppNetworkManager : MonoBehaviour {
 		object[,] retRow1 = _AnalyzeArrayXml(xmlString, 3, false, 1);
 		for (int i = 0; i <  retRow1.GetLength(0);  i++) {
 			
-			float initSellPriceCoef			= (float) Convert.ToDouble(retRow1[i, 0]);
-			float initSellPriceExponent		= (float) Convert.ToDouble(retRow1[i, 1]);
-			float initSellStarCoef			= (float) Convert.ToDouble(retRow1[i, 2]);
+			float initSellPriceCoef			= (float) Convert.ToDouble(retRow1[i, 0], System.Globalization.CultureInfo.InvariantCulture);
+			float initSellPriceExponent		= (float) Convert.ToDouble(retRow1[i, 1], System.Globalization.CultureInfo.InvariantCulture);
+			float initSellStarCoef			= (float) Convert.ToDouble(retRow1[i, 2], System.Globalization.CultureInfo.InvariantCulture);
 
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckSellPage.cardListSell.costScale					= initSellPriceCoef;
@@ -482,8 +482,8 @@ public partial class AppNetworkManager : MonoBehaviour {
 		//評価値と係数（[合成するベース側カードの係数、合成するエサ側カードの係数]）
 		object[,] retRow1 = _AnalyzeArrayXml(xmlString, 2, false, 1);
 		for (int i = 0; i < retRow1.GetLength(0); i++) {
-			float initVal1			= (float) Convert.ToDouble(retRow1[i, 0]);
-			float initVal2			= (float) Convert.ToDouble(retRow1[i, 1]);
+			float initVal1			= (float) Convert.ToDouble(retRow1[i, 0], System.Globalization.CultureInfo.InvariantCulture);
+			float initVal2			= (float) Convert.ToDouble(retRow1[i, 1], System.Globalization.CultureInfo.InvariantCulture);
 			
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckBuildupPage.cardListMaterial.costCoef				= initVal1;
@@ -494,35 +494,35 @@ public partial class AppNetworkManager : MonoBehaviour {
 
 		object[,] retRow2 = _AnalyzeArrayXml(xmlString, 8, true, 2);
 		for (int i = 0; i <  retRow2.GetLength(0);  i++) {
-			float initVal0			= (float) Convert.ToDouble(retRow2[i, 0]);
+			float initVal0			= (float) Convert.ToDouble(retRow2[i, 0], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckBuildupPage.cardListMaterial.SetMaterialCoef(0, initVal0);
 			}
-			float initVal1			= (float) Convert.ToDouble(retRow2[i, 1]);
+			float initVal1			= (float) Convert.ToDouble(retRow2[i, 1], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckBuildupPage.cardListMaterial.SetMaterialCoef(1, initVal1);
 			}
-			float initVal2			= (float) Convert.ToDouble(retRow2[i, 2]);
+			float initVal2			= (float) Convert.ToDouble(retRow2[i, 2], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckBuildupPage.cardListMaterial.SetMaterialCoef(2, initVal2);
 			}
-			float initVal3			= (float) Convert.ToDouble(retRow2[i, 3]);
+			float initVal3			= (float) Convert.ToDouble(retRow2[i, 3], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckBuildupPage.cardListMaterial.SetMaterialCoef(3, initVal3);
 			}
-			float initVal4			= (float) Convert.ToDouble(retRow2[i, 4]);
+			float initVal4			= (float) Convert.ToDouble(retRow2[i, 4], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckBuildupPage.cardListMaterial.SetMaterialCoef(4, initVal4);
 			}
-			float initVal5			= (float) Convert.ToDouble(retRow2[i, 5]);
+			float initVal5			= (float) Convert.ToDouble(retRow2[i, 5], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckBuildupPage.cardListMaterial.SetMaterialCoef(5, initVal5);
 			}
-			float initVal6			= (float) Convert.ToDouble(retRow2[i, 6]);
+			float initVal6			= (float) Convert.ToDouble(retRow2[i, 6], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckBuildupPage.cardListMaterial.SetMaterialCoef(6, initVal6);
 			}
-			float initVal7			= (float) Convert.ToDouble(retRow2[i, 7]);
+			float initVal7			= (float) Convert.ToDouble(retRow2[i, 7], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckBuildupPage.cardListMaterial.SetMaterialCoef(7, initVal7);
 			}
@@ -659,9 +659,9 @@ public partial class AppNetworkManager : MonoBehaviour {
 		//[進化価格,入手経験値,自動進化ボーナスポイント]
 		object[,] retRow1 = _AnalyzeArrayXml(xmlString, 3, false, 1);
 		for (int i = 0; i < retRow1.GetLength(0); i++) {
-			float initVal0			= (float) Convert.ToDouble(retRow1[i, 0]);
-			float initVal1			= (float) Convert.ToDouble(retRow1[i, 1]);
-			float initVal2			= (float) Convert.ToDouble(retRow1[i, 2]);
+			float initVal0			= (float) Convert.ToDouble(retRow1[i, 0], System.Globalization.CultureInfo.InvariantCulture);
+			float initVal1			= (float) Convert.ToDouble(retRow1[i, 1], System.Globalization.CultureInfo.InvariantCulture);
+			float initVal2			= (float) Convert.ToDouble(retRow1[i, 2], System.Globalization.CultureInfo.InvariantCulture);
 
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckEvolutionPage.cardListMaterial.costRatio					= initVal0;
@@ -716,47 +716,47 @@ public partial class AppNetworkManager : MonoBehaviour {
 		object[,] retRow3 = _AnalyzeArrayXml(xmlString, 11, true, 3);
 		for (int i = 0; i <  retRow3.GetLength(0);  i++) {
 			
-			float initRatio0			= (float) Convert.ToDouble(retRow3[i, 0]);
+			float initRatio0			= (float) Convert.ToDouble(retRow3[i, 0], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckEvolutionPage.cardListMaterial.SetEvolveRatio(0, initRatio0);
 			}
-			initRatio0					= (float) Convert.ToDouble(retRow3[i, 1]);
+			initRatio0					= (float) Convert.ToDouble(retRow3[i, 1], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckEvolutionPage.cardListMaterial.SetEvolveRatio(1, initRatio0);
 			}
-			initRatio0					= (float) Convert.ToDouble(retRow3[i, 2]);
+			initRatio0					= (float) Convert.ToDouble(retRow3[i, 2], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckEvolutionPage.cardListMaterial.SetEvolveRatio(2, initRatio0);
 			}
-			initRatio0					= (float) Convert.ToDouble(retRow3[i, 3]);
+			initRatio0					= (float) Convert.ToDouble(retRow3[i, 3], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckEvolutionPage.cardListMaterial.SetEvolveRatio(3, initRatio0);
 			}
-			initRatio0					= (float) Convert.ToDouble(retRow3[i, 4]);
+			initRatio0					= (float) Convert.ToDouble(retRow3[i, 4], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckEvolutionPage.cardListMaterial.SetEvolveRatio(4, initRatio0);
 			}
-			initRatio0					= (float) Convert.ToDouble(retRow3[i, 5]);
+			initRatio0					= (float) Convert.ToDouble(retRow3[i, 5], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckEvolutionPage.cardListMaterial.SetEvolveRatio(5, initRatio0);
 			}
-			initRatio0					= (float) Convert.ToDouble(retRow3[i, 6]);
+			initRatio0					= (float) Convert.ToDouble(retRow3[i, 6], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckEvolutionPage.cardListMaterial.SetEvolveRatio(6, initRatio0);
 			}
-			initRatio0					= (float) Convert.ToDouble(retRow3[i, 7]);
+			initRatio0					= (float) Convert.ToDouble(retRow3[i, 7], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckEvolutionPage.cardListMaterial.SetEvolveRatio(7, initRatio0);
 			}
-			initRatio0					= (float) Convert.ToDouble(retRow3[i, 8]);
+			initRatio0					= (float) Convert.ToDouble(retRow3[i, 8], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckEvolutionPage.cardListMaterial.SetEvolveRatio(8, initRatio0);
 			}
-			initRatio0					= (float) Convert.ToDouble(retRow3[i, 9]);
+			initRatio0					= (float) Convert.ToDouble(retRow3[i, 9], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckEvolutionPage.cardListMaterial.SetEvolveRatio(9, initRatio0);
 			}
-			initRatio0					= (float) Convert.ToDouble(retRow3[i, 10]);
+			initRatio0					= (float) Convert.ToDouble(retRow3[i, 10], System.Globalization.CultureInfo.InvariantCulture);
 			if (MenuManager.Instance()) {
 				MenuManager.Instance().deckEvolutionPage.cardListMaterial.SetEvolveRatio(10, initRatio0);
 			}
