@@ -582,7 +582,7 @@ public class MenuPageHelp : MenuPageBase
 		}
 
 		button = m_PageObject.transform.FindChild("back_red_btn").GetComponent<CommonButton>();
-		if ( button.isTap )
+		if ( m_State == EHelpPageState.eSTATE_DETAIL_LOOP && button.isTap )
 		{
 			button.ResetTap();
 			SoundCommon.PlaySound("sound_sys_cancel", false);
@@ -666,7 +666,8 @@ public class MenuPageHelp : MenuPageBase
 				// picked from it once the out-animation ends.
 				m_SelectedSubCategory = m_SubCategoryByButton[ii];
 				m_NextState = EHelpPageState.eSTATE_DETAIL_IN;
-				_ChangeState(EHelpPageState.eSTATE_HELP_TOP_OUT);
+				if ( m_State != EHelpPageState.eSTATE_HELP_TOP_OUT )
+					_ChangeState(EHelpPageState.eSTATE_HELP_TOP_OUT);
 			}
 		}
 

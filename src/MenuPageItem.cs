@@ -2370,6 +2370,7 @@ public class MenuPageItem : MenuPageBase
 			// tab and page because m_SelectIndexPageNew is false.
 			m_NextState = EMenuItemState.eSTATE_ITEM_RECEIVE_IN;
 			_ChangeState( EMenuItemState.eSTATE_ITEM_RECEIVE_CARD_DETAIL_OUT );
+			return;
 		}
 		
 		//カード詳細
