@@ -919,8 +919,12 @@ public class MenuPageEventQuest : MenuPageQuest
 	/// </summary>
 	private void _UpdateStateStageInNetworkError()
 	{
-		// エリア一覧に戻す.
-		_ChangeState(EQuestPageState.eSTATE_AREA_LOOP);
+		// 読み込み中のページのループに戻す.
+		if (m_PageObject != null && m_PageObject.name == COOP_OBJECT_NAME) {
+			_ChangeState(EQuestPageState.eSTATE_COOP_LOOP);
+		} else {
+			_ChangeState(EQuestPageState.eSTATE_AREA_LOOP);
+		}
 	}
 
 	/// <summary>
