@@ -154,6 +154,7 @@ public class MenuPageMypage : MenuPageBase
             _ChangeState(EMyPageState.eSTATE_DETAIL_OUT);
             break;
         case EMyPageState.eSTATE_POPUP_LOOP:
+            MenuManager.Instance().infoPage.DestroyWebView();
             _ChangeState(EMyPageState.eSTATE_POPUP_OUT);
             break;
         }
