@@ -156,6 +156,7 @@ public class FriendInfoData : InfoData {
 		data.second = m_Second;
 		data.priority = m_Priority;
 		data.linkType = m_LinkType;
+		data.linkInfoID = m_LinkInfoID;
 		data.uniqueId = m_UniqueId;
 		data.categoryType = m_CategoryType;
 		data.cardId = m_CardId;

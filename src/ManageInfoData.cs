@@ -126,6 +126,7 @@ public class ManageInfoData : InfoData
 				second			= this.m_Second,
 				priority		= this.m_Priority,
 				linkType		= this.m_LinkType,
+				linkInfoID		= this.m_LinkInfoID,
 				uniqueId		= this.m_UniqueId,
 				message			= this.m_Message,
 				linkSpriteName	= this.m_LinkSpriteName,
