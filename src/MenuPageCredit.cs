@@ -175,7 +175,7 @@ public class MenuPageCredit : MenuPageBase
 		UITexture bgTexture = m_BgObject.GetComponent<UITexture>();
 		bgTexture.color = new Color(0.7f, 0.7f, 0.7f, 1.0f);
 		
-		MenuUtility.SetText( m_PageObject.name + "title/title_label", TextData.GetTextByID(CREDIT_TITLE), null );
+		MenuUtility.SetText( "title/title_label", TextData.GetTextByID(CREDIT_TITLE), m_PageObject );
 		MenuUtility.SetFooterText( FOOTER_TEXT_CREDIT );
 	}
 	private void _ExitStateCreditIn()

@@ -2320,7 +2320,7 @@ public class MenuPageItem : MenuPageBase
 		m_PageObject.animation.Sample();
 
 		// ヘッダにタイトルを入れる
-		MenuUtility.SetText( m_PageObject.name + "title/title_label", TextData.GetTextByID( TEXT_ID_DETAIL_TITLE ), null );
+		MenuUtility.SetText( "title/title_label", TextData.GetTextByID( TEXT_ID_DETAIL_TITLE ), m_PageObject );
 
 		// カードデータをセットさせる
 		MenuCardDetail.ShowCardDetail(m_ReceiveCardData10[m_SelectItemIndex], MenuCardDetail.EButtonType.eTYPE_NONE, MenuCardDetail.EButtonType.eTYPE_OK, MenuCardDetail.EButtonType.eTYPE_NONE, null);
