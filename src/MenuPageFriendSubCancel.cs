@@ -247,7 +247,11 @@ public class MenuPageFriendSubCancel : MenuPageFriendSub
 				objetArray[i].transform.FindChild("login_time").GetComponent<UILabel>().text += Utility.GetLoginTimeText(m_FriendOnlyInfo[i].lastTime);
                 //遅延解消のためにUILabelからUISysFontLabelに差し変える
                 var name = objetArray[i].transform.FindChild("user_name").GetComponent<UILabel>();
-                var nameSys = name.GetComponent<UISysFontLabel>() ?? name.gameObject.AddComponent<UISysFontLabel>();
+                var nameSys = name.GetComponent<UISysFontLabel>();
+                if( nameSys == null )
+                {
+                    nameSys = name.gameObject.AddComponent<UISysFontLabel>();
+                }
                 nameSys.AppleFontName = string.Empty;
                 nameSys.Text = m_FriendOnlyInfo[i].friendName;
                 name.enabled = false;
