@@ -154,6 +154,30 @@ public class AccountTests : GameTest
 		Assert.Equal( 100101, player.cardDataActive[0].databaseCard.cardId );
 	}
 
+	// A player who already holds a starter card (granted before the app was left) comes to the
+	// partner choice again and takes it: no second card is asked for, and the card leads the deck.
+	[Fact]
+	public void PartnerAlreadyHeldLeadsTheDeck()
+	{
+		PlayerData player = LoginNewUser();
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
+		StartTutorial();
+		player.isInviteOpen = true;	// as the title's version reply sets it
+		Load( GameLoader.PARTNER );
+		Transform frames = GameObject.Find( "tutorial_s19_s20" ).transform;
+		GameObject select = frames.Find( "s19" ).gameObject, confirm = frames.Find( "s20" ).gameObject;
+		Assert.True( RunUntil( () => select.activeSelf && !select.animation.isPlaying ) );
+		Tap( "s19/char1/card_leader" );
+		Assert.True( RunUntil( () => confirm.activeSelf && !confirm.animation.isPlaying ) );
+		Tap( "s20/char1/ok_btn" );
+
+		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.INVITE, 3000 ) );
+		NoException( "PartnerManager" );
+		Assert.Single( m_Server.GetUser( player.userId ).Cards, c => c.CardId == 100101 );
+		Assert.Equal( 100101, player.cardDataActive[0].databaseCard.cardId );
+	}
+
 	// J10: a wrong invite code is answered with the invalid-code dialog and the input comes back;
 	// the inviter's code is accepted, its reward page is shown and the menu follows.
 	[Fact]

@@ -190,6 +190,20 @@ public class AfterQuestTests : GameTest
 		NoException();
 	}
 
+	// A quest cleared with no battle just won (no share is asked for): after the top screen's OK and
+	// the declined friend request the result goes on to the boxes.
+	[Fact]
+	public void ResultWithoutABattleWonGoesOnToTheBoxes()
+	{
+		AfterQuest( 2, 5 );
+		DataManager.Instance().questManager.isBattleWinLooseEvent = false;
+		LoadResult();
+		Tap( "result_result/ok_btn" );
+		Tap( "result_dialog_friend_apply/cancel_btn" );
+		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_TREASURE ), 600 ), "result state " + ResultManager.Instance().state );
+		NoException();
+	}
+
 	// Result rewards: the box counts shown before opening (green: card, star, coin and item boxes;
 	// red: red and gold boxes), the helper's friend points added, and the exp counted up past the
 	// next level (the server raising the level by the level table) opens the level-up table (level,

@@ -403,7 +403,8 @@ public class BattleTests : GameTest
 	}
 
 	// Item use (database/item params): a coin pack adds its amount per use, up to the coin cap;
-	// an item not held does nothing; a half potion adds half the stamina maximum, capped there.
+	// an item not held, or more uses than held, does nothing; a half potion adds half the stamina
+	// maximum, capped there.
 	[Fact]
 	public void ItemUseAppliesItsTableEffect()
 	{
@@ -415,6 +416,10 @@ public class BattleTests : GameTest
 		Assert.Equal( 200, player.coin );
 		items.UseItem( ItemData.EItemType.eITEM_TYPE_COIN_50 );
 		Assert.Equal( 200, player.coin );
+		items.SetItemNum( ItemData.EItemType.eITEM_TYPE_COIN_50, 1 );
+		items.UseItem( ItemData.EItemType.eITEM_TYPE_COIN_50, 5 );
+		Assert.Equal( 200, player.coin );
+		Assert.Equal( 1, items.GetItemNum( ItemData.EItemType.eITEM_TYPE_COIN_50 ) );
 		items.SetItemNum( ItemData.EItemType.eITEM_TYPE_COIN_500, 1 );
 		player.coin = 9999990;
 		items.UseItem( ItemData.EItemType.eITEM_TYPE_COIN_500 );

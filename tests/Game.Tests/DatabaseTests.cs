@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -144,5 +145,22 @@ public class DatabaseTests : GameTest
 		Assert.Equal( 1.5f, DatabaseConstParam.GetParamFloatByKey( "EXPONENT_EXP_LATE" ) );
 		Assert.Equal( -1, DatabaseConstParam.GetParamIntByKey( "NO_SUCH_KEY" ) );
 		Assert.Same( rows, DatabaseConstParam.Load() );
+	}
+
+	// On a device whose culture writes "1,5" for one and a half (de-DE), the constants are read as
+	// the table writes them.
+	[Fact]
+	public void ConstantsReadTheSameUnderAnotherCulture()
+	{
+		CreateResident();
+		CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+		Thread.CurrentThread.CurrentCulture = new CultureInfo( "de-DE" );
+		try
+		{
+			float byKey = DatabaseConstParam.GetParamFloatByKey( "EXPONENT_EXP_LATE" );
+			float byKeyType = DatabaseConstParam.GetParamFloatByKeyType( DatabaseConstParam.EConstParamKey.eKEY_EXPONENT_EXP_LATE );
+			Assert.True( byKey == 1.5f && byKeyType == 1.5f, "by key " + byKey + ", by key type " + byKeyType );
+		}
+		finally { Thread.CurrentThread.CurrentCulture = culture; }
 	}
 }

@@ -1,6 +1,8 @@
 // Menu pages J30-J34 and the date rules they rest on (the 05:00 day change, the login bonus).
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -255,5 +257,15 @@ public partial class MenuPageTests
 	{
 		LoginBonusData bonus = new LoginBonusData { endDate = DateTime.Now.AddDays( endInDays ).ToString( "yyyy-MM-dd" ) };
 		Assert.Equal( exists, bonus.IsExistNextBonus() );
+	}
+
+	// The same on a device whose culture writes dates with dots (de-DE).
+	[Fact]
+	public void NextLoginBonusExistsUnderAnotherCulture()
+	{
+		CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+		Thread.CurrentThread.CurrentCulture = new CultureInfo( "de-DE" );
+		try { NextLoginBonusExists( 2, true ); }
+		finally { Thread.CurrentThread.CurrentCulture = culture; }
 	}
 }

@@ -1,5 +1,6 @@
 using System.Collections.Specialized;
 using System.Linq;
+using System.Reflection;
 using System.Xml;
 using UnityEngine;
 using Xunit;
@@ -22,6 +23,19 @@ public class NetworkTests : GameTest
 		Assert.Equal( "Bob", player.userName );
 		Assert.Equal( 4321, player.coin );
 		Assert.Equal( 12, player.dia );
+	}
+
+	// Out of the menu (as at the title after a fresh start, no menu made yet) the my-page request is
+	// answered with no gacha panel: the reply is read to its end, the rewards no longer needed cleared.
+	[Fact]
+	public void MyPageReplyOutOfTheMenuIsReadToItsEnd()
+	{
+		typeof( MenuManager ).GetField( "m_Instance", BindingFlags.NonPublic | BindingFlags.Static ).SetValue( null, null );	// none kept from an earlier menu
+		LoginNewUser();
+		McPrefs.SetInt( SaveDataList.PLAYER_REWARD_COUNT, 1 );
+		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlMyPage() ) );
+		Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception:" ) );
+		Assert.False( McPrefs.HasKey( SaveDataList.PLAYER_REWARD_COUNT ) );
 	}
 
 	// An error with the to-title id (a wrong password, an unknown user) shows the reply's text id

@@ -301,6 +301,26 @@ public class QuestTests : GameTest
 		Assert.Equal( 2, loaded.currentMissionId );
 	}
 
+	// A quest left midway after two enemies fell, only the first dropping a bonus object (odds 100):
+	// the quest is saved, and the object comes back with its id, place and odds.
+	[Fact]
+	public void EnemyBonusObjectSurvivesSaveAndLoad()
+	{
+		StartStageOneQuest();
+		QuestManager quest = DataManager.Instance().questManager;
+		Vector3 pos = new Vector3( -1f, 11f, 4f );
+		quest.SetEnemyBonusList( 5, pos );
+		quest.SetEnemyBonusObjectList( 3, pos, 100 );
+		quest.SetEnemyBonusList( 5, new Vector3( 1f, 11f, 3f ) );
+		quest.Save();
+		DataManager.Instance().DestroyQuestData();
+		DataManager.Instance().CreateQuestDataLoad();
+		QuestManager loaded = DataManager.Instance().questManager;
+		Assert.Equal( 3, loaded.GetEnemyBonusObjectId( 0 ) );
+		Assert.Equal( pos, loaded.GetEnemyBonusObjectPos( 0 ) );
+		Assert.Equal( 100, loaded.GetEnemyBonusObjectOdds( 0 ) );
+	}
+
 	// Mission 1: 10 combos (its bonus 30 coins); mission 2: 100 coins within 30 seconds (its bonus
 	// two potions on the table); one combo short keeps the mission running, time out fails it.
 	[Theory]

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -48,6 +49,21 @@ public class SaveDataTests : GameTest
 		Assert.Contains( "Error: TextFile Read Error", EngineHost.log );
 		Assert.Equal( "?????(TextID:990001)", TextData.GetTextByID( 990001 ) );
 		Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception:" ) );
+	}
+
+	// The device clock set back an hour before the saved quit time: loading the save and resuming
+	// from a pause recover no coins and take none away.
+	[Fact]
+	public void ClockSetBackTakesNoCoins()
+	{
+		PlayerData player = LoginNewUser();
+		player.coin = 10;
+		player.Save();
+		McPrefs.SetString( "PlayerQuitTime", DateTime.Now.AddHours( 1 ).Ticks.ToString() );
+		player.Load();
+		Assert.True( player.coin == 10, "coin after the load: " + player.coin );
+		player.MeltPause();
+		Assert.True( player.coin == 10, "coin after the resume: " + player.coin );
 	}
 
 	static byte[] Call( string method, params byte[] data )
