@@ -133,6 +133,15 @@ public class MenuDeckTests : MenuTest
 		Assert.Equal( "200", Text( list, "star_table/get_star_num" ) );
 		int star = player.star;
 
+		// Back and OK on the confirm dialog in one frame: back wins, nothing is sold.
+		Click( list, "ok_btn" );
+		Frames( 2 );
+		Click( Menu.deckSellPage.dialogObject, "back_btn" );
+		Click( Menu.deckSellPage.dialogObject, "ok_btn" );
+		Frames( 300 );
+		Assert.True( star == player.star, "sold on back" );
+		Assert.Equal( 4, m_Server.GetUser( player.userId ).Cards.Count );
+
 		Click( list, "ok_btn" );
 		Frames( 2 );
 		Click( Menu.deckSellPage.dialogObject, "ok_btn" );

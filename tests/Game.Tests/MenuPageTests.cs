@@ -120,10 +120,16 @@ public partial class MenuPageTests : GameTest
 		Assert.True( RunUntil( () => friend.dialogObject != null, 5 ), "refused" );
 		Assert.Equal( "?????(TextID:200053)", LabelText( friend.dialogObject, "text" ) );
 		Press( friend.dialogObject, "ok_btn" );
+		// An ID no player has finds no one (a dialog says so); the next search that finds Bob shows its list.
+		input.text = "999999";
+		Press( search, "id_search_btn" );
+		Assert.True( RunUntil( () => friend.dialogObject != null && LabelText( friend.dialogObject, "text" ) == "?????(TextID:200052)" ), "none found" );
+		Press( friend.dialogObject, "ok_btn" );
 
 		input.text = bobId.ToString();
 		Press( search, "id_search_btn" );
 		Assert.True( RunUntil( () => Row( search, "friend_table_00" ) != null ), "found" );
+		Assert.True( search.transform.Find( "scroll_panel/scroll_grid" ).gameObject.activeInHierarchy, "list shown" );
 		Assert.Equal( "Bob", LabelText( Row( search, "friend_table_00" ), "user_name" ) );
 		Press( Row( search, "friend_table_00" ), "apply_btn" );
 		Assert.True( RunUntil( () => friend.dialogObject != null ), "applied" );
@@ -361,6 +367,7 @@ public partial class MenuPageTests : GameTest
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlRegisterPlatforms( "Bob" ) ) );
 		PlayerData player = DataManager.Instance().playerData;
 		m_Server.GetUser( player.userId ).Exp = 500;	// from earlier days
+		m_Server.GetUser( player.userId ).DayExp[DateTime.Now.AddHours( -5 ).AddDays( -1 ).ToString( "yyyy-MM-dd" )] = 30;	// his quests of the day before
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlAddCard( 100101, 1 ) ) );
 		Assert.True( Send( () => AppNetworkManager.Instance().RequestXmlLogin( player.userId, player.password ) ) );
 		m_Server.RankingRewards.Add( new GameServer.RankingBand { LastRank = 3, Rewards = {
@@ -372,9 +379,12 @@ public partial class MenuPageTests : GameTest
 		MenuPageRanking ranking = Menu.rankingPage;
 		Open( MenuManager.EMenuState.eSTATE_RANKING, 0, () => ranking.pageObject != null );
 		Assert.Equal( 1, ranking.currentRankingID );
+		// With a daily ranking of the day before, its button is shown.
+		Assert.True( ranking.pageObject.transform.Find( "scroll_panel/btn_grid/btn_04" ).gameObject.activeSelf, "previous daily button" );
 		string grid = "page_top/scroll_panel/scroll_grid/";
 		GameObject list = OpenRanking( ranking, "btn_00", "ranking/ranking_list" );
 		Assert.Equal( "Alice", LabelText( list, grid + "table_00/name" ) );
+		Assert.Equal( "20?????(TextID:190414)", LabelText( list, grid + "table_00/ranking_point" ) );	// her points
 		Assert.Equal( "Lv1", LabelText( list, grid + "table_00/level" ) );
 		Assert.False( list.transform.Find( grid + "table_01" ).gameObject.activeSelf );
 		Assert.Equal( 0, ranking.dailyRankNum );

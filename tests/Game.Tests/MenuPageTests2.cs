@@ -47,6 +47,14 @@ public partial class MenuPageTests
 			Press( support.pageObject, "back_red_btn" );
 			Assert.True( RunUntil( () => support.pageObject != null && support.pageObject.name == "support/support_top" ), "top" );
 		}
+		// Two categories tapped in one frame: the last one's page opens.
+		Press( support.pageObject, "scroll_panel/scroll_grid/support_btn_00/support_btn" );
+		Press( support.pageObject, "scroll_panel/scroll_grid/support_btn_04/support_btn" );
+		RunUntil( () => support.pageObject != null && support.pageObject.name == "support/support_detail" );
+		AssertNoException();
+		Assert.Equal( "?????(TextID:32115812)", LabelText( support.pageObject, "main_table/title" ) );
+		Press( support.pageObject, "back_red_btn" );
+		Assert.True( RunUntil( () => support.pageObject != null && support.pageObject.name == "support/support_top" ), "top" );
 		Press( support.pageObject, "back_btn" );
 		Assert.True( RunUntil( () => Menu.state == MenuManager.EMenuState.eSTATE_MYPAGE ), "My Page" );
 		AssertNoException();

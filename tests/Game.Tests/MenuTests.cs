@@ -328,6 +328,15 @@ public class MenuTests : MenuTest
 		Click( stage, "start_btn" );
 		Assert.True( RunUntil( () => IsShown( Menu.questPage ) && Menu.questPage.pageObject.name == "quest/quest_select_cooperator", 300 ) );
 		Assert.Equal( "Bob", Part( Menu.questPage.pageObject, "scroll_panel/scroll_grid/traveller_table_00/user_name" ).GetComponent<UISysFontLabel>().Text );
+		// Back on the helper page while the server fails (its error closed with OK): the helper page stays in use.
+		m_Server.ErrorId = 21003;
+		Click( Menu.questPage.pageObject, "back_btn" );
+		Assert.True( RunUntil( () => GameObject.Find( "connect_w_a/ok_btn" ) != null ), "server error" );
+		GameObject.Find( "connect_w_a/ok_btn" ).SendMessage( "OnClick" );
+		m_Server.ErrorId = 0;
+		Frames( 30 );
+		AssertNoException();
+		Assert.Equal( "quest/quest_select_cooperator", Menu.questPage.pageObject.name );
 		StartWithTheFirstHelperOnDeckTwo( Menu.questPage );
 		GameServer.User user = m_Server.GetUser( player.userId );
 		Assert.Equal( 2, user.SelectedDeck );
