@@ -39,10 +39,10 @@ public class AccountTests : GameTest
 
 	static string Label( string path ) { return GameObject.Find( path ).GetComponent<UILabel>().text; }
 
-	// No exception came from the job's own class (later scenes belong to other jobs).
+	// No exception came from the class under test (later scenes belong to other tests).
 	static void NoException( string owner ) { Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception:" ) && l.Contains( " " + owner + "." ) ); }
 
-	// J6: the terms text is shown; disagreeing goes back to the title, agreeing starts the battle
+	// The terms text is shown; disagreeing goes back to the title, agreeing starts the battle
 	// tutorial quest that the title prepared.
 	[Fact]
 	public void TermsDisagreeGoesToTitleAgreeStartsTheQuest()
@@ -69,7 +69,7 @@ public class AccountTests : GameTest
 		Assert.Equal( 0, DataManager.Instance().questManager.progress );
 	}
 
-	// J7: four pages of typed lines; a tap on a half-typed line completes it, the next tap moves
+	// Four pages of typed lines; a tap on a half-typed line completes it, the next tap moves
 	// on; skip jumps to the last page, whose end leads to the account creation.
 	[Fact]
 	public void OpeningPagesSkipAndEndAtCreateID()
@@ -96,7 +96,7 @@ public class AccountTests : GameTest
 		NoException( "OpeningManager" );
 	}
 
-	// J8: an empty name is shown in the confirm dialog and cancelled (nothing is sent); the typed
+	// An empty name is shown in the confirm dialog and cancelled (nothing is sent); the typed
 	// name, shown in the confirm dialog, is registered through the platform call, the starter items and 250 coins are given,
 	// then the partner choice follows.
 	[Fact]
@@ -123,7 +123,7 @@ public class AccountTests : GameTest
 		NoException( "CreateIDManager" );
 	}
 
-	// J9: the second partner is picked, the player goes back from the confirm frame and takes the
+	// The second partner is picked, the player goes back from the confirm frame and takes the
 	// first; the card is granted by the server and leads the default deck; the invite page follows.
 	[Fact]
 	public void PartnerBackThenChooseFirstCard()
@@ -178,7 +178,7 @@ public class AccountTests : GameTest
 		Assert.Equal( 100101, player.cardDataActive[0].databaseCard.cardId );
 	}
 
-	// J10: a wrong invite code is answered with the invalid-code dialog and the input comes back;
+	// A wrong invite code is answered with the invalid-code dialog and the input comes back;
 	// the inviter's code is accepted, its reward page is shown and the menu follows.
 	[Fact]
 	public void InviteWrongCodeThenRightCode()
@@ -220,7 +220,7 @@ public class AccountTests : GameTest
 		Assert.Equal( 1, m_Server.Users.Single( u => u.InviteId == code ).InviteCount );
 	}
 
-	// J11: nothing loads the login scene; loaded directly it shows its texts and OK logs in with the
+	// Nothing loads the login scene; loaded directly it shows its texts and OK logs in with the
 	// typed id and password: a wrong password gets the client's error dialog, whose OK leads back to
 	// the title; the right one reads the player's data, marks the tutorial done and goes to the menu.
 	// Cancel goes back to the title.

@@ -86,7 +86,7 @@ public class AfterQuestTests : GameTest
 		GameLoader.LoadAsync( GameLoader.RESULT );
 	}
 
-	// J48: the result sends the quest's outcome, counts the exp up, offers a friend request to the
+	// The result sends the quest's outcome, counts the exp up, offers a friend request to the
 	// helper (declined), opens the two boxes (a card and 100 coins) and lists them; starting the
 	// next quest with too little stamina shows the stamina dialog; My Page leaves for the menu.
 	[Fact]
@@ -122,7 +122,7 @@ public class AfterQuestTests : GameTest
 		Assert.DoesNotContain( Calls(), c => c.StartsWith( "Friend.application" ) );
 	}
 
-	// J46: a stage's story events come with its quest start; at the quest's end they play in
+	// A stage's story events come with its quest start; at the quest's end they play in
 	// "quest_event" one after the other, each prefab's FSM running the game's actions to its
 	// "finish" state (the speaker and a line set, the window hidden, a picture set, an effect made);
 	// an event without a prefab is skipped; then the result scene loads.
@@ -158,7 +158,7 @@ public class AfterQuestTests : GameTest
 		NoException();
 	}
 
-	// J49: the server offers a share after the quest: the result enters its share screen with the
+	// The server offers a share after the quest: the result enters its share screen with the
 	// share buttons shown; sharing is a plain stand-in (the buttons only ask to sign in, the plug-in's
 	// failure report asks no reward, "share again" with no failure dialog open changes nothing), so
 	// the player goes on to the boxes as after a cancelled share, the share buttons hidden again.
@@ -239,7 +239,7 @@ public class AfterQuestTests : GameTest
 		NoException();
 	}
 
-	// J45: the friend page's first visit opens its tutorial window (title and text from the text
+	// The friend page's first visit opens its tutorial window (title and text from the text
 	// table) over the page, whose buttons are ignored meanwhile (a tap on "back" does nothing);
 	// closing it marks the tutorial done in the save data.
 	[Fact]
@@ -266,7 +266,7 @@ public class AfterQuestTests : GameTest
 		NoException();
 	}
 
-	// J45's result tutorial (first quest) starts on the result's top screen: its cat window tells
+	// The result tutorial (first quest) starts on the result's top screen: its cat window tells
 	// about the exp and holds the result (pause 512: the OK button is not taken) until the player taps
 	// on through it; then the OK goes on, the window tells about friend points and friends, and at
 	// the tour's end the friend request to the helper comes with its buttons to answer; after the
@@ -325,7 +325,7 @@ public class AfterQuestTests : GameTest
 		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.PUSHER && PusherManager.Instance() != null && !Fade.IsFade(), 600 ) );
 	}
 
-	// J45: a new player's first quest, as the title sets it up (stage 1, the battle deck's seven
+	// A new player's first quest, as the title sets it up (stage 1, the battle deck's seven
 	// cards, 200 coins) and the terms' agree starts it: coins shot by taps and collected fill the
 	// progress until the first battle comes, a checkpoint's monster or the stage's boss as the draws
 	// go, and its tutorial starts: its coin window tells about the shot over two pages that the
@@ -393,7 +393,7 @@ public class AfterQuestTests : GameTest
 		NoException();
 	}
 
-	// J45: the quest tutorial (a player come from the menu's quest tutorial, with a deck of two and a
+	// The quest tutorial (a player come from the menu's quest tutorial, with a deck of two and a
 	// coin pack) pages through its windows on the progress, the coins, the shop and the items as the
 	// player taps; then a planet falls onto the table, and once it lands the cat tells about it; a tap
 	// leads to the frame around the item button, which opens the item list with its back button off

@@ -62,7 +62,7 @@ public class BattleTests : GameTest
 		Assert.True( e == null, e );
 	}
 
-	// J47: an event stage's event cards (its start reply's cards and rates, each +50 % attack, no
+	// An event stage's event cards (its start reply's cards and rates, each +50 % attack, no
 	// coin bonus) play the special-bonus effect before the ready effect: the layout for their
 	// count with a slot a card, the attack bonus with its x sign for three figures, no coin figures;
 	// then the quest goes on to its ready effect.
@@ -101,7 +101,7 @@ public class BattleTests : GameTest
 		AssertNoException();
 	}
 
-	// J41: the item button lists the usable items the server holds (coin pack x2, wall x1); using
+	// The item button lists the usable items the server holds (coin pack x2, wall x1); using
 	// a coin pack asks the server, adds its 25 coins and leaves one; with coins near the cap the
 	// same pack is refused (cannot-use popup) and nothing is sent.
 	[Fact]
@@ -136,7 +136,7 @@ public class BattleTests : GameTest
 		AssertNoException();
 	}
 
-	// J43: the shop button lists the server's goods; buying one coin pack (1 stone of 3) asks the
+	// The shop button lists the server's goods; buying one coin pack (1 stone of 3) asks the
 	// server and adds the pack; a wall (5 stones) is more than is left, so the need-stones dialog
 	// leads to the stone shop, where a purchase goes to the platform's payment, which answers
 	// unpaid: no stones arrive.
@@ -187,7 +187,7 @@ public class BattleTests : GameTest
 		return EngineHost.RunUntil( () => enemy.hp < hp, 600 );
 	}
 
-	// J39: a monster pattern starts a battle: its two monsters come with their stats from
+	// A monster pattern starts a battle: its two monsters come with their stats from
 	// database/boss, coins in the party's columns charge their cards' attacks, which hit the target
 	// through the damage rules until both fall, while the enemies' attacks take the party's HP; a
 	// tap on the fallen one changes no target, and the win gives the enemies' stars, drops the
@@ -246,7 +246,7 @@ public class BattleTests : GameTest
 		AssertNoException();
 	}
 
-	// J42: the party falls in battle and the continue offer opens with the stones held (1);
+	// The party falls in battle and the continue offer opens with the stones held (1);
 	// declining and then refusing to give up comes back to it; continuing spends the stone on the
 	// server, restores HP and resumes the battle; a second defeat with no stones left leads to
 	// the need-stones window, and the server is not asked; it leads on to the stone shop, which
@@ -291,7 +291,7 @@ public class BattleTests : GameTest
 		AssertNoException();
 	}
 
-	// J40: a card's active skill (fire_attack_1, charge 8): held down with the charge short, the
+	// A card's active skill (fire_attack_1, charge 8): held down with the charge short, the
 	// card's skill window shows without its ready sign and the skill cannot be used; a fire jewel
 	// taken in the water card's column fills the charge of that card and of every fire card; the
 	// window then shows ready, and a swipe up from the button plays the cut-in and hits every enemy.

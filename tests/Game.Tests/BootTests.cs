@@ -3,7 +3,7 @@ using Xunit;
 
 public class BootTests : GameTest
 {
-	// J1, J2: the logo (build index 0) loads build index 1 after its waits; startup loads the
+	// The logo (build index 0) loads build index 1 after its waits; startup loads the
 	// AssetBundleLoader prefab and the permanent assets, makes the resident objects and loads the title.
 	[Fact]
 	public void LogoThenStartupReachTheTitle()

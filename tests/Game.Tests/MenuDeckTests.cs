@@ -3,12 +3,12 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The deck pages (J17-J19) driven as the game drives them, then the deck and card rules they rest on.
+// The deck pages driven as the game drives them, then the deck and card rules they rest on.
 public class MenuDeckTests : MenuTest
 {
 	static DeckDataManager Decks { get { return DataManager.Instance().deckDataManager; } }
 
-	// J17: Deck top's recommend dialog pages through the decks (not before the first), and yes
+	// Deck top's recommend dialog pages through the decks (not before the first), and yes
 	// builds the shown deck from the owned cards (AutoDeckOrganize), then the result dialog leads
 	// to deck edit.
 	[Fact]
@@ -42,7 +42,7 @@ public class MenuDeckTests : MenuTest
 		AssertNoException();
 	}
 
-	// J18: deck edit: a slot opens the card list; a card that would put the deck over its cost
+	// Deck edit: a slot opens the card list; a card that would put the deck over its cost
 	// is refused with a dialog, one that fits is set; leaving the page saves the decks to the server.
 	[Fact]
 	public void DeckEditSetsACardWithinTheCostAndSavesTheDeck()
@@ -112,7 +112,7 @@ public class MenuDeckTests : MenuTest
 		AssertNoException();
 	}
 
-	// J19 (sell): cards out of every deck are picked (a deck card is not taken), their price
+	// Sell: cards out of every deck are picked (a deck card is not taken), their price
 	// shown and summed; selling removes them on the client and the server and pays stars.
 	[Fact]
 	public void SellTakesOnlyCardsOutsideTheDecks()
@@ -152,7 +152,7 @@ public class MenuDeckTests : MenuTest
 		AssertNoException();
 	}
 
-	// J19 (buildup): a base card, then materials from outside the decks (a deck card is not
+	// Buildup: a base card, then materials from outside the decks (a deck card is not
 	// taken), taken back by the reset (confirmed) and picked again; the server pays the stars and the base gains the materials' exp (a level here), the
 	// materials are gone, and the composition and result effects play.
 	[Fact]
@@ -205,7 +205,7 @@ public class MenuDeckTests : MenuTest
 		Assert.True( RunUntil( () => IsShown( page ) && page.pageObject.name == "deck/buildup_confirm", 300 ) );
 	}
 
-	// J19 (evolution): a card that does not evolve is refused as the base with a dialog; the capped leader takes a
+	// Evolution: a card that does not evolve is refused as the base with a dialog; the capped leader takes a
 	// material of its group (its cost in stars shown) and its element card, picked for it (a reset not confirmed keeps
 	// them); the server takes the stars and replaces the three cards by the evolved card, which takes the leader's
 	// place and which the result shows.

@@ -1,4 +1,4 @@
-// Menu pages J30-J34 and the date rules they rest on (the 05:00 day change, the login bonus).
+// Menu pages (help, support, options, the menu tutorial) and the date rules they rest on (the 05:00 day change, the login bonus).
 using System;
 using System.Globalization;
 using System.Linq;
@@ -8,7 +8,7 @@ using Xunit;
 
 public partial class MenuPageTests
 {
-	// J30: the help top lists the categories and topics of the help tables; a topic opens its entries.
+	// The help top lists the categories and topics of the help tables; a topic opens its entries.
 	[Fact]
 	public void Help()
 	{
@@ -29,7 +29,7 @@ public partial class MenuPageTests
 		AssertNoException();
 	}
 
-	// J31: each support category opens the text page with its title and text; back goes to the list,
+	// Each support category opens the text page with its title and text; back goes to the list,
 	// back again to My Page.
 	[Fact]
 	public void Support()
@@ -60,7 +60,7 @@ public partial class MenuPageTests
 		AssertNoException();
 	}
 
-	// J32: options switch BGM and SE off and on into the player data (the menu music follows); the credits list
+	// Options switch BGM and SE off and on into the player data (the menu music follows); the credits list
 	// the credit table; My Page's VIP button asks the server for the VIP tiers and opens the VIP page with them,
 	// at VIP level 0 and at 3.
 	[Fact]
@@ -104,7 +104,7 @@ public partial class MenuPageTests
 		AssertNoException();
 	}
 
-	// J33: past the tutorial the menu opens with the day-change dialog; its OK claims the day's login
+	// Past the tutorial the menu opens with the day-change dialog; its OK claims the day's login
 	// bonus, which the server grants and the "bonus" scene shows (the stamp, then the item) before it
 	// goes back to My Page; the client keeps 05:00 of the day. Claimed again that day (the client's
 	// record lost), the server refuses; on the next day the one-day program is over: straight to My Page.
@@ -152,7 +152,7 @@ public partial class MenuPageTests
 		Press( Menu.dialyPage.dialogObject, "ok_btn" );
 	}
 
-	// J34: behind the title with the tutorial not done (the partner just chosen), the menu starts the
+	// Behind the title with the tutorial not done (the partner just chosen), the menu starts the
 	// quest tour instead of My Page: the cat comes in, the first text shows, the footer and menu
 	// buttons are switched off, and the tutorial step becomes MENU_QUEST; tapped through, the tour
 	// leads to the quest button, a stage, a helper (Bob) and the start confirm's OK, which (the decks

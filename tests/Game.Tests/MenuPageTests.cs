@@ -1,4 +1,4 @@
-// Menu pages J23-J34: each job driven as the game drives it, from the menu scene that the game loads
+// Menu pages: each driven as the game drives it, from the menu scene that the game loads
 // behind the title, the pages switched by MenuManager.RequestNextState and the buttons pressed by OnClick.
 using System;
 using System.Linq;
@@ -85,7 +85,7 @@ public partial class MenuPageTests : GameTest
 		Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception:" ) );
 	}
 
-	// J23: Alice, new, enters Bob's invite code; she searches Bob by his ID (a name typed instead is
+	// Alice, new, enters Bob's invite code; she searches Bob by his ID (a name typed instead is
 	// refused), applies to him; Bob, logged in on the same client, finds her request in his friend list
 	// and approves it, then opens his invite page: his code, one user invited, the campaign's period,
 	// its first band's card got (sent to his present box), the second not yet.
@@ -170,7 +170,7 @@ public partial class MenuPageTests : GameTest
 		AssertNoException();
 	}
 
-	// J24: a wrong gift code gets the server's refusal, the right one puts its stones in the present box.
+	// A wrong gift code gets the server's refusal, the right one puts its stones in the present box.
 	[Fact]
 	public void GiftCode()
 	{
@@ -197,7 +197,7 @@ public partial class MenuPageTests : GameTest
 		AssertNoException();
 	}
 
-	// J25: the notices that came with My Page's reply are listed; a text notice shows its message
+	// The notices that came with My Page's reply are listed; a text notice shows its message
 	// (the first has no "back"), "next" opens the web notice in the web view, "close" returns to the list.
 	[Fact]
 	public void Notices()
@@ -225,7 +225,7 @@ public partial class MenuPageTests : GameTest
 		AssertNoException();
 	}
 
-	// J26: the present box lists what the server holds for the player (stones and coin items); one
+	// The present box lists what the server holds for the player (stones and coin items); one
 	// present is received alone, "get all" asks to confirm and receives the rest into the player's
 	// stock, and a second "get all" finds nothing; then the item page uses one coin item.
 	[Fact]
@@ -282,7 +282,7 @@ public partial class MenuPageTests : GameTest
 		AssertNoException();
 	}
 
-	// J27: the daily tasks from the server are listed with their state; an ongoing task only shows
+	// The daily tasks from the server are listed with their state; an ongoing task only shows
 	// its description (in a dialog), a finished one is claimed (the server marks it) and then shows
 	// as claimed.
 	[Fact]
@@ -316,7 +316,7 @@ public partial class MenuPageTests : GameTest
 		AssertNoException();
 	}
 
-	// J28: the card book marks the cards the server says the user has had (the partner and one sold), the
+	// The card book marks the cards the server says the user has had (the partner and one sold), the
 	// client's own record cleared; an unknown card does not open, an owned one opens its detail (its cost,
 	// HP, attack, skill and attribute), and the arrow moves to the next owned card.
 	[Fact]
@@ -354,7 +354,7 @@ public partial class MenuPageTests : GameTest
 		AssertNoException();
 	}
 
-	// J29: the ranking top asks the server for the current ranking. Alice played today, Bob on earlier days: the
+	// The ranking top asks the server for the current ranking. Alice played today, Bob on earlier days: the
 	// daily ranking lists Alice alone, the total lists both by experience on one page, so "previous" does not page;
 	// the daily reward page lists the daily bands' rewards.
 	[Fact]

@@ -88,7 +88,7 @@ public abstract class MenuTest : GameTest
 
 public class MenuTests : MenuTest
 {
-	// J12: the shell shows My Page first, with the header (the coins) and the footer badge of
+	// The shell shows My Page first, with the header (the coins) and the footer badge of
 	// new cards; footer buttons play the shown page out and the next one in.
 	[Fact]
 	public void FooterButtonsSwitchPagesUnderTheHeader()
@@ -112,7 +112,7 @@ public class MenuTests : MenuTest
 		AssertNoException();
 	}
 
-	// J14: My Page shows the Message.getMessage reply (present box count, friend points) and the
+	// My Page shows the Message.getMessage reply (present box count, friend points) and the
 	// deck; a tapped card shows large, a tapped empty slot changes nothing.
 	[Fact]
 	public void MyPageShowsTheServersMessageReplyAndTheDeck()
@@ -139,7 +139,7 @@ public class MenuTests : MenuTest
 		AssertNoException();
 	}
 
-	// J13: the header's menu button opens the scrolling menu; Notices opens the managers' notice
+	// The header's menu button opens the scrolling menu; Notices opens the managers' notice
 	// list; the new notices, of which there is none, show the alert instead, which closes alone
 	// (the list stays); Owned cards opens the having page, listing every owned card.
 	[Fact]
@@ -184,7 +184,7 @@ public class MenuTests : MenuTest
 		return overlay;
 	}
 
-	// J20: the gacha page lists the server's gachas; the friend gacha draws a card from its table
+	// The gacha page lists the server's gachas; the friend gacha draws a card from its table
 	// for friend points (the box opens, the card is shown, the result lists it); the stone gacha
 	// without enough stones alerts and leads to the shop's stone tab.
 	[Fact]
@@ -229,7 +229,7 @@ public class MenuTests : MenuTest
 		AssertNoException();
 	}
 
-	// J22: the shop lists the server's goods; items are bought with stones (the count chosen in
+	// The shop lists the server's goods; items are bought with stones (the count chosen in
 	// the list), a purchase beyond the stones left is refused and leads to the stone tab; a stone
 	// pack goes to the platform's payment, which the user cancels: no stone is added.
 	[Fact]
@@ -297,7 +297,7 @@ public class MenuTests : MenuTest
 		Assert.True( RunUntil( () => Application.loadedLevelName == GameLoader.PUSHER, 600 ) );
 	}
 
-	// J15: Quest: the areas are listed, an area's released stages; a stage that costs more stamina
+	// Quest: the areas are listed, an area's released stages; a stage that costs more stamina
 	// than is left asks to recover it: no stays, yes leads to the shop (no potion held); a stage
 	// within the stamina lists the helpers (Bob); the start confirm pages through the decks and
 	// refuses an incomplete one; a complete deck starts the quest on the server with that deck and
@@ -355,7 +355,7 @@ public class MenuTests : MenuTest
 		return Part( Menu.questPage.pageObject, "scroll_panel/scroll_grid/quest_stage_00" ).gameObject;
 	}
 
-	// J16: a held event: the Quest page offers it (not new: a stage of it is cleared), the event page lists its area with
+	// A held event: the Quest page offers it (not new: a stage of it is cleared), the event page lists its area with
 	// the time left, its stages with the server's clear state; the start confirm refuses an incomplete deck, a complete
 	// one starts the event stage on the server with the helper, and the menu loads the quest scene.
 	[Fact]
@@ -397,7 +397,7 @@ public class MenuTests : MenuTest
 		Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception:" ) && l.Contains( " at Menu" ) );	// the quest scene is not this test's
 	}
 
-	// J21: the server's legend sheets, newest first: My Page's legend buttons; the Quest page's legend pages list each
+	// The server's legend sheets, newest first: My Page's legend buttons; the Quest page's legend pages list each
 	// sheet's areas, with no page newer than the first; the legend button opens the sheet (new:
 	// first opened) with its reward card and panels, the panel pages to the newer sheet, where a panel cleared in play
 	// vanishes and its clear shows, once.

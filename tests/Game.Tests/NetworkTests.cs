@@ -5,7 +5,7 @@ using System.Xml;
 using UnityEngine;
 using Xunit;
 
-// Issue 7: requests built by the client's own code reach the server stand-in and each kind of
+// Requests built by the client's own code reach the server stand-in and each kind of
 // reply is read back by the client's own reader; then the XML-RPC builder and reader rules.
 public class NetworkTests : GameTest
 {

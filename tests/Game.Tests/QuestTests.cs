@@ -52,7 +52,7 @@ public class QuestTests : GameTest
 		return added().Single().GetComponent<Collider>();
 	}
 
-	// J35: a quest with a deck of six cards starts with a character a card; taps on the table drop
+	// A quest with a deck of six cards starts with a character a card; taps on the table drop
 	// coins from the drop box (1 coin each; a tap beside the table drops none); the collectors of
 	// the six columns take them in, the side drops them; the combo they start adds quest progress
 	// when it ends. A chest on the table is kept by the table's save and counted once collected.
@@ -87,7 +87,7 @@ public class QuestTests : GameTest
 		AssertNoException();
 	}
 
-	// J36: coins falling into the pot light the slot's lamps (five at most); a spin uses one up.
+	// Coins falling into the pot light the slot's lamps (five at most); a spin uses one up.
 	// A quest left in the middle of a 777 spin takes it up again: the sevens show their text, pay
 	// 100 bonus coins and drop their prizes onto the table. A crown dropped onto the table and
 	// collected switches the slot to its fever weights.
@@ -131,7 +131,7 @@ public class QuestTests : GameTest
 		EngineHost.Step();
 	}
 
-	// J44: the menu button opens the quest menu (the game pauses); the options turn BGM and SE off;
+	// The menu button opens the quest menu (the game pauses); the options turn BGM and SE off;
 	// the cross closes it; the items-got tab counts the chests taken and the how-to-play tab goes
 	// back to the top; retire asks first (No keeps playing, Yes retires to the tips).
 	[Fact]
@@ -181,7 +181,7 @@ public class QuestTests : GameTest
 		GameObject.Find( "pc1" ).SendMessage( "OnTriggerEnter", drop.GetComponent<Collider>() );
 	}
 
-	// J37: two roulette balls collected on the table send the quest to the roulette, a round a ball;
+	// Two roulette balls collected on the table send the quest to the roulette, a round a ball;
 	// only the ball counts in a hole (the board touching one does nothing); the hole pays its coins
 	// and the quest goes on.
 	[Fact]
@@ -205,7 +205,7 @@ public class QuestTests : GameTest
 		AssertNoException();
 	}
 
-	// J38: the roulette's jackpot hole leads to the jackpot; only its ball counts in a hole (a hole
+	// The roulette's jackpot hole leads to the jackpot; only its ball counts in a hole (a hole
 	// touching another does nothing) and the first hole decides; the jackpot hole pays the pool and
 	// the client reports the hit (Quest.getJackpot, whose reply empties the pool); the quest goes on.
 	// All seven key letters (one twice) start the social jackpot: the stop button stops its reel on
@@ -251,7 +251,7 @@ public class QuestTests : GameTest
 		AssertNoException();
 	}
 
-	// ---- Rules the quest jobs rest on ----
+	// ---- Rules the quest tests rest on ----
 
 	// Progress is the decided combos against the stage's coin target (stage 1: 100), capped at
 	// full; a forced rate is whole coins; a stage without a target counts as done. Exp is the won

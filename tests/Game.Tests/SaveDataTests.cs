@@ -16,7 +16,7 @@ public class SaveDataTests : GameTest
 		CreateResident();
 	}
 
-	// J52: DataManager saves on pause and on quit into the McPrefs file (no value in plain text),
+	// DataManager saves on pause and on quit into the McPrefs file (no value in plain text),
 	// texts live in the TextPrefs file; both are read back after a restart. An empty string keeps
 	// the earlier value, a value too short for an int reads as the default; a damaged text file is
 	// dropped.

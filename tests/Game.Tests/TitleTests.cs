@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J3 title, J4 maintenance, J5 version-up prompt, J53 texts, J54 clock check.
+// The title, maintenance, the version-up prompt, texts, the clock check.
 public class TitleTests : GameTest
 {
 	const string CLOSE_DIALOG = "Title_UI Root (2D)/popup_Camera/Anchor/Panel/close_confirm_a";
@@ -27,7 +27,7 @@ public class TitleTests : GameTest
 
 	static string DialogText() { return GameObject.Find( "connect_w_a/text_title" ).GetComponent<UILabel>().text; }
 
-	// J3: the title asks the server for the version, reads the reply and, the service having
+	// The title asks the server for the version, reads the reply and, the service having
 	// ended, stops in its CLOSE state with the close dialog.
 	[Fact]
 	public void TitleAsksTheServerThenStopsInItsCloseState()
@@ -41,7 +41,7 @@ public class TitleTests : GameTest
 		Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception" ) );
 	}
 
-	// J3, no server: the failed request is closed by the player and the same check stops the title.
+	// No server: the failed request is closed by the player and the same check stops the title.
 	[Fact]
 	public void TitleWithoutServerStillStopsInItsCloseState()
 	{
@@ -52,7 +52,7 @@ public class TitleTests : GameTest
 		Assert.Empty( m_Calls );
 	}
 
-	// J4: the server marks maintenance; the window counts the rest time down on the clock (a
+	// The server marks maintenance; the window counts the rest time down on the clock (a
 	// negative one is taken as 5 seconds), offers OK once it is over, and the game goes back to the
 	// title.
 	[Fact]
@@ -77,7 +77,7 @@ public class TitleTests : GameTest
 		Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception" ) );
 	}
 
-	// J4: a clock set back behind the maintenance start counts as time up.
+	// A clock set back behind the maintenance start counts as time up.
 	[Fact]
 	public void MaintenanceEndsAtOnceWhenTheClockWentBack()
 	{
@@ -90,7 +90,7 @@ public class TitleTests : GameTest
 		Assert.True( RunUntil( () => GameObject.Find( "maintenance_text/ok_btn" ) != null, 120 ) );
 	}
 
-	// J5: a server whose version reply asks for an update (code 1) gets the update window, whose button
+	// A server whose version reply asks for an update (code 1) gets the update window, whose button
 	// ends the request as failed; a server that wants a newer app answers the version request with the
 	// version-up prompt; its OK leads back to the title.
 	[Fact]
@@ -113,7 +113,7 @@ public class TitleTests : GameTest
 		Assert.DoesNotContain( EngineHost.log, l => l.StartsWith( "Exception" ) );
 	}
 
-	// J53: the texts sent with the version reply are stored in TextPrefs, kept in its file and
+	// The texts sent with the version reply are stored in TextPrefs, kept in its file and
 	// read back by id; an id the table lacks shows the game's placeholder.
 	[Fact]
 	public void TextsFromTheVersionReplyAreKept()
@@ -129,7 +129,7 @@ public class TitleTests : GameTest
 		Assert.Equal( "?????(TextID:410003)", TextData.GetTextByID( 410003 ) );
 	}
 
-	// J54: the time hosts cannot be reached here (the engine stand-in contacts only this machine):
+	// The time hosts cannot be reached here (the engine stand-in contacts only this machine):
 	// the check ends on its error path at once, without a server time and without a cheat flag.
 	[Fact]
 	public void ClockCheckEndsOnItsErrorPathWhenTheTimeHostIsUnreachable()
@@ -143,7 +143,7 @@ public class TitleTests : GameTest
 		Assert.True( ConnectDialog.Instance().IsEnable() );
 	}
 
-	// J54: a saved last time later than now (a clock set back) counts once as a cheat.
+	// A saved last time later than now (a clock set back) counts once as a cheat.
 	[Fact]
 	public void ClockCheckFlagsAClockSetBack()
 	{

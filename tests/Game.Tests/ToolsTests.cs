@@ -41,7 +41,7 @@ public class ToolsTests : GameTest
 		Assert.True( RunUntil( () => GameObject.Find( "event_play" ) != null && TextData.GetTextByID( 31100101 ) == "Bob", 300 ) );
 	}
 
-	// J51: the debug scene's event button plays the event typed in its labels in "quest_event" and
+	// The debug scene's event button plays the event typed in its labels in "quest_event" and
 	// comes back; an id that is no number is read as 0, whose event has no FSM and is skipped.
 	[Fact]
 	public void DebugSceneEventButtonPlaysTheTypedEventAndComesBack()
@@ -67,7 +67,7 @@ public class ToolsTests : GameTest
 		AssertNoException();
 	}
 
-	// J50: the debug menu opens, its item category sets coins and stones on the server from the
+	// The debug menu opens, its item category sets coins and stones on the server from the
 	// typed values; an item number past the last one is pulled back to 24 and shown so.
 	[Fact]
 	public void DebugMenuSetsCoinsAndStonesAndClampsTheItemNumber()
@@ -94,7 +94,7 @@ public class ToolsTests : GameTest
 		AssertNoException();
 	}
 
-	// J55: billing answers unpaid: a payment that the store never answers ends, after 15 s, in an
+	// Billing answers unpaid: a payment that the store never answers ends, after 15 s, in an
 	// error alert and then in failure; only the test's own store calls (billing bound, bought,
 	// consumed) make a purchase (a purchase reported before the store is bound is ignored), and the
 	// server refuses its receipt, so no stones are added.
@@ -160,7 +160,7 @@ public class ToolsTests : GameTest
 		Assert.Null( receipts.GetStockStoneReceipt( CommonDefine.PRODUCT_ID_STONES[3] ) );
 	}
 
-	// J56: analytics, ads and push are plain stand-ins: the game's calls run through and nothing
+	// Analytics, ads and push are plain stand-ins: the game's calls run through and nothing
 	// is reported back (no banner, no offer wall, no device token); a level-up reported before
 	// the analytics account exists is ignored.
 	[Fact]
