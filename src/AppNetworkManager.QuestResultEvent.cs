@@ -557,7 +557,7 @@ public partial class AppNetworkManager : MonoBehaviour
             int rankPointT      = System.Convert.ToInt32( rankInfoxmlParamArray[i, 5] );
 
             // The server sends the rate as a whole-number percentage, for example 150 becomes 1.5.
-            specialCoinRate = specialCoinRate / (float)100;
+            specialCoinRate = specialCoinRate / 100f;
 
             if ((ResultManager.Instance() != null))
             {

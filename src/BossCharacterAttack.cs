@@ -296,7 +296,7 @@ public class BossCharacterAttack
 	private void _InitStateStartEffect()
 	{
 		// The position type indexes the name tables, so it must stay between 0 and 4.
-		int pos = (int)(int)DataManager.Instance().bossDataManager.GetEnemyPosTypeByNo(m_EnemyNo);
+		int pos = (int)DataManager.Instance().bossDataManager.GetEnemyPosTypeByNo(m_EnemyNo);
 		m_StartEffect = GameLoader.Instance().AssetLoadObject("UI/prefab/parts/pusher/VFX/"+ATTACK_EFFECT_NAME[pos], PusherManager.Instance().panelVfx).GetComponent<ObnerenAnimation>();
 		// 一時停止タイプの設定
 		if( PusherManager.Instance().battleTutorial != null && PusherManager.Instance().battleTutorial.state == PusherBattleTutorial.ETutorialBattleState.eSTATE_HP1_BOSS_ATTACK )

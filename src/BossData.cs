@@ -257,7 +257,7 @@ public class BossData
 		m_PositionType = (BossData.EEnemyPosition)McPrefs.GetInt("BossPositionType" + tagNo);
 		m_Hp = McPrefs.GetInt("BossHp" + tagNo);
 		m_DropCount = McPrefs.GetInt("BossSkullDropCount" + tagNo);
-		m_DropTime = (float)McPrefs.GetFloat("BossBombDropCount" + tagNo);
+		m_DropTime = McPrefs.GetFloat("BossBombDropCount" + tagNo);
 		for (int i = 0; i < ATTACK_TYPE_NUM; i++)
 		{
 			m_SkullBlastId[i] = McPrefs.GetInt("BossSkullBlastId" + (i + 1).ToString() + tagNo);

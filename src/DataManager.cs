@@ -461,7 +461,7 @@ public class DataManager : MonoBehaviour
 		Instance();
 		m_PlayerData.LoadDatabase();
 		m_DeckDataManager.Load();
-		m_FinishFirst = (int)1;
+		m_FinishFirst = 1;
 	}
 	
 	/// <summary>
@@ -511,9 +511,9 @@ public class DataManager : MonoBehaviour
 		m_NextState = MenuManager.EMenuState.eSTATE_NONE;
 		m_PageStateIndex = 0;
 		
-		m_FinishFirst      = (int)0;
-		m_FinishTutorial   = (int)0;
-		m_FinishFirstCoins = (int)0;
+		m_FinishFirst      = 0;
+		m_FinishTutorial   = 0;
+		m_FinishFirstCoins = 0;
 
 		m_QuitSceneName = null;
 		m_LastSceneName = null;

@@ -1158,7 +1158,7 @@ public class LegendPanelManager : MonoBehaviour
 			}else if(m_GachaPanelButtonData.leftPoint  == 0){
 				panelLink.SetDataCountOnly(m_GachaPanelButtonData.panelNo, endTime, m_GachaPanelButtonData.clearType);
 			}else {
-				panelLink.SetData((int)m_GachaPanelButtonData.leftPoint , m_GachaPanelButtonData.panelNo, endTime, m_GachaPanelButtonData.clearType);
+				panelLink.SetData(m_GachaPanelButtonData.leftPoint , m_GachaPanelButtonData.panelNo, endTime, m_GachaPanelButtonData.clearType);
 			}
 		}
 	}

@@ -165,9 +165,9 @@ public class MenuPageFriendSubDetail : MenuPageFriendSub {
             }
         }
 
-        card.level = m_parent.FriendInfo[(int)m_parent.SelectedCardNo].cardLevel;
-        card.skillLevel = m_parent.FriendInfo[(int)m_parent.SelectedCardNo].skillLevel;
-        card.skillExp = m_parent.FriendInfo[(int)m_parent.SelectedCardNo].skillExp;
+        card.level = m_parent.FriendInfo[m_parent.SelectedCardNo].cardLevel;
+        card.skillLevel = m_parent.FriendInfo[m_parent.SelectedCardNo].skillLevel;
+        card.skillExp = m_parent.FriendInfo[m_parent.SelectedCardNo].skillExp;
         card.CalcParam();
         MenuCardDetail.ShowCardDetail(card, MenuCardDetail.EButtonType.eTYPE_NONE, MenuCardDetail.EButtonType.eTYPE_OK, 
                                         MenuCardDetail.EButtonType.eTYPE_NONE, null);

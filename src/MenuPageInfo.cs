@@ -1095,11 +1095,11 @@ public class MenuPageInfo : MenuPageBase
 			float num2 = x * 0.8f * (float)(num - 6);
 			Transform transform2 = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_middle").transform;
 			// The 564 table width is kept as the second scale component.
-			transform2.localScale = new Vector3(num2, (float)564, 1f);
+			transform2.localScale = new Vector3(num2, 564f, 1f);
 			Transform transform3 = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_bottom").transform;
 			transform3.localPosition = new Vector3(0f, -num2, 0f);
 			Transform transform4 = GameObject.Find("scroll_panel/scroll_grid/sub_table/link_btn").transform;
-			transform4.localPosition = new Vector3(0f, -num2 + (float)-100, -1f);
+			transform4.localPosition = new Vector3(0f, -num2 - 100f, -1f);
 		}
 		MenuPageInfo.SetLinkButton(infoData);
 	}
@@ -1143,11 +1143,11 @@ public class MenuPageInfo : MenuPageBase
 			float x = transform.localScale.x;
 			float num2 = x * 0.8f * (float)(num - 6);
 			Transform transform2 = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_middle").transform;
-			transform2.localScale = new Vector3(num2, (float)564, 1f);
+			transform2.localScale = new Vector3(num2, 564f, 1f);
 			Transform transform3 = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_bottom").transform;
 			transform3.localPosition = new Vector3(0f, -num2, 0f);
 			Transform transform4 = GameObject.Find("scroll_panel/scroll_grid/sub_table/link_btn").transform;
-			transform4.localPosition = new Vector3(0f, -num2 + (float)-100, -1f);
+			transform4.localPosition = new Vector3(0f, -num2 - 100f, -1f);
 		}
 		CardData cardData = new CardData();
 		cardData.SetCardData(infoData.cardId, -1, 1);
@@ -1202,10 +1202,10 @@ public class MenuPageInfo : MenuPageBase
 			float x = transform.localScale.x;
 			float num2 = x * 0.8f * (float)(num - 6);
 			Transform transform2 = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_middle").transform;
-			transform2.localScale = new Vector3(num2, (float)564, 1f);
+			transform2.localScale = new Vector3(num2, 564f, 1f);
 			Transform transform3 = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_bottom").transform;
 			transform3.localPosition = new Vector3(0f, -num2, 0f);
-			float y = -num2 + (float)-100;
+			float y = -num2 - 100f;
 			Transform transform4 = GameObject.Find("scroll_panel/scroll_grid/sub_table/link_btn").transform;
 			transform4.localPosition = new Vector3(0f, y, -1f);
 			Transform transform5 = GameObject.Find("scroll_panel/scroll_grid/banner_table").transform;
@@ -1281,7 +1281,7 @@ public class MenuPageInfo : MenuPageBase
 		if (infoData.linkSpriteName != null)
 		{
 			GameObject gameObject = LoadAssetBundle.Load("UI/atlas/banner/banner_l") as GameObject;
-			component.transform.localScale = new Vector3((float)512, (float)256, 1f);
+			component.transform.localScale = new Vector3(512f, 256f, 1f);
 			component.atlas = gameObject.GetComponent<UIAtlas>();
 			BannerData largeBannerData = DataManager.Instance().infoDataManager.largeBannerData;
 			if (largeBannerData.IsAbleSetBanner())
@@ -1296,7 +1296,7 @@ public class MenuPageInfo : MenuPageBase
 		else if (infoData.linkType != 0 && infoData.linkType != InfoData.EInfoLinkType.eTYPE_NONE)
 		{
 			GameObject gameObject2 = LoadAssetBundle.Load("UI/atlas/banner/banner_btn") as GameObject;
-			component.transform.localScale = new Vector3((float)510, (float)70, 1f);
+			component.transform.localScale = new Vector3(510f, 70f, 1f);
 			component.atlas = gameObject2.GetComponent<UIAtlas>();
 			component.spriteName = "btn" + (int)infoData.linkType;
 		}

@@ -3706,7 +3706,7 @@ public class MenuPageItem : MenuPageBase
 						{
 							// The running count is only raised for accepted entries, so a rejected
 							// entry does not use up room for later ones.
-							nowTotal[(int)newItemType] += addNum;
+							nowTotal[newItemType] += addNum;
 							int newNum						= nowTotalOne.Length;
 							// 配列の長さを1つ伸ばす
 							System.Array.Resize(ref nowTotalOne,newNum+1);

@@ -359,7 +359,7 @@ public class MenuPageMenu : MenuPageBase
 			
 			// Clears the quest-quit marker both in stored prefs and in memory so the title scene
 			// starts without it.
-			McPrefs.SetInt("PlayerQuestQuit", (int)0);
+			McPrefs.SetInt("PlayerQuestQuit", 0);
             DataManager.Instance().isQuestQuit = false;
 
 			this._ChangeState(EMenuPageState.eSTATE_NONE);

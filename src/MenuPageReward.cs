@@ -261,7 +261,7 @@ const string ITEM_BASE_NAME					= "item_table_00";
 
 		if(obj){
 
-			((BoxCollider)obj.GetComponent <BoxCollider>()).enabled = true;
+			obj.GetComponent <BoxCollider>().enabled = true;
 		}
 
 		CommonButton yButton = obj.GetComponent <CommonButton>();
@@ -295,7 +295,7 @@ const string ITEM_BASE_NAME					= "item_table_00";
 	
 	private void _UpdateNetErwardResult () {
 		GameObject yButton = m_DialogObject.transform.FindChild ("ok_btn").gameObject;
-		((BoxCollider)yButton.GetComponent <BoxCollider>()).enabled = true;
+		yButton.GetComponent <BoxCollider>().enabled = true;
 		CommonButton tCOmmonButtonScript = yButton.GetComponent <CommonButton>();
 		
 		if(tCOmmonButtonScript.isTap){

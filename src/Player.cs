@@ -429,7 +429,7 @@ public class Player : MonoBehaviour
 		bossData.SubHp( damage );
 		BossManager.Instance().PlayUIEnemyDamage(targetNo);
 
-		UIBoss bossUI = BossManager.Instance().bossUIList[targetNo] as UIBoss;
+		UIBoss bossUI = BossManager.Instance().bossUIList[targetNo];
 		bossUI.PlayDamage( damage );
 
 		// 最大ダメージの更新
@@ -740,7 +740,7 @@ public class Player : MonoBehaviour
 					continue;
 				}
 				BossData bossData = bossDataMgr.bossDataList[i];
-				UIBoss bossUI = BossManager.Instance ().bossUIList [i] as UIBoss;
+				UIBoss bossUI = BossManager.Instance ().bossUIList [i];
 
 				// 死んでいる奴はスキップ
 				if (bossData.IsDead ()) {

@@ -531,7 +531,7 @@ public class PusherBattle
 	//MonsterPop
 	private void _InitStateMonsterPop(){
         SoundCommon.PlaySound(SE_ENEMY_COME, false);
-        GameObject objForAnim = (GameObject)GameLoader.Instance().LoadObject( m_MonsterLoadReq.gameObject, PusherManager.Instance().panelPopup );
+        GameObject objForAnim = GameLoader.Instance().LoadObject( m_MonsterLoadReq.gameObject, PusherManager.Instance().panelPopup );
         m_MonsterComing = objForAnim.GetComponent<ObnerenAnimation>();
         m_MonsterLoadReq = null;
         
@@ -580,7 +580,7 @@ public class PusherBattle
 		int leaderNo = DataManager.Instance().bossDataManager.GetLeaderArrayNo();
 		BossData leaderData = DataManager.Instance().bossDataManager.bossDataList[leaderNo];
 
-        GameObject objForAnim = (GameObject)GameLoader.Instance().LoadObject( m_MonsterLoadReq.gameObject, PusherManager.Instance().panelPopup );
+        GameObject objForAnim = GameLoader.Instance().LoadObject( m_MonsterLoadReq.gameObject, PusherManager.Instance().panelPopup );
         m_MonsterComing = objForAnim.GetComponent<ObnerenAnimation>();
         m_MonsterLoadReq = null;
         
@@ -751,7 +751,7 @@ public class PusherBattle
             DataManager.Instance().bossDataManager.bossDataList[finalDeadEnemyNo].positionType == BossData.EEnemyPosition.eSTATE_ENEMY_POS_CENTER ){
 			//セリフを読み込む
             BossData bossData = DataManager.Instance().bossDataManager.bossDataList[finalDeadEnemyNo];
-			m_BossSerif = (GameObject)GameLoader.Instance().AssetLoadObject( "UI/prefab/parts/pusher/popup/boss_popup_window", PusherManager.Instance().panelPopup );
+			m_BossSerif = GameLoader.Instance().AssetLoadObject( "UI/prefab/parts/pusher/popup/boss_popup_window", PusherManager.Instance().panelPopup );
             Vector3 pos = m_BossSerif.transform.localPosition;
             pos.z = 200;
             m_BossSerif.transform.localPosition = pos;
@@ -875,7 +875,7 @@ public class PusherBattle
 	private void _InitStateBattleFinWin(){
 		SoundCommon.PlaySoundAsyncOnce( SE_VOICE_WIN, false );
 		
-        GameObject objForAnim = (GameObject)GameLoader.Instance().LoadObject( m_BattleWinLoadReq.gameObject, PusherManager.Instance().panelPopup );
+        GameObject objForAnim = GameLoader.Instance().LoadObject( m_BattleWinLoadReq.gameObject, PusherManager.Instance().panelPopup );
         m_BattleWin = objForAnim.GetComponent<ObnerenAnimation>();
         m_BattleWinLoadReq = null;
 		
@@ -1030,7 +1030,7 @@ public class PusherBattle
 	private void _InitStateBattleFinLose(){
 		SoundCommon.PlaySoundAsyncOnce( SE_VOICE_LOSE, false );
 		
-        GameObject objForAnim = (GameObject)GameLoader.Instance().LoadObject( m_BattleWinLoadReq.gameObject, PusherManager.Instance().panelPopup );
+        GameObject objForAnim = GameLoader.Instance().LoadObject( m_BattleWinLoadReq.gameObject, PusherManager.Instance().panelPopup );
         m_BattleWin = objForAnim.GetComponent<ObnerenAnimation>();
         m_BattleWinLoadReq = null;
 		
@@ -1115,7 +1115,7 @@ public class PusherBattle
 		{
 			GameObject obj = GameObject.Find( "3d" );
 			
-			m_BattleBack = (GameObject)GameLoader.Instance().AssetLoadObject( BATTLE_BACK, obj.transform );
+			m_BattleBack = GameLoader.Instance().AssetLoadObject( BATTLE_BACK, obj.transform );
 		}
 		
 		// インの再生

@@ -626,7 +626,7 @@ public partial class ResultManager : MonoBehaviour
 	void _InitStateStoneBuyResultIn()
 	{
 		Transform popupPanelTransform = GameObject.Find(POPUP_PANEL_NAME).transform;
-		m_StoneBuyResultTop = GameLoader.Instance().AssetLoadObject("UI/prefab/parts/result/result_dialog_buy_item2", popupPanelTransform, null) as GameObject;
+		m_StoneBuyResultTop = GameLoader.Instance().AssetLoadObject("UI/prefab/parts/result/result_dialog_buy_item2", popupPanelTransform, null);
 
 		UILabel textLabel = m_StoneBuyResultTop.transform.Find("text_title").GetComponent<UILabel>();
 		// A PaymentResult of 0 shows the bought message. Any other value shows the platform

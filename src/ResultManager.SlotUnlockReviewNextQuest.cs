@@ -16,7 +16,7 @@ public partial class ResultManager : MonoBehaviour
 		Transform parentTrans = GameObject.Find(NORMAL_PANEL_NAME).transform;
 
 		// インスタンス生成
-		m_SlotUnlockTop = GameLoader.Instance().AssetLoadObject("UI/prefab/parts/result/result_slot_unlock", parentTrans) as GameObject;
+		m_SlotUnlockTop = GameLoader.Instance().AssetLoadObject("UI/prefab/parts/result/result_slot_unlock", parentTrans);
 
 		// 値取得
 		SlotManager.ESlotHitType slotType = (SlotManager.ESlotHitType)m_SlotUnlockId[0];
@@ -233,7 +233,7 @@ public partial class ResultManager : MonoBehaviour
 		Transform parentTrans = GameObject.Find(POPUP_PANEL_NAME).transform;
 
 		// インスタンス生成
-		m_ReviewStoneConfirmTop = GameLoader.Instance().AssetLoadObject("UI/prefab/parts/result/result_review01", parentTrans , RESOURCE_REVIEW_CONFIRM) as GameObject;
+		m_ReviewStoneConfirmTop = GameLoader.Instance().AssetLoadObject("UI/prefab/parts/result/result_review01", parentTrans , RESOURCE_REVIEW_CONFIRM);
 
 		// エルディア石獲得数
 		int revStone = DatabaseConstParam.GetParamIntByKeyType(DatabaseConstParam.EConstParamKey.eKEY_REVIEW_STONE_NUM);
@@ -455,7 +455,7 @@ public partial class ResultManager : MonoBehaviour
 		Transform parentTrans = GameObject.Find(POPUP_PANEL_NAME).transform;
 
 		// インスタンス生成
-		m_ReviewStoneResultTop = GameLoader.Instance().AssetLoadObject("UI/prefab/parts/result/result_review02", parentTrans, RESOURCE_REVIEW_RESULT) as GameObject;
+		m_ReviewStoneResultTop = GameLoader.Instance().AssetLoadObject("UI/prefab/parts/result/result_review02", parentTrans, RESOURCE_REVIEW_RESULT);
 
 		// エルディア石獲得数
 		int revStone = DatabaseConstParam.GetParamIntByKeyType(DatabaseConstParam.EConstParamKey.eKEY_REVIEW_STONE_NUM);
@@ -586,7 +586,7 @@ public partial class ResultManager : MonoBehaviour
 		// インスタンス生成
 		if (m_NextQuestTop == null)
 		{
-			m_NextQuestTop = GameLoader.Instance().AssetLoadObject("UI/prefab/parts/result/result_go_next_quest", parentTrans) as GameObject;
+			m_NextQuestTop = GameLoader.Instance().AssetLoadObject("UI/prefab/parts/result/result_go_next_quest", parentTrans);
 
 			// レジェンドパネルボタン
 			Transform buttonTrans = m_NextQuestTop.transform.FindChild("legend_btn");
@@ -1113,7 +1113,7 @@ public partial class ResultManager : MonoBehaviour
 			Transform parentTrans = GameObject.Find(POPUP_PANEL_NAME).transform;
 			
 			// インスタンス生成
-			m_PopupTop = GameLoader.Instance().AssetLoadObject("UI/prefab/parts/result/result_cat_talk", parentTrans) as GameObject;
+			m_PopupTop = GameLoader.Instance().AssetLoadObject("UI/prefab/parts/result/result_cat_talk", parentTrans);
 
 			// キャット表示
 			m_PopupTop.transform.FindChild("cat_a/cat_face_a/cat_face1").gameObject.SetActive(true);

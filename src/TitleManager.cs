@@ -463,7 +463,7 @@ public class TitleManager : MonoBehaviour
 
 	private void _ExitStateTapToStart()
 	{
-		((Component)this.m_TitleTop.transform.Find("rogo_top/btn_top/btn_start")).gameObject.SetActive(false);
+		this.m_TitleTop.transform.Find("rogo_top/btn_top/btn_start").gameObject.SetActive(false);
 		Advertise.StopBanner();
 	}
 
@@ -1237,7 +1237,7 @@ public class TitleManager : MonoBehaviour
 			// so the state is resumed as it was rather than restarted.
 			this.m_Dialog.GetComponent<ObnerenAnimation>().SetStopType(ObnerenAnimation.EStopType.eTYPE_DESTROY);
 			this.m_Dialog.animation.Play("scale_out");
-			((Component)this.m_TitleTop.transform.Find("rogo_top/btn_top/btn_start")).gameObject.SetActive(true);
+			this.m_TitleTop.transform.Find("rogo_top/btn_top/btn_start").gameObject.SetActive(true);
 			this.m_State = this.m_BackState;
 		}
 		CommonButton commonButton = GameObject.Find("ok_btn").GetComponent<CommonButton>();
@@ -1319,7 +1319,7 @@ public class TitleManager : MonoBehaviour
 			UILabel bottomLabel = this.m_Loading.transform.FindChild("font/text_bottom").gameObject.GetComponent<UILabel>();
 			int bottomTextId = TitleManager.DOWNLOAD_BOTTOM_TEXT;
 			bottomLabel.text = TextData.GetTextByID(bottomTextId);
-			((Component)this.m_Loading.transform.FindChild("OK_btn")).gameObject.SetActive(false);
+			this.m_Loading.transform.FindChild("OK_btn").gameObject.SetActive(false);
 		}
 		LoadAssetBundle.EAssetBundleStatus status = LoadAssetBundle.Status;
 		if (status == LoadAssetBundle.EAssetBundleStatus.eASSET_BUNDLE_STATUS_LOADING)
@@ -1528,7 +1528,7 @@ public class TitleManager : MonoBehaviour
 
 	private void _UpdateStateInheritInfoNetworkError()
 	{
-		((Component)this.m_TitleTop.transform.Find("rogo_top/btn_top/btn_start")).gameObject.SetActive(true);
+		this.m_TitleTop.transform.Find("rogo_top/btn_top/btn_start").gameObject.SetActive(true);
 		this._ChangeState(TitleManager.ETitleState.eSTATE_TAP_TO_START);
 	}
 
@@ -1675,12 +1675,12 @@ public class TitleManager : MonoBehaviour
 	/// </summary>
 	private void _UpdateStateTapToStart()
 	{
-		CommonButton startButton = ((Component)this.m_TitleTop.transform.Find("rogo_top/btn_top/btn_start")).GetComponent<CommonButton>();
-		((Component)startButton).gameObject.SetActive(false);
-		CommonButton loginButton = ((Component)this.m_TitleTop.transform.Find("rogo_top/platform/btn_login")).GetComponent<CommonButton>();
-		((Component)loginButton).gameObject.SetActive(false);
-		CommonButton logoutButton = ((Component)this.m_TitleTop.transform.Find("rogo_top/platform/btn_logout")).GetComponent<CommonButton>();
-		CommonButton continueButton = ((Component)this.m_TitleTop.transform.Find("rogo_top/btn_top/btn_continue")).GetComponent<CommonButton>();
+		CommonButton startButton = this.m_TitleTop.transform.Find("rogo_top/btn_top/btn_start").GetComponent<CommonButton>();
+		startButton.gameObject.SetActive(false);
+		CommonButton loginButton = this.m_TitleTop.transform.Find("rogo_top/platform/btn_login").GetComponent<CommonButton>();
+		loginButton.gameObject.SetActive(false);
+		CommonButton logoutButton = this.m_TitleTop.transform.Find("rogo_top/platform/btn_logout").GetComponent<CommonButton>();
+		CommonButton continueButton = this.m_TitleTop.transform.Find("rogo_top/btn_top/btn_continue").GetComponent<CommonButton>();
 		if (continueButton.isTap)
 		{
 			continueButton.ResetTap();
@@ -1755,13 +1755,13 @@ public class TitleManager : MonoBehaviour
 		Debug.Log(result);
 		if (result == "success")
 		{
-			((Component)this.m_TitleTop.transform.Find("rogo_top/platform/nickname")).gameObject.SetActive(true);
-			CommonButton component = ((Component)this.m_TitleTop.transform.Find("rogo_top/platform/btn_logout")).GetComponent<CommonButton>();
-			((Component)component).gameObject.SetActive(true);
+			this.m_TitleTop.transform.Find("rogo_top/platform/nickname").gameObject.SetActive(true);
+			CommonButton component = this.m_TitleTop.transform.Find("rogo_top/platform/btn_logout").GetComponent<CommonButton>();
+			component.gameObject.SetActive(true);
 			return;
 		}
-		CommonButton commonButton = ((Component)this.m_TitleTop.transform.Find("rogo_top/platform/btn_login")).GetComponent<CommonButton>();
-		((Component)commonButton).gameObject.SetActive(true);
+		CommonButton commonButton = this.m_TitleTop.transform.Find("rogo_top/platform/btn_login").GetComponent<CommonButton>();
+		commonButton.gameObject.SetActive(true);
 	}
 
 	protected void OnApplicationQuit()
@@ -1814,17 +1814,17 @@ public class TitleManager : MonoBehaviour
 	private void Start()
 	{
 		Debug.Log("start - login");
-		((Component)this.m_TitleTop.transform.Find("rogo_top/btn_top/btn_new")).gameObject.SetActive(false);
-		((Component)this.m_TitleTop.transform.Find("rogo_top/platform/btn_login")).gameObject.SetActive(false);
-		((Component)this.m_TitleTop.transform.Find("rogo_top/platform/btn_logout")).gameObject.SetActive(false);
-		((Component)this.m_TitleTop.transform.Find("rogo_top/platform/nickname")).gameObject.SetActive(false);
-		UILabel versionLabel = ((Component)this.m_TitleTop.transform.Find("text_ver_num")).GetComponent<UILabel>();
-		UILabel userIdLabel = ((Component)this.m_TitleTop.transform.Find("text_user_id")).GetComponent<UILabel>();
+		this.m_TitleTop.transform.Find("rogo_top/btn_top/btn_new").gameObject.SetActive(false);
+		this.m_TitleTop.transform.Find("rogo_top/platform/btn_login").gameObject.SetActive(false);
+		this.m_TitleTop.transform.Find("rogo_top/platform/btn_logout").gameObject.SetActive(false);
+		this.m_TitleTop.transform.Find("rogo_top/platform/nickname").gameObject.SetActive(false);
+		UILabel versionLabel = this.m_TitleTop.transform.Find("text_ver_num").GetComponent<UILabel>();
+		UILabel userIdLabel = this.m_TitleTop.transform.Find("text_user_id").GetComponent<UILabel>();
 		versionLabel.text = "Ver.2.2.0";
 		// The user ID is shown only for a positive ID once the tutorial is finished.
 		if (DataManager.Instance().playerData.userId <= 0 || !DataManager.Instance().isFinishTutorial)
 		{
-			((Component)userIdLabel).gameObject.SetActive(false);
+			userIdLabel.gameObject.SetActive(false);
 		}
 		else
 		{

@@ -49,7 +49,7 @@ public class UIEventMultiplesOf25 : MonoBehaviour
                 // Below 10, the tens sprite is forced visible and shows 0. Stage 7 displays as
                 // "07", matching the "D2" animation name.
                 sprite2.gameObject.SetActive( true );
-                sprite2.spriteName  = "num" + Utility.GetDigitValue( (int)0, 0 ).ToString();
+                sprite2.spriteName  = "num" + Utility.GetDigitValue( 0, 0 ).ToString();
             }
 
             // 100の位を消しています
@@ -167,7 +167,7 @@ public class UIEventTitle : MonoBehaviour
         {
             // Same as the milestone banner: stages below 10 show a leading zero, for example "07".
             sprite2.gameObject.SetActive( true );
-            sprite2.spriteName  = "num" + Utility.GetDigitValue( (int)0, 0 ).ToString();
+            sprite2.spriteName  = "num" + Utility.GetDigitValue( 0, 0 ).ToString();
         }
 	}   // Start()
 }   // class UIEventTitle
