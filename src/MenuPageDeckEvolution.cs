@@ -599,8 +599,8 @@ public class MenuPageDeckEvolution : MenuPageBase
 		base.LoadPageObject("deck/evolution_select_base");
 		base.LoadBgObject("menu_bg");
 		this.m_CardListBase.InitCardList();
-		MenuUtility.SetText("title/title_label", TextData.GetTextByID(130138), this.m_PageObject);
-		MenuUtility.SetFooterText(112012);
+		MenuUtility.SetText("title/title_label", TextData.GetTextByID(SELECT_BASE_TITLE), this.m_PageObject);
+		MenuUtility.SetFooterText(FOOTER_TEXT_SELECT_BASE);
 		base.PlayAnimation("menu_in", 0.01f);
 	}
 
@@ -651,7 +651,7 @@ public class MenuPageDeckEvolution : MenuPageBase
 			else
 			{
 				SoundCommon.PlaySound("sound_sys_error", false);
-				this.m_DialogObject = MenuUtility.OpenDialog("common/common_dialog_left", string.Empty, TextData.GetTextByID(130151), string.Empty);
+				this.m_DialogObject = MenuUtility.OpenDialog("common/common_dialog_left", string.Empty, TextData.GetTextByID(DISABLE_EVOLVE_TEXT), string.Empty);
 			}
 			return;
 		}
@@ -723,8 +723,8 @@ public class MenuPageDeckEvolution : MenuPageBase
 		base.LoadBgObject("menu_bg");
 		this.m_CardListMaterial.baseCardData = this.m_BaseCardData;
 		this.m_CardListMaterial.InitCardList();
-		MenuUtility.SetText("title/title_label", TextData.GetTextByID(130005), this.m_PageObject);
-		MenuUtility.SetFooterText(112011);
+		MenuUtility.SetText("title/title_label", TextData.GetTextByID(SELECT_MATERIAL_TITLE), this.m_PageObject);
+		MenuUtility.SetFooterText(FOOTER_TEXT_SELECT_MATERIAL);
 		base.PlayAnimation("menu_in", 0.01f);
 	}
 
@@ -828,8 +828,8 @@ public class MenuPageDeckEvolution : MenuPageBase
 		base.LoadPageObject("deck/evolution_select_material");
 		base.LoadBgObject("menu_bg");
 		this.m_CardListElement.InitCardList();
-		MenuUtility.SetText("title/title_label", TextData.GetTextByID(130142), this.m_PageObject);
-		MenuUtility.SetFooterText(112056);
+		MenuUtility.SetText("title/title_label", TextData.GetTextByID(SELECT_ELEMENT_TITLE), this.m_PageObject);
+		MenuUtility.SetFooterText(FOOTER_TEXT_SELECT_ELEMENT);
 		base.PlayAnimation("menu_in", 0.01f);
 	}
 
@@ -946,8 +946,8 @@ public class MenuPageDeckEvolution : MenuPageBase
 		DeckEvolutionConfirm.InitConfirmPage(this.m_PageObject);
 		DeckEvolutionConfirm.UpdateConfirmPage(this.m_PageObject, this.m_BaseCardData, this.m_MaterialCardData, this.m_ElementCardData, evolutionCost);
 		this._UpdateAlertMessage();
-		MenuUtility.SetText("title/title_label", TextData.GetTextByID(130011), this.m_PageObject);
-		MenuUtility.SetFooterText(112013);
+		MenuUtility.SetText("title/title_label", TextData.GetTextByID(EVOLUTION_CONFIRM), this.m_PageObject);
+		MenuUtility.SetFooterText(FOOTER_TEXT_CONFIRM);
 		base.PlayAnimation("menu_in", 0.01f);
 	}
 
@@ -1011,7 +1011,7 @@ public class MenuPageDeckEvolution : MenuPageBase
 				if (this._IsAbleReset())
 				{
 					SoundCommon.PlaySound("sound_sys_decide", false);
-					this.m_DialogObject = MenuUtility.OpenDialog("common/common_confirm", TextData.GetTextByID(130020), TextData.GetTextByID(130106), string.Empty);
+					this.m_DialogObject = MenuUtility.OpenDialog("common/common_confirm", TextData.GetTextByID(CONFIRM_RESET_TITLE), TextData.GetTextByID(CONFIRM_RESET_TEXT), string.Empty);
 				}
 				else
 				{
@@ -1255,8 +1255,8 @@ public class MenuPageDeckEvolution : MenuPageBase
 			}
 			break;
 		}
-		MenuUtility.SetText("title/title_label", TextData.GetTextByID(130003), this.m_PageObject);
-		MenuUtility.SetFooterText(112038);
+		MenuUtility.SetText("title/title_label", TextData.GetTextByID(EVOLUTION_DETAIL), this.m_PageObject);
+		MenuUtility.SetFooterText(FOOTER_TEXT_DETAIL);
 		base.PlayAnimation("menu_in", 0.01f);
 	}
 
@@ -1320,7 +1320,7 @@ public class MenuPageDeckEvolution : MenuPageBase
 				else
 				{
 					SoundCommon.PlaySound("sound_sys_error", false);
-					this.m_DialogObject = MenuUtility.OpenDialog("common/common_dialog_left", string.Empty, TextData.GetTextByID(130151), string.Empty);
+					this.m_DialogObject = MenuUtility.OpenDialog("common/common_dialog_left", string.Empty, TextData.GetTextByID(DISABLE_EVOLVE_TEXT), string.Empty);
 				}
 				return;
 			}
@@ -1595,8 +1595,8 @@ public class MenuPageDeckEvolution : MenuPageBase
 		base.LoadPageObject("common/card_detail");
 		base.LoadBgObject("menu_bg");
 		MenuCardDetail.ShowCardDetail(this.m_ResultCardData, MenuCardDetail.EButtonType.eTYPE_EVOL, MenuCardDetail.EButtonType.eTYPE_NONE, MenuCardDetail.EButtonType.eTYPE_OK, null);
-		MenuUtility.SetText("title/title_label", TextData.GetTextByID(130132), this.m_PageObject);
-		MenuUtility.SetFooterText(112043);
+		MenuUtility.SetText("title/title_label", TextData.GetTextByID(EVOLUTION_RESULT), this.m_PageObject);
+		MenuUtility.SetFooterText(FOOTER_TEXT_RESULT);
 		base.PlayAnimation("menu_in", 0.01f);
 	}
 
@@ -1784,7 +1784,7 @@ public class MenuPageDeckEvolution : MenuPageBase
 		int num = 0;
 		if (!this.m_BaseCardData.IsLevelMax())
 		{
-			MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(130146), transform.gameObject);
+			MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(ALERT_LEVEL_SHORTAGE), transform.gameObject);
 			MenuUtility.SetActive("text_alert_" + num, true, transform.gameObject);
 			num++;
 		}
@@ -1792,38 +1792,38 @@ public class MenuPageDeckEvolution : MenuPageBase
 		// are in a deck, then none chosen yet.
 		if (!EvolveCardChecker.IsHoldMaterialCard(this.m_BaseCardData))
 		{
-			MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(130147), transform.gameObject);
+			MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(ALERT_MATERIAL_SHORTAGE), transform.gameObject);
 			MenuUtility.SetActive("text_alert_" + num, true, transform.gameObject);
 			num++;
 		}
 		else if (!EvolveCardChecker.IsHoldMaterialCardNotDeck(this.m_BaseCardData))
 		{
-			MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(130149), transform.gameObject);
+			MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(ALERT_MATERIAL_IN_DECK), transform.gameObject);
 			MenuUtility.SetActive("text_alert_" + num, true, transform.gameObject);
 			num++;
 		}
 		else if (this.m_MaterialCardData != null && this.m_MaterialCardData.IsEmpty())
 		{
-			MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(130153), transform.gameObject);
+			MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(ALERT_NO_BASE), transform.gameObject);
 			MenuUtility.SetActive("text_alert_" + num, true, transform.gameObject);
 			num++;
 		}
 		// Only one element alert is shown: none held, or every held one is in a deck.
 		if (!EvolveCardChecker.IsHoldElementCard(this.m_BaseCardData))
 		{
-			MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(130148), transform.gameObject);
+			MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(ALERT_ELEMENT_SHORTAGE), transform.gameObject);
 			MenuUtility.SetActive("text_alert_" + num, true, transform.gameObject);
 			num++;
 		}
 		else if (!EvolveCardChecker.IsHoldElementCardNotDeck(this.m_BaseCardData))
 		{
-			MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(130150), transform.gameObject);
+			MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(ALERT_ELEMENT_IN_DECK), transform.gameObject);
 			MenuUtility.SetActive("text_alert_" + num, true, transform.gameObject);
 			num++;
 		}
 		if (EvolveCardChecker.IsCostOverAfterEvolve(this.m_BaseCardData))
 		{
-			MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(130145), transform.gameObject);
+			MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(ALERT_COST_OVER), transform.gameObject);
 			MenuUtility.SetActive("text_alert_" + num, true, transform.gameObject);
 			num++;
 		}
@@ -1833,7 +1833,7 @@ public class MenuPageDeckEvolution : MenuPageBase
 		{
 			if (this.m_MaterialCardData.databaseCard.rarity >= CommonDefine.ECardRarity.eRARITY_RARE_PLUS || this.m_ElementCardData.databaseCard.rarity >= CommonDefine.ECardRarity.eRARITY_RARE_PLUS)
 			{
-				MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(130128), transform.gameObject);
+				MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(ALERT_INCLUDED_RARE), transform.gameObject);
 				MenuUtility.SetActive("text_alert_" + num, true, transform.gameObject);
 				num++;
 			}
@@ -1845,14 +1845,14 @@ public class MenuPageDeckEvolution : MenuPageBase
 			DatabaseCard databaseCardStatic = CardData.GetDatabaseCardStatic(this.m_BaseCardData.databaseCard.nextCardId);
 			if (this.m_BaseCardData.databaseCard.cost < databaseCardStatic.cost)
 			{
-				MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(130110), transform.gameObject);
+				MenuUtility.SetText("text_alert_" + num, TextData.GetTextByID(ALERT_COST_UP), transform.gameObject);
 				MenuUtility.SetActive("text_alert_" + num, true, transform.gameObject);
 				num++;
 			}
 		}
 		// Slots from num up to ALERT_MESSAGE_NUM (4) are hidden, so alerts left over from an
 		// earlier fill do not stay visible.
-		for (int i = num; i < 4; i++)
+		for (int i = num; i < ALERT_MESSAGE_NUM; i++)
 		{
 			MenuUtility.SetActive("text_alert_" + i, false, transform.gameObject);
 		}
@@ -1871,7 +1871,7 @@ public class MenuPageDeckEvolution : MenuPageBase
 		if (num > this.m_PlayerData.star)
 		{
 			SoundCommon.PlaySound("sound_sys_error", false);
-			this.m_DialogObject = MenuUtility.OpenDialog("common/common_result", TextData.GetTextByID(130115), TextData.GetTextByID(130115), string.Empty);
+			this.m_DialogObject = MenuUtility.OpenDialog("common/common_result", TextData.GetTextByID(DIALOG_STAR_TITLE), TextData.GetTextByID(DIALOG_STAR_TEXT), string.Empty);
 			return false;
 		}
 		return true;
@@ -1886,7 +1886,7 @@ public class MenuPageDeckEvolution : MenuPageBase
 		if (this.m_MaterialCardData.databaseCard.evolutionRank != 1)
 		{
 			SoundCommon.PlaySound("sound_sys_decide", false);
-			this.m_DialogObject = MenuUtility.OpenDialog("common/common_select", string.Empty, TextData.GetTextByID(130144), string.Empty);
+			this.m_DialogObject = MenuUtility.OpenDialog("common/common_select", string.Empty, TextData.GetTextByID(CONFIRM_MESSAGE), string.Empty);
 			return true;
 		}
 		return false;

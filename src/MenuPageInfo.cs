@@ -386,7 +386,7 @@ public class MenuPageInfo : MenuPageBase
 
 	private void _InitStateNewInfoListIn()
 	{
-		this.m_PageObject = MenuUtility.OpenDialog("mypage/mypage_info_list", TextData.GetTextByID(110045), null, string.Empty);
+		this.m_PageObject = MenuUtility.OpenDialog("mypage/mypage_info_list", TextData.GetTextByID(NEW_INFO_TITLE), null, string.Empty);
 		this.m_InfoType = MenuPageInfo.EInfoType.eTYPE_NEW;
 		this.m_CurrentInfoData = this.m_InfoDataManager.newInfoData;
 		this._MakeInfoList();
@@ -438,7 +438,7 @@ public class MenuPageInfo : MenuPageBase
 
 	private void _InitStateManageInfoListIn()
 	{
-		this.m_PageObject = MenuUtility.OpenDialog("mypage/mypage_info_list", TextData.GetTextByID(110021), null, string.Empty);
+		this.m_PageObject = MenuUtility.OpenDialog("mypage/mypage_info_list", TextData.GetTextByID(MANAGE_INFO_TITLE), null, string.Empty);
 		this.m_InfoType = MenuPageInfo.EInfoType.eTYPE_MANAGE;
 		this.m_CurrentInfoData = this.m_InfoDataManager.manageInfoData;
 		this._MakeInfoList();
@@ -542,7 +542,7 @@ public class MenuPageInfo : MenuPageBase
 
 	private void _InitStateFriendInfoListIn()
 	{
-		this.m_PageObject = MenuUtility.OpenDialog("mypage/mypage_info_list", TextData.GetTextByID(110023), null, string.Empty);
+		this.m_PageObject = MenuUtility.OpenDialog("mypage/mypage_info_list", TextData.GetTextByID(FRIEND_INFO_TITLE), null, string.Empty);
 		this.m_InfoType = MenuPageInfo.EInfoType.eTYPE_FRIEND;
 		// The friend list is sorted newest first in place before showing, so indexes picked from
 		// it match friendInfoData.
@@ -911,8 +911,8 @@ public class MenuPageInfo : MenuPageBase
 				array[k].transform.localPosition = new Vector3(localPosition2.x, num, localPosition2.z);
 				// Rows without a datetime: 30 per line plus 15, so 2 lines give height 75 and
 				// centre offset 15.
-				num2 = (float)(30 * lineNum + 15);
-				num3 = (float)(30 * (lineNum - 1) / 2);
+				num2 = (float)(LINE_HEIGHT * lineNum + LIST_DISTANCE);
+				num3 = (float)(LINE_HEIGHT * (lineNum - 1) / 2);
 				BoxCollider component5 = array[k].GetComponent<BoxCollider>();
 				this._SetColliderRange(component5, num2, num3);
 				BoxCollider component6 = array[k].transform.FindChild("detail_btn").GetComponent<BoxCollider>();
@@ -1087,19 +1087,19 @@ public class MenuPageInfo : MenuPageBase
 		// and 8 lines the middle grows 30*0.8*2 = 48 and the bottom and link button move down by
 		// that much.
 		int num = MenuUtility.GetLineNum("scroll_panel/scroll_grid/sub_table/text");
-		num = Mathf.Max(num, 6);
-		if (num > 6)
+		num = Mathf.Max(num, LINE_LOWER_LIMIT);
+		if (num > LINE_LOWER_LIMIT)
 		{
 			Transform transform = GameObject.Find("scroll_panel/scroll_grid/sub_table/text").transform;
 			float x = transform.localScale.x;
-			float num2 = x * 0.8f * (float)(num - 6);
+			float num2 = x * 0.8f * (float)(num - LINE_LOWER_LIMIT);
 			Transform transform2 = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_middle").transform;
 			// The 564 table width is kept as the second scale component.
-			transform2.localScale = new Vector3(num2, 564f, 1f);
+			transform2.localScale = new Vector3(num2, TABLE_WIDTH, 1f);
 			Transform transform3 = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_bottom").transform;
 			transform3.localPosition = new Vector3(0f, -num2, 0f);
 			Transform transform4 = GameObject.Find("scroll_panel/scroll_grid/sub_table/link_btn").transform;
-			transform4.localPosition = new Vector3(0f, -num2 - 100f, -1f);
+			transform4.localPosition = new Vector3(0f, -num2 + LINK_BUTTON_POS, -1f);
 		}
 		MenuPageInfo.SetLinkButton(infoData);
 	}
@@ -1136,18 +1136,18 @@ public class MenuPageInfo : MenuPageBase
 		// Same stretching rule as in SetBannerTable: at least 6 lines, extra lines lengthen the
 		// table and push the link button down.
 		int num = MenuUtility.GetLineNum("scroll_panel/scroll_grid/sub_table/text");
-		num = Mathf.Max(num, 6);
-		if (num > 6)
+		num = Mathf.Max(num, LINE_LOWER_LIMIT);
+		if (num > LINE_LOWER_LIMIT)
 		{
 			Transform transform = GameObject.Find("scroll_panel/scroll_grid/sub_table/text").transform;
 			float x = transform.localScale.x;
-			float num2 = x * 0.8f * (float)(num - 6);
+			float num2 = x * 0.8f * (float)(num - LINE_LOWER_LIMIT);
 			Transform transform2 = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_middle").transform;
-			transform2.localScale = new Vector3(num2, 564f, 1f);
+			transform2.localScale = new Vector3(num2, TABLE_WIDTH, 1f);
 			Transform transform3 = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_bottom").transform;
 			transform3.localPosition = new Vector3(0f, -num2, 0f);
 			Transform transform4 = GameObject.Find("scroll_panel/scroll_grid/sub_table/link_btn").transform;
-			transform4.localPosition = new Vector3(0f, -num2 - 100f, -1f);
+			transform4.localPosition = new Vector3(0f, -num2 + LINK_BUTTON_POS, -1f);
 		}
 		CardData cardData = new CardData();
 		cardData.SetCardData(infoData.cardId, -1, 1);
@@ -1195,17 +1195,17 @@ public class MenuPageInfo : MenuPageBase
 		// Same stretching as the other tables; here the banner table and the back/next buttons
 		// under the text are also pushed down by the extra height.
 		int num = MenuUtility.GetLineNum("scroll_panel/scroll_grid/sub_table/text");
-		num = Mathf.Max(num, 6);
-		if (num > 6)
+		num = Mathf.Max(num, LINE_LOWER_LIMIT);
+		if (num > LINE_LOWER_LIMIT)
 		{
 			Transform transform = GameObject.Find("scroll_panel/scroll_grid/sub_table/text").transform;
 			float x = transform.localScale.x;
-			float num2 = x * 0.8f * (float)(num - 6);
+			float num2 = x * 0.8f * (float)(num - LINE_LOWER_LIMIT);
 			Transform transform2 = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_middle").transform;
-			transform2.localScale = new Vector3(num2, 564f, 1f);
+			transform2.localScale = new Vector3(num2, TABLE_WIDTH, 1f);
 			Transform transform3 = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_bottom").transform;
 			transform3.localPosition = new Vector3(0f, -num2, 0f);
-			float y = -num2 - 100f;
+			float y = -num2 + LINK_BUTTON_POS;
 			Transform transform4 = GameObject.Find("scroll_panel/scroll_grid/sub_table/link_btn").transform;
 			transform4.localPosition = new Vector3(0f, y, -1f);
 			Transform transform5 = GameObject.Find("scroll_panel/scroll_grid/banner_table").transform;

@@ -1828,7 +1828,7 @@ public class TitleManager : MonoBehaviour
 		}
 		else
 		{
-			userIdLabel.text = TextData.GetTextByID(420201) + DataManager.Instance().playerData.userId.ToString();
+			userIdLabel.text = TextData.GetTextByID(TEXT_ID_USER_ID) + DataManager.Instance().playerData.userId.ToString();
 		}
 		DataManager.Instance().DestroyTutorialManager();
 		this._ChangeState(TitleManager.ETitleState.eSTATE_FADE_IN);
