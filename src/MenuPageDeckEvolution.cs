@@ -628,18 +628,18 @@ public class MenuPageDeckEvolution : MenuPageBase
 	{
 		this.m_CardListBase.UpdateState();
 		// Back from base selection leaves the evolution page entirely.
-		CommonButton component = this.m_PageObject.transform.FindChild("back_btn").GetComponent<CommonButton>();
-		if (component.isTap || Utility.PushBackButton())
+		CommonButton backButton = this.m_PageObject.transform.FindChild("back_btn").GetComponent<CommonButton>();
+		if (backButton.isTap || Utility.PushBackButton())
 		{
-			component.ResetTap();
+			backButton.ResetTap();
 			SoundCommon.PlaySound("sound_sys_cancel", false);
 			MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_DECK_TOP, 0);
 			return;
 		}
-		CommonButton component2 = this.m_PageObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
-		if (component2.isTap)
+		CommonButton okButton = this.m_PageObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
+		if (okButton.isTap)
 		{
-			component2.ResetTap();
+			okButton.ResetTap();
 			// This applies the same rule as the detail view: only a card with a next card id moves
 			// on to the confirm page.
 			if (this.m_CardListBase.selectedCardData.databaseCard.nextCardId > 0)
@@ -655,10 +655,10 @@ public class MenuPageDeckEvolution : MenuPageBase
 			}
 			return;
 		}
-		CommonButton component3 = this.m_PageObject.transform.FindChild("detail_btn").GetComponent<CommonButton>();
-		if (component3.isTap)
+		CommonButton detailButton = this.m_PageObject.transform.FindChild("detail_btn").GetComponent<CommonButton>();
+		if (detailButton.isTap)
 		{
-			component3.ResetTap();
+			detailButton.ResetTap();
 			SoundCommon.PlaySound("sound_sys_decide", false);
 			this._TapDetailButtonOnBase(this.m_CardListBase.selectedCardData);
 			return;
@@ -666,10 +666,10 @@ public class MenuPageDeckEvolution : MenuPageBase
 		// Only the not-evolvable dialog is handled here, and it is matched by its prefab name.
 		if (this.m_DialogObject != null && this.m_DialogObject.name == "common/common_dialog_left")
 		{
-			CommonButton component4 = this.m_DialogObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
-			if (component4.isTap)
+			CommonButton dialogOkButton = this.m_DialogObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
+			if (dialogOkButton.isTap)
 			{
-				component4.ResetTap();
+				dialogOkButton.ResetTap();
 				SoundCommon.PlaySound("sound_sys_decide", false);
 				MenuUtility.CloseDialog(this.m_DialogObject, string.Empty);
 			}
@@ -751,10 +751,10 @@ public class MenuPageDeckEvolution : MenuPageBase
 	private void _UpdateStateSelectMaterialLoop()
 	{
 		this.m_CardListMaterial.UpdateState();
-		CommonButton component = this.m_PageObject.transform.FindChild("back_btn").GetComponent<CommonButton>();
-		if (component.isTap || Utility.PushBackButton())
+		CommonButton backButton = this.m_PageObject.transform.FindChild("back_btn").GetComponent<CommonButton>();
+		if (backButton.isTap || Utility.PushBackButton())
 		{
-			component.ResetTap();
+			backButton.ResetTap();
 			SoundCommon.PlaySound("sound_sys_cancel", false);
 			// Back from a selection list returns to the confirm page without changing the current
 			// pick.
@@ -762,10 +762,10 @@ public class MenuPageDeckEvolution : MenuPageBase
 			this._ChangeState(MenuPageDeckEvolution.EDeckEvolutionPageState.eSTATE_SELECT_MATERIAL_OUT);
 			return;
 		}
-		CommonButton component2 = this.m_PageObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
-		if (component2.isTap)
+		CommonButton okButton = this.m_PageObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
+		if (okButton.isTap)
 		{
-			component2.ResetTap();
+			okButton.ResetTap();
 			if (this._CheckStarPoint(this.m_CardListMaterial.selectedCardData))
 			{
 				SoundCommon.PlaySound("sound_sys_decide", false);
@@ -775,10 +775,10 @@ public class MenuPageDeckEvolution : MenuPageBase
 			}
 			return;
 		}
-		CommonButton component3 = this.m_PageObject.transform.FindChild("detail_btn").GetComponent<CommonButton>();
-		if (component3.isTap)
+		CommonButton detailButton = this.m_PageObject.transform.FindChild("detail_btn").GetComponent<CommonButton>();
+		if (detailButton.isTap)
 		{
-			component3.ResetTap();
+			detailButton.ResetTap();
 			SoundCommon.PlaySound("sound_sys_decide", false);
 			this._TapDetailButtonOnMaterial(this.m_CardListMaterial.selectedCardData);
 			return;
@@ -786,10 +786,10 @@ public class MenuPageDeckEvolution : MenuPageBase
 		// The dialog opened by a failed star check is closed by its ok button.
 		if (this.m_DialogObject != null && this.m_DialogObject.name == "common/common_result")
 		{
-			CommonButton component4 = this.m_DialogObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
-			if (component4.isTap)
+			CommonButton dialogOkButton = this.m_DialogObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
+			if (dialogOkButton.isTap)
 			{
-				component4.ResetTap();
+				dialogOkButton.ResetTap();
 				SoundCommon.PlaySound("sound_sys_decide", false);
 				MenuUtility.CloseDialog(this.m_DialogObject, string.Empty);
 			}
@@ -856,19 +856,19 @@ public class MenuPageDeckEvolution : MenuPageBase
 	private void _UpdateStateSelectElementLoop()
 	{
 		this.m_CardListElement.UpdateState();
-		CommonButton component = this.m_PageObject.transform.FindChild("back_btn").GetComponent<CommonButton>();
-		if (component.isTap || Utility.PushBackButton())
+		CommonButton backButton = this.m_PageObject.transform.FindChild("back_btn").GetComponent<CommonButton>();
+		if (backButton.isTap || Utility.PushBackButton())
 		{
-			component.ResetTap();
+			backButton.ResetTap();
 			SoundCommon.PlaySound("sound_sys_cancel", false);
 			this.m_NextState = MenuPageDeckEvolution.EDeckEvolutionPageState.eSTATE_CONFIRM_IN;
 			this._ChangeState(MenuPageDeckEvolution.EDeckEvolutionPageState.eSTATE_SELECT_ELEMENT_OUT);
 			return;
 		}
-		CommonButton component2 = this.m_PageObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
-		if (component2.isTap)
+		CommonButton okButton = this.m_PageObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
+		if (okButton.isTap)
 		{
-			component2.ResetTap();
+			okButton.ResetTap();
 			// The star check here uses the material that is already chosen, because the cost
 			// depends on the material and not on the element.
 			if (this._CheckStarPoint(this.m_MaterialCardData))
@@ -880,20 +880,20 @@ public class MenuPageDeckEvolution : MenuPageBase
 			}
 			return;
 		}
-		CommonButton component3 = this.m_PageObject.transform.FindChild("detail_btn").GetComponent<CommonButton>();
-		if (component3.isTap)
+		CommonButton detailButton = this.m_PageObject.transform.FindChild("detail_btn").GetComponent<CommonButton>();
+		if (detailButton.isTap)
 		{
-			component3.ResetTap();
+			detailButton.ResetTap();
 			SoundCommon.PlaySound("sound_sys_decide", false);
 			this._TapDetailButtonOnElement(this.m_CardListElement.selectedCardData);
 			return;
 		}
 		if (this.m_DialogObject != null && this.m_DialogObject.name == "common/common_result")
 		{
-			CommonButton component4 = this.m_DialogObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
-			if (component4.isTap)
+			CommonButton dialogOkButton = this.m_DialogObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
+			if (dialogOkButton.isTap)
 			{
-				component4.ResetTap();
+				dialogOkButton.ResetTap();
 				SoundCommon.PlaySound("sound_sys_decide", false);
 				MenuUtility.CloseDialog(this.m_DialogObject, string.Empty);
 			}
@@ -973,19 +973,19 @@ public class MenuPageDeckEvolution : MenuPageBase
 
 	private void _UpdateStateConfirmLoop()
 	{
-		CommonButton component = this.m_PageObject.transform.FindChild("back_btn").GetComponent<CommonButton>();
-		if (component.isTap || Utility.PushBackButton())
+		CommonButton backButton = this.m_PageObject.transform.FindChild("back_btn").GetComponent<CommonButton>();
+		if (backButton.isTap || Utility.PushBackButton())
 		{
-			component.ResetTap();
+			backButton.ResetTap();
 			SoundCommon.PlaySound("sound_sys_cancel", false);
 			this.m_NextState = MenuPageDeckEvolution.EDeckEvolutionPageState.eSTATE_SELECT_BASE_IN;
 			this._ChangeState(MenuPageDeckEvolution.EDeckEvolutionPageState.eSTATE_CONFIRM_OUT);
 			return;
 		}
-		CommonButton component2 = this.m_PageObject.transform.FindChild("scroll_panel/ok_btn").GetComponent<CommonButton>();
-		if (component2.isTap)
+		CommonButton okButton = this.m_PageObject.transform.FindChild("scroll_panel/ok_btn").GetComponent<CommonButton>();
+		if (okButton.isTap)
 		{
-			component2.ResetTap();
+			okButton.ResetTap();
 			// Confirming needs a base card that can evolve, plus a chosen material and element.
 			// Only then are stars and the material's evolution rank checked.
 			if (EvolveCardChecker.IsAbleEvolution(this.m_BaseCardData) && !this.m_MaterialCardData.IsEmpty() && !this.m_ElementCardData.IsEmpty())
@@ -1004,10 +1004,10 @@ public class MenuPageDeckEvolution : MenuPageBase
 		}
 		else
 		{
-			CommonButton component3 = this.m_PageObject.transform.FindChild("scroll_panel/reset_btn").GetComponent<CommonButton>();
-			if (component3.isTap)
+			CommonButton resetButton = this.m_PageObject.transform.FindChild("scroll_panel/reset_btn").GetComponent<CommonButton>();
+			if (resetButton.isTap)
 			{
-				component3.ResetTap();
+				resetButton.ResetTap();
 				if (this._IsAbleReset())
 				{
 					SoundCommon.PlaySound("sound_sys_decide", false);
@@ -1019,10 +1019,10 @@ public class MenuPageDeckEvolution : MenuPageBase
 				}
 				return;
 			}
-			CommonButton component4 = this.m_PageObject.transform.FindChild("scroll_panel/material_card_table/select_material_btn").GetComponent<CommonButton>();
-			if (component4.isTap)
+			CommonButton selectMaterialButton = this.m_PageObject.transform.FindChild("scroll_panel/material_card_table/select_material_btn").GetComponent<CommonButton>();
+			if (selectMaterialButton.isTap)
 			{
-				component4.ResetTap();
+				selectMaterialButton.ResetTap();
 				if (EvolveCardChecker.IsHoldMaterialCard(this.m_BaseCardData))
 				{
 					SoundCommon.PlaySound("sound_sys_decide", false);
@@ -1035,10 +1035,10 @@ public class MenuPageDeckEvolution : MenuPageBase
 				}
 				return;
 			}
-			CommonButton component5 = this.m_PageObject.transform.FindChild("scroll_panel/element_card_table/select_element_btn").GetComponent<CommonButton>();
-			if (component5.isTap)
+			CommonButton selectElementButton = this.m_PageObject.transform.FindChild("scroll_panel/element_card_table/select_element_btn").GetComponent<CommonButton>();
+			if (selectElementButton.isTap)
 			{
-				component5.ResetTap();
+				selectElementButton.ResetTap();
 				if (EvolveCardChecker.IsHoldElementCard(this.m_BaseCardData))
 				{
 					SoundCommon.PlaySound("sound_sys_decide", false);
@@ -1051,10 +1051,10 @@ public class MenuPageDeckEvolution : MenuPageBase
 				}
 				return;
 			}
-			CommonButton component6 = this.m_PageObject.transform.FindChild("scroll_panel/base_card_table/card_data").GetComponent<CommonButton>();
-			if (component6.isTap)
+			CommonButton baseCardButton = this.m_PageObject.transform.FindChild("scroll_panel/base_card_table/card_data").GetComponent<CommonButton>();
+			if (baseCardButton.isTap)
 			{
-				component6.ResetTap();
+				baseCardButton.ResetTap();
 				SoundCommon.PlaySound("sound_sys_decide", false);
 				this.m_NextState = MenuPageDeckEvolution.EDeckEvolutionPageState.eSTATE_SELECT_BASE_IN;
 				this._ChangeState(MenuPageDeckEvolution.EDeckEvolutionPageState.eSTATE_CONFIRM_OUT);
@@ -1062,7 +1062,7 @@ public class MenuPageDeckEvolution : MenuPageBase
 			}
 			// A press held longer than 1 second opens the detail view. A plain tap is checked
 			// first and returns, so a tap never reaches this branch.
-			if (component6.pressedTime > 1f && !this.m_BaseCardData.IsEmpty())
+			if (baseCardButton.pressedTime > 1f && !this.m_BaseCardData.IsEmpty())
 			{
 				SoundCommon.PlaySound("sound_sys_decide", false);
 				this.m_DetailCardData = this.m_BaseCardData;
@@ -1073,10 +1073,10 @@ public class MenuPageDeckEvolution : MenuPageBase
 				this._ChangeState(MenuPageDeckEvolution.EDeckEvolutionPageState.eSTATE_CONFIRM_OUT);
 				return;
 			}
-			CommonButton component7 = this.m_PageObject.transform.FindChild("scroll_panel/material_card_table/card_data").GetComponent<CommonButton>();
-			if (component7.isTap)
+			CommonButton materialCardButton = this.m_PageObject.transform.FindChild("scroll_panel/material_card_table/card_data").GetComponent<CommonButton>();
+			if (materialCardButton.isTap)
 			{
-				component7.ResetTap();
+				materialCardButton.ResetTap();
 				if (EvolveCardChecker.IsHoldMaterialCard(this.m_BaseCardData))
 				{
 					SoundCommon.PlaySound("sound_sys_decide", false);
@@ -1089,7 +1089,7 @@ public class MenuPageDeckEvolution : MenuPageBase
 				}
 				return;
 			}
-			if (component7.pressedTime > 1f && !this.m_MaterialCardData.IsEmpty())
+			if (materialCardButton.pressedTime > 1f && !this.m_MaterialCardData.IsEmpty())
 			{
 				SoundCommon.PlaySound("sound_sys_decide", false);
 				this.m_DetailCardData = this.m_MaterialCardData;
@@ -1098,10 +1098,10 @@ public class MenuPageDeckEvolution : MenuPageBase
 				this._ChangeState(MenuPageDeckEvolution.EDeckEvolutionPageState.eSTATE_CONFIRM_OUT);
 				return;
 			}
-			CommonButton component8 = this.m_PageObject.transform.FindChild("scroll_panel/element_card_table/card_data").GetComponent<CommonButton>();
-			if (component8.isTap)
+			CommonButton elementCardButton = this.m_PageObject.transform.FindChild("scroll_panel/element_card_table/card_data").GetComponent<CommonButton>();
+			if (elementCardButton.isTap)
 			{
-				component8.ResetTap();
+				elementCardButton.ResetTap();
 				if (EvolveCardChecker.IsHoldElementCard(this.m_BaseCardData))
 				{
 					SoundCommon.PlaySound("sound_sys_decide", false);
@@ -1114,7 +1114,7 @@ public class MenuPageDeckEvolution : MenuPageBase
 				}
 				return;
 			}
-			if (component8.pressedTime > 1f && !this.m_ElementCardData.IsEmpty())
+			if (elementCardButton.pressedTime > 1f && !this.m_ElementCardData.IsEmpty())
 			{
 				SoundCommon.PlaySound("sound_sys_decide", false);
 				this.m_DetailCardData = this.m_ElementCardData;
@@ -1129,19 +1129,19 @@ public class MenuPageDeckEvolution : MenuPageBase
 				// already passed before the dialog opened.
 				if (this.m_DialogObject.name == "common/common_select")
 				{
-					CommonButton component9 = this.m_DialogObject.transform.FindChild("yes_btn").GetComponent<CommonButton>();
-					if (component9.isTap)
+					CommonButton yesButton = this.m_DialogObject.transform.FindChild("yes_btn").GetComponent<CommonButton>();
+					if (yesButton.isTap)
 					{
-						component9.ResetTap();
+						yesButton.ResetTap();
 						SoundCommon.PlaySound("sound_sys_decide", false);
 						MenuUtility.CloseDialog(this.m_DialogObject, string.Empty);
 						this._ChangeState(MenuPageDeckEvolution.EDeckEvolutionPageState.eSTATE_NETWORK_WAIT_EVOLUTION);
 						return;
 					}
-					CommonButton component10 = this.m_DialogObject.transform.FindChild("no_btn").GetComponent<CommonButton>();
-					if (component10.isTap)
+					CommonButton noButton = this.m_DialogObject.transform.FindChild("no_btn").GetComponent<CommonButton>();
+					if (noButton.isTap)
 					{
-						component10.ResetTap();
+						noButton.ResetTap();
 						SoundCommon.PlaySound("sound_sys_cancel", false);
 						MenuUtility.CloseDialog(this.m_DialogObject, string.Empty);
 						return;
@@ -1151,18 +1151,18 @@ public class MenuPageDeckEvolution : MenuPageBase
 				// page is redrawn in place.
 				if (this.m_DialogObject.name == "common/common_confirm")
 				{
-					CommonButton component11 = this.m_DialogObject.transform.FindChild("yes_btn").GetComponent<CommonButton>();
-					if (component11.isTap)
+					CommonButton yesButton = this.m_DialogObject.transform.FindChild("yes_btn").GetComponent<CommonButton>();
+					if (yesButton.isTap)
 					{
-						component11.ResetTap();
+						yesButton.ResetTap();
 						SoundCommon.PlaySound("sound_sys_decide", false);
 						this._ExecReset();
 						return;
 					}
-					CommonButton component12 = this.m_DialogObject.transform.FindChild("no_btn").GetComponent<CommonButton>();
-					if (component12.isTap)
+					CommonButton noButton = this.m_DialogObject.transform.FindChild("no_btn").GetComponent<CommonButton>();
+					if (noButton.isTap)
 					{
-						component12.ResetTap();
+						noButton.ResetTap();
 						SoundCommon.PlaySound("sound_sys_cancel", false);
 						MenuUtility.CloseDialog(this.m_DialogObject, string.Empty);
 						return;
@@ -1170,10 +1170,10 @@ public class MenuPageDeckEvolution : MenuPageBase
 				}
 				if (this.m_DialogObject.name == "common/common_result")
 				{
-					CommonButton component13 = this.m_DialogObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
-					if (component13.isTap)
+					CommonButton dialogOkButton = this.m_DialogObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
+					if (dialogOkButton.isTap)
 					{
-						component13.ResetTap();
+						dialogOkButton.ResetTap();
 						SoundCommon.PlaySound("sound_sys_decide", false);
 						MenuUtility.CloseDialog(this.m_DialogObject, string.Empty);
 					}
@@ -1282,28 +1282,28 @@ public class MenuPageDeckEvolution : MenuPageBase
 
 	private void _UpdateStateDetailLoop()
 	{
-		CommonButton component = this.m_PageObject.transform.Find("back_btn").GetComponent<CommonButton>();
-		if (component.isTap || Utility.PushBackButton())
+		CommonButton backButton = this.m_PageObject.transform.Find("back_btn").GetComponent<CommonButton>();
+		if (backButton.isTap || Utility.PushBackButton())
 		{
-			component.ResetTap();
+			backButton.ResetTap();
 			SoundCommon.PlaySound("sound_sys_cancel", false);
 			this.m_NextState = this.m_ReturnState;
 			this._ChangeState(MenuPageDeckEvolution.EDeckEvolutionPageState.eSTATE_DETAIL_OUT);
 			return;
 		}
-		CommonButton component2 = this.m_PageObject.transform.Find("scroll_panel/left_btn").GetComponent<CommonButton>();
-		if (component2.isTap)
+		CommonButton leftButton = this.m_PageObject.transform.Find("scroll_panel/left_btn").GetComponent<CommonButton>();
+		if (leftButton.isTap)
 		{
-			component2.ResetTap();
+			leftButton.ResetTap();
 			SoundCommon.PlaySound("sound_sys_cancel", false);
 			this.m_NextState = this.m_ReturnState;
 			this._ChangeState(MenuPageDeckEvolution.EDeckEvolutionPageState.eSTATE_DETAIL_OUT);
 			return;
 		}
-		CommonButton component3 = this.m_PageObject.transform.Find("scroll_panel/right_btn").GetComponent<CommonButton>();
-		if (component3.isTap)
+		CommonButton rightButton = this.m_PageObject.transform.Find("scroll_panel/right_btn").GetComponent<CommonButton>();
+		if (rightButton.isTap)
 		{
-			component3.ResetTap();
+			rightButton.ResetTap();
 			// The right button confirms the card shown, picked according to which list the detail
 			// view came from.
 			if (this.m_ReturnState == MenuPageDeckEvolution.EDeckEvolutionPageState.eSTATE_SELECT_BASE_IN)
@@ -1372,10 +1372,10 @@ public class MenuPageDeckEvolution : MenuPageBase
 		// This closes the not-evolvable dialog opened from the detail view.
 		if (this.m_DialogObject != null)
 		{
-			CommonButton component4 = this.m_DialogObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
-			if (component4.isTap)
+			CommonButton dialogOkButton = this.m_DialogObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
+			if (dialogOkButton.isTap)
 			{
-				component4.ResetTap();
+				dialogOkButton.ResetTap();
 				SoundCommon.PlaySound("sound_sys_decide", false);
 				MenuUtility.CloseDialog(this.m_DialogObject, string.Empty);
 			}
@@ -1440,13 +1440,13 @@ public class MenuPageDeckEvolution : MenuPageBase
 			if (this.m_CompositionEffect.IsPlaying())
 			{
 				this.m_CompositionEffect.Update();
-				Transform transform = this.m_CompositionEffect.effectObject.transform.FindChild("skip_Button");
-				if (transform != null)
+				Transform skipTransform = this.m_CompositionEffect.effectObject.transform.FindChild("skip_Button");
+				if (skipTransform != null)
 				{
-					CommonButton component = transform.GetComponent<CommonButton>();
-					if (component.isTap)
+					CommonButton skipButton = skipTransform.GetComponent<CommonButton>();
+					if (skipButton.isTap)
 					{
-						component.ResetTap();
+						skipButton.ResetTap();
 						SoundCommon.PlaySound("sound_sys_decide", false);
 						// Skip jumps straight to the result detail page. The exit of this state
 						// deletes the effect.
@@ -1536,13 +1536,13 @@ public class MenuPageDeckEvolution : MenuPageBase
 			this.m_ResultEffect.Update();
 			if (!this.m_ResultEffect.IsPlaying())
 			{
-				Transform transform = this.m_ResultEffect.effectObject.transform.FindChild("e_cat_window_a/skip_Button");
-				if (transform != null)
+				Transform skipTransform = this.m_ResultEffect.effectObject.transform.FindChild("e_cat_window_a/skip_Button");
+				if (skipTransform != null)
 				{
-					CommonButton component = transform.GetComponent<CommonButton>();
-					if (component.isTap)
+					CommonButton skipButton = skipTransform.GetComponent<CommonButton>();
+					if (skipButton.isTap)
 					{
-						component.ResetTap();
+						skipButton.ResetTap();
 						SoundCommon.PlaySound("sound_sys_decide", false);
 						this._ChangeState(MenuPageDeckEvolution.EDeckEvolutionPageState.eSTATE_RESULT_DETAIL_IN);
 						return;
@@ -1624,10 +1624,10 @@ public class MenuPageDeckEvolution : MenuPageBase
 
 	private void _UpdateStateResultDetailLoop()
 	{
-		CommonButton component = this.m_PageObject.transform.Find("back_btn").GetComponent<CommonButton>();
-		if (component.isTap || Utility.PushBackButton())
+		CommonButton backButton = this.m_PageObject.transform.Find("back_btn").GetComponent<CommonButton>();
+		if (backButton.isTap || Utility.PushBackButton())
 		{
-			component.ResetTap();
+			backButton.ResetTap();
 			SoundCommon.PlaySound("sound_sys_cancel", false);
 			// Going back clears the material and element picks and restarts at base selection. The
 			// list-based selection of the base is kept.
@@ -1636,20 +1636,20 @@ public class MenuPageDeckEvolution : MenuPageBase
 			this._ChangeState(MenuPageDeckEvolution.EDeckEvolutionPageState.eSTATE_RESULT_DETAIL_OUT);
 			return;
 		}
-		CommonButton component2 = this.m_PageObject.transform.Find("scroll_panel/left_btn").GetComponent<CommonButton>();
-		if (component2.isTap)
+		CommonButton leftButton = this.m_PageObject.transform.Find("scroll_panel/left_btn").GetComponent<CommonButton>();
+		if (leftButton.isTap)
 		{
-			component2.ResetTap();
+			leftButton.ResetTap();
 			SoundCommon.PlaySound("sound_sys_decide", false);
 			this._ResetMaterialCardData();
 			this.m_NextState = MenuPageDeckEvolution.EDeckEvolutionPageState.eSTATE_SELECT_BASE_IN;
 			this._ChangeState(MenuPageDeckEvolution.EDeckEvolutionPageState.eSTATE_RESULT_DETAIL_OUT);
 			return;
 		}
-		CommonButton component3 = this.m_PageObject.transform.Find("scroll_panel/right_btn").GetComponent<CommonButton>();
-		if (component3.isTap)
+		CommonButton rightButton = this.m_PageObject.transform.Find("scroll_panel/right_btn").GetComponent<CommonButton>();
+		if (rightButton.isTap)
 		{
-			component3.ResetTap();
+			rightButton.ResetTap();
 			SoundCommon.PlaySound("sound_sys_decide", false);
 			// The right button leaves the evolution page for the deck top.
 			MenuManager.Instance().RequestNextState(MenuManager.EMenuState.eSTATE_DECK_TOP, 0);

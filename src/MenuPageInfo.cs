@@ -630,11 +630,11 @@ public class MenuPageInfo : MenuPageBase
 
 	private void _UpdateStateFriendInfoDetailLoop()
 	{
-		CommonButton component = this.m_PageObject.transform.FindChild("back_btn").GetComponent<CommonButton>();
+		CommonButton backButton = this.m_PageObject.transform.FindChild("back_btn").GetComponent<CommonButton>();
 		// Both the on-screen back button and the device back key return to the friend list.
-		if (component.isTap || Utility.PushBackButton())
+		if (backButton.isTap || Utility.PushBackButton())
 		{
-			component.ResetTap();
+			backButton.ResetTap();
 			SoundCommon.PlaySound("sound_sys_cancel", false);
 			this.m_NextState = MenuPageInfo.EInfoPageState.eSTATE_FRIEND_INFO_LIST_IN;
 			this._ChangeState(MenuPageInfo.EInfoPageState.eSTATE_FRIEND_INFO_DETAIL_OUT);
@@ -696,10 +696,10 @@ public class MenuPageInfo : MenuPageBase
 		case MenuPageInfo.EInfoPageState.eSTATE_MANAGE_INFO_LIST_LOOP:
 		case MenuPageInfo.EInfoPageState.eSTATE_FRIEND_INFO_LIST_LOOP:
 		{
-			CommonButton component = this.m_PageObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
-			if (component.isTap)
+			CommonButton okButton = this.m_PageObject.transform.FindChild("ok_btn").GetComponent<CommonButton>();
+			if (okButton.isTap)
 			{
-				component.ResetTap();
+				okButton.ResetTap();
 				SoundCommon.PlaySound("sound_sys_decide", false);
 				this.m_NextState = MenuPageInfo.EInfoPageState.eSTATE_BACK_MYPAGE;
 				// Every list type leaves through FRIEND_INFO_LIST_OUT; the three list OUT states
@@ -784,10 +784,10 @@ public class MenuPageInfo : MenuPageBase
 			// for the other types.
 			if (this.m_InfoDataManager.manageInfoData[this.m_InfoIndex].dataType != ManageInfoData.EInfoDataType.eTYPE_TEXT && this.m_InfoDataManager.manageInfoData[this.m_InfoIndex].dataType != ManageInfoData.EInfoDataType.eTYPE_WEB)
 			{
-				CommonButton component2 = this.m_PageObject.transform.FindChild("scroll_panel/scroll_grid/sub_table/link_btn").GetComponent<CommonButton>();
-				if (component2.isTap)
+				CommonButton linkButton = this.m_PageObject.transform.FindChild("scroll_panel/scroll_grid/sub_table/link_btn").GetComponent<CommonButton>();
+				if (linkButton.isTap)
 				{
-					component2.ResetTap();
+					linkButton.ResetTap();
 					SoundCommon.PlaySound("sound_sys_decide", false);
 					this.m_CurrentInfoData[this.m_InfoIndex].GoLinkPage();
 					return;
@@ -795,10 +795,10 @@ public class MenuPageInfo : MenuPageBase
 			}
 			if (this.m_InfoDataManager.manageInfoData[this.m_InfoIndex].dataType == ManageInfoData.EInfoDataType.eTYPE_BANNER)
 			{
-				CommonButton component3 = this.m_PageObject.transform.FindChild("scroll_panel/scroll_grid/banner_table/banner_image").GetComponent<CommonButton>();
-				if (component3.isTap)
+				CommonButton bannerImageButton = this.m_PageObject.transform.FindChild("scroll_panel/scroll_grid/banner_table/banner_image").GetComponent<CommonButton>();
+				if (bannerImageButton.isTap)
 				{
-					component3.ResetTap();
+					bannerImageButton.ResetTap();
 					SoundCommon.PlaySound("sound_sys_decide", false);
 					this.m_CurrentInfoData[this.m_InfoIndex].GoLinkPage();
 					return;
@@ -806,18 +806,18 @@ public class MenuPageInfo : MenuPageBase
 			}
 			if (this.m_InfoDataManager.manageInfoData[this.m_InfoIndex].dataType == ManageInfoData.EInfoDataType.eTYPE_ILLUST)
 			{
-				CommonButton component4 = this.m_PageObject.transform.FindChild("scroll_panel/scroll_grid/illust_table").GetComponent<CommonButton>();
-				if (component4.isTap)
+				CommonButton illustButton = this.m_PageObject.transform.FindChild("scroll_panel/scroll_grid/illust_table").GetComponent<CommonButton>();
+				if (illustButton.isTap)
 				{
-					component4.ResetTap();
+					illustButton.ResetTap();
 					SoundCommon.PlaySound("sound_sys_decide", false);
 					this.m_CurrentInfoData[this.m_InfoIndex].GoLinkPage();
 					return;
 				}
-				CommonButton component5 = this.m_PageObject.transform.FindChild("scroll_panel/scroll_grid/banner_table").GetComponent<CommonButton>();
-				if (component5.isTap)
+				CommonButton bannerButton = this.m_PageObject.transform.FindChild("scroll_panel/scroll_grid/banner_table").GetComponent<CommonButton>();
+				if (bannerButton.isTap)
 				{
-					component5.ResetTap();
+					bannerButton.ResetTap();
 					SoundCommon.PlaySound("sound_sys_decide", false);
 					this.m_CurrentInfoData[this.m_InfoIndex].GoLinkPage();
 					return;
