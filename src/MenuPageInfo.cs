@@ -1009,9 +1009,9 @@ public class MenuPageInfo : MenuPageBase
 
 	public static void SetTextTable(ManageInfoData infoData)
 	{
-		UILabel component = GameObject.Find("scroll_panel/scroll_grid/text").GetComponent<UILabel>();
-		component.text = infoData.message;
-		Vector3 localPosition = component.transform.localPosition;
+		UILabel textLabel = GameObject.Find("scroll_panel/scroll_grid/text").GetComponent<UILabel>();
+		textLabel.text = infoData.message;
+		Vector3 localPosition = textLabel.transform.localPosition;
 		ManageInfoData.EInfoAlignType alignType = infoData.alignType;
 		if (alignType != ManageInfoData.EInfoAlignType.eTYPE_LEFT)
 		{
@@ -1019,20 +1019,20 @@ public class MenuPageInfo : MenuPageBase
 			{
 				if (alignType == ManageInfoData.EInfoAlignType.eTYPE_RIGHT)
 				{
-					component.transform.localPosition = new Vector3(-localPosition.x, localPosition.y, localPosition.z);
-					component.pivot = UIWidget.Pivot.TopRight;
+					textLabel.transform.localPosition = new Vector3(-localPosition.x, localPosition.y, localPosition.z);
+					textLabel.pivot = UIWidget.Pivot.TopRight;
 				}
 			}
 			else
 			{
-				component.transform.localPosition = new Vector3(0f, localPosition.y, localPosition.z);
-				component.pivot = UIWidget.Pivot.Top;
+				textLabel.transform.localPosition = new Vector3(0f, localPosition.y, localPosition.z);
+				textLabel.pivot = UIWidget.Pivot.Top;
 			}
 		}
 		else
 		{
-			component.transform.localPosition = localPosition;
-			component.pivot = UIWidget.Pivot.TopLeft;
+			textLabel.transform.localPosition = localPosition;
+			textLabel.pivot = UIWidget.Pivot.TopLeft;
 		}
 	}
 
@@ -1042,25 +1042,25 @@ public class MenuPageInfo : MenuPageBase
 		// both banners can be set.
 		DataManager.Instance().infoDataManager.largeBannerData.state = BannerData.EBannerState.eSTATE_NONE;
 		DataManager.Instance().infoDataManager.smallBannerData.state = BannerData.EBannerState.eSTATE_NONE;
-		UILabel component = GameObject.Find("scroll_panel/scroll_grid/sub_table/text").GetComponent<UILabel>();
-		component.text = infoData.message;
-		Vector3 localPosition = component.transform.localPosition;
+		UILabel textLabel = GameObject.Find("scroll_panel/scroll_grid/sub_table/text").GetComponent<UILabel>();
+		textLabel.text = infoData.message;
+		Vector3 localPosition = textLabel.transform.localPosition;
 		BannerData largeBannerData = DataManager.Instance().infoDataManager.largeBannerData;
-		UISprite component2 = GameObject.Find("scroll_panel/scroll_grid/banner_table/banner_image").GetComponent<UISprite>();
+		UISprite bannerImage = GameObject.Find("scroll_panel/scroll_grid/banner_table/banner_image").GetComponent<UISprite>();
 		if (largeBannerData.IsAbleSetBanner())
 		{
-			largeBannerData.SetTexture(component2.material);
-			component2.spriteName = infoData.bannerData.spriteName;
+			largeBannerData.SetTexture(bannerImage.material);
+			bannerImage.spriteName = infoData.bannerData.spriteName;
 		}
 		else
 		{
 			// Without a usable large banner, a fixed sprite name is shown in place of the item's
 			// banner.
-			component2.spriteName = "l2";
+			bannerImage.spriteName = "l2";
 		}
 		// Turning the sprite off and on makes NGUI rebuild it with the new material and sprite.
-		component2.gameObject.SetActive(false);
-		component2.gameObject.SetActive(true);
+		bannerImage.gameObject.SetActive(false);
+		bannerImage.gameObject.SetActive(true);
 		ManageInfoData.EInfoAlignType alignType = infoData.alignType;
 		if (alignType != ManageInfoData.EInfoAlignType.eTYPE_LEFT)
 		{
@@ -1068,38 +1068,38 @@ public class MenuPageInfo : MenuPageBase
 			{
 				if (alignType == ManageInfoData.EInfoAlignType.eTYPE_RIGHT)
 				{
-					component.transform.localPosition = new Vector3(-localPosition.x, localPosition.y, localPosition.z);
-					component.pivot = UIWidget.Pivot.TopRight;
+					textLabel.transform.localPosition = new Vector3(-localPosition.x, localPosition.y, localPosition.z);
+					textLabel.pivot = UIWidget.Pivot.TopRight;
 				}
 			}
 			else
 			{
-				component.transform.localPosition = new Vector3(0f, localPosition.y, localPosition.z);
-				component.pivot = UIWidget.Pivot.Top;
+				textLabel.transform.localPosition = new Vector3(0f, localPosition.y, localPosition.z);
+				textLabel.pivot = UIWidget.Pivot.Top;
 			}
 		}
 		else
 		{
-			component.transform.localPosition = localPosition;
-			component.pivot = UIWidget.Pivot.TopLeft;
+			textLabel.transform.localPosition = localPosition;
+			textLabel.pivot = UIWidget.Pivot.TopLeft;
 		}
 		// The text box holds at least 6 lines; only extra lines stretch it. With localScale.x 30
 		// and 8 lines the middle grows 30*0.8*2 = 48 and the bottom and link button move down by
 		// that much.
-		int num = MenuUtility.GetLineNum("scroll_panel/scroll_grid/sub_table/text");
-		num = Mathf.Max(num, LINE_LOWER_LIMIT);
-		if (num > LINE_LOWER_LIMIT)
+		int lineNum = MenuUtility.GetLineNum("scroll_panel/scroll_grid/sub_table/text");
+		lineNum = Mathf.Max(lineNum, LINE_LOWER_LIMIT);
+		if (lineNum > LINE_LOWER_LIMIT)
 		{
-			Transform transform = GameObject.Find("scroll_panel/scroll_grid/sub_table/text").transform;
-			float x = transform.localScale.x;
-			float num2 = x * 0.8f * (float)(num - LINE_LOWER_LIMIT);
-			Transform transform2 = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_middle").transform;
+			Transform textTransform = GameObject.Find("scroll_panel/scroll_grid/sub_table/text").transform;
+			float x = textTransform.localScale.x;
+			float extraHeight = x * 0.8f * (float)(lineNum - LINE_LOWER_LIMIT);
+			Transform tableMiddle = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_middle").transform;
 			// The 564 table width is kept as the second scale component.
-			transform2.localScale = new Vector3(num2, TABLE_WIDTH, 1f);
-			Transform transform3 = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_bottom").transform;
-			transform3.localPosition = new Vector3(0f, -num2, 0f);
-			Transform transform4 = GameObject.Find("scroll_panel/scroll_grid/sub_table/link_btn").transform;
-			transform4.localPosition = new Vector3(0f, -num2 + LINK_BUTTON_POS, -1f);
+			tableMiddle.localScale = new Vector3(extraHeight, TABLE_WIDTH, 1f);
+			Transform tableBottom = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_bottom").transform;
+			tableBottom.localPosition = new Vector3(0f, -extraHeight, 0f);
+			Transform linkButton = GameObject.Find("scroll_panel/scroll_grid/sub_table/link_btn").transform;
+			linkButton.localPosition = new Vector3(0f, -extraHeight + LINK_BUTTON_POS, -1f);
 		}
 		MenuPageInfo.SetLinkButton(infoData);
 	}
@@ -1108,9 +1108,9 @@ public class MenuPageInfo : MenuPageBase
 	{
 		DataManager.Instance().infoDataManager.largeBannerData.state = BannerData.EBannerState.eSTATE_NONE;
 		DataManager.Instance().infoDataManager.smallBannerData.state = BannerData.EBannerState.eSTATE_NONE;
-		UILabel component = GameObject.Find("scroll_panel/scroll_grid/sub_table/text").GetComponent<UILabel>();
-		component.text = infoData.message;
-		Vector3 localPosition = component.transform.localPosition;
+		UILabel textLabel = GameObject.Find("scroll_panel/scroll_grid/sub_table/text").GetComponent<UILabel>();
+		textLabel.text = infoData.message;
+		Vector3 localPosition = textLabel.transform.localPosition;
 		ManageInfoData.EInfoAlignType alignType = infoData.alignType;
 		if (alignType != ManageInfoData.EInfoAlignType.eTYPE_LEFT)
 		{
@@ -1118,41 +1118,41 @@ public class MenuPageInfo : MenuPageBase
 			{
 				if (alignType == ManageInfoData.EInfoAlignType.eTYPE_RIGHT)
 				{
-					component.transform.localPosition = new Vector3(-localPosition.x, localPosition.y, localPosition.z);
-					component.pivot = UIWidget.Pivot.TopRight;
+					textLabel.transform.localPosition = new Vector3(-localPosition.x, localPosition.y, localPosition.z);
+					textLabel.pivot = UIWidget.Pivot.TopRight;
 				}
 			}
 			else
 			{
-				component.transform.localPosition = new Vector3(0f, localPosition.y, localPosition.z);
-				component.pivot = UIWidget.Pivot.Top;
+				textLabel.transform.localPosition = new Vector3(0f, localPosition.y, localPosition.z);
+				textLabel.pivot = UIWidget.Pivot.Top;
 			}
 		}
 		else
 		{
-			component.transform.localPosition = localPosition;
-			component.pivot = UIWidget.Pivot.TopLeft;
+			textLabel.transform.localPosition = localPosition;
+			textLabel.pivot = UIWidget.Pivot.TopLeft;
 		}
 		// Same stretching rule as in SetBannerTable: at least 6 lines, extra lines lengthen the
 		// table and push the link button down.
-		int num = MenuUtility.GetLineNum("scroll_panel/scroll_grid/sub_table/text");
-		num = Mathf.Max(num, LINE_LOWER_LIMIT);
-		if (num > LINE_LOWER_LIMIT)
+		int lineNum = MenuUtility.GetLineNum("scroll_panel/scroll_grid/sub_table/text");
+		lineNum = Mathf.Max(lineNum, LINE_LOWER_LIMIT);
+		if (lineNum > LINE_LOWER_LIMIT)
 		{
-			Transform transform = GameObject.Find("scroll_panel/scroll_grid/sub_table/text").transform;
-			float x = transform.localScale.x;
-			float num2 = x * 0.8f * (float)(num - LINE_LOWER_LIMIT);
-			Transform transform2 = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_middle").transform;
-			transform2.localScale = new Vector3(num2, TABLE_WIDTH, 1f);
-			Transform transform3 = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_bottom").transform;
-			transform3.localPosition = new Vector3(0f, -num2, 0f);
-			Transform transform4 = GameObject.Find("scroll_panel/scroll_grid/sub_table/link_btn").transform;
-			transform4.localPosition = new Vector3(0f, -num2 + LINK_BUTTON_POS, -1f);
+			Transform textTransform = GameObject.Find("scroll_panel/scroll_grid/sub_table/text").transform;
+			float x = textTransform.localScale.x;
+			float extraHeight = x * 0.8f * (float)(lineNum - LINE_LOWER_LIMIT);
+			Transform tableMiddle = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_middle").transform;
+			tableMiddle.localScale = new Vector3(extraHeight, TABLE_WIDTH, 1f);
+			Transform tableBottom = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_bottom").transform;
+			tableBottom.localPosition = new Vector3(0f, -extraHeight, 0f);
+			Transform linkButton = GameObject.Find("scroll_panel/scroll_grid/sub_table/link_btn").transform;
+			linkButton.localPosition = new Vector3(0f, -extraHeight + LINK_BUTTON_POS, -1f);
 		}
 		CardData cardData = new CardData();
 		cardData.SetCardData(infoData.cardId, -1, 1);
-		Transform transform5 = GameObject.Find("scroll_panel/scroll_grid/card_data").transform;
-		cardData.SetLargeCardImage(transform5.gameObject);
+		Transform cardDataTransform = GameObject.Find("scroll_panel/scroll_grid/card_data").transform;
+		cardData.SetLargeCardImage(cardDataTransform.gameObject);
 		MenuPageInfo.SetLinkButton(infoData);
 	}
 
@@ -1165,11 +1165,11 @@ public class MenuPageInfo : MenuPageBase
 		{
 			texture = (LoadAssetBundle.Load("UI/texture/announcement/ui_an_bnr01") as Texture);
 		}
-		UISprite component = GameObject.Find("scroll_panel/scroll_grid/illust_table/main_illust1").GetComponent<UISprite>();
-		component.mainTexture = texture;
-		UILabel component2 = GameObject.Find("scroll_panel/scroll_grid/sub_table/text").GetComponent<UILabel>();
-		component2.text = infoData.message;
-		Vector3 localPosition = component2.transform.localPosition;
+		UISprite illustSprite = GameObject.Find("scroll_panel/scroll_grid/illust_table/main_illust1").GetComponent<UISprite>();
+		illustSprite.mainTexture = texture;
+		UILabel textLabel = GameObject.Find("scroll_panel/scroll_grid/sub_table/text").GetComponent<UILabel>();
+		textLabel.text = infoData.message;
+		Vector3 localPosition = textLabel.transform.localPosition;
 		ManageInfoData.EInfoAlignType alignType = infoData.alignType;
 		if (alignType != ManageInfoData.EInfoAlignType.eTYPE_LEFT)
 		{
@@ -1177,43 +1177,43 @@ public class MenuPageInfo : MenuPageBase
 			{
 				if (alignType == ManageInfoData.EInfoAlignType.eTYPE_RIGHT)
 				{
-					component2.transform.localPosition = new Vector3(-localPosition.x, localPosition.y, localPosition.z);
-					component2.pivot = UIWidget.Pivot.TopRight;
+					textLabel.transform.localPosition = new Vector3(-localPosition.x, localPosition.y, localPosition.z);
+					textLabel.pivot = UIWidget.Pivot.TopRight;
 				}
 			}
 			else
 			{
-				component2.transform.localPosition = new Vector3(0f, localPosition.y, localPosition.z);
-				component2.pivot = UIWidget.Pivot.Top;
+				textLabel.transform.localPosition = new Vector3(0f, localPosition.y, localPosition.z);
+				textLabel.pivot = UIWidget.Pivot.Top;
 			}
 		}
 		else
 		{
-			component2.transform.localPosition = localPosition;
-			component2.pivot = UIWidget.Pivot.TopLeft;
+			textLabel.transform.localPosition = localPosition;
+			textLabel.pivot = UIWidget.Pivot.TopLeft;
 		}
 		// Same stretching as the other tables; here the banner table and the back/next buttons
 		// under the text are also pushed down by the extra height.
-		int num = MenuUtility.GetLineNum("scroll_panel/scroll_grid/sub_table/text");
-		num = Mathf.Max(num, LINE_LOWER_LIMIT);
-		if (num > LINE_LOWER_LIMIT)
+		int lineNum = MenuUtility.GetLineNum("scroll_panel/scroll_grid/sub_table/text");
+		lineNum = Mathf.Max(lineNum, LINE_LOWER_LIMIT);
+		if (lineNum > LINE_LOWER_LIMIT)
 		{
-			Transform transform = GameObject.Find("scroll_panel/scroll_grid/sub_table/text").transform;
-			float x = transform.localScale.x;
-			float num2 = x * 0.8f * (float)(num - LINE_LOWER_LIMIT);
-			Transform transform2 = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_middle").transform;
-			transform2.localScale = new Vector3(num2, TABLE_WIDTH, 1f);
-			Transform transform3 = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_bottom").transform;
-			transform3.localPosition = new Vector3(0f, -num2, 0f);
-			float y = -num2 + LINK_BUTTON_POS;
-			Transform transform4 = GameObject.Find("scroll_panel/scroll_grid/sub_table/link_btn").transform;
-			transform4.localPosition = new Vector3(0f, y, -1f);
-			Transform transform5 = GameObject.Find("scroll_panel/scroll_grid/banner_table").transform;
-			Vector3 localPosition2 = transform5.localPosition;
-			transform5.localPosition = new Vector3(localPosition2.x, localPosition2.y - num2, localPosition2.z);
-			Transform transform6 = GameObject.Find("scroll_panel/scroll_grid/tri_btn").transform;
-			Vector3 localPosition3 = transform6.localPosition;
-			transform6.localPosition = new Vector3(localPosition3.x, localPosition3.y - num2, localPosition3.z);
+			Transform textTransform = GameObject.Find("scroll_panel/scroll_grid/sub_table/text").transform;
+			float x = textTransform.localScale.x;
+			float extraHeight = x * 0.8f * (float)(lineNum - LINE_LOWER_LIMIT);
+			Transform tableMiddle = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_middle").transform;
+			tableMiddle.localScale = new Vector3(extraHeight, TABLE_WIDTH, 1f);
+			Transform tableBottom = GameObject.Find("scroll_panel/scroll_grid/sub_table/table_image/table_bottom").transform;
+			tableBottom.localPosition = new Vector3(0f, -extraHeight, 0f);
+			float y = -extraHeight + LINK_BUTTON_POS;
+			Transform linkButton = GameObject.Find("scroll_panel/scroll_grid/sub_table/link_btn").transform;
+			linkButton.localPosition = new Vector3(0f, y, -1f);
+			Transform bannerTable = GameObject.Find("scroll_panel/scroll_grid/banner_table").transform;
+			Vector3 bannerTablePosition = bannerTable.localPosition;
+			bannerTable.localPosition = new Vector3(bannerTablePosition.x, bannerTablePosition.y - extraHeight, bannerTablePosition.z);
+			Transform triButton = GameObject.Find("scroll_panel/scroll_grid/tri_btn").transform;
+			Vector3 triButtonPosition = triButton.localPosition;
+			triButton.localPosition = new Vector3(triButtonPosition.x, triButtonPosition.y - extraHeight, triButtonPosition.z);
 		}
 	}
 
