@@ -1329,8 +1329,7 @@ public class MenuPageDeckEvolution : MenuPageBase
 				DeckDataManager deckDataManager = DataManager.Instance().deckDataManager;
 				// Cards that are in any deck cannot be picked as material. They play the error
 				// sound instead.
-				bool flag = deckDataManager.IsNotIncludeAllDeck(this.m_CardListMaterial.selectedCardData);
-				if (flag)
+				if (deckDataManager.IsNotIncludeAllDeck(this.m_CardListMaterial.selectedCardData))
 				{
 					if (this._CheckStarPoint(this.m_CardListMaterial.selectedCardData))
 					{
@@ -1348,9 +1347,8 @@ public class MenuPageDeckEvolution : MenuPageBase
 			}
 			if (this.m_ReturnState == MenuPageDeckEvolution.EDeckEvolutionPageState.eSTATE_SELECT_ELEMENT_IN)
 			{
-				DeckDataManager deckDataManager2 = DataManager.Instance().deckDataManager;
-				bool flag2 = deckDataManager2.IsNotIncludeAllDeck(this.m_CardListElement.selectedCardData);
-				if (flag2)
+				DeckDataManager deckDataManager = DataManager.Instance().deckDataManager;
+				if (deckDataManager.IsNotIncludeAllDeck(this.m_CardListElement.selectedCardData))
 				{
 					// This uses the same rule as the element list: stars are checked against the
 					// chosen material.
