@@ -1865,8 +1865,8 @@ public class MenuPageDeckEvolution : MenuPageBase
 	{
 		// The cost is derived from the material card. An empty material card is still passed
 		// through CalcEvolutionCost.
-		int num = this.m_CardListMaterial.CalcEvolutionCost(materialCardData);
-		if (num > this.m_PlayerData.star)
+		int cost = this.m_CardListMaterial.CalcEvolutionCost(materialCardData);
+		if (cost > this.m_PlayerData.star)
 		{
 			SoundCommon.PlaySound("sound_sys_error", false);
 			this.m_DialogObject = MenuUtility.OpenDialog("common/common_result", TextData.GetTextByID(DIALOG_STAR_TITLE), TextData.GetTextByID(DIALOG_STAR_TEXT), string.Empty);
@@ -1954,19 +1954,19 @@ public class MenuPageDeckEvolution : MenuPageBase
 	/// </summary>
 	private int _GetGrowExpPercent()
 	{
-		int num = 0;
-		int num2 = 1;
+		int growPercent = 0;
+		int firstLevel = 1;
 		if (this.m_ResultCardData.level > 1)
 		{
 			int expPercent = this.m_ResultCardData.GetExpPercent();
-			int num3 = (this.m_ResultCardData.level - num2) * 100;
-			num = expPercent + num3;
+			int levelPercent = (this.m_ResultCardData.level - firstLevel) * 100;
+			growPercent = expPercent + levelPercent;
 		}
 		else
 		{
-			num = this.m_ResultCardData.GetExpPercent();
+			growPercent = this.m_ResultCardData.GetExpPercent();
 		}
-		return num;
+		return growPercent;
 	}
 
 	/// <summary>
