@@ -928,26 +928,26 @@ public class MenuPageInfo : MenuPageBase
 	/// </summary>
 	private void _SetColliderRange(BoxCollider collider, float sizeY, float centerY)
 	{
-		Vector3 zero = Vector3.zero;
-		zero = collider.size;
-		zero = new Vector3(zero.x, sizeY, zero.z);
-		collider.size = zero;
-		zero = collider.center;
-		zero = new Vector3(zero.x, -centerY, zero.z);
-		collider.center = zero;
+		Vector3 vector = Vector3.zero;
+		vector = collider.size;
+		vector = new Vector3(vector.x, sizeY, vector.z);
+		collider.size = vector;
+		vector = collider.center;
+		vector = new Vector3(vector.x, -centerY, vector.z);
+		collider.center = vector;
 	}
 
 	private void _LoadManageInfoDetail()
 	{
 		ManageInfoData[] manageInfoData = DataManager.Instance().infoDataManager.manageInfoData;
-		// num ends as the count of leading entries with a title; the first untitled entry marks
-		// the end of the list, so Next is hidden on the last titled entry.
-		int num = manageInfoData.Length;
+		// titledCount ends as the count of leading entries with a title; the first untitled entry
+		// marks the end of the list, so Next is hidden on the last titled entry.
+		int titledCount = manageInfoData.Length;
 		for (int i = 0; i < manageInfoData.Length; i++)
 		{
 			if (manageInfoData[i].title == null || manageInfoData[i].title == string.Empty)
 			{
-				num = i;
+				titledCount = i;
 				break;
 			}
 		}
@@ -1001,7 +1001,7 @@ public class MenuPageInfo : MenuPageBase
 		{
 			this.m_BackButton.gameObject.SetActive(false);
 		}
-		if (this.m_InfoIndex == num - 1)
+		if (this.m_InfoIndex == titledCount - 1)
 		{
 			this.m_NextButton.gameObject.SetActive(false);
 		}
@@ -1275,34 +1275,34 @@ public class MenuPageInfo : MenuPageBase
 
 	public static void SetLinkButton(ManageInfoData infoData)
 	{
-		UISprite component = GameObject.Find("scroll_panel/scroll_grid/sub_table/link_btn").GetComponent<UISprite>();
+		UISprite linkSprite = GameObject.Find("scroll_panel/scroll_grid/sub_table/link_btn").GetComponent<UISprite>();
 		// A link sprite makes the link a large banner; otherwise a nonzero link type picks a plain
 		// button sprite named from the type's number; with neither, the button is hidden.
 		if (infoData.linkSpriteName != null)
 		{
-			GameObject gameObject = LoadAssetBundle.Load("UI/atlas/banner/banner_l") as GameObject;
-			component.transform.localScale = new Vector3(512f, 256f, 1f);
-			component.atlas = gameObject.GetComponent<UIAtlas>();
+			GameObject bannerAtlas = LoadAssetBundle.Load("UI/atlas/banner/banner_l") as GameObject;
+			linkSprite.transform.localScale = new Vector3(512f, 256f, 1f);
+			linkSprite.atlas = bannerAtlas.GetComponent<UIAtlas>();
 			BannerData largeBannerData = DataManager.Instance().infoDataManager.largeBannerData;
 			if (largeBannerData.IsAbleSetBanner())
 			{
-				component.spriteName = infoData.linkSpriteName;
+				linkSprite.spriteName = infoData.linkSpriteName;
 			}
 			else
 			{
-				component.spriteName = "l2";
+				linkSprite.spriteName = "l2";
 			}
 		}
 		else if (infoData.linkType != 0 && infoData.linkType != InfoData.EInfoLinkType.eTYPE_NONE)
 		{
-			GameObject gameObject2 = LoadAssetBundle.Load("UI/atlas/banner/banner_btn") as GameObject;
-			component.transform.localScale = new Vector3(510f, 70f, 1f);
-			component.atlas = gameObject2.GetComponent<UIAtlas>();
-			component.spriteName = "btn" + (int)infoData.linkType;
+			GameObject buttonAtlas = LoadAssetBundle.Load("UI/atlas/banner/banner_btn") as GameObject;
+			linkSprite.transform.localScale = new Vector3(510f, 70f, 1f);
+			linkSprite.atlas = buttonAtlas.GetComponent<UIAtlas>();
+			linkSprite.spriteName = "btn" + (int)infoData.linkType;
 		}
 		else
 		{
-			component.gameObject.SetActive(false);
+			linkSprite.gameObject.SetActive(false);
 		}
 		BannerData largeBannerData2 = DataManager.Instance().infoDataManager.largeBannerData;
 		BannerData smallBannerData = DataManager.Instance().infoDataManager.smallBannerData;
@@ -1315,25 +1315,25 @@ public class MenuPageInfo : MenuPageBase
 
 	private void _SetSysFont(GameObject obj, string text)
 	{
-		UISysFontLabel uISysFontLabel = obj.GetComponent<UISysFontLabel>();
-		UILabel component = obj.GetComponent<UILabel>();
-		if (uISysFontLabel == null)
+		UISysFontLabel sysFontLabel = obj.GetComponent<UISysFontLabel>();
+		UILabel label = obj.GetComponent<UILabel>();
+		if (sysFontLabel == null)
 		{
 			obj.AddComponent<UISysFontLabel>();
-			uISysFontLabel = obj.GetComponent<UISysFontLabel>();
+			sysFontLabel = obj.GetComponent<UISysFontLabel>();
 		}
 		// Friend titles are drawn by a system-font label; the NGUI label text is cleared
 		// afterwards so the title is not drawn twice.
-		uISysFontLabel.FontName = component.font.name;
-		uISysFontLabel.Text = text;
-		uISysFontLabel.color = new Color(0f, 0.13725491f, 0.30588236f, 1f);
-		uISysFontLabel.FontSize = 30;
-		uISysFontLabel.IsMultiLine = true;
-		uISysFontLabel.IsBold = true;
-		uISysFontLabel.MaxWidthPixels = 420;
-		uISysFontLabel.pivot = component.pivot;
-		uISysFontLabel.transform.localPosition = new Vector3(-230f, -5f, -1f);
-		component.text = string.Empty;
+		sysFontLabel.FontName = label.font.name;
+		sysFontLabel.Text = text;
+		sysFontLabel.color = new Color(0f, 0.13725491f, 0.30588236f, 1f);
+		sysFontLabel.FontSize = 30;
+		sysFontLabel.IsMultiLine = true;
+		sysFontLabel.IsBold = true;
+		sysFontLabel.MaxWidthPixels = 420;
+		sysFontLabel.pivot = label.pivot;
+		sysFontLabel.transform.localPosition = new Vector3(-230f, -5f, -1f);
+		label.text = string.Empty;
 	}
 
 	private void _UpdateSysFontPos()
@@ -1341,35 +1341,35 @@ public class MenuPageInfo : MenuPageBase
 		int infoNum = this.m_InfoDataManager.GetInfoNum(this.m_CurrentInfoData);
 		for (int i = 0; i < infoNum; i++)
 		{
-			GameObject gameObject = GameObject.Find("scroll_grid/info_" + i.ToString("00"));
-			GameObject gameObject2 = GameObject.Find(string.Concat(new object[]
+			GameObject row = GameObject.Find("scroll_grid/info_" + i.ToString("00"));
+			GameObject messageObject = GameObject.Find(string.Concat(new object[]
 			{
 				"scroll_grid/info_",
 				i.ToString("00"),
 				"/message"
 			}));
-			GameObject gameObject3 = GameObject.Find(string.Concat(new object[]
+			GameObject datetimeObject = GameObject.Find(string.Concat(new object[]
 			{
 				"scroll_grid/info_",
 				i.ToString("00"),
 				"/datetime"
 			}));
-			GameObject gameObject4 = GameObject.Find("scroll_grid/info_" + (i + 1).ToString("00"));
+			GameObject nextRow = GameObject.Find("scroll_grid/info_" + (i + 1).ToString("00"));
 			// The tap area spans the message and datetime heights together; for the system-font
 			// labels these heights are read back from localScale.y each frame during the
 			// in-animation.
-			float num = gameObject2.transform.localScale.y + gameObject3.transform.localScale.y;
-			float centerY = num / 2f - gameObject3.transform.localPosition.y;
-			BoxCollider component = gameObject.transform.FindChild("detail_btn").GetComponent<BoxCollider>();
-			this._SetColliderRange(component, num, centerY);
+			float height = messageObject.transform.localScale.y + datetimeObject.transform.localScale.y;
+			float centerY = height / 2f - datetimeObject.transform.localPosition.y;
+			BoxCollider detailCollider = row.transform.FindChild("detail_btn").GetComponent<BoxCollider>();
+			this._SetColliderRange(detailCollider, height, centerY);
 			// The last row has no successor, so Find returns null and nothing is moved.
-			if (gameObject4 != null)
+			if (nextRow != null)
 			{
-				Vector3 localPosition = gameObject4.transform.localPosition;
+				Vector3 localPosition = nextRow.transform.localPosition;
 				// The next row is placed 50 below the bottom of this row's message, so rows stack
 				// on the measured text height rather than the fixed line layout.
-				localPosition.y = (-gameObject.transform.localPosition.y + gameObject2.transform.localScale.y + 50f) * -1f;
-				gameObject4.transform.localPosition = localPosition;
+				localPosition.y = (-row.transform.localPosition.y + messageObject.transform.localScale.y + 50f) * -1f;
+				nextRow.transform.localPosition = localPosition;
 			}
 		}
 	}
