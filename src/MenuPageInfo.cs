@@ -928,8 +928,7 @@ public class MenuPageInfo : MenuPageBase
 	/// </summary>
 	private void _SetColliderRange(BoxCollider collider, float sizeY, float centerY)
 	{
-		Vector3 vector = Vector3.zero;
-		vector = collider.size;
+		Vector3 vector = collider.size;
 		vector = new Vector3(vector.x, sizeY, vector.z);
 		collider.size = vector;
 		vector = collider.center;
