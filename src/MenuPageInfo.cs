@@ -1367,7 +1367,7 @@ public class MenuPageInfo : MenuPageBase
 				Vector3 localPosition = nextRow.transform.localPosition;
 				// The next row is placed 50 below the bottom of this row's message, so rows stack
 				// on the measured text height rather than the fixed line layout.
-				localPosition.y = (-row.transform.localPosition.y + messageObject.transform.localScale.y + 50f) * -1f;
+				localPosition.y = (-row.transform.localPosition.y + messageObject.transform.localScale.y + FRIEND_LINE_DIS) * -1f;
 				nextRow.transform.localPosition = localPosition;
 			}
 		}
