@@ -1016,17 +1016,17 @@ public class TitleManager : MonoBehaviour
 		for (int i = 0; i < PusherBattleTutorial.BATTLE_CARD_IDS.Length; i++)
 		{
 			DatabaseCard databaseCard = null;
-			int num = 0;
+			int cardIndex = 0;
 			// Linear search of all card definitions for the matching card ID.
-			while (num < playerData.databaseCardAll.Length)
+			while (cardIndex < playerData.databaseCardAll.Length)
 			{
-				if (PusherBattleTutorial.BATTLE_CARD_IDS[i] != playerData.databaseCardAll[num].cardId)
+				if (PusherBattleTutorial.BATTLE_CARD_IDS[i] != playerData.databaseCardAll[cardIndex].cardId)
 				{
-					num++;
+					cardIndex++;
 				}
 				else
 				{
-					databaseCard = playerData.databaseCardAll[num];
+					databaseCard = playerData.databaseCardAll[cardIndex];
 					break;
 				}
 			}
@@ -1229,10 +1229,10 @@ public class TitleManager : MonoBehaviour
 
 	private void _UpdateStateAppQuit()
 	{
-		CommonButton component = GameObject.Find("cancel_btn").GetComponent<CommonButton>();
-		if (component.isTap)
+		CommonButton cancelButton = GameObject.Find("cancel_btn").GetComponent<CommonButton>();
+		if (cancelButton.isTap)
 		{
-			component.ResetTap();
+			cancelButton.ResetTap();
 			// Cancel restores the saved state by direct assignment, without running Exit or Init,
 			// so the state is resumed as it was rather than restarted.
 			this.m_Dialog.GetComponent<ObnerenAnimation>().SetStopType(ObnerenAnimation.EStopType.eTYPE_DESTROY);
@@ -1737,8 +1737,8 @@ public class TitleManager : MonoBehaviour
 		this.m_Time = 0f;
 		this.m_stockStoneType = 0;
 		this.m_TitleCallWaitTime = 0f;
-		GameObject gameObject = GameObject.Find("Camera/Anchor/Panel");
-		GameLoader.Instance().AssetLoadObject("_PERMANENT/UI/prefab/title_top", gameObject.transform, null);
+		GameObject panel = GameObject.Find("Camera/Anchor/Panel");
+		GameLoader.Instance().AssetLoadObject("_PERMANENT/UI/prefab/title_top", panel.transform, null);
 		this.m_TitleTop = GameObject.Find("title_top").GetComponent<ObnerenAnimation>();
 		this.m_TitleTop.SetStopType(ObnerenAnimation.EStopType.eTYPE_NONE);
 		this.m_AsyncOperation = null;
@@ -1756,12 +1756,12 @@ public class TitleManager : MonoBehaviour
 		if (result == "success")
 		{
 			this.m_TitleTop.transform.Find("rogo_top/platform/nickname").gameObject.SetActive(true);
-			CommonButton component = this.m_TitleTop.transform.Find("rogo_top/platform/btn_logout").GetComponent<CommonButton>();
-			component.gameObject.SetActive(true);
+			CommonButton logoutButton = this.m_TitleTop.transform.Find("rogo_top/platform/btn_logout").GetComponent<CommonButton>();
+			logoutButton.gameObject.SetActive(true);
 			return;
 		}
-		CommonButton commonButton = this.m_TitleTop.transform.Find("rogo_top/platform/btn_login").GetComponent<CommonButton>();
-		commonButton.gameObject.SetActive(true);
+		CommonButton loginButton = this.m_TitleTop.transform.Find("rogo_top/platform/btn_login").GetComponent<CommonButton>();
+		loginButton.gameObject.SetActive(true);
 	}
 
 	protected void OnApplicationQuit()
