@@ -170,10 +170,15 @@ public class EvolveCardChecker
 			int			prevUsedCost		= baseCardData.databaseCard.cost;
 			int			afterUsedCost		= afterDatabaseCard.cost;
 			
-			// Checks the first five decks. Any deck over the limit after the cost change blocks
-			// evolution, even a deck that does not hold this card.
+			// Checks the first five decks. A deck that holds this card and goes over the limit after
+			// the cost change blocks evolution.
 			for( int j = 0; j < 5; ++j )
 			{
+				if( DataManager.Instance().deckDataManager.deckData[ j ].IsNotInclude( baseCardData ) )
+				{
+					continue;
+				}
+
 				totalCost = DataManager.Instance().deckDataManager.deckData[ j ].GetTotalCost();
 				
 				if( ( totalCost - prevUsedCost + afterUsedCost ) > DataManager.Instance().playerData.costMax )

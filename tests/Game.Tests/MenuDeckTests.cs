@@ -318,7 +318,8 @@ public class MenuDeckTests : MenuTest
 	}
 
 	// Evolution needs the card at its cap, a material of its group and its element card, both
-	// out of every deck; a base in a deck must not push a deck over the cost when it grows.
+	// out of every deck; a base in a deck must not push that deck over the cost when it grows
+	// (a full deck without it doesn't matter).
 	[Fact]
 	public void EvolutionNeedsTheCapAMaterialAndTheElementOutsideTheDecks()
 	{
@@ -343,6 +344,9 @@ public class MenuDeckTests : MenuTest
 		decks.deckData[0] = DefaultDeck( player, 1, 4, 5, 6 );	// 3 + 10 + 12 + 15 = 40 of 50, 42 grown
 		Assert.False( EvolveCardChecker.IsCostOverAfterEvolve( baseCard ) );
 		Assert.True( EvolveCardChecker.IsAbleEvolution( baseCard ) );
+		player.AddCard( 100101, 8 );
+		decks.deckData[1] = DefaultDeck( player, 4, 5, 6, 7, 8 );	// 50 of 50 without the base
+		Assert.False( EvolveCardChecker.IsCostOverAfterEvolve( baseCard ) );
 		decks.deckData[0].SetCard( DeckData.EPositionType.eTYPE_ACTIVE_4, player.GetCardDataById( 7 ) );	// 50, 52 grown
 		Assert.True( EvolveCardChecker.IsCostOverAfterEvolve( baseCard ) );
 		Assert.False( EvolveCardChecker.IsAbleEvolution( baseCard ) );
