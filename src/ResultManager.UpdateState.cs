@@ -619,8 +619,12 @@ public partial class ResultManager : MonoBehaviour
         // 見つけたカードデータ
         int leaderCardId = leaderCardData.databaseCard.cardId;
         // The leader's card is counted as found, so it goes into the book along with the cards
-        // found in the quest.
-        questManager.AddFindCardId(leaderCardId);
+        // found in the quest; once only, as a failed request comes back here to be sent again.
+        if (!m_IsLeaderCardFound)
+        {
+            questManager.AddFindCardId(leaderCardId);
+            m_IsLeaderCardFound = true;
+        }
         int areaId = questManager.questData.databaseStage.areaId;
         int stageId = questManager.questData.databaseStage.stageId;
 

@@ -211,6 +211,7 @@ public partial class ResultManager : MonoBehaviour
 	private CardData[] m_GetCardData;
 	private string m_NextScene;
 	private bool m_IsGoNextPage;
+	private bool m_IsLeaderCardFound;
 
 	private CardData m_SelectedCardData;
 

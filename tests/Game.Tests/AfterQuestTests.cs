@@ -86,7 +86,8 @@ public class AfterQuestTests : GameTest
 		GameLoader.LoadAsync( GameLoader.RESULT );
 	}
 
-	// The result sends the quest's outcome, counts the exp up, offers a friend request to the
+	// The result sends the quest's outcome (again after a server error, the helper's card found
+	// once), counts the exp up, offers a friend request to the
 	// helper (declined), opens the two boxes (a card and 100 coins) and lists them; starting the
 	// next quest with too little stamina shows the stamina dialog; My Page leaves for the menu.
 	[Fact]
@@ -95,8 +96,15 @@ public class AfterQuestTests : GameTest
 		PlayerData player = AfterQuest( 2, 5 );
 		int cards = player.GetCardNum(), coin = player.coin;
 		m_Server.GetUser( player.userId ).Stamina = 2;
+		QuestManager quest = DataManager.Instance().questManager;
+		int found = quest.GetFindCardIdNum();
+		m_Server.ErrorId = 21003;
 		LoadResult();
+		Assert.True( RunUntil( () => GameObject.Find( "connect_w_a/ok_btn" ) != null, 300 ), "server error" );
+		m_Server.ErrorId = 0;
+		GameObject.Find( "connect_w_a/ok_btn" ).SendMessage( "OnClick" );
 		Assert.True( RunUntil( () => In( ResultManager.EResultState.eSTATE_TOP ), 300 ) );
+		Assert.Equal( found + 1, quest.GetFindCardIdNum() );
 		Assert.Contains( "Quest.closeQuest ok", Calls() );
 		Tap( "result_result/ok_btn" );
 		Assert.Equal( "5/100", Label( "result_result/exp_num2" ) );
