@@ -294,9 +294,10 @@ public partial class AppNetworkManager : MonoBehaviour
 			}
 			rewardDatas[j] = new RewardData(taskID, catglory, taskStatus, taskTitle, taskDescribe);
 		}
-		// The page's result is written once per reward. The first reward with an empty field sets
-		// it to 0 and stops. The reward array is only handed over while every field seen so far is
-		// filled. With zero rewards, neither value is set.
+		// The list is handed over with result 1, an empty list too; then the result is written once
+		// per reward, and the first reward with an empty field sets it to 0 and stops.
+		MenuManager.Instance().rewardsPage.result = 1;
+		MenuManager.Instance().rewardsPage.rewardData = rewardDatas;
 		foreach (RewardData rewardData in rewardDatas)
 		{
 			if (rewardData.taskStatus == string.Empty || rewardData.taskID == string.Empty || rewardData.taskTitle == string.Empty || rewardData.taskDescribe == string.Empty || rewardData.catglory == string.Empty)

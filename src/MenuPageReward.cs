@@ -489,15 +489,15 @@ const string ITEM_BASE_NAME					= "item_table_00";
 
 
 	/// <summary>
-	/// Runs every frame in the loop state and rebuilds shopObject each time; an empty rewardData
-	/// leaves the previous array in place.
+	/// Runs every frame in the loop state and rebuilds shopObject each time, empty for an empty
+	/// rewardData.
 	/// </summary>
 	private void _UpdateContent(){
 		Transform grid = m_PageObject.transform.FindChild("scroll_panel/scroll_grid") ;
 
 		int l = rewardData.Length;
+		shopObject = new GameObject[l];
 		if(l>0){
-			shopObject = new GameObject[l];
 			// Slot 0 always comes from the prefab's own item and is the template cloned for every
 			// missing slot, so the page asset must contain an item named by ITEM_BASE_NAME.
 			shopObject[0] = grid.FindChild(ITEM_BASE_NAME).gameObject;

@@ -284,16 +284,21 @@ public partial class MenuPageTests : GameTest
 
 	// The daily tasks from the server are listed with their state; an ongoing task only shows
 	// its description (in a dialog), a finished one is claimed (the server marks it) and then shows
-	// as claimed.
+	// as claimed. With no task, at first or later, the list opens empty.
 	[Fact]
 	public void DailyTaskRewards()
 	{
-		m_Server.DailyTasks.Add( new[] { "11", "Log in", "Log in today.", "6", "1" } );
-		m_Server.DailyTasks.Add( new[] { "12", "Clear a quest", "Clear any stage.", "4", "0" } );
 		EnterMenu();
 		MenuPageReward reward = Menu.rewardsPage;
-		Open( MenuManager.EMenuState.eSTATE_REWARD, (int)MenuPageReward.ERewardPageState.eSTATE_Reward_NET, () => reward.pageObject != null );
 		string grid = "scroll_panel/scroll_grid/";
+		Open( MenuManager.EMenuState.eSTATE_REWARD, (int)MenuPageReward.ERewardPageState.eSTATE_Reward_NET, () => reward.pageObject != null );
+		RunUntil( () => false, 10 );
+		AssertNoException();
+		m_Server.DailyTasks.Add( new[] { "11", "Log in", "Log in today.", "6", "1" } );
+		m_Server.DailyTasks.Add( new[] { "12", "Clear a quest", "Clear any stage.", "4", "0" } );
+		Menu.RequestNextState( MenuManager.EMenuState.eSTATE_MYPAGE, 0 );
+		WaitMyPage();
+		Open( MenuManager.EMenuState.eSTATE_REWARD, (int)MenuPageReward.ERewardPageState.eSTATE_Reward_NET, () => reward.pageObject != null );
 		Assert.Equal( "Clear a quest", LabelText( reward.pageObject, grid + "item_table_01/rewards_text" ) );
 		Assert.True( reward.pageObject.transform.Find( grid + "item_table_00/get_button" ).gameObject.activeSelf );
 		Assert.True( reward.pageObject.transform.Find( grid + "item_table_01/ongoing_button" ).gameObject.activeSelf );
@@ -313,6 +318,13 @@ public partial class MenuPageTests : GameTest
 		Press( reward.dialogObject, "ok_btn" );
 		Assert.True( RunUntil( () => reward.pageObject != list ), "listed after claim" );
 		Assert.True( reward.pageObject.transform.Find( grid + "item_table_00/finished_button" ).gameObject.activeSelf );
+
+		m_Server.DailyTasks.Clear();
+		Menu.RequestNextState( MenuManager.EMenuState.eSTATE_MYPAGE, 0 );
+		WaitMyPage();
+		Open( MenuManager.EMenuState.eSTATE_REWARD, (int)MenuPageReward.ERewardPageState.eSTATE_Reward_NET, () => reward.pageObject != null );
+		RunUntil( () => false, 10 );
+		Assert.Null( reward.pageObject.transform.Find( grid + "item_table_01" ) );
 		AssertNoException();
 	}
 
