@@ -310,22 +310,22 @@ public class QuestManager
 
 		// ボーナスコイン（敵がやられた後に出てくるアイテム）
 		m_EnemyBonusListNum = McPrefs.GetInt("QuestEnemyBonus", 0);
-		// The saved count sets how many entries are rebuilt; each one is read from the same fixed
+		// The saved count sets how many entries are rebuilt; each one is read from its own numbered
 		// keys.
 		for (int i = 0; i < m_EnemyBonusListNum; ++i)
         {
-			int a_num = McPrefs.GetInt("QuestEnemyBonusCoinNum", 0);
-			float a_posx = McPrefs.GetFloat("QuestEnemyBonusCoinPosx", 0);
-			float a_posy = McPrefs.GetFloat("QuestEnemyBonusCoinPosy", 0);
-			float a_posz = McPrefs.GetFloat("QuestEnemyBonusCoinPosz", 0);
+			int a_num = McPrefs.GetInt("QuestEnemyBonusCoinNum" + (i + 1), 0);
+			float a_posx = McPrefs.GetFloat("QuestEnemyBonusCoinPosx" + (i + 1), 0);
+			float a_posy = McPrefs.GetFloat("QuestEnemyBonusCoinPosy" + (i + 1), 0);
+			float a_posz = McPrefs.GetFloat("QuestEnemyBonusCoinPosz" + (i + 1), 0);
 			Vector3 a_pos = new Vector3(a_posx, a_posy, a_posz);
 			SetEnemyBonusList(a_num, a_pos);
 			
-			int o_id = (int)McPrefs.GetFloat("QuestEnemyBonusObjectId", 0);
-			float o_posx = McPrefs.GetFloat("QuestEnemyBonusObjectPosx", 0);
-			float o_posy = McPrefs.GetFloat("QuestEnemyBonusObjectPosy", 0);
-			float o_posz = McPrefs.GetFloat("QuestEnemyBonusObjectPosz", 0);
-			int o_odds = (int)McPrefs.GetFloat("QuestEnemyBonusObjectOdds", 0);
+			int o_id = (int)McPrefs.GetFloat("QuestEnemyBonusObjectId" + (i + 1), 0);
+			float o_posx = McPrefs.GetFloat("QuestEnemyBonusObjectPosx" + (i + 1), 0);
+			float o_posy = McPrefs.GetFloat("QuestEnemyBonusObjectPosy" + (i + 1), 0);
+			float o_posz = McPrefs.GetFloat("QuestEnemyBonusObjectPosz" + (i + 1), 0);
+			int o_odds = (int)McPrefs.GetFloat("QuestEnemyBonusObjectOdds" + (i + 1), 0);
 			Vector3 o_pos = new Vector3(o_posx, o_posy, o_posz);
 			// This goes through the odds roll in SetEnemyBonusObjectList, so a restored object is
 			// drawn again and may not be added.
@@ -589,18 +589,18 @@ public class QuestManager
 		McPrefs.SetInt("QuestEnemyBonus", list_num);
 		for (int i = 0; i < list_num; ++i)
         {
-			McPrefs.SetInt("QuestEnemyBonusCoinNum", m_EnemyBonusCoin[i].num);
-			McPrefs.SetFloat("QuestEnemyBonusCoinPosx", m_EnemyBonusCoin[i].pos.x);
-			McPrefs.SetFloat("QuestEnemyBonusCoinPosy", m_EnemyBonusCoin[i].pos.y);
-			McPrefs.SetFloat("QuestEnemyBonusCoinPosz", m_EnemyBonusCoin[i].pos.z);
+			McPrefs.SetInt("QuestEnemyBonusCoinNum" + (i + 1), m_EnemyBonusCoin[i].num);
+			McPrefs.SetFloat("QuestEnemyBonusCoinPosx" + (i + 1), m_EnemyBonusCoin[i].pos.x);
+			McPrefs.SetFloat("QuestEnemyBonusCoinPosy" + (i + 1), m_EnemyBonusCoin[i].pos.y);
+			McPrefs.SetFloat("QuestEnemyBonusCoinPosz" + (i + 1), m_EnemyBonusCoin[i].pos.z);
 			
 			if (i < m_EnemyBonusObject.Count)
 			{
-				McPrefs.SetFloat("QuestEnemyBonusObjectId", m_EnemyBonusObject[i].id);
-				McPrefs.SetFloat("QuestEnemyBonusObjectPosx", m_EnemyBonusObject[i].pos.x);
-				McPrefs.SetFloat("QuestEnemyBonusObjectPosy", m_EnemyBonusObject[i].pos.y);
-				McPrefs.SetFloat("QuestEnemyBonusObjectPosz", m_EnemyBonusObject[i].pos.z);
-				McPrefs.SetFloat("QuestEnemyBonusObjectOdds", m_EnemyBonusObject[i].odds);
+				McPrefs.SetFloat("QuestEnemyBonusObjectId" + (i + 1), m_EnemyBonusObject[i].id);
+				McPrefs.SetFloat("QuestEnemyBonusObjectPosx" + (i + 1), m_EnemyBonusObject[i].pos.x);
+				McPrefs.SetFloat("QuestEnemyBonusObjectPosy" + (i + 1), m_EnemyBonusObject[i].pos.y);
+				McPrefs.SetFloat("QuestEnemyBonusObjectPosz" + (i + 1), m_EnemyBonusObject[i].pos.z);
+				McPrefs.SetFloat("QuestEnemyBonusObjectOdds" + (i + 1), m_EnemyBonusObject[i].odds);
 			}
 		}
 		

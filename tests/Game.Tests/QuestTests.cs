@@ -302,7 +302,8 @@ public class QuestTests : GameTest
 	}
 
 	// A quest left midway after two enemies fell, only the first dropping a bonus object (odds 100):
-	// the quest is saved, and the object comes back with its id, place and odds.
+	// the quest is saved, and each enemy's coins and the one object come back with their id, place
+	// and odds.
 	[Fact]
 	public void EnemyBonusObjectSurvivesSaveAndLoad()
 	{
@@ -311,7 +312,7 @@ public class QuestTests : GameTest
 		Vector3 pos = new Vector3( -1f, 11f, 4f );
 		quest.SetEnemyBonusList( 5, pos );
 		quest.SetEnemyBonusObjectList( 3, pos, 100 );
-		quest.SetEnemyBonusList( 5, new Vector3( 1f, 11f, 3f ) );
+		quest.SetEnemyBonusList( 7, new Vector3( 1f, 11f, 3f ) );
 		quest.Save();
 		DataManager.Instance().DestroyQuestData();
 		DataManager.Instance().CreateQuestDataLoad();
@@ -319,6 +320,10 @@ public class QuestTests : GameTest
 		Assert.Equal( 3, loaded.GetEnemyBonusObjectId( 0 ) );
 		Assert.Equal( pos, loaded.GetEnemyBonusObjectPos( 0 ) );
 		Assert.Equal( 100, loaded.GetEnemyBonusObjectOdds( 0 ) );
+		Assert.Equal( 5, loaded.GetEnemyBonusNum( 0 ) );
+		Assert.Equal( pos, loaded.GetEnemyBonusPos( 0 ) );
+		loaded.RemoveList( 0 );
+		Assert.Equal( 0, loaded.GetEnemyBonusObjectId( 0 ) );
 	}
 
 	// Mission 1: 10 combos (its bonus 30 coins); mission 2: 100 coins within 30 seconds (its bonus
