@@ -164,45 +164,45 @@ public class VIPManager : MonoBehaviour
 	{
 		AppNetworkManager.Instance().RequestXmlVIPNotify();
 		int num = totalConsumption();
-		// The first threshold is 0, so NONE is reached only by a negative total; e.g. 0 to 5 gives
-		// VIPLV1, 30 to 59 gives VIPLV3.
-		if (num < VIPLevelTotalConsumption[0])
+		// Each tier starts at its threshold; e.g. 0 to 5 gives NONE, 30 to 59 gives VIPLV2, and
+		// 5000 or more VIPLV10.
+		if (num < VIPLevelTotalConsumption[1])
 		{
 			currentVIPLevel = VIPLevel.NONE;
 		}
-		else if (num < VIPLevelTotalConsumption[1])
+		else if (num < VIPLevelTotalConsumption[2])
 		{
 			currentVIPLevel = VIPLevel.VIPLV1;
 		}
-		else if (num < VIPLevelTotalConsumption[2])
+		else if (num < VIPLevelTotalConsumption[3])
 		{
 			currentVIPLevel = VIPLevel.VIPLV2;
 		}
-		else if (num < VIPLevelTotalConsumption[3])
+		else if (num < VIPLevelTotalConsumption[4])
 		{
 			currentVIPLevel = VIPLevel.VIPLV3;
 		}
-		else if (num < VIPLevelTotalConsumption[4])
+		else if (num < VIPLevelTotalConsumption[5])
 		{
 			currentVIPLevel = VIPLevel.VIPLV4;
 		}
-		else if (num < VIPLevelTotalConsumption[5])
+		else if (num < VIPLevelTotalConsumption[6])
 		{
 			currentVIPLevel = VIPLevel.VIPLV5;
 		}
-		else if (num < VIPLevelTotalConsumption[6])
+		else if (num < VIPLevelTotalConsumption[7])
 		{
 			currentVIPLevel = VIPLevel.VIPLV6;
 		}
-		else if (num < VIPLevelTotalConsumption[7])
+		else if (num < VIPLevelTotalConsumption[8])
 		{
 			currentVIPLevel = VIPLevel.VIPLV7;
 		}
-		else if (num < VIPLevelTotalConsumption[8])
+		else if (num < VIPLevelTotalConsumption[9])
 		{
 			currentVIPLevel = VIPLevel.VIPLV8;
 		}
-		else if (num < VIPLevelTotalConsumption[9])
+		else if (num < VIPLevelTotalConsumption[10])
 		{
 			currentVIPLevel = VIPLevel.VIPLV9;
 		}
