@@ -261,10 +261,11 @@ public class SoundBase : MonoBehaviour {
 					if( trans.GetChild(j).name == this.duckingSe.name || 
 						trans.GetChild(j).name == name
 			   		){
-						// The break leaves only the inner loop, so the fade-out can restart once
-						// per group that holds the duck source; this restart holds the volume at
-						// fadeOutStartVolume while that sound exists.
-						this.FadeOutStart(false);
+						// The fade-out starts once as the duck source appears; the volume then
+						// stays at fadeOutEndVolume until the duck source's OnDestroy fades it in.
+						if( !this.m_FadeOutStart && m_AudioSource.volume != this.fadeOutEndVolume ){
+							this.FadeOutStart(false);
+						}
 						break;
 					}
 				}
