@@ -339,7 +339,7 @@ public partial class AppNetworkManager : MonoBehaviour
     /// <summary>
     /// Positions follow ENetworkCallType. Entry 0 is empty for NONE, and entries 1 to 4 come from
     /// PlatformsConnections, so those four call types go to the Platform.* methods even though
-    /// their enum names differ. The array has one entry past eFUNC_NAME_MAX.
+    /// their enum names differ. The last entry, at eFUNC_NAME_MAX, is empty.
     /// </summary>
     private readonly string[] SERVER_FUNC_NAME = new string[]
     {
@@ -440,7 +440,7 @@ public partial class AppNetworkManager : MonoBehaviour
         "DailyTaskReward.getReward",                    // eFUNC_DAILYTASK_GET_REWARD
 
         "Version.submitDownloadInfo",                   // eFUNC_VERSION_LOAD_3GS
-        "Version.checkDownloadReward",                   // eFUNC_VERSION_LOAD_3GS
+        "Version.checkDownloadReward",                   // eFUNC_VERSION_DOWNLOAD_NO
         string.Empty,                                   // eFUNC_NAME_MAX
     };
 
