@@ -274,7 +274,8 @@ const string ITEM_BASE_NAME					= "item_table_00";
 				MenuUtility.CloseDialog (m_DialogObject, "");
 
 				// Closing the detail or result dialog re-enters the network state, which fetches
-				// the list again and so refreshes the statuses shown.
+				// the list again and so refreshes the statuses shown on a new page object.
+				DeletePageObject();
 				_ChangeState(ERewardPageState.eSTATE_Reward_NET);
 				return;
 			}
@@ -315,6 +316,7 @@ const string ITEM_BASE_NAME					= "item_table_00";
 
 			}
 
+			DeletePageObject();
 			_ChangeState(ERewardPageState.eSTATE_Reward_NET);
 
 			return;

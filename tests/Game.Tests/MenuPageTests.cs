@@ -284,7 +284,7 @@ public partial class MenuPageTests : GameTest
 
 	// The daily tasks from the server are listed with their state; an ongoing task only shows
 	// its description (in a dialog), a finished one is claimed (the server marks it) and then shows
-	// as claimed. With no task, at first or later, the list opens empty.
+	// as claimed, each time on a new list. With no task, at first or later, the list opens empty.
 	[Fact]
 	public void DailyTaskRewards()
 	{
@@ -308,7 +308,8 @@ public partial class MenuPageTests : GameTest
 		Assert.True( RunUntil( () => reward.dialogObject != null && reward.dialogObject.name == "rewards/rewards_detail" ), "detail" );
 		Assert.Equal( "Clear any stage.", LabelText( reward.dialogObject, "text" ) );
 		Press( reward.dialogObject, "yes_btn" );
-		Assert.True( RunUntil( () => reward.pageObject != list ), "listed again" );
+		Assert.True( RunUntil( () => reward.pageObject != null && reward.pageObject != list ), "listed again" );
+		Assert.True( list == null, "the old list is gone" );
 		Assert.Equal( "0", m_Server.DailyTasks[1][4] );
 
 		list = reward.pageObject;
@@ -316,7 +317,8 @@ public partial class MenuPageTests : GameTest
 		Assert.True( RunUntil( () => reward.dialogObject != null && reward.dialogObject.name == "rewards/rewards_confirm" ), "claimed" );
 		Assert.Equal( "2", m_Server.DailyTasks[0][4] );
 		Press( reward.dialogObject, "ok_btn" );
-		Assert.True( RunUntil( () => reward.pageObject != list ), "listed after claim" );
+		Assert.True( RunUntil( () => reward.pageObject != null && reward.pageObject != list ), "listed after claim" );
+		Assert.True( list == null, "the list before the claim is gone" );
 		Assert.True( reward.pageObject.transform.Find( grid + "item_table_00/finished_button" ).gameObject.activeSelf );
 
 		m_Server.DailyTasks.Clear();
