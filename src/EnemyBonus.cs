@@ -47,11 +47,12 @@ public class EnemyBonus : MonoBehaviour {
 				coin.name							= DropObjectData.OBJECT_NAME[(int)DropObjectData.EDropType.eDROP_TYPE_COIN];
 				coin.transform.parent				= DataManager.Instance().coins.transform;
 				
+				bool isLastCoin = ( qm.GetEnemyBonusNum(m_ListNum) == 1 );
 				qm.SubEnemyBonusCoinNum(m_ListNum);
 				
-				// Once the entry runs out of coins, the next tick runs the box drop and removes it
-				// from the list.
-				if ( qm.GetEnemyBonusNum(m_ListNum) == 0 ) {
+				// Once the entry's last coin drops (the entry is then removed, and the next one
+				// moves up), the box drop below runs and removes its object from the list.
+				if ( isLastCoin ) {
 					m_next = true;
 				}
 			}
