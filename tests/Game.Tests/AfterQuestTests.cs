@@ -87,9 +87,9 @@ public class AfterQuestTests : GameTest
 	}
 
 	// The result sends the quest's outcome (again after a server error, the helper's card found
-	// once), counts the exp up, offers a friend request to the
-	// helper (declined), opens the two boxes (a card and 100 coins) and lists them; starting the
-	// next quest with too little stamina shows the stamina dialog; My Page leaves for the menu.
+	// once), counts the exp up, offers a friend request to the helper (declined), opens the two
+	// boxes (a card and 100 coins) and lists them; starting the next quest with too little stamina
+	// shows the stamina dialog; My Page leaves for the menu.
 	[Fact]
 	public void ResultGivesTheBoxRewardsAndGoesToMyPage()
 	{
